@@ -1,0 +1,10 @@
+namespace BridaFen.Concurrency
+{
+    /// <summary>
+    /// Makes a concurrency context with the given name.
+    /// </summary>
+    public interface IConcurrencyContextFactory
+    {
+        IConcurrencyContext Create(string name);
+    }
+}

@@ -1,0 +1,17 @@
+using BridaFen.MVP.Common;
+
+namespace BridaFen.Robocon.Presentation.Battle.ATB
+{
+    /// <summary>
+    /// Base for cell views; an empty cell model counts as unchecked.
+    /// </summary>
+    public abstract class BaseCellRepresentationView : SingleEventView<CellRepresentationModel>
+    {
+        protected override bool CheckModel(CellRepresentationModel model)
+        {
+            if (!base.CheckModel(model)) { return false; }
+            if (model.IsEmpty) { return false; }
+            return true;
+        }
+    }
+}

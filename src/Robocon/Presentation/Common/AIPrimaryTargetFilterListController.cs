@@ -1,0 +1,27 @@
+using System.Collections.Generic;
+using BridaFen.Common;
+using ThriftMasterData;
+
+namespace BridaFen.Robocon.Presentation.Common
+{
+    /// <summary>
+    /// Lists sample chips for primary target and preselects those already filtered.
+    /// </summary>
+    public class AIPrimaryTargetFilterListController : BaseAIFilterListController
+    {
+        protected override IEnumerator<AIChip> GetFilterList()
+        {
+            var samples = _master.GetSamples(AIChip.AIChipFilterType.PRIMARY_TARGET);
+            if (samples == null)
+            {
+                return null;
+            }
+            return samples.GetEnumerator();
+        }
+
+        protected override bool ContainsFilter(AIChip chip)
+        {
+            return _master.ContainsAIFilterFunction(AIChip.AIChipFilterType.PRIMARY_TARGET, chip.FilterBySamePrimaryTarget);
+        }
+    };
+}

@@ -1,0 +1,51 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace BridaFen.Robocon.Presentation.Common
+{
+	/// <summary>
+	/// Shows the robot's initial skill gauge with any pilot bonus appended as a signed, coloured
+	/// suffix.
+	/// </summary>
+	public class FilteredStatsRobotPilotSkillGaugeView : BaseFilteredStatsView<Text>
+	{
+		[SerializeField]
+		private string _format = "{0:n0}";
+
+		[SerializeField]
+		private string _formatCombo = "{0:n0}<color={2}> {1:+#;-#;0}</color>";
+
+		[SerializeField]
+		private string _formatFlat = "{0:n0}<color={2}> {1:+#;-#;0}</color>";
+
+		protected override void OnAllChecked(FilteredStatsModel model)
+		{
+			RobotPlusPilotStats robotPlusPilotStats = model.Stats as RobotPlusPilotStats;
+			if (robotPlusPilotStats == null)
+			{
+				return;
+			}
+			// A zero pilot bonus shows only the robot value, so no "+0" suffix appears.
+			if (robotPlusPilotStats.pilotInitSkillGauge == 0)
+			{
+				this._uiComponent.text = string.Format(this._format, robotPlusPilotStats.robotInitSkillGauge);
+			}
+			else if (robotPlusPilotStats.IsComboInitSkillGauge)
+			{
+				// The third format argument is the tint: gold for combo bonuses, blue otherwise.
+				this._uiComponent.text = string.Format(this._formatCombo, robotPlusPilotStats.robotInitSkillGauge, robotPlusPilotStats.pilotInitSkillGauge, "#B09C3DFF");
+			}
+			else
+			{
+				this._uiComponent.text = string.Format(this._formatFlat, robotPlusPilotStats.robotInitSkillGauge, robotPlusPilotStats.pilotInitSkillGauge, "#3E85CDFF");
+			}
+		}
+
+		protected override void OnModelNotChecked(FilteredStatsModel model)
+		{
+			// Passing "-" to "{0:n0}" prints the dash unchanged, since numeric format specifiers
+			// do not apply to strings.
+			this._uiComponent.text = string.Format(this._format, "-");
+		}
+	}
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace BridaFen.Robocon.Presentation.Common
+{
+    public class GamerRobotAttackRangeView : BaseGamerRobotView<Text>
+    {
+        [SerializeField]
+        private string _format = "{0:n0}";
+        #region BaseSingleEventView
+
+        protected override void OnAllChecked(GamerRobotModel model)
+        {
+            // The default format shows the range as a rounded, grouped whole number.
+            this._uiComponent.text = string.Format(this._format, (model.RobotStats.AttackRange));
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace BridaFen.Robocon.Presentation.Common
+{
+    public class GamerRobotHPView : BaseGamerRobotView<Text>
+    {
+        [SerializeField]
+        private string _format = "{0:n0}";
+        #region BaseSingleEventView
+
+        protected override void OnAllChecked(GamerRobotModel model)
+        {
+            this._uiComponent.text = string.Format(this._format, model.RobotStats.Hp);
+        }
+
+        #endregion
+    }
+}

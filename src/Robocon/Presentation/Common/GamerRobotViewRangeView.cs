@@ -1,0 +1,16 @@
+using BridaFen.Robocon.Domain.Model;
+using UnityEngine.UI;
+
+namespace BridaFen.Robocon.Presentation.Common
+{
+    /// <summary>
+    /// Shows view range with thousands separators and no decimals.
+    /// </summary>
+    public class GamerRobotViewRangeView : BaseGamerRobotView<Text>
+    {
+        protected override void OnAllChecked(GamerRobotModel model)
+        {
+            _uiComponent.text = string.Format("{0:n0}", model.RobotStats.ViewRange);
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace BridaFen.Robocon.Presentation.Common
+{
+    /// <summary>
+    /// Shows the body's highest view range, formatted by default with thousands separators and no
+    /// decimals.
+    /// </summary>
+    public class RobotBodyMaxViewRangeView : BaseRobotBodyView<Text>
+    {
+        [SerializeField]
+        private string _format = "{0:n0}";
+
+        protected override void OnAllChecked(RobotBodyModel model)
+        {
+            _uiComponent.text = string.Format(_format, model.BodyStats.MaxViewRange);
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using BridaFen.MVP.Common;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace BridaFen.Robocon.Presentation.Common {
+  public class RobotStatsBaseRangedAttackRangeView : BaseRobotStatsView<Text> {
+    [SerializeField]
+    string _format = "{0:n0}";
+
+    /// <summary>
+    /// Shows the base ranged attack range; the default format rounds it to a whole number with
+    /// group separators.
+    /// </summary>
+    protected override void OnAllChecked(RobotStatsModel model) {
+      _uiComponent.text = string.Format(_format, model.Stats.BaseRangedAttackRange);
+    }
+  }
+}

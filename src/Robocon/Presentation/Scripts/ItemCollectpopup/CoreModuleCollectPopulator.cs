@@ -1,0 +1,92 @@
+using System;
+using BridaFen.Robocon.Domain.Model;
+using BridaFen.Robocon.Domain.Networking.Responses;
+using BridaFen.Robocon.Domain.Scripts.Model;
+using ThriftMasterData;
+
+namespace BridaFen.Robocon.Presentation.Scripts.ItemCollectpopup
+{
+    /// <summary>
+    /// Lists the gachas, stores and stages where the bound core module can be obtained.
+    /// </summary>
+    public class CoreModuleCollectPopulator : ItemCollectPopulator<BridaFen.Robocon.Presentation.Common.CoreModuleModel>
+    {
+        /// <summary>
+        /// Skips loading until a model with core module data is present.
+        /// </summary>
+        protected override void OnModelUpdate(Presentation.Common.CoreModuleModel model)
+        {
+            if (this._model == null)
+            {
+                return;
+            }
+
+            if (this._model.CoreModule == null)
+            {
+                return;
+            }
+
+            this.LoadAll();
+        }
+
+        /// <summary>
+        /// Needs the loader ready and a filled model; the content is cleared before the rows are
+        /// rebuilt.
+        /// </summary>
+        protected override void LoadAll()
+        {
+            if (!this._loader.IsLoaded)
+            {
+                return;
+            }
+
+            if (this._model == null)
+            {
+                return;
+            }
+
+            if (this._model.IsEmpty)
+            {
+                return;
+            }
+
+            this._loader.ClearContent();
+
+            
+            var masterData = ModelManager.Instance.Get<MasterData>();
+            var gamer = ModelManager.Instance.Get<Gamer>();
+            var availbleGachas = ModelManager.Instance.Get<AvailableGachas>();
+
+            // add gacha item
+            var gachas = availbleGachas.GetGachas(Domain.Model.Const.ProductType.CoreModule, this._model.CoreModule.Id);
+            foreach (var gacha in gachas)
+            {
+                this.InstantiateGachaCollect(gacha);
+            }
+
+            //add store item
+            foreach (var store in gamer.stores.Values)
+            {
+                // Adds a row for each unsold store item offering this module, so one store can
+                // appear more than once.
+                foreach (var item in store.Items)
+                {
+                    var bitem = masterData.GetStoreBucketItemByID(item.ItemId);
+                    if (!item.Sold && bitem.Type == Domain.Model.Const.ProductType.CoreModule && bitem.ProductId == this._model.CoreModule.Id)
+                    {
+                        this.InstantiateStoreCollect(store);
+                    }
+                }
+            }
+
+            // add stage item
+            var stages = masterData.GetStageByReward(Domain.Model.Const.ProductType.CoreModule, this._model.CoreModule.Id);
+            foreach (var stage in stages)
+            {
+                this.InstantiateStageCollect(stage);
+            }
+            // Runs after all rows are added, so the count covers every source.
+            this.ElementCount();
+        }
+    }
+}

@@ -1,0 +1,90 @@
+using System;
+using BridaFen.Robocon.Domain.Model;
+using BridaFen.Robocon.Domain.Networking.Responses;
+using BridaFen.Robocon.Domain.Scripts.Model;
+using ThriftMasterData;
+using UnityEngine;
+
+namespace BridaFen.Robocon.Presentation.Scripts.ItemCollectpopup
+{
+    /// <summary>
+    /// Lists the gachas, stores and stages where the bound robot module can be obtained.
+    /// </summary>
+    public class RobotModuleCollectPopulator : ItemCollectPopulator<BridaFen.Robocon.Presentation.Common.RobotModuleModel>
+    {
+        /// <summary>
+        /// Skips loading until a model with part data is present.
+        /// </summary>
+        protected override void OnModelUpdate(Presentation.Common.RobotModuleModel model)
+        {
+            if (this._model == null)
+            {
+                return;
+            }
+
+            if (this._model.Part == null)
+            {
+                return;
+            }
+
+            this.LoadAll();
+        }
+
+        /// <summary>
+        /// Needs the loader ready and a filled model; the content is cleared before the rows are
+        /// rebuilt.
+        /// </summary>
+        protected override void LoadAll()
+        {
+            if (!this._loader.IsLoaded)
+            {
+                return;
+            }
+
+            if (this._model == null)
+            {
+                return;
+            }
+
+            if (this._model.IsEmpty)
+            {
+                return;
+            }
+
+            this._loader.ClearContent();
+
+            var masterData = ModelManager.Instance.Get<MasterData>();
+            var availbleGachas = ModelManager.Instance.Get<AvailableGachas>();
+
+            // add gacha item
+            var gachas = availbleGachas.GetGachas(Domain.Model.Const.ProductType.RobotModule, this._model.Part.Id);
+            foreach (var gacha in gachas)
+            {
+                this.InstantiateGachaCollect(gacha);
+            }
+
+            //add store item
+            var gamer = ModelManager.Instance.Get<Gamer>();
+            foreach (var store in gamer.stores.Values)
+            {
+                // Adds a row for each unsold store item offering this part, so one store can
+                // appear more than once.
+                foreach (var item in store.Items)
+                {
+                    var bitem = masterData.GetStoreBucketItemByID(item.ItemId);
+                    if (!item.Sold && bitem.Type == Domain.Model.Const.ProductType.RobotModule && bitem.ProductId == this._model.Part.Id)
+                    {
+                        this.InstantiateStoreCollect(store);
+                    }
+                }
+            }
+
+            // add stage
+            var stages = masterData.GetStageByReward(Domain.Model.Const.ProductType.RobotModule, this._model.Part.Id);
+            foreach (var stage in stages)
+            {
+                this.InstantiateStageCollect(stage);
+            }
+        }
+    }
+}

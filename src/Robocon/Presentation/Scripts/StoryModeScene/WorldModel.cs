@@ -1,0 +1,89 @@
+using BridaFen.Common;
+using BridaFen.MVP.Common;
+using BridaFen.Robocon.Domain.Model;
+using BridaFen.Robocon.Domain.Networking.Responses.CampaignProgress;
+using ThriftMasterData;
+using UnityEngine;
+using BridaFen.MVP.Events;
+
+namespace BridaFen.Robocon.Presentation.Scripts.StoryModeScene
+{
+    /// <summary>
+    /// Model for one chapter tile on the story map; it looks up the player's progress entry for the
+    /// chapter set by _worldId.
+    /// </summary>
+    public class WorldModel : MonoEventModel<WorldModel>
+    {
+        private GamerWorld _world;
+        
+        private bool _unlocked;
+
+        [SerializeField]
+        private int _worldId;
+
+        private void Awake()
+        {
+            // The master data entry only supplies the mode id, so the progress lookup below
+            // searches the same mode the chapter belongs to.
+            World world = SuperNovaModelManager.Instance.Get<MasterData>().World[_worldId];
+            CampaignProgress progress =
+                SuperNovaModelManager.Instance.Get<CampaignProgress>();	
+            GamerWorld[] campaignWorlds = progress.GetAvailableWorlds(world.ModeId);
+
+            for (int i = 0; i < campaignWorlds.Length;++i)
+            {
+                if (campaignWorlds[i].WorldId == _worldId)
+                {
+                    // Assigning through the property raises the model event, so views refresh once
+                    // the entry is found; if no entry matches, World stays null and no event
+                    // fires.
+                    World = campaignWorlds[i];
+                    break;
+                }
+            }
+        }
+
+        public override bool IsEmpty
+        {
+            get { return _world == null; }
+        }
+
+        public GamerWorld World
+        {
+            get { return _world; }
+            private set
+            {
+                _world = value;
+                RaiseEvent(this);
+            }
+        }
+
+        /// <summary>
+        /// A chapter counts as open only if its status is not Locked and the player's level has
+        /// reached the chapter's unlock level; a null world is never open.
+        /// </summary>
+        public bool Unlocked
+        {
+            get
+            {
+                bool unlocked = false;
+
+                if (_world != null && _world.Status != StatusType.Locked)
+                {
+                    unlocked = true;
+                }
+
+                Gamer gamer = SuperNovaModelManager.Instance.Get<Gamer>();
+
+                // The level check runs after the status check and can override it, for example
+                // unlock level 10 with player level 8 stays closed even when the status is open.
+                if (_world != null && _world.World.UnlockLevel > gamer.CurrentLevel)
+                {
+                    unlocked = false;
+                }
+
+                return unlocked;
+            }
+        }
+    }
+}
