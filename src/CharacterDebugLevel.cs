@@ -1,5 +1,3 @@
-using cDebugTools;
-using cFastPool;
 using BridaFen.Robocon.App.Battle;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Collections.Generic;

@@ -1,7 +1,5 @@
 using UnityEngine;
-using BridaFen.UnityTraceLogger;
 using BridaFen.Common;
-using BridaFen.Audio;
 using ThriftMasterData;
 using System.Linq;
 

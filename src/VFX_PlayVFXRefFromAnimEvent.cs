@@ -1,6 +1,5 @@
 using System.Linq;
 using UnityEngine;
-using BridaFen.UnityTraceLogger;
 using BridaFen.Robocon.Domain.Battle.FX;
 
 public class VFX_PlayVFXRefFromAnimEvent : MonoBehaviour

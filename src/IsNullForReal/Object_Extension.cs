@@ -1,5 +1,4 @@
 using System;
-using LCD;
 
 namespace BridaFen.IsNullForReal
 {

@@ -90,6 +90,25 @@ namespace BridaFen.PathFinding {
 			return false;
 		}
 
+		/// <summary>
+		/// Makes a Graph of every added node: indices follow the label order, each node's neighbours
+		/// come from the neighbour finder (null meaning none) and each connection's cost from the cost
+		/// calculator. A neighbour label that was never added throws.
+		/// </summary>
+		public Graph<T, L, P> Build() {
+			var index = 0;
+			foreach (var memento in _mementos.Values) {
+				memento.index = index++;
+			}
+			foreach (var memento in _mementos.Values) {
+				var neighborhood = _nodeNeighborFinder(this, memento.label, memento.x, memento.y, memento.z, memento.data);
+				memento.neighborhood = neighborhood != null ? neighborhood.ToArray() : new L[0];
+			}
+			var nodes = _mementos.Values.Select(m => new Node<T, L>(m.index, m.label, m.x, m.y, m.z, m.data,
+				GetNodeNeighborhood(m.label).Select(n => CreateConnection(m.label, n)).ToArray())).ToArray();
+			return new Graph<T, L, P>(nodes, _labelEqualityComparer);
+		}
+
 		private Connection CreateConnection(L fromLabel, L toLabel) {
 			NodeMemento fromMemento = _mementos[fromLabel];
 			NodeMemento toMemento = _mementos[toLabel];

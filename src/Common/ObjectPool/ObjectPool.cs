@@ -529,7 +529,7 @@ namespace BridaFen.Common.ObjectPool
                 { 
                     int tmpIndex = (this.currentIndex + 1) % this.capacity;
 
-                    while (this.currentIndex != tmpIndex)
+                    for (int scanned = 0; scanned < this.capacity; ++scanned)
                     {
                         if (!refDict[tmpIndex].InUse)
                         {

@@ -1,0 +1,43 @@
+// Part of the engine stand-in: an Animator keeps its parameters and the states played on each layer; nothing moves.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public sealed class Animator : Behaviour
+    {
+        internal RuntimeAnimatorController m_Controller;
+        internal Dictionary<string, float> m_Floats = new Dictionary<string, float>();
+        internal Dictionary<string, int> m_Ints = new Dictionary<string, int>();
+        internal Dictionary<string, bool> m_Bools = new Dictionary<string, bool>();
+        internal Dictionary<int, AnimatorStateInfo> m_States = new Dictionary<int, AnimatorStateInfo>();
+
+        public RuntimeAnimatorController runtimeAnimatorController { get { return m_Controller; } set { m_Controller = value; } }
+
+        public float GetFloat(string name) { float v; return m_Floats.TryGetValue(name, out v) ? v : 0f; }
+        public void SetFloat(string name, float value) { m_Floats[name] = value; }
+        public int GetInteger(string name) { int v; return m_Ints.TryGetValue(name, out v) ? v : 0; }
+        public void SetInteger(string name, int value) { m_Ints[name] = value; }
+        public bool GetBool(string name) { bool v; return m_Bools.TryGetValue(name, out v) && v; }
+        public void SetBool(string name, bool value) { m_Bools[name] = value; }
+
+        /// <summary>Records the state as the layer's current one ("Layer.State" or a bare name; layer -1 is 0).
+        /// With no time given, a state already playing keeps its time and another starts at 0.</summary>
+        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
+        {
+            if (layer < 0) layer = 0;
+            int dot = stateName.LastIndexOf('.');
+            string shortName = dot >= 0 ? stateName.Substring(dot + 1) : stateName;
+            string fullPath = dot >= 0 ? stateName : (layer == 0 ? "Base Layer" : "Layer " + layer) + "." + stateName;
+            AnimatorStateInfo current;
+            float time = !float.IsNegativeInfinity(normalizedTime) ? normalizedTime
+                : m_States.TryGetValue(layer, out current) && current.IsName(fullPath) ? current.normalizedTime : 0f;
+            m_States[layer] = new AnimatorStateInfo(shortName, fullPath, time);
+        }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            AnimatorStateInfo info;
+            return m_States.TryGetValue(layerIndex, out info) ? info : new AnimatorStateInfo();
+        }
+    }
+}

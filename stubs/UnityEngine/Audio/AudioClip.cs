@@ -1,0 +1,7 @@
+// Part of the engine stand-in: an audio clip asset; no samples are held.
+namespace UnityEngine
+{
+    public sealed class AudioClip : Object
+    {
+    }
+}

@@ -1,0 +1,20 @@
+// Part of the engine stand-in: the scene's render settings, kept as set (Unity's defaults to start).
+namespace UnityEngine
+{
+    public enum FogMode { Linear = 1, Exponential = 2, ExponentialSquared = 3 }
+
+    public static class RenderSettings
+    {
+        public static bool fog { get; set; }
+        public static Color fogColor { get; set; } = new Color(0.5f, 0.5f, 0.5f, 1f);
+        public static FogMode fogMode { get; set; } = FogMode.ExponentialSquared;
+        public static float fogDensity { get; set; } = 0.01f;
+        public static float fogStartDistance { get; set; }
+        public static float fogEndDistance { get; set; } = 300f;
+        public static Color ambientLight { get; set; } = new Color(0.2f, 0.2f, 0.2f, 1f);
+        public static float ambientIntensity { get; set; } = 1f;
+        public static Material skybox { get; set; }
+        public static float haloStrength { get; set; } = 0.5f;
+        public static float flareStrength { get; set; } = 1f;
+    }
+}

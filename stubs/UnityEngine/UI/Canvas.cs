@@ -1,0 +1,15 @@
+// Part of the engine stand-in: a canvas holds UI; nothing is drawn. It owns the default UI material.
+namespace UnityEngine
+{
+    public sealed class Canvas : Behaviour
+    {
+        static Material s_DefaultMaterial;
+
+        public static Material GetDefaultCanvasMaterial()
+        {
+            if (s_DefaultMaterial == null)
+                s_DefaultMaterial = new Material(Shader.Find("UI/Default")) { name = "Default UI Material" };
+            return s_DefaultMaterial;
+        }
+    }
+}
