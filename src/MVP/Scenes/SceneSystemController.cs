@@ -134,7 +134,7 @@ namespace BridaFen.MVP.Scenes
 					continue;
 				_model.Pop(pair);
 				string sceneName = pair.Request.SceneName;
-				SingletonUnit<ResourceLoaderController>.instance.UnloadScene(sceneName);
+				ResourceLoaderController.instance.UnloadScene(sceneName);
 			}
 		}
 		public void ClearExcept(string scene)
@@ -148,7 +148,7 @@ namespace BridaFen.MVP.Scenes
 					continue;
 				_model.Pop(pair);
 				string sceneName = pair.Request.SceneName;
-				SingletonUnit<ResourceLoaderController>.instance.UnloadScene(sceneName);
+				ResourceLoaderController.instance.UnloadScene(sceneName);
 			}
 		}
 
@@ -167,7 +167,7 @@ namespace BridaFen.MVP.Scenes
 				// popped but the shared resource is not unloaded.
 				if (sceneName == except.Request.SceneName)
 					continue;
-				SingletonUnit<ResourceLoaderController>.instance.UnloadScene(sceneName);
+				ResourceLoaderController.instance.UnloadScene(sceneName);
 			}
 		}
 
@@ -283,7 +283,7 @@ namespace BridaFen.MVP.Scenes
 				if (poppedResponse.Controller != null && !poppedResponse.Controller.Persistent)
 				{
 					response.Update(SceneResponseState.Unloading);
-					UnloadResponse unloadResponse = SingletonUnit<ResourceLoaderController>.instance.UnloadScene(poppedRequest.SceneName);
+					UnloadResponse unloadResponse = ResourceLoaderController.instance.UnloadScene(poppedRequest.SceneName);
 					while (!unloadResponse.IsDone)
 					{
 						yield return null;
@@ -392,7 +392,7 @@ namespace BridaFen.MVP.Scenes
 					if (poppedResponse.Controller != null && !poppedResponse.Controller.Persistent)
 					{
 						response.Update(SceneResponseState.Unloading);
-						UnloadResponse unloadResponse = SingletonUnit<ResourceLoaderController>.instance.UnloadScene(poppedRequest.SceneName);
+						UnloadResponse unloadResponse = ResourceLoaderController.instance.UnloadScene(poppedRequest.SceneName);
 						while (!unloadResponse.IsDone)
 						{
 							yield return null;
@@ -524,7 +524,7 @@ namespace BridaFen.MVP.Scenes
 				if (previousController.IsNullOrDestroyed())
 				{
 					// If previous Scene is not found, but is in the model.
-					unloadResponse = SingletonUnit<ResourceLoaderController>.instance.UnloadScene(previousRequest.SceneName);
+					unloadResponse = ResourceLoaderController.instance.UnloadScene(previousRequest.SceneName);
 				}
 				else
 				{
@@ -540,7 +540,7 @@ namespace BridaFen.MVP.Scenes
 							else
 							{
 								previousController.Deinitialize();
-								unloadResponse = SingletonUnit<ResourceLoaderController>.instance.UnloadScene(previousController.Root);
+								unloadResponse = ResourceLoaderController.instance.UnloadScene(previousController.Root);
 								// The previous entry stays in the stack after its resource is
 								// unloaded; clearing its response drops the reference to the
 								// destroyed controller.
@@ -644,18 +644,18 @@ namespace BridaFen.MVP.Scenes
 			bool alreadyLoaded = false;
 			// A scene whose resource is already loaded is reused without a new load and reports
 			// Reload instead of Load.
-			if (SingletonUnit<ResourceLoaderController>.instance.IsResourceLoaded(peekRequest.SceneName, ResourceType.Scene))
+			if (ResourceLoaderController.instance.IsResourceLoaded(peekRequest.SceneName, ResourceType.Scene))
 			{
 				alreadyLoaded = true;
 				// Get the prefab
-				resource = SingletonUnit<ResourceLoaderController>.instance.GetResource(peekRequest.SceneName, ResourceType.Scene);
+				resource = ResourceLoaderController.instance.GetResource(peekRequest.SceneName, ResourceType.Scene);
 			}
 			else
 			{
 				// Waits one frame before starting a fresh load.
 				yield return null;
 				// Load the scene
-				LoadResponse loadResponse = SingletonUnit<ResourceLoaderController>.instance.LoadScene(peekRequest.SceneName);
+				LoadResponse loadResponse = ResourceLoaderController.instance.LoadScene(peekRequest.SceneName);
 				while (!loadResponse.IsDone)
 				{
 					yield return null;
@@ -796,7 +796,7 @@ namespace BridaFen.MVP.Scenes
 			{
 				controller.Deinitialize();
 				// Unload Scene
-				SingletonUnit<ResourceLoaderController>.instance.UnloadScene(controller.Root);
+				ResourceLoaderController.instance.UnloadScene(controller.Root);
 			}
 		}
 
@@ -804,7 +804,7 @@ namespace BridaFen.MVP.Scenes
 		{
 			controller.Deinitialize();
 			// Unload Scene
-			SingletonUnit<ResourceLoaderController>.instance.UnloadScene(controller.Root);
+			ResourceLoaderController.instance.UnloadScene(controller.Root);
 		}
 
 		private void DisableAllScenesInStack(string except)

@@ -24,10 +24,34 @@ namespace UnityEngine
         /// <summary>The scene that new root objects belong to (set by the scene manager).</summary>
         internal static int ActiveSceneHandle;
 
+        /// <summary>While a prefab asset is built, its objects stay out of the world.</summary>
+        internal static bool BuildingAsset { get { return s_AssetDepth > 0; } }
+        static int s_AssetDepth;
+
+        /// <summary>While a scene is built, Awake and OnEnable wait until all its objects are in place.</summary>
+        static int s_SuspendDepth;
+
+        internal static T BuildAsset<T>(Func<T> build)
+        {
+            s_AssetDepth++;
+            try { return build(); }
+            finally { s_AssetDepth--; }
+        }
+
+        internal static void BuildSuspended(Action build)
+        {
+            s_SuspendDepth++;
+            try { build(); }
+            finally { s_SuspendDepth--; }
+        }
+
         /// <summary>Called after each frame (the host prints scene and popup changes from here).</summary>
         public static event Action FrameEnded;
 
         public static bool QuitRequested { get; internal set; }
+
+        /// <summary>The key counts as pressed during the next frame (Android's back button is Escape).</summary>
+        public static void PressKey(KeyCode key) { Input.Press(key); }
 
         public static void RunFrames(int count)
         {
@@ -48,6 +72,7 @@ namespace UnityEngine
         public static void RunFrame()
         {
             Time.Advance();
+            SceneManagement.SceneManager.LoadPending();
             foreach (var b in Snapshot())
             {
                 var state = StateOf(b);
@@ -70,13 +95,16 @@ namespace UnityEngine
         /// <summary>Destroys every object and clears the loop, PlayerPrefs aside: a fresh start for tests.</summary>
         public static void Reset()
         {
-            foreach (var go in GameObject.AllObjects().Where(g => g.transform.parent == null).ToList()) go.DestroyNow();
+            // An OnDestroy may make new objects (a singleton asked for again): they go in the next pass.
+            for (int pass = 0; pass < 10 && GameObject.AllObjects().Any(); pass++)
+                foreach (var go in GameObject.AllObjects().Where(g => g.transform.parent == null).ToList()) go.DestroyNow();
             s_States.Clear();
             s_Behaviours.Clear();
             s_Coroutines.Clear();
             s_Invokes.Clear();
             s_PendingDestroy.Clear();
             QuitRequested = false;
+            SceneManagement.SceneManager.Reset();
             Time.Reset();
         }
 
@@ -96,13 +124,13 @@ namespace UnityEngine
         internal static void ComponentAdded(Component c)
         {
             AddBehaviour(c);
-            if (c.gameObject.activeInHierarchy) Activate(c);
+            if (!c.gameObject.m_IsAsset && c.gameObject.activeInHierarchy && s_SuspendDepth == 0) Activate(c);
         }
 
         internal static void AddBehaviour(Component c)
         {
             var b = c as MonoBehaviour;
-            if (b != null) s_Behaviours.Add(b);
+            if (b != null && !c.gameObject.m_IsAsset) s_Behaviours.Add(b);
         }
 
         /// <summary>Awake (once), then OnEnable for an enabled behaviour, when its object is active.</summary>
@@ -142,6 +170,7 @@ namespace UnityEngine
         /// <summary>An object's activeInHierarchy changed: its components, and those below it that follow it, hear of it.</summary>
         internal static void HierarchyActivityChanged(GameObject go, bool nowActive, bool thisOnly = false)
         {
+            if (go.m_IsAsset || (nowActive && s_SuspendDepth > 0)) return;
             foreach (var c in go.m_Components.ToList())
             {
                 if (nowActive) Activate(c);

@@ -15,6 +15,8 @@ namespace UnityEngine
         internal bool m_ActiveSelf = true;
         internal bool m_DontDestroyOnLoad;
         internal bool m_Destroying;
+        /// <summary>Part of a prefab asset: never found, never awoken; Instantiate makes live copies.</summary>
+        internal bool m_IsAsset;
         internal int m_SceneHandle;
         Transform m_Transform;
         string m_Tag = "Untagged";
@@ -29,7 +31,8 @@ namespace UnityEngine
             bool rect = components.Any(t => t == typeof(RectTransform));
             SetTransform(rect ? new RectTransform() : new Transform());
             m_SceneHandle = Engine.ActiveSceneHandle;
-            s_All.Add(this);
+            m_IsAsset = Engine.BuildingAsset;
+            if (!m_IsAsset) s_All.Add(this);
             foreach (var t in components.Where(t => t != typeof(RectTransform) && t != typeof(Transform)))
                 AddComponent(t);
         }
@@ -41,7 +44,11 @@ namespace UnityEngine
             SetTransform(transform);
         }
 
-        internal void Register() { s_All.Add(this); }
+        internal void Register()
+        {
+            m_IsAsset = Engine.BuildingAsset;
+            if (!m_IsAsset) s_All.Add(this);
+        }
 
         internal void SetTransform(Transform t)
         {

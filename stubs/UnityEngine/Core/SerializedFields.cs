@@ -127,7 +127,7 @@ namespace UnityEngine
         {
             for (var t = type; t != null && t != typeof(object); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsInitOnly) yield return f;
+                    if (!f.IsInitOnly && !f.IsNotSerialized) yield return f;
         }
     }
 }

@@ -1,0 +1,62 @@
+using UnityEngine;
+using BridaFen.MVP.Popups.Messages;
+
+namespace BridaFen.MVP.Popups.Base
+{
+    /// <summary>
+    /// Base for popup controllers: closing takes the popup off the stack, destroys it and calls the
+    /// request's close action; the back button always closes it.
+    /// </summary>
+    public abstract class BasePopupController : MonoBehaviour, IPopupController
+    {
+        protected IPopupRequestModel _requestModel;
+
+        public virtual void SetRequestModel(IPopupRequestModel model)
+        {
+            _requestModel = model;
+        }
+
+        public virtual void Initialize() { }
+
+        public virtual void Close()
+        {
+            PopupSystemController.instance.Pop(this);
+            Destroy(gameObject);
+            if (_requestModel != null && _requestModel.OnClose != null)
+            {
+                _requestModel.OnClose();
+            }
+        }
+
+        public virtual void HandleBackButton(out bool handled)
+        {
+            handled = true;
+            Close();
+        }
+
+        public virtual bool ExpectData { get { return false; } }
+    }
+
+    /// <summary>
+    /// A popup controller that takes typed data from a PopupRequestModel&lt;T&gt;.
+    /// </summary>
+    public abstract class BasePopupController<T> : BasePopupController
+    {
+        protected T _modelData;
+
+        /// <summary>
+        /// A request whose content type is not T leaves _modelData unchanged.
+        /// </summary>
+        public override void SetRequestModel(IPopupRequestModel model)
+        {
+            base.SetRequestModel(model);
+            var request = model as PopupRequestModel<T>;
+            if (request != null)
+            {
+                _modelData = request.RequestContent;
+            }
+        }
+
+        public override bool ExpectData { get { return true; } }
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+using BridaFen.MVP.Popups.Messages;
+
+namespace BridaFen.MVP.Popups
+{
+    public interface IPopupEventController
+    {
+        void SubscribeOnRequestStart(Action<IPopupRequestModel> action);
+        void UnsubscribeOnRequestStart(Action<IPopupRequestModel> action);
+        void SubscribeOnRequestFinish(Action<IPopupRequestModel> action);
+        void UnsubscribeOnRequestFinish(Action<IPopupRequestModel> action);
+    }
+}

@@ -1,0 +1,47 @@
+using System;
+using UnityEngine;
+using BridaFen.MVP.Popups.Messages;
+
+namespace BridaFen.MVP.Popups
+{
+    /// <summary>
+    /// Hub for popup request events; raising with no subscribers does nothing.
+    /// </summary>
+    public class PopupEventController : MonoBehaviour, IPopupEventController
+    {
+        event Action<IPopupRequestModel> _onRequestStart;
+        event Action<IPopupRequestModel> _onRequestFinish;
+
+        public void SubscribeOnRequestStart(Action<IPopupRequestModel> action)
+        {
+            _onRequestStart += action;
+        }
+        public void UnsubscribeOnRequestStart(Action<IPopupRequestModel> action)
+        {
+            _onRequestStart -= action;
+        }
+        public void RaiseOnRequestStart(IPopupRequestModel model)
+        {
+            if (_onRequestStart != null)
+            {
+                _onRequestStart(model);
+            }
+        }
+
+        public void SubscribeOnRequestFinish(Action<IPopupRequestModel> action)
+        {
+            _onRequestFinish += action;
+        }
+        public void UnsubscribeOnRequestFinish(Action<IPopupRequestModel> action)
+        {
+            _onRequestFinish -= action;
+        }
+        public void RaiseOnRequestFinish(IPopupRequestModel model)
+        {
+            if (_onRequestFinish != null)
+            {
+                _onRequestFinish(model);
+            }
+        }
+    }
+}

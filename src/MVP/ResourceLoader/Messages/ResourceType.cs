@@ -1,0 +1,10 @@
+namespace BridaFen.MVP.ResourceLoader.Messages
+{
+    public enum ResourceType
+    {
+        None,
+        Unknown,
+        Prefab,
+        Scene
+    }
+}

@@ -1,0 +1,24 @@
+// Engine stand-in: Input. Nothing is read from a device; Engine.PressKey (stand-in only) makes a key
+// count as pressed during the next frame.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32 }
+
+    public static class Input
+    {
+        static readonly HashSet<KeyCode> s_Pressed = new HashSet<KeyCode>();
+        static int s_PressedFrame = -1;
+
+        internal static void Press(KeyCode key)
+        {
+            if (s_PressedFrame != Time.frameCount + 1) s_Pressed.Clear();
+            s_PressedFrame = Time.frameCount + 1;
+            s_Pressed.Add(key);
+        }
+
+        public static bool GetKeyDown(KeyCode key) { return s_PressedFrame == Time.frameCount && s_Pressed.Contains(key); }
+        public static bool GetKey(KeyCode key) { return GetKeyDown(key); }
+    }
+}
