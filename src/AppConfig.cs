@@ -1,15 +1,10 @@
 using UnityEngine;
-using BridaFen.Common.Utility.AssetBundles;
-using BridaFen.Robocon.Defines;
 using BridaFen.Robocon.Domain.Networking.Responses;
 using BridaFen.UnityTraceLogger;
-using BridaFen.Audio;
 using BridaFen.Common;
 using BridaFen.Robocon.Domain.Model;
 using BridaFen.Robocon.App.Services;
 using System;
-using BridaFen.Network;
-using BridaFen.MiniJSON;
 
 
 /// <summary>

@@ -2,7 +2,6 @@ using BridaFen.Concurrency;
 using BridaFen.Robocon.Domain;
 using BridaFen.Robocon.Domain.Battle;
 using BridaFen.Robocon.Domain.Battle.ATB;
-using BridaFen.Robocon.Domain.Battle.ATB.ActorComponents;
 using BridaFen.Robocon.Domain.Battle.Skills;
 using BridaFen.Robocon.Presentation.Common;
 using System;

@@ -86,7 +86,7 @@ namespace BridaFen.DownloadModule {
                 // this seems to be a bug introduced in 5.1.2
                 yield return new WaitForEndOfFrame();
 
-                var cacheIndexFileRequest = new WWW(cacheIndexFileURL);
+                var cacheIndexFileRequest = new global::UnityEngine.WWW(cacheIndexFileURL);
                 // Stops waiting as soon as an error appears instead of waiting for isDone.
                 while (!cacheIndexFileRequest.isDone && cacheIndexFileRequest.error == null) {
                     yield return null;

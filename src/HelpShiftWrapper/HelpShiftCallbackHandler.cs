@@ -5,7 +5,6 @@ using LCD.Internal.Web;
 using UnityEngine;
 using Helpshift;
 using HSMiniJSON;
-using UnityEngine.Analytics;
 
 namespace BridaFen.HelpShiftWrapper
 {

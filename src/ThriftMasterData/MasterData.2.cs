@@ -8,10 +8,7 @@ using Thrift.Transport;
 using System.Linq;
 using BridaFen.Robocon.Domain.Model;
 using BridaFen.Common;
-using BridaFen.Robocon.Framework;
-using BridaFen.Robocon.Framework.JsonSchema;
-using BridaFen.Robocon.Domain.Model.Const;
-using Domain.ThriftData.Cutscene;
+using static BridaFen.Robocon.Domain.Model.Const;
 
 namespace ThriftMasterData
 {
@@ -324,6 +321,15 @@ namespace ThriftMasterData
         return null;
       }
       return RobotModule[productID];
+    }
+
+    public AIChip GetAIChip(int productID)
+    {
+      if (!AIChip.ContainsKey(productID))
+      {
+        return null;
+      }
+      return AIChip[productID];
     }
 
     public CoreModule GetCoreModule(int productID)
@@ -933,6 +939,78 @@ namespace ThriftMasterData
 
         return _xpBoostItems;
       }
+    }
+
+    /// <summary>
+    /// The AI chip filters switched on in the AI lists, by kind. A function is held once; one made
+    /// again from the same method and chip counts as the same function.
+    /// </summary>
+    private Dictionary<AIChip.AIChipFilterType, HashSet<Func<AIChip, bool>>> _aiFilterFunctions;
+
+    public void AddAIFilterFunction(AIChip.AIChipFilterType type, Func<AIChip, bool> filter)
+    {
+      if (_aiFilterFunctions == null)
+      {
+        _aiFilterFunctions = new Dictionary<AIChip.AIChipFilterType, HashSet<Func<AIChip, bool>>>();
+      }
+      if (!_aiFilterFunctions.ContainsKey(type))
+      {
+        _aiFilterFunctions.Add(type, new HashSet<Func<AIChip, bool>>());
+      }
+      _aiFilterFunctions[type].Add(filter);
+    }
+
+    public void RemoveAIFilterFunction(AIChip.AIChipFilterType type, Func<AIChip, bool> filter)
+    {
+      if (_aiFilterFunctions == null || !_aiFilterFunctions.ContainsKey(type))
+      {
+        return;
+      }
+      _aiFilterFunctions[type].Remove(filter);
+    }
+
+    public bool ContainsAIFilterFunction(AIChip.AIChipFilterType type, Func<AIChip, bool> filter)
+    {
+      if (_aiFilterFunctions == null || !_aiFilterFunctions.ContainsKey(type))
+      {
+        return false;
+      }
+      return _aiFilterFunctions[type].Contains(filter);
+    }
+
+    /// <summary>
+    /// One chip for each distinct range, primary target or defense rate, the first one found in
+    /// the AIChip table, to offer as filter choices. EFFECT has no samples and gives null.
+    /// </summary>
+    public List<AIChip> GetSamples(AIChip.AIChipFilterType type)
+    {
+      Func<AIChip, object> setting;
+      switch (type)
+      {
+        case ThriftMasterData.AIChip.AIChipFilterType.RANGE:
+          setting = chip => chip.Range;
+          break;
+        case ThriftMasterData.AIChip.AIChipFilterType.PRIMARY_TARGET:
+          setting = chip => chip.PrimaryTarget;
+          break;
+        case ThriftMasterData.AIChip.AIChipFilterType.DEFENSE_RATE:
+          setting = chip => chip.DefenseRate;
+          break;
+        default:
+          return null;
+      }
+
+      var seen = new HashSet<object>();
+      var samples = new List<AIChip>();
+      foreach (AIChip chip in AIChip.Values)
+      {
+        object value = setting(chip);
+        if (seen.Add(value))
+        {
+          samples.Add(chip);
+        }
+      }
+      return samples;
     }
 
     public int Version

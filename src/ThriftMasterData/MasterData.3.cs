@@ -891,5 +891,96 @@ namespace ThriftMasterData
         this._productGoTo = value;
       }
     }
+
+    /// <summary>
+    /// One flag for each field, in field id order: set by the property setters above and read by
+    /// Write. Nothing sets the version flag, since Version is always written.
+    /// </summary>
+    [Serializable]
+    public struct Isset {
+      public bool version;
+      public bool news;
+      public bool item;
+      public bool notification;
+      public bool keyValue;
+      public bool featureUnlocks;
+      public bool world;
+      public bool region;
+      public bool stage;
+      public bool wave;
+      public bool cutinText;
+      public bool reward;
+      public bool dailyBonusCampaign;
+      public bool dailyBonusReward;
+      public bool gachaBucket;
+      public bool playerData;
+      public bool skill;
+      public bool robot;
+      public bool robotModule;
+      public bool aIChip;
+      public bool loadingTips;
+      public bool banner;
+      public bool gacha;
+      public bool gachaOffer;
+      public bool gachaWeight;
+      public bool epRewards;
+      public bool leaderboardRewards;
+      public bool @event;
+      public bool eventDetail;
+      public bool achievement;
+      public bool playerLevel;
+      public bool robotLevel;
+      public bool skillLevel;
+      public bool coreModule;
+      public bool coreModuleAssignment;
+      public bool timeCost;
+      public bool storeBanner;
+      public bool store;
+      public bool storeBucket;
+      public bool storeBucketItem;
+      public bool waveEnemy;
+      public bool vIPLevel;
+      public bool cutinCharacter;
+      public bool emotion;
+      public bool faction;
+      public bool stageSecretStore;
+      public bool costPattern;
+      public bool coreVersion;
+      public bool robotGrade;
+      public bool coreSubmodule;
+      public bool manufacturer;
+      public bool robotClass;
+      public bool aSCStoreItem;
+      public bool aIChipModule;
+      public bool cashStoreItem;
+      public bool aSC;
+      public bool skillEffect;
+      public bool freeCampaignEnergy;
+      public bool arenaLeague;
+      public bool arenaMatchmaking;
+      public bool arenaBattleRewards;
+      public bool tutorialStep;
+      public bool tutorialCondition;
+      public bool tutorialAction;
+      public bool tutorialSequence;
+      public bool battlefield;
+      public bool environment;
+      public bool dailyMode;
+      public bool deckLimit;
+      public bool survivalRegion;
+      public bool survivalStage;
+      public bool pilot;
+      public bool pilotModule;
+      public bool organization;
+      public bool race;
+      public bool comboBoost;
+      public bool affinity;
+      public bool pilotGrade;
+      public bool robotSkill;
+      public bool pilotSkill;
+      public bool gridPattern;
+      public bool strategy;
+      public bool productGoTo;
+    }
   }
 }

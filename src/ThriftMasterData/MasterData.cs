@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Collections;
-using Account;
 using BridaFen.Common;
 using BridaFen.Robocon.Domain.Model;
 using UnityEngine;
-using Fate = Account.Fate;
 using Thrift;
 using Thrift.Protocol;
 using Thrift.Transport;
@@ -56,16 +54,13 @@ namespace ThriftMasterData
     Dictionary<string, List<TutorialCondition>> _tutorialConditionsByGroup;
 
     List<Item> _xpBoostItems;
-    public int Version { get; set; }
 
     private Dictionary<int, News> _news;
     private Dictionary<int, Item> _item;
-    public Dictionary<int, Item> Item{ get; set; }
 
     private Dictionary<int, Notification> _notification;
     private Dictionary<string, KeyValue> _keyValue;
     private List<FeatureUnlocks> _featureUnlocks;
-    public List<FeatureUnlocks> FeatureUnlocks{ get; set; }
 
     private Dictionary<int, World> _world;
     private Dictionary<int, Region> _region;
@@ -74,13 +69,10 @@ namespace ThriftMasterData
     private Dictionary<long, WaveEnemy> _waveEnemy;
 
     private Dictionary<int, CutinText> _cutinText;
-    public Dictionary<int, CutinText> CutinText{ get; set; }
 
     private List<Reward> _reward;
     private List<DailyBonusCampaign> _dailyBonusCampaign;
-    public List<DailyBonusCampaign> DailyBonusCampaign{ get; set; }
     private List<DailyBonusReward> _dailyBonusReward;
-    public List<DailyBonusReward> DailyBonusReward{ get; set; }
     private Dictionary<int, PlayerData> _playerData;
 
     private Dictionary<int, Skill> _skill;
@@ -92,40 +84,32 @@ namespace ThriftMasterData
     private Dictionary<int, LoadingTips> _loadingTips;
 
     private List<Banner> _banner;
-    public List<Banner> Banner{ get; set; }
 
     private Dictionary<int, Gacha> _gacha;
-    public Dictionary<int, Gacha> Gacha{ get; set; }
 
     private List<GachaOffer> _gachaOffer;
     private List<GachaBucket> _gachaBucket;
     private Dictionary<int, GachaWeight> _gachaWeight;
 
     private Dictionary<int, EpRewards> _epRewards;
-    public Dictionary<int, EpRewards> EpRewards{ get; set; }
 
     private Dictionary<int, LeaderboardRewards> _leaderboardRewards;
-    public Dictionary<int, LeaderboardRewards> LeaderboardRewards{ get; set; }
 
     private Dictionary<int, Event> _event;
-    public Dictionary<int, Event> Event{ get; set; }
 
     private Dictionary<int, EventDetail> _eventDetail;
 
     private List<Achievement> _achievement;
 
     private List<PlayerLevel> _playerLevel;
-    public List<PlayerLevel> PlayerLevel{ get; set; }
 
     private List<RobotLevel> _robotLevel;
     private List<SkillLevel> _skillLevel;
     private Dictionary<int, CoreModule> _coreModule;
     private List<CoreModuleAssignment> _coreModuleAssignment;
-    public List<CoreModuleAssignment> CoreModuleAssignment{ get; set; }
 
     private List<TimeCost> _timeCost;
     private Dictionary<int, StoreBanner> _storeBanner;
-    public Dictionary<int, StoreBanner> StoreBanner{ get; set; }
 
     private Dictionary<int, Store> _store;
 
@@ -139,7 +123,6 @@ namespace ThriftMasterData
     private Dictionary<int, StageSecretStore> _stageSecretStore;
 
     private List<CostPattern> _costPattern;
-    public List<CostPattern> CostPattern{ get; set; }
 
     private Dictionary<int, CoreVersion> _coreVersion;
     private Dictionary<int, RobotGrade> _robotGrade;
@@ -153,11 +136,9 @@ namespace ThriftMasterData
     private Dictionary<int, SkillEffect> _skillEffect;
     private Dictionary<int, FreeCampaignEnergy> _freeCampaignEnergy;
     private Dictionary<int, ArenaLeague> _arenaLeague;
-    public Dictionary<int, ArenaLeague> ArenaLeague{ get; set; }
 
     private List<ArenaMatchmaking> _arenaMatchmaking;
     private List<ArenaBattleRewards> _arenaBattleRewards;
-    public List<ArenaBattleRewards> ArenaBattleRewards{ get; set; }
 
     private Dictionary<int, TutorialStep> _tutorialStep;
     private List<TutorialCondition> _tutorialCondition;
@@ -170,7 +151,6 @@ namespace ThriftMasterData
     private Dictionary<int, DeckLimit> _deckLimit;
 
     private Dictionary<int, SurvivalRegion> _survivalRegion;
-    public Dictionary<int, SurvivalRegion> SurvivalRegion{ get; set; }
 
     private Dictionary<int, SurvivalStage> _survivalStage;
 

@@ -145,7 +145,7 @@ namespace BridaFen.DownloadModule.WWW
         /// <returns>The prepared <see cref="BridaFen.DownloadModule.WWW.Internal.DownloadRequest"/></returns>
         /// <param name="url">The URL of the content to download</param>
         /// <param name="checksum">The checksum of the content</param>
-        /// <param name="salience">The salience of the download request (zero is max priority)</param>
+        /// <param name="salience">The salience of the download request (the higher, the sooner it starts)</param>
         public IDownloadRequest
         CreateRequest ( string url, Checksum checksum, uint salience = 0, DownloadRequestType type = DownloadRequestType.Undefined )
         {

@@ -14,12 +14,11 @@ namespace BridaFen.ErrorReporter.Repositories
         public void Init(string appID, string clientVersion, string buildShortHash="", string buildDate="")
         {
             CrittercismAndroid.Init(appID);
-            // Init sets _inited only at the end, and SetValue checks it, so these three values are
-            // dropped.
+            // _inited is set before the values, since SetValue drops anything sent before Init.
+            _inited = true;
             SetValue("appVersion", clientVersion);
             SetValue("buildHash", buildShortHash);
             SetValue("buildDate", buildDate);
-            _inited = true;
         }
 
         public bool DidCrashOnLastLoad()
@@ -29,10 +28,7 @@ namespace BridaFen.ErrorReporter.Repositories
                 return false;
             }
 
-            // The SDK result is discarded, and the method always returns false.
-            CrittercismAndroid.DidCrashOnLastLoad();
-
-            return false;
+            return CrittercismAndroid.DidCrashOnLastLoad();
         }
 
         public void SetUserName(string username)

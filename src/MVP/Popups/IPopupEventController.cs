@@ -1,4 +1,5 @@
 using System;
+using BridaFen.MVP.Popups.Base;
 using BridaFen.MVP.Popups.Messages;
 
 namespace BridaFen.MVP.Popups
@@ -9,5 +10,7 @@ namespace BridaFen.MVP.Popups
         void UnsubscribeOnRequestStart(Action<IPopupRequestModel> action);
         void SubscribeOnRequestFinish(Action<IPopupRequestModel> action);
         void UnsubscribeOnRequestFinish(Action<IPopupRequestModel> action);
+        void SubscribeOnPush(Action<IPopupController> action);
+        void UnsubscribeOnPush(Action<IPopupController> action);
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using BridaFen.MVP.Popups.Base;
 using BridaFen.MVP.Popups.Messages;
 
 namespace BridaFen.MVP.Popups
@@ -11,6 +12,7 @@ namespace BridaFen.MVP.Popups
     {
         event Action<IPopupRequestModel> _onRequestStart;
         event Action<IPopupRequestModel> _onRequestFinish;
+        event Action<IPopupController> _onPush;
 
         public void SubscribeOnRequestStart(Action<IPopupRequestModel> action)
         {
@@ -41,6 +43,22 @@ namespace BridaFen.MVP.Popups
             if (_onRequestFinish != null)
             {
                 _onRequestFinish(model);
+            }
+        }
+
+        public void SubscribeOnPush(Action<IPopupController> action)
+        {
+            _onPush += action;
+        }
+        public void UnsubscribeOnPush(Action<IPopupController> action)
+        {
+            _onPush -= action;
+        }
+        public void RaiseOnPushed(IPopupController pushed)
+        {
+            if (_onPush != null)
+            {
+                _onPush(pushed);
             }
         }
     }

@@ -363,6 +363,7 @@ namespace BridaFen.MVP.Popups
                 yield return null;
             }
             _model.Push(pair);
+            _events.RaiseOnPushed(controller);
             response.Update(PopupResponseState.Ready);
             _events.RaiseOnRequestFinish(pair.Request);
         }

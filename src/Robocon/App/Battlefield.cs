@@ -1,14 +1,12 @@
 using BridaFen.Robocon.Domain.Battle;
 using System;
 using UnityEngine;
-using UnityEngine.Assertions;
 using BridaFen.ABLib;
 using Object = UnityEngine.Object;
 using BridaFen.MVP;
 using BridaFen.Common.Singleton;
 using BridaFen.Robocon.App.AssetBundles;
 using BridaFen.Robocon.App.Common;
-using BridaFen.Robocon.Domain.Settings;
 
 namespace BridaFen.Robocon.App
 {

@@ -2,16 +2,12 @@ using System;
 using System.Resources;
 using System.Runtime;
 using BridaFen.EvreRix;
-using BridaFen.Perga.Runtime.API;
-using LCDNet.Defines;
 using BridaFen.Supernova.Client;
 using BridaFen.Robocon.Domain.Model;
-using BridaFen.Robocon.Domain.Networking.Messages;
-using LCDSDK.Values;
-using LCD.Service;
 using BridaFen.Robocon.Domain.Networking.Requests;
 using BridaFen.Robocon.Domain.Networking.Responses;
 using BridaFen.Common.Singleton;
+using BridaFen.Robocon.App.Services;
 namespace BridaFen.Robocon.Services{
 	/// <summary>
 	/// Each public call adds its callbacks to the shared one-shot events, so overlapping requests
@@ -35,7 +31,7 @@ namespace BridaFen.Robocon.Services{
 			request.RobotFamilyId = robotFamilyId;
 			this.onSuccess += onSuccess;
 			this.onError += onError;
-			SupernovaService.instance.SupernovaPostRequest<SupernovaResponseData<SyncResponse>>(request.path, request, OnEquipSuccess, OnError);
+			_supernovaService.SupernovaPostRequest<SupernovaResponseData<SyncResponse>>(request.path, request, OnEquipSuccess, OnError);
 		}
 		
 		public void Unequip(int robotFamilyId, System.Action onSuccess = null, System.Action<int, string> onError = null)
@@ -44,7 +40,7 @@ namespace BridaFen.Robocon.Services{
 			request.RobotFamilyId = robotFamilyId;
 			this.onSuccess += onSuccess;
 			this.onError += onError;
-			SupernovaService.instance.SupernovaPostRequest<SupernovaResponseData<SyncResponse>>(request.path, request, OnSuccess, OnError);
+			_supernovaService.SupernovaPostRequest<SupernovaResponseData<SyncResponse>>(request.path, request, OnSuccess, OnError);
 		}
 
 		public void Swap(int robotAFamilyId, int robotBFamilyId, System.Action onSuccess = null, System.Action<int, string> onError = null)
@@ -54,7 +50,7 @@ namespace BridaFen.Robocon.Services{
 			request.RobotBFamilyId = robotBFamilyId;
 			this.onSuccess += onSuccess;
 			this.onError += onError;
-			SupernovaService.instance.SupernovaPostRequest<SupernovaResponseData<SyncResponse>>(request.path, request, OnSuccess, OnError);
+			_supernovaService.SupernovaPostRequest<SupernovaResponseData<SyncResponse>>(request.path, request, OnSuccess, OnError);
 		}
 		
 		public void CraftStart(int slot, int aiId, System.Action onSuccess = null, System.Action<int, string> onError = null)
@@ -64,7 +60,7 @@ namespace BridaFen.Robocon.Services{
 			request.Slot = slot;
 			this.onSuccess += onSuccess;
 			this.onError += onError;
-			SupernovaService.instance.SupernovaPostRequest<SupernovaResponseData<SyncResponse>>(request.path, request, OnSuccess, OnError);
+			_supernovaService.SupernovaPostRequest<SupernovaResponseData<SyncResponse>>(request.path, request, OnSuccess, OnError);
 		}
 		
 		public void CraftFinish(int slot, System.Action onSuccess = null, System.Action<int, string> onError = null)
@@ -73,7 +69,7 @@ namespace BridaFen.Robocon.Services{
 			request.Slot = slot;
 			this.onSuccess += onSuccess;
 			this.onError += onError;
-			SupernovaService.instance.SupernovaPostRequest<SupernovaResponseData<SyncResponse>>(request.path, request, OnSuccess, OnError);
+			_supernovaService.SupernovaPostRequest<SupernovaResponseData<SyncResponse>>(request.path, request, OnSuccess, OnError);
 		}
 		
 		public void CraftClaim(int slot, System.Action onSuccess = null, System.Action<int, string> onError = null)
@@ -82,10 +78,10 @@ namespace BridaFen.Robocon.Services{
 			request.Slot = slot;
 			this.onSuccess += onSuccess;
 			this.onError += onError;
-			SupernovaService.instance.SupernovaPostRequest<SupernovaResponseData<SyncResponse>>(request.path, request, OnSuccess, OnError);
+			_supernovaService.SupernovaPostRequest<SupernovaResponseData<SyncResponse>>(request.path, request, OnSuccess, OnError);
 		}
 
-		private void OnEquipSuccess(TypedRestResponse<SupernovaResponseData<SyncResponse>> res)
+		private void OnEquipSuccess(SupernovaResponseData<SyncResponse> res)
 		{
 			// Persistent AI listeners run before the one-shot callbacks, and they get the id of
 			// the most recent Equip call.

@@ -498,7 +498,7 @@ namespace BridaFen.Supernova.Client {
             // is patchable. Names match case-sensitively.
             var properties = model.GetType().GetProperties(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
             foreach (var propertyInfo in properties) {
-                var attr = JsonTypeReflector.GetAttribute<JsonPropertyAttribute>(propertyInfo);
+                var attr = propertyInfo.GetCustomAttribute<JsonPropertyAttribute>();
                 if (attr != null && attr.PropertyName == jsonName) {
                     return propertyInfo;
                 }

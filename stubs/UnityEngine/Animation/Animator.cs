@@ -19,6 +19,33 @@ namespace UnityEngine
         public void SetInteger(string name, int value) { m_Ints[name] = value; }
         public bool GetBool(string name) { bool v; return m_Bools.TryGetValue(name, out v) && v; }
         public void SetBool(string name, bool value) { m_Bools[name] = value; }
+        internal HashSet<string> m_Triggers = new HashSet<string>();
+        public void SetTrigger(string name) { m_Triggers.Add(name); }
+        public void ResetTrigger(string name) { m_Triggers.Remove(name); }
+        /// <summary>Whether the trigger is set and not yet reset (stand-in only: no state machine consumes it).</summary>
+        public bool IsTriggerSet(string name) { return m_Triggers.Contains(name); }
+
+        /// <summary>The parameters the stand-in has seen set.</summary>
+        public AnimatorControllerParameter[] parameters
+        {
+            get
+            {
+                var list = new List<AnimatorControllerParameter>();
+                foreach (var n in m_Floats.Keys) list.Add(new AnimatorControllerParameter { name = n, type = AnimatorControllerParameterType.Float });
+                foreach (var n in m_Ints.Keys) list.Add(new AnimatorControllerParameter { name = n, type = AnimatorControllerParameterType.Int });
+                foreach (var n in m_Bools.Keys) list.Add(new AnimatorControllerParameter { name = n, type = AnimatorControllerParameterType.Bool });
+                foreach (var n in m_Triggers) list.Add(new AnimatorControllerParameter { name = n, type = AnimatorControllerParameterType.Trigger });
+                return list.ToArray();
+            }
+        }
+
+        /// <summary>The state machine behaviours of the controller (none unless the start gives them).</summary>
+        public T[] GetBehaviours<T>() where T : StateMachineBehaviour
+        {
+            var found = new List<T>();
+            if (m_Controller != null) foreach (var b in m_Controller.behaviours) if (b is T) found.Add((T)b);
+            return found.ToArray();
+        }
 
         /// <summary>Records the state as the layer's current one ("Layer.State" or a bare name; layer -1 is 0).
         /// With no time given, a state already playing keeps its time and another starts at 0.</summary>

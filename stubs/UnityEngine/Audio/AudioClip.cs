@@ -3,5 +3,6 @@ namespace UnityEngine
 {
     public sealed class AudioClip : Object
     {
+        public float length;
     }
 }

@@ -3,6 +3,8 @@ namespace UnityEngine
 {
     public sealed class AudioSource : Behaviour
     {
+        public UnityEngine.Audio.AudioMixerGroup outputAudioMixerGroup;
+
         internal AudioClip m_Clip;
         internal bool m_Playing;
 
@@ -21,6 +23,19 @@ namespace UnityEngine
             m_Playing = true;
         }
 
-        public void Stop() { m_Playing = false; }
+        public void Stop() { m_Playing = false; m_Paused = false; }
+
+        internal bool m_Paused;
+        public float volume = 1f;
+        public float time;
+
+        public void Pause() { if (m_Playing) { m_Playing = false; m_Paused = true; } }
+        public void UnPause() { if (m_Paused) { m_Paused = false; m_Playing = true; } }
+        public void PlayDelayed(float delay) { Play(); }
+
+        /// <summary>A one-shot does not change the clip or isPlaying; the last one is kept as state.</summary>
+        public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
+        public void PlayOneShot(AudioClip clip, float volumeScale) { lastOneShot = clip; }
+        public AudioClip lastOneShot { get; private set; }
     }
 }

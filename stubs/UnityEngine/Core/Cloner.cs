@@ -60,8 +60,7 @@ namespace UnityEngine
             pairs.Add(new KeyValuePair<Component, Component>(source, t));
             foreach (var c in src.m_Components.Where(c => !(c is Transform)))
             {
-                var copy = (Component)Activator.CreateInstance(c.GetType(), true);
-                copy.m_GameObject = go;
+                var copy = Component.Create(c.GetType(), go);
                 go.m_Components.Add(copy);
                 map[c] = copy;
                 pairs.Add(new KeyValuePair<Component, Component>(c, copy));

@@ -12,6 +12,18 @@ namespace UnityEngine
 
         internal override bool IsAlive { get { return !m_Destroyed && m_GameObject != null; } }
 
+        /// <summary>As in Unity, the component is bound to its object before its constructor (and field
+        /// initializers) run, so a constructor may use gameObject.</summary>
+        internal static Component Create(Type type, GameObject owner)
+        {
+            var component = (Component)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(type);
+            component.m_GameObject = owner;
+            var ctor = type.GetConstructor(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+            try { ctor.Invoke(component, null); }
+            catch (System.Reflection.TargetInvocationException e) { throw e.InnerException; }
+            return component;
+        }
+
         public GameObject gameObject { get { return m_GameObject; } }
         public Transform transform { get { return m_GameObject != null ? m_GameObject.transform : null; } }
         public override string name { get { return m_GameObject != null ? m_GameObject.name : base.name; } set { if (m_GameObject != null) m_GameObject.name = value; else base.name = value; } }

@@ -107,8 +107,7 @@ namespace UnityEngine
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (var needed in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
                     if (needed != null && GetComponent(needed) == null) AddComponent(needed);
-            var component = (Component)Activator.CreateInstance(componentType, true);
-            component.m_GameObject = this;
+            var component = Component.Create(componentType, this);
             m_Components.Add(component);
             SerializedFields.ApplyDefaults(component);
             Engine.ComponentAdded(component);

@@ -6,6 +6,15 @@ namespace UnityEngine
 {
     public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32 }
 
+    public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
+
+    public struct Touch
+    {
+        public int fingerId;
+        public Vector2 position;
+        public TouchPhase phase;
+    }
+
     public static class Input
     {
         static readonly HashSet<KeyCode> s_Pressed = new HashSet<KeyCode>();
@@ -17,6 +26,13 @@ namespace UnityEngine
             s_PressedFrame = Time.frameCount + 1;
             s_Pressed.Add(key);
         }
+
+        public static bool multiTouchEnabled { get; set; } = true;
+
+        /// <summary>No touch screen: no touches and the mouse rests at the origin, never pressed.</summary>
+        public static Touch[] touches { get { return new Touch[0]; } }
+        public static Vector3 mousePosition { get { return Vector3.zero; } }
+        public static bool GetMouseButtonDown(int button) { return false; }
 
         public static bool GetKeyDown(KeyCode key) { return s_PressedFrame == Time.frameCount && s_Pressed.Contains(key); }
         public static bool GetKey(KeyCode key) { return GetKeyDown(key); }

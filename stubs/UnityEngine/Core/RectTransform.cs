@@ -50,6 +50,21 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>The corners of the rectangle in world space: bottom left, top left, top right, bottom right.</summary>
+        public void GetWorldCorners(Vector3[] fourCornersArray)
+        {
+            var parentSize = Vector2.zero;
+            var p = parent as RectTransform;
+            if (p != null) { var o = p.offsetMax - p.offsetMin; parentSize = new Vector2(Mathf.Abs(o.x), Mathf.Abs(o.y)); }
+            float w = (m_AnchorMax.x - m_AnchorMin.x) * parentSize.x + m_SizeDelta.x;
+            float h = (m_AnchorMax.y - m_AnchorMin.y) * parentSize.y + m_SizeDelta.y;
+            float x0 = -m_Pivot.x * w, y0 = -m_Pivot.y * h;
+            fourCornersArray[0] = TransformPoint(new Vector3(x0, y0, 0));
+            fourCornersArray[1] = TransformPoint(new Vector3(x0, y0 + h, 0));
+            fourCornersArray[2] = TransformPoint(new Vector3(x0 + w, y0 + h, 0));
+            fourCornersArray[3] = TransformPoint(new Vector3(x0 + w, y0, 0));
+        }
+
         static Vector2 Mul(Vector2 a, Vector2 b) { return new Vector2(a.x * b.x, a.y * b.y); }
     }
 }

@@ -31,6 +31,10 @@ namespace UnityEngine
         public void SetVector(string name, Vector4 value) { m_Vectors[name] = value; }
         public Vector4 GetVector(string name) { Vector4 v; return m_Vectors.TryGetValue(name, out v) ? v : new Vector4(0f, 0f, 0f, 0f); }
         public void SetFloat(string name, float value) { m_Floats[name] = value; }
+
+        public void SetInt(string name, int value) { SetFloat(name, value); }
+        public int GetInt(string name) { return (int)GetFloat(name); }
+        public bool SetPass(int pass) { return true; }
         public float GetFloat(string name) { float f; return m_Floats.TryGetValue(name, out f) ? f : 0f; }
         public void SetTexture(string name, Texture value) { m_Textures[name] = value; }
         public Texture GetTexture(string name) { Texture t; return m_Textures.TryGetValue(name, out t) ? t : null; }

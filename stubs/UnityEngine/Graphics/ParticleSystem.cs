@@ -17,6 +17,14 @@ namespace UnityEngine
             else m_Playing = true;
         }
 
+        public void Pause() { Pause(true); }
+
+        public void Pause(bool withChildren)
+        {
+            if (withChildren) foreach (var ps in GetComponentsInChildren<ParticleSystem>()) ps.m_Playing = false;
+            else m_Playing = false;
+        }
+
         public void Stop() { Stop(true); }
 
         public void Stop(bool withChildren)

@@ -8,6 +8,9 @@ namespace UnityEngine
         internal Material[] m_Materials = new Material[0];
 
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
+
+        /// <summary>No mesh is held: the bounds are a point at the object's position.</summary>
+        public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
         public int lightmapIndex { get { return m_LightmapIndex; } set { m_LightmapIndex = value; } }
 
         public Material sharedMaterial

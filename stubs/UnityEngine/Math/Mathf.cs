@@ -11,6 +11,8 @@ namespace UnityEngine
         public const float Rad2Deg = 1f / Deg2Rad;
         public static readonly float Epsilon = float.Epsilon;
 
+        public static float Tan(float f) { return (float)Math.Tan(f); }
+
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 
         public static float Abs(float f) { return Math.Abs(f); }

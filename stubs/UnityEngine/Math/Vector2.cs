@@ -21,6 +21,14 @@ namespace UnityEngine
         public static Vector2 zero { get { return new Vector2(0f, 0f); } }
 
         public float sqrMagnitude { get { return x * x + y * y; } }
+        public float magnitude { get { return (float)System.Math.Sqrt(x * x + y * y); } }
+
+        /// <summary>Scales to length 1; a vector too small to normalize becomes zero, as in Unity.</summary>
+        public void Normalize()
+        {
+            float m = magnitude;
+            if (m > 1E-05f) { x /= m; y /= m; } else { x = 0f; y = 0f; }
+        }
 
         public static float SqrMagnitude(Vector2 a) { return a.x * a.x + a.y * a.y; }
 

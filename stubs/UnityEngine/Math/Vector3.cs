@@ -62,6 +62,8 @@ namespace UnityEngine
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
         public Vector3 normalized { get { return Normalize(this); } }
 
+        public void Normalize() { this = Normalize(this); }
+
         public static Vector3 Normalize(Vector3 value)
         {
             float mag = value.magnitude;

@@ -7,6 +7,7 @@ namespace UnityEngine
     {
         public RenderMode renderMode;
         public Camera worldCamera;
+        public float scaleFactor = 1f;
 
         static Material s_DefaultMaterial;
 

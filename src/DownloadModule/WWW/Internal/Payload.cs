@@ -5,7 +5,7 @@ namespace BridaFen.DownloadModule.WWW.Internal
     /// <summary>
     /// Reads the WWW lazily; it is valid only until the request disposes that WWW after completion.
     /// </summary>
-    public class Payload : IPayload
+    public class Payload : IPayload, IRawPayload, ITextPayload, ITexturePayload, IAssetBundlePayload
     {
         readonly global::UnityEngine.WWW _request;
 

@@ -35,6 +35,23 @@ namespace BridaFen.MVP.Popups.Base
         }
 
         public virtual bool ExpectData { get { return false; } }
+
+        public virtual GameObject Root { get { return gameObject; } }
+
+        /// <summary>
+        /// The prefab's name, without the folders of its Resources path; empty before a request.
+        /// </summary>
+        public string PopupName
+        {
+            get
+            {
+                if (_requestModel == null || _requestModel.PopupName == null)
+                {
+                    return string.Empty;
+                }
+                return _requestModel.PopupName.Substring(_requestModel.PopupName.LastIndexOf('/') + 1);
+            }
+        }
     }
 
     /// <summary>

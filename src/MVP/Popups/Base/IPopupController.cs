@@ -1,3 +1,4 @@
+using UnityEngine;
 using BridaFen.MVP.Popups.Messages;
 
 namespace BridaFen.MVP.Popups.Base
@@ -13,5 +14,7 @@ namespace BridaFen.MVP.Popups.Base
         void SetRequestModel(IPopupRequestModel model);
 
         bool ExpectData { get; }
+        string PopupName { get; }
+        GameObject Root { get; }
     }
 }

@@ -40,5 +40,21 @@ namespace BridaFen.MVP.Popups.Messages
         public PopupResponseState CurrentState { get { return _currentState; } }
         public string Error { get { return _error; } }
         public IPopupController Controller { get { return _controller; } }
+        /// <summary>
+        /// Any error text marks the response finished, whatever the state; otherwise only Ready
+        /// does.
+        /// </summary>
+        public bool isFinish
+        {
+            get
+            {
+                if (!string.IsNullOrEmpty(_error))
+                {
+                    return true;
+                }
+
+                return _currentState == PopupResponseState.Ready;
+            }
+        }
     }
 }

@@ -144,6 +144,15 @@ namespace BridaFen.Robocon.App.AssetBundles
 			return new AssetDescriptor("character~" + character.Id, emotion.Emotion_.ToLower() + "_ab");
 		}
 
+		/// <summary>
+		/// A chip with no icon name is keyed by its id plus "_ab", as its icon view names it.
+		/// </summary>
+		public static AssetDescriptor GetAssetForAIChipIcon(AIChip aiChip)
+		{
+			string icon = aiChip.Icon ?? aiChip.Id + "_ab";
+			return new AssetDescriptor(string.Format("aichip~{0}", icon), icon);
+		}
+
 		public static AssetDescriptor GetAssetForCoreModule(CoreModule module)
 		{
 			return new AssetDescriptor(string.Format("coremodule~{0}", module.Icon), module.Icon);

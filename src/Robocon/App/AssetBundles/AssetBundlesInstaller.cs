@@ -1,6 +1,5 @@
 using System;
 using BridaFen.Common.Singleton;
-using ThriftData;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
 using UnityEngine.Serialization;

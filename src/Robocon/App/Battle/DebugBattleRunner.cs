@@ -15,13 +15,13 @@ namespace BridaFen.Robocon.App.Battle
 {
 	/// <summary>
 	/// Editor-driven test runner: fills robots and pilots whose load info asks for it every frame,
-	/// and starts a battle once charts are ready and runNow is set.
+	/// and starts a battle once master data is ready and runNow is set.
 	/// </summary>
 	public class DebugBattleRunner : MonoBehaviour
 	{
 		public DebugBattle battle;
 		/// <summary>
-		/// Static so it is shared by all runners; false until the Charts startup stage reports
+		/// Static so it is shared by all runners; false until the MasterData startup stage reports
 		/// ready, and Update does nothing before then.
 		/// </summary>
 		public static bool ready;
@@ -94,17 +94,17 @@ namespace BridaFen.Robocon.App.Battle
 			ready = false;
 			// Ready flag, server choice and login are each queued on their own startup stage, so
 			// their order follows the startup service, not this method.
-			StartupService.instance.WhenReady(StartupState.Charts, ()=>
+			StartupService.instance.WhenReady(StartupState.MasterData, ()=>
 			{
 				ready = true;
 			});
-			StartupService.instance.WhenReady(StartupState.InstanceId, () =>
+			StartupService.instance.WhenReady(StartupState.LCD | StartupState.URLConfig, () =>
 			{
 				var urlConfig = UrlConfigService.instance;
 				AppConfig.InitializeServerEnvironment(urlConfig.ConfigForEnvironment("Development").url);
 				StartupService.instance.ServerSelected();
 			});
-			StartupService.instance.WhenReady(StartupState.UserLoaded, () =>
+			StartupService.instance.WhenReady(StartupState.PreLogin, () =>
 			{
 				if (!StartupService.instance.LoginService.HasActiveUser)
 				{

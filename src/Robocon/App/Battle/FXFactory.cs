@@ -273,7 +273,7 @@ namespace BridaFen.Robocon.App.Battle
                 }
 
                 // The effect returns its own instance to the pool when it completes.
-                vfx.Setup(model, position, rotation, target, this._worldCamera, this._uiCamera, vfxEntry.is2D, onComplete: () => pool.Return(fullName, instance));
+                vfx.Setup(model, position, rotation, target, this._worldCamera, this._uiCamera, vfxEntry.is2D, destroyAction: () => pool.Return(fullName, instance));
 
                 return vfx;
             }
@@ -317,7 +317,7 @@ namespace BridaFen.Robocon.App.Battle
                 // must have run first.
                 var mixerGroup = this._audioManager.RemapChannel(sfxEntry.channel);
 
-                sfx.Setup(mixerGroup, model, position, target, onComplete: () => this._sfxPool.Return(fullName, instance));
+                sfx.Setup(mixerGroup, model, position, target, destroyAction: () => this._sfxPool.Return(fullName, instance));
 
                 return sfx;
             }
@@ -354,7 +354,7 @@ namespace BridaFen.Robocon.App.Battle
 
             // Unlike VFX and SFX, a throw from Setup here is not caught and the instance stays
             // taken.
-            cameraFX.Setup(model, target, this._worldCamera, onComplete: () => this._cameraFXPool.Return(fullName, instance));
+            cameraFX.Setup(model, target, this._worldCamera, destroyAction: () => this._cameraFXPool.Return(fullName, instance));
 
             return cameraFX;
         }

@@ -2,7 +2,6 @@ using BridaFen.Common;
 using BridaFen.Common.Singleton;
 using BridaFen.MVP.Scenes;
 using BridaFen.MVP.Scenes.Messages;
-using Debug = UnityTraceLogger;
 using BridaFen.Robocon.Domain.Model;
 using BridaFen.Robocon.Presentation.Common;
 using BridaFen.Robocon.Presentation.StoryMode;

@@ -13,7 +13,6 @@ using UnityEngine;
 using UnityEngine.Rendering;
 using UnityEngine.UI;
 
-using Debug = UnityTraceLogger;
 
 namespace BridaFen.Robocon.App.PopupControllers
 {

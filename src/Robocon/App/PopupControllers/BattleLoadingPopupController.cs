@@ -12,19 +12,7 @@ using BridaFen.Robocon.App.Battle;
 using BridaFen.Robocon.Domain.Battle;
 using BridaFen.Robocon.Domain.Battle.ATB;
 using BridaFen.Robocon.Domain.Battle.Skills;
-using BridaFen.Robocon.Domain.Common;
 using BridaFen.Robocon.Domain.Stats;
-using BridaFen.Robocon.Model.Entity;
-using BridaFen.Robocon.Presentation.Battle.Cell;
-using BridaFen.Robocon.Presentation.Battle.Robot;
-using BridaFen.Robocon.Presentation.Events;
-using BridaFen.Robocon.Presentation.Rendering;
-using BridaFen.Robocon.Presentation.Robocon.UI.Card;
-using BridaFen.Robocon.Presentation.UGUI.UI.Robot.Gauge;
-using BridaFen.Robocon.Presentation.UGUI.UI.Robot.Input;
-using BridaFen.Robocon.Presentation.UGUI.UI.Robot.Render;
-using BridaFen.Robocon.Presentation.UGUI.UI.Robot.Render.BattleEffectRender;
-using BridaFen.Robocon.Presentation.UGUI.UI.Robot.Render.ProjectileEffectRender;
 using ThriftMasterData;
 using UnityEngine;
 using UnityEngine.UI;
@@ -455,7 +443,7 @@ namespace BridaFen.Robocon.App.PopupControllers
 			{
 				foreach (Exception error in errors)
 				{
-					DebugLog.Error(error);
+					Debug.LogError(error);
 				}
 			}
 
@@ -640,7 +628,7 @@ namespace BridaFen.Robocon.App.PopupControllers
 			// proceed.
 			if (error != null)
 			{
-				DebugLog.Error(error);
+				Debug.LogError(error);
 			}
 
 			if (callback != null)

@@ -1,3 +1,4 @@
+using BridaFen.Common;
 using BridaFen.MVP.Common;
 using BridaFen.MVP.Popups.Base;
 using BridaFen.Robocon.Presentation.Common;

@@ -5,7 +5,6 @@ using BridaFen.MVP.Popups;
 using BridaFen.MVP.Popups.Base;
 using BridaFen.MVP.Popups.Messages;
 using BridaFen.Robocon.App.Services;
-using BridaFen.Robocon.Domain.Extensions;
 using BridaFen.Robocon.Domain.Model;
 using BridaFen.Robocon.Presentation.Common;
 using BridaFen.Robocon.Presentation.Scripts.Popups.MessagePopup;
@@ -44,7 +43,7 @@ namespace BridaFen.Robocon.App.PopupControllers
             if (result > maxEnergy)
             {
                 // give warning that they cannot charge above their vip max energy level
-                MessagePopupRequestData messageData = new MessagePopupRequestData(MessagePopup.MessageType.Warning);
+                MessagePopupRequestData messageData = new MessagePopupRequestData(MessageType.Warning);
                 messageData.Message = string.Format("You cannot charge campaign energy above {0}.", maxEnergy);
                 PopupSystemController psc = SingletonUnit<PopupSystemController>.instance;
                 psc.Push(new PopupRequestModel<MessagePopupRequestData>("Popups/MessagePopup", messageData));
@@ -60,7 +59,7 @@ namespace BridaFen.Robocon.App.PopupControllers
                 }
                 else
                 {
-                    MessagePopupRequestData messageData = new MessagePopupRequestData(MessagePopup.MessageType.Warning);
+                    MessagePopupRequestData messageData = new MessagePopupRequestData(MessageType.Warning);
                     messageData.Message = "You have used your maximun purchases available today. You need a higher VIP Level to unlock more.";
                     messageData.AddButton("GO TO STORE", _onBank);
                     PopupSystemController psc = SingletonUnit<PopupSystemController>.instance;

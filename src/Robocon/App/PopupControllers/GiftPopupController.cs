@@ -6,7 +6,6 @@ using BridaFen.Robocon.Domain.Networking.Responses;
 using BridaFen.Robocon.Domain.Services;
 using BridaFen.Robocon.Presentation.Scripts.GiftResultPopup;
 using UnityEngine;
-using ToggleButton = BridaFen.Robocon.Presentation.Common.ToggleButton;
 using Gift = BridaFen.Robocon.Domain.Model.Gift;
 
 namespace BridaFen.Robocon.App.PopupControllers

@@ -3,7 +3,6 @@ using BridaFen.MVP.Popups;
 using BridaFen.MVP.Popups.Base;
 using BridaFen.MVP.Popups.Messages;
 using BridaFen.Robocon.Presentation.Common;
-using BridaFen.Robocon.Presentation.Scripts.GradePopup;
 using ThriftMasterData;
 using UnityEngine;
 

@@ -2,7 +2,7 @@ using BridaFen.Common.Singleton;
 using BridaFen.MVP.Popups;
 using BridaFen.MVP.Popups.Base;
 using BridaFen.MVP.Popups.Messages;
-using BridaFen.Robocon.Domain.Model.Const;
+using Store = BridaFen.Robocon.Domain.Model.Const.Store;
 using BridaFen.Robocon.Presentation.Common;
 using Thrift.Protocol;
 using ThriftMasterData;

@@ -4,7 +4,7 @@ using BridaFen.Robocon.Presentation.Common;
 using BridaFen.MVP.Popups.Base;
 using ThriftMasterData;
 using BridaFen.Robocon.Domain.Model;
-using BridaFen.Robocon.Domain.Model.Const;
+using static BridaFen.Robocon.Domain.Model.Const;
 
 namespace BridaFen.Robocon.App.PopupControllers
 {

@@ -13,15 +13,12 @@ using BridaFen.Robocon.App.Common.Clock;
 using BridaFen.Robocon.App.Common.Hud;
 using BridaFen.Robocon.App.Services;
 using BridaFen.Robocon.Domain.Model;
-using BridaFen.Robocon.Domain.Model.Const;
+using static BridaFen.Robocon.Domain.Model.Const;
 using BridaFen.Robocon.Domain.Networking.Responses;
-using BridaFen.Robocon.Domain.Networking.Servers;
 using BridaFen.Robocon.Domain.Services;
-using BridaFen.Robocon.Presentation.Art.UI.Labels.General;
 using BridaFen.Robocon.Presentation.Common;
 using BridaFen.Robocon.Presentation.Common.ServerResponse;
 using BridaFen.Robocon.Presentation.EditDeck;
-using BridaFen.Robocon.Presentation.EditDeck.Widgets;
 using BridaFen.Robocon.Presentation.Scripts.Popups.MessagePopup;
 using BridaFen.Supernova.Client;
 using ThriftMasterData;
@@ -67,7 +64,7 @@ namespace BridaFen.Robocon.App.SceneController
         public override void Initialize()
         {
             base.Initialize();
-            _canvases.SetActive(true);
+            GameObjectUtility.SetActive(_canvases, true);
 
             // Returning from the leaderboard with the Opponent action forces the opponent list
             // back open instead of the default panel choice.
@@ -95,8 +92,8 @@ namespace BridaFen.Robocon.App.SceneController
                 _myClock.SubscribeToSeconds(UpdatePanel);
             }
 
-            var audioManager = (InstanceService.instance!.AudioManager.GetComponent<AudioManager>());
-            audioManager.EnqueueCampainBGM(null);
+            var audioManager = (InstanceService.instance.AudioManager.GetComponent<AudioManager>());
+            audioManager.EnqueueCampainBGM((AudioClip)null);
             audioManager.PushState(AudioStateType.FrontendCampain, false);
         }
 
@@ -106,7 +103,7 @@ namespace BridaFen.Robocon.App.SceneController
         /// </summary>
         public override void Deinitialize()
         {
-            _canvases.SetActive(false);
+            GameObjectUtility.SetActive(_canvases, false);
 
             if (_myClock != null)
             {
@@ -134,7 +131,7 @@ namespace BridaFen.Robocon.App.SceneController
             // before a queued clock or service callback fires.
             if (this == null)
                 return;
-            var masterData = (SuperNovaModelManager.Instance!.Get<MasterData>());
+            var masterData = (SuperNovaModelManager.Instance.Get<MasterData>());
             var mEvent = masterData.GetCurrentEvent();
             // This also fires on every clock tick while the event stays closed, so the popup may
             // be pushed repeatedly.
@@ -155,7 +152,7 @@ namespace BridaFen.Robocon.App.SceneController
             // The model must be set before the state checks below and before the handlers that
             // read _event.Event.
             _event.SetModel(mEvent);
-            var gamer = (SuperNovaModelManager.Instance!.Get<Gamer>());
+            var gamer = (SuperNovaModelManager.Instance.Get<Gamer>());
             var myArenaLeague = gamer.GetCurrentLeague();
             if (myArenaLeague == null || _event.Event.State == EventState.PRE_START)
             {
@@ -188,7 +185,7 @@ namespace BridaFen.Robocon.App.SceneController
 
         public void OnPreviousLeaderBoard()
         {
-            var gamer = (SuperNovaModelManager.Instance!.Get<ArenaRegistration>());
+            var gamer = (SuperNovaModelManager.Instance.Get<ArenaRegistration>());
             ThriftMasterData.Event previousEvent = gamer.PreviousEvent;
             if (previousEvent != null)
             {
@@ -198,7 +195,7 @@ namespace BridaFen.Robocon.App.SceneController
 
         public void OnHistory()
         {
-            ArenaService.instance!.History(_event.Event.Id, OnHistorySuccess);
+            ArenaService.instance.History(_event.Event.Id, OnHistorySuccess);
         }
 
         private void OnHistorySuccess(History battleHistory)
@@ -208,7 +205,7 @@ namespace BridaFen.Robocon.App.SceneController
 
         public void OnLeagueReward()
         {
-            var gamer = (SuperNovaModelManager.Instance!.Get<Gamer>());
+            var gamer = (SuperNovaModelManager.Instance.Get<Gamer>());
             ArenaLeague myArenaLeague = gamer.GetCurrentLeague();
             PopupSystemController.instance.Push(
                     new PopupRequestModel<ArenaLeague>("Popups/LeaderBoardRewardPopup", myArenaLeague));
@@ -216,7 +213,7 @@ namespace BridaFen.Robocon.App.SceneController
 
         public void OnDailyEPReward()
         {
-            var gamer = (SuperNovaModelManager.Instance!.Get<Gamer>());
+            var gamer = (SuperNovaModelManager.Instance.Get<Gamer>());
             ArenaLeague myArenaLeague = gamer.GetCurrentLeague();
             PopupSystemController.instance.Push(new PopupRequestModel<ArenaLeague>("Popups/EPRewardPopup", myArenaLeague));
         }
@@ -258,7 +255,7 @@ namespace BridaFen.Robocon.App.SceneController
                 return;
             }
 
-            ArenaService.instance!.RenewStatus(_event.Event.Id);
+            ArenaService.instance.RenewStatus(_event.Event.Id);
 
             _leagueSelect.SetActive(false);
             _mainPanel.SetActive(true);
@@ -274,7 +271,7 @@ namespace BridaFen.Robocon.App.SceneController
             ControlFooter(false);
             ArenaSceneState.instance.Clear();
 
-            var arenaData = (SuperNovaModelManager.Instance!.Get<ArenaRegistration>());
+            var arenaData = (SuperNovaModelManager.Instance.Get<ArenaRegistration>());
 
             if (arenaData.PreviousEvent == null)
             {
@@ -314,7 +311,7 @@ namespace BridaFen.Robocon.App.SceneController
 
         public void OnInfo()
         {
-            var masterData = (SuperNovaModelManager.Instance!.Get<MasterData>());
+            var masterData = (SuperNovaModelManager.Instance.Get<MasterData>());
             if (masterData.EventDetail.ContainsKey(_event.Event.Id))
             {
                 PopupSystemController.instance.Push(
@@ -330,7 +327,7 @@ namespace BridaFen.Robocon.App.SceneController
         {
             if (_event.Event.State == EventState.IN_PROGRESS)
             {
-                var gamer = (SuperNovaModelManager.Instance!.Get<Gamer>());
+                var gamer = (SuperNovaModelManager.Instance.Get<Gamer>());
 
                 // EPが足りているか確認する
                 if (gamer.Stats.CalculatedArenaEnergy < energy)
@@ -355,7 +352,7 @@ namespace BridaFen.Robocon.App.SceneController
         /// </summary>
         private void ControlFooter(bool activate)
         {
-            var opponentFooter = InstanceService.instance!.GetBotHud() as MainFooterImpl;
+            var opponentFooter = InstanceService.instance.GetBotHud() as MainFooterImpl;
             if (opponentFooter == null)
             {
                 return;

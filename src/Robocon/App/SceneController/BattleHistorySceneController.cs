@@ -8,9 +8,8 @@ using BridaFen.MVP.Scenes.Messages;
 using BridaFen.Common.Singleton;
 using BridaFen.Robocon.App.Common;
 using BridaFen.Robocon.Domain.Model;
-using BridaFen.Robocon.Domain.Model.Const;
+using static BridaFen.Robocon.Domain.Model.Const;
 using BridaFen.Robocon.Domain.Networking.Responses;
-using BridaFen.Robocon.Presentation.Art.UI.Labels.General;
 using BridaFen.Robocon.Presentation.Common;
 using BridaFen.Robocon.Presentation.Common.ServerResponse;
 using BridaFen.Robocon.Presentation.Scripts.Popups.MessagePopup;
@@ -30,7 +29,7 @@ namespace BridaFen.Robocon.App.SceneController
         public override void Initialize()
         {
             base.Initialize();
-            var masterData = (SuperNovaModelManager.Instance!.Get<ThriftMasterData.MasterData>());
+            var masterData = (SuperNovaModelManager.Instance.Get<ThriftMasterData.MasterData>());
             var mEvent = masterData.GetCurrentEvent();
             if (mEvent == null || mEvent.State == EventState.CLOSING)
             {

@@ -1,6 +1,4 @@
-using BridaFen.Common.Debug;
 using BridaFen.MVP.Common;
-using BridaFen.MVP.Scenes.Events;
 using BridaFen.Robocon.App.Audio;
 using BridaFen.Robocon.App.Common;
 using BridaFen.Robocon.Presentation.Scripts.Common;

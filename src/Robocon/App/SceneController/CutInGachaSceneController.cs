@@ -3,7 +3,6 @@ using BridaFen.MVP.Common;
 using BridaFen.MVP.Popups;
 using BridaFen.MVP.Popups.Messages;
 using BridaFen.MVP.Scenes.Base;
-using BridaFen.MVP.Scenes.Events;
 using BridaFen.Robocon.App.Audio;
 using BridaFen.Robocon.App.Common;
 using BridaFen.Robocon.Domain.Model;

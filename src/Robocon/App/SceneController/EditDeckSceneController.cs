@@ -1,13 +1,11 @@
 using System.Collections.Generic;
 using BridaFen.Common;
-using BridaFen.Common.Debug;
 using BridaFen.Common.Singleton;
 using BridaFen.MVP.Common;
 using BridaFen.MVP.Popups;
 using BridaFen.MVP.Popups.Messages;
 using BridaFen.MVP.Scenes;
 using BridaFen.MVP.Scenes.Base;
-using BridaFen.MVP.Scenes.Events;
 using BridaFen.Robocon.App.Audio;
 using BridaFen.Robocon.App.Common;
 using BridaFen.Robocon.Domain.Battle.Stats;
@@ -119,7 +117,7 @@ namespace BridaFen.Robocon.App.SceneController
         public override void Initialize()
         {
             var audioMana =  (InstanceService.instance.AudioManager).GetComponent<AudioManager>();
-            audioMana.EnqueueCampainBGM(null);
+            audioMana.EnqueueCampainBGM((AudioClip)null);
             audioMana.PushState(AudioStateType.FrontendCampain, false);
             base.Initialize();
 

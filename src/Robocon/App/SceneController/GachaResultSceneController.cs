@@ -1,7 +1,6 @@
 using BridaFen.Common.Singleton;
 using BridaFen.MVP.Scenes;
 using BridaFen.MVP.Scenes.Base;
-using BridaFen.MVP.Scenes.Events;
 using BridaFen.Robocon.App.Common;
 using BridaFen.Robocon.Presentation.Common;
 using BridaFen.Robocon.Presentation.Scripts.GachaResultPopup;

@@ -1,7 +1,6 @@
 using BridaFen.Common.Singleton;
 using BridaFen.MVP.Common;
 using BridaFen.MVP.Scenes.Base;
-using BridaFen.MVP.Scenes.Events;
 using BridaFen.Robocon.App.Audio;
 using BridaFen.Robocon.App.Common;
 using BridaFen.Robocon.Domain.Model;
@@ -41,7 +40,7 @@ namespace BridaFen.Robocon.App.SceneController
                 }
             }
             var audioMana =  (InstanceService.instance.AudioManager).GetComponent<AudioManager>();
-            audioMana.EnqueueCampainBGM(null);
+            audioMana.EnqueueCampainBGM((AudioClip)null);
             audioMana.PushState(AudioStateType.FrontendCampain, false);
             UpdateModel();
             Reload();

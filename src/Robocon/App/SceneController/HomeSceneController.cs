@@ -4,20 +4,16 @@ using BridaFen.MVP.Common;
 using BridaFen.MVP.Popups;
 using BridaFen.MVP.Popups.Messages;
 using BridaFen.MVP.Scenes;
+using BridaFen.Robocon.App.Audio;
 using BridaFen.Robocon.App.Common;
 using BridaFen.Robocon.Domain.Model;
-using BridaFen.Robocon.Domain.Networking.Closets;
 using BridaFen.Robocon.Domain.Networking.Requests;
 using BridaFen.Robocon.Domain.Networking.Responses;
 using BridaFen.Robocon.Domain.Services;
-using BridaFen.Robocon.Presentation.HomeScene;
-using BridaFen.Robocon.Presentation.Scripts.Collections;
 using BridaFen.Robocon.Presentation.Scripts.Common;
 using BridaFen.Robocon.Presentation.Scripts.GiftResultPopup;
-using BridaFen.Robocon.Presentation.Scripts.Models;
 using UnityEngine;
 using UnityEngine.UI;
-using Event = BridaFen.Robocon.Domain.Model.Event;
 using Robocon = BridaFen;
 
 namespace BridaFen.Robocon.App.SceneController

@@ -5,7 +5,6 @@ using BridaFen.Common;
 using BridaFen.Common.Singleton;
 using BridaFen.MVP.Scenes.Base;
 using BridaFen.Robocon.App.Services;
-using BridaFen.Robocon.Presentation.Constants;
 using BridaFen.Robocon.App.Common;
 using BridaFen.Robocon.App.Audio;
 using EasyMovieTexture;

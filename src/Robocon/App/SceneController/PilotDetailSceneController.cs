@@ -4,9 +4,7 @@ using BridaFen.MVP.Scenes.Messages;
 using BridaFen.MVP.Popups;
 using BridaFen.MVP.Popups.Messages;
 using BridaFen.Robocon.App.Common;
-using BridaFen.Robocon.Presentation.Constants;
 using BridaFen.Robocon.Presentation.Common;
-using BridaFen.Robocon.Presentation.Scripts.ModelView.Store;
 using UnityEngine;
 using BridaFen.Robocon.App.Audio;
 

@@ -7,12 +7,10 @@ using BridaFen.MVP.Popups;
 using BridaFen.MVP.Popups.Messages;
 using BridaFen.Robocon.App.Common;
 using BridaFen.Robocon.Domain.Model;
-using BridaFen.Robocon.Presentation.Constants;
 using BridaFen.Robocon.Presentation.Common;
 using BridaFen.Robocon.Presentation.Common.Animation;
 using UnityEngine;
 using BridaFen.Robocon.App.Audio;
-using BridaFen.Common.Json;
 using System.Collections.Generic;
 using BridaFen.MVP.Common;
 

@@ -5,21 +5,15 @@ using BridaFen.MVP.Scenes.Messages;
 using BridaFen.MVP.Popups;
 using BridaFen.MVP.Popups.Messages;
 using BridaFen.Robocon.App.Services;
-using BridaFen.Robocon.Presentation.Constants;
 using BridaFen.Robocon.Presentation.Scripts.Popups.MessagePopup;
-using BridaFen.Robocon.App.SceneController.MonoSteps;
 using BridaFen.Robocon.App.Common;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using BridaFen.Supernova.Client;
-using BridaFen.Common.Json;
 using BridaFen.MVP.Scenes;
 using BridaFen.Robocon.Domain.Model;
-using BridaFen.Robocon.App.Debugging;
-using BridaFen.Robocon.App.Utility;
 using BridaFen.Robocon.App.Audio;
-using BridaFen.Common.StateMachineFramework;
 using System;
 
 namespace BridaFen.Robocon.App.SceneController

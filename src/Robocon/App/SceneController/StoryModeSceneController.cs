@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using BridaFen.Common;
 using BridaFen.Common.Singleton;
-using BridaFen.Components;
 using BridaFen.MVP.Popups;
 using BridaFen.MVP.Popups.Messages;
 using BridaFen.MVP.Scenes;
@@ -11,7 +10,6 @@ using BridaFen.MVP.Scenes.Messages;
 using BridaFen.Robocon.App.Audio;
 using BridaFen.Robocon.App.Common;
 using BridaFen.Robocon.App.Common.Hud;
-using BridaFen.Robocon.App.Manager;
 using BridaFen.Robocon.App.Services;
 using BridaFen.Robocon.Presentation.Common;
 using BridaFen.Robocon.Presentation.EditDeck;
@@ -120,7 +118,7 @@ namespace BridaFen.Robocon.App.SceneController
             }
 
             var audio = Singleton<InstanceService>.instance.AudioManager.GetComponent<AudioManager>();
-            audio.EnqueueCampainBGM(null);
+            audio.EnqueueCampainBGM((AudioClip)null);
             audio.PushState(AudioStateType.FrontendCampain);
 
         }

@@ -9,7 +9,6 @@ using BridaFen.MVP.Scenes.Base;
 using BridaFen.MVP.Scenes.Messages;
 using BridaFen.Robocon.App.Audio;
 using BridaFen.Robocon.App.Common;
-using BridaFen.Robocon.App.Manager;
 using BridaFen.Robocon.App.Services;
 using BridaFen.Robocon.Domain.Model;
 using BridaFen.Robocon.Presentation.Common;
@@ -61,7 +60,7 @@ namespace BridaFen.Robocon.App.SceneController
             this._survival = progress.Survival;
 
             var audio = Singleton<InstanceService>.instance.AudioManager.GetComponent<AudioManager>();
-            audio.EnqueueCampainBGM(null);
+            audio.EnqueueCampainBGM((AudioClip)null);
             audio.PushState(AudioStateType.FrontendCampain);
 
             // Restores the stage held in the scene state; a null stage hides the details panel.

@@ -10,7 +10,7 @@ using BridaFen.PerfLib.Profiling;
 using BridaFen.Robocon.App.Battle;
 using BridaFen.Robocon.Domain.Battle;
 using BridaFen.Robocon.Domain.Model;
-using BridaFen.Robocon.Domain.Model.Const;
+using static BridaFen.Robocon.Domain.Model.Const;
 using BridaFen.Robocon.Domain.Stats;
 using UnityEngine;
 using BridaFen.Common;

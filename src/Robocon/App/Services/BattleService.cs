@@ -10,7 +10,6 @@ using UnityEngine.Rendering;
 using BridaFen.Common;
 using BridaFen.Common.Singleton;
 using BridaFen.MVP.Popups;
-using BridaFen.MVP.Popups.Controllers;
 using BridaFen.MVP.Popups.Messages;
 using BridaFen.MVP.Scenes;
 using BridaFen.MVP.Scenes.Messages;
@@ -19,7 +18,6 @@ using BridaFen.ABLib;
 
 using BridaFen.Robocon.App.AssetBundles;
 using BridaFen.Robocon.App.Battle;
-using BridaFen.Robocon.App.Battle.Entities;
 using BridaFen.Robocon.App.PopupControllers;
 using BridaFen.Robocon.App.Scenes;
 using BridaFen.Robocon.App.Scenes.Controllers;

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using BridaFen.CorozuApp;
 using BridaFen.EvreRix;
 using UnityEngine;
 namespace BridaFen.Robocon.App.Services

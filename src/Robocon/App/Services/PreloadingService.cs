@@ -10,7 +10,7 @@ using BridaFen.MVP.Scenes.Messages;
 using BridaFen.Robocon.App.AssetBundles;
 using BridaFen.Robocon.Domain.Battle.ATB;
 using BridaFen.Robocon.Domain.Model;
-using BridaFen.Robocon.Domain.Model.Const;
+using static BridaFen.Robocon.Domain.Model.Const;
 using BridaFen.Robocon.Domain.Networking.Responses;
 using BridaFen.Robocon.Presentation.EditDeck;
 

@@ -4,15 +4,12 @@ using BridaFen.Common;
 using BridaFen.Common.Singleton;
 using BridaFen.Robocon.Domain.Networking;
 using BridaFen.Robocon.Presentation.Common.DataModel;
-using BridaFen.Robocon.Presentation.Scripts.LoadingIndicator;
 using BridaFen.Robocon.Presentation.Scripts.Popups.MessagePopup;
 using BridaFen.Supernova.Client;
-using BridaFen.Common.CommonBehaviour;
 using BridaFen.MVP.Popups;
 using BridaFen.MVP.Popups.Messages;
 using BridaFen.Robocon.Domain.Networking.Responses;
 using LCD;
-using LCD.Networking.Responses;
 
 namespace BridaFen.Robocon.App.Services
 {
@@ -185,6 +182,12 @@ namespace BridaFen.Robocon.App.Services
         public void Destroy()
         {
             _baseService.Destroy();
+        }
+
+        public void Reset(string host, string binaryVersion, int? masterDataVersion = null)
+        {
+            _masterDataVersion = masterDataVersion;
+            _baseService.Reset(host, binaryVersion, masterDataVersion);
         }
     }
 }

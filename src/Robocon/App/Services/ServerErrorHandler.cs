@@ -1,9 +1,6 @@
 using System;
 using BridaFen.Common;
-using BridaFen.Robocon.Presentation.Scripts.Popups.Loading;
-using BridaFen.Robocon.Presentation.SceneControl;
 using BridaFen.Robocon.Presentation.Scripts.Popups.MessagePopup;
-using LCD.Networking;
 using UnityEngine;
 using BridaFen.Supernova.Client;
 using BridaFen.Common.Singleton;
@@ -11,7 +8,6 @@ using BridaFen.MVP.Popups;
 using BridaFen.MVP.Popups.Messages;
 using BridaFen.Robocon.Presentation.Common.DataModel;
 using LCD;
-using BridaFen.Common.CommonBehaviour;
 
 namespace BridaFen.Robocon.App.Services
 {

@@ -5,8 +5,6 @@ using BridaFen.Robocon.Domain.Model;
 using BridaFen.Robocon.Domain.Networking.Requests;
 using BridaFen.Robocon.Domain.Networking.Responses;
 using BridaFen.Supernova.Client;
-using LCD.Networking.Requests;
-using LCD.Networking.Responses;
 
 namespace BridaFen.Robocon.App.Services
 {

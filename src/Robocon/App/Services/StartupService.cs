@@ -272,11 +272,12 @@ namespace BridaFen.Robocon.App.Services
 			Singleton<LCDService>.instance.OnTokenUpdated -= OnLCDTokenUpdated;
 
 			// A null token leaves LCD unset, and server selection never starts from this path.
+			// The server comes from the URL config, so the selection waits for it.
 			if (token != null)
 			{
 				Singleton<LCDService>.instance.SyncWalletBalance();
 				CurrentStartupState |= StartupState.LCD;
-				SelectServer();
+				WhenReady(StartupState.URLConfig, SelectServer);
 			}
 		}
 
@@ -378,6 +379,14 @@ namespace BridaFen.Robocon.App.Services
 		private void TutorialInitialized()
 		{
 			CurrentStartupState |= StartupState.Tutorial;
+		}
+
+		/// <summary>
+		/// For a scene's TutorialInitializer that boots the tutorial itself.
+		/// </summary>
+		public void TutorialChecked()
+		{
+			TutorialInitialized();
 		}
 
 		private void InitializeHelpShift()

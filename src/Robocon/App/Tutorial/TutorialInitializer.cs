@@ -1,4 +1,4 @@
-using BridaFen.Robocon.Services;
+using BridaFen.Robocon.App.Services;
 using System.Collections;
 using UnityEngine;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using BridaFen.Robocon.Domain.Battle.ATB;
 using BridaFen.Robocon.Domain.Battle.FX;
-using Sirenix.OdinInspector;
 using BridaFen.Robocon.Domain.Battle.Skills;
 using BridaFen.Robocon.Domain.Stats;
 using BridaFen.TimeModule;
@@ -42,6 +41,7 @@ namespace BridaFen.Robocon.Domain.Battle
 			this.stageId = stageId;
 			this.isPvP = isPvP;
 			this.PlayerTeam = playerTeam;
+			playerTeam.Battle = this;
 			this.Random = random;
 			this.SkillService = skillService;
 			this.FXFactory = fxFactory;
@@ -144,6 +144,9 @@ namespace BridaFen.Robocon.Domain.Battle
 
 		void SetupParticipant(IBattleParticipant participant)
 		{
+			// A participant carried over from the previous wave is still on the grid, so it is
+			// taken off first and placed again on its spawn point.
+			Grid.RemoveParticipant(participant.GetRef());
 			Grid.AddParticipant(participant.GetRef());
 
 			// Every participant is registered with the same turn values, 1000 and 0.

@@ -126,6 +126,30 @@ namespace BridaFen.Robocon.Domain.Model
 
         [JsonProperty("seed")]
         public int seed { get; set; }
+
+        /// <summary>
+        /// Owned AI chips: count by AI chip id.
+        /// </summary>
+        [JsonProperty("ais")]
+        public Dictionary<string, int> Ais { get; set; } = new Dictionary<string, int>();
+
+        /// <summary>
+        /// Owned AI chip modules: count by module id.
+        /// </summary>
+        [JsonProperty("aiChipModules")]
+        public Dictionary<string, int> AiChipModules { get; set; } = new Dictionary<string, int>();
+
+        /// <summary>
+        /// How many AI chips can be crafted at the same time.
+        /// </summary>
+        [JsonProperty("aiCraftSlots")]
+        public int AiCraftSlots { get; set; }
+
+        /// <summary>
+        /// AI chips being crafted, by craft slot.
+        /// </summary>
+        [JsonProperty("aisInProgress")]
+        public Dictionary<string, GamerAICraft> aisInprogress { get; set; } = new Dictionary<string, GamerAICraft>();
         
         public Const.GenericType Filter { get; private set; }
 
@@ -1008,7 +1032,56 @@ namespace BridaFen.Robocon.Domain.Model
             }
         }
 
+        //------------------ AI Section Start ---------------------------------//
+
+        public int AiCraftInProgress {
+            get { return aisInprogress == null ? 0 : aisInprogress.Count; }
+        }
+
+        public bool HasAiCraftSlots() {
+            return AiCraftInProgress < AiCraftSlots;
+        }
+
+        /// <summary>
+        /// The craft of the given AI chip in any slot, or null when none is running.
+        /// </summary>
+        public GamerAICraft GetAICraftingByAIID(int aiId) {
+            if (aisInprogress == null) {
+                return null;
+            }
+            foreach (GamerAICraft craft in aisInprogress.Values) {
+                if (craft != null && craft.AIId == aiId) {
+                    return craft;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// True when some craft has finished and waits to be claimed.
+        /// </summary>
+        public bool AnyAICompleted() {
+            if (aisInprogress == null) {
+                return false;
+            }
+            foreach (GamerAICraft craft in aisInprogress.Values) {
+                if (craft != null && craft.FinishIn <= 0) {
+                    return true;
+                }
+            }
+            return false;
+        }
+
         //------------------ Deck Section Start ---------------------------------//
+
+        /// <summary>
+        /// Stores the deck under the id, replacing any deck kept there.
+        /// </summary>
+        public void SetDeck(string deckId, Deck deck) {
+            deck.Id = deckId;
+            Decks[deckId] = deck;
+            RaiseEvent(this);
+        }
 
         public Deck GetDeck(string deckId) {
             if( Decks.ContainsKey(deckId)) {
@@ -1241,6 +1314,40 @@ namespace BridaFen.Robocon.Domain.Model
             GamerRobot gamerRobot;
             this.RobotBodys.TryGetValue( familyId, out gamerRobot );
             return gamerRobot;
+        }
+
+        /// <summary>
+        /// Older names of GamerRobotForFamilyId.
+        /// </summary>
+        public GamerRobot getRobot(int familyId) {
+            return GamerRobotForFamilyId(familyId);
+        }
+
+        public GamerRobot GamerRobotForId(int familyId) {
+            return GamerRobotForFamilyId(familyId);
+        }
+
+        HashSet<Func<GamerRobot, bool>> _robotFilterFunctions = new HashSet<Func<GamerRobot, bool>>();
+
+        /// <summary>
+        /// Robot list filters chosen by the player; a filter is removed by passing the same
+        /// delegate again.
+        /// </summary>
+        public void AddRobotFilterFunction(Func<GamerRobot, bool> filter) {
+            _robotFilterFunctions.Add(filter);
+        }
+
+        public void RemoveRobotFilterFunction(Func<GamerRobot, bool> filter) {
+            _robotFilterFunctions.Remove(filter);
+        }
+
+        /// <summary>
+        /// True when some robot can be unlocked, upgraded, have its OS upgraded, or get a core
+        /// module fitted or crafted.
+        /// </summary>
+        public bool HasRobotNotification() {
+            return CanUnlockAnyRobot() || CanUpgradeAnyRobot() || CanUpgradeOSAnyRobot()
+                || CanAssignAnyModule() || CanCraftAnyAssignableModule();
         }
 
         public List<GamerRobot> GetGamerRobots( HashSet<Func<GamerRobot, bool>> filters = null, Comparer<GamerRobot> sortComparer = null ) {

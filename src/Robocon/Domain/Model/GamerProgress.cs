@@ -6,11 +6,9 @@ using BridaFen.Common.Singleton;
 using BridaFen.MVP;
 using BridaFen.MVP.Popups;
 using BridaFen.MVP.Popups.Messages;
-using BridaFen.Robocon.Utils;
 using BridaFen.Supernova.Client;
 using ThriftMasterData;
 using System.Linq;
-using BridaFen.Robocon.Domain.UseCase.Helper;
 
 namespace BridaFen.Robocon.Domain.Model
 {

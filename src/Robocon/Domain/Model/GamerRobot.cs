@@ -37,17 +37,39 @@ namespace BridaFen.Robocon.Domain.Model
         public int OSVer { get; set; }
 
         [JsonProperty("skills")]
-        public Dictionary<int, CompleteRobotSkill> Skills { get; set; }
+        public Dictionary<int, GamerRobotSkill> Skills { get; set; }
 
         [JsonProperty("basehp")]
         public int BaseHP { get; set; }
 
+        /// <summary>
+        /// The AI chip fitted to the robot; 0 when it has none.
+        /// </summary>
+        [JsonProperty("aiId")]
+        public int AiId { get; set; }
+
+        /// <summary>
+        /// Master data of the fitted AI chip; null when none is fitted or the id is unknown.
+        /// </summary>
+        public AIChip MasterAI
+        {
+            get
+            {
+                MasterData master = SuperNovaModelManager.Instance.Get<MasterData>();
+                AIChip aiChip = null;
+                if (AiId != 0)
+                {
+                    master.AIChip.TryGetValue(AiId, out aiChip);
+                }
+                return aiChip;
+            }
+        }
+
         public GamerRobotSkill[] UnlockedSkills()
         {
             List<GamerRobotSkill> skills = new List<GamerRobotSkill>();
-            // Skills must be non-null here; an empty dictionary yields an empty array.
-            // CompleteRobotSkill values are treated as GamerRobotSkill, so unlock is judged
-            // against the robot's core version.
+            // Skills must be non-null here; an empty dictionary yields an empty array. Unlock is
+            // judged against the robot's core version.
             foreach (GamerRobotSkill skill in Skills.Values)
             {
                 if (skill.Unlocked(OSVer))
@@ -323,8 +345,9 @@ namespace BridaFen.Robocon.Domain.Model
             clone.OSVer = this.OSVer;
 
             // Only the dictionary is copied; both robots share the same skill objects.
-            clone.Skills = new Dictionary<int, CompleteRobotSkill>(this.Skills);
+            clone.Skills = new Dictionary<int, GamerRobotSkill>(this.Skills);
             clone.BaseHP = this.BaseHP;
+            clone.AiId = this.AiId;
 
             return clone;
         }

@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using BridaFen.CrossDotNet;
 using ThriftMasterData;
 using System;
 

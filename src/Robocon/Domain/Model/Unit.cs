@@ -1,7 +1,5 @@
 using BridaFen.Robocon.Domain.Stats;
 using BridaFen.Robocon.Domain.Battle.Stats;
-using vega;
-using BridaFen.Supernova.Models;
 using ThriftMasterData;
 using System;
 
@@ -18,9 +16,10 @@ namespace BridaFen.Robocon.Domain.Model
 		private RobotInfo _robotStatus;
 
 		/// <summary>
-		/// A null pilot gives stats for the robot alone.
+		/// A null pilot gives stats for the robot alone. Without coefficients the unit is rated
+		/// against a neutral enemy, and without a status at full health.
 		/// </summary>
-		public Unit(GamerRobot r, GamerPilot p, double attackCoef, double defenseCoef, RobotInfo robotStatus)
+		public Unit(GamerRobot r, GamerPilot p, double attackCoef = 1, double defenseCoef = 1, RobotInfo robotStatus = null)
 		{
 			Pilot = p;
 			Robot = r;

@@ -1,4 +1,3 @@
-using AppboyKit.Mini.MiniJSON;
 using BridaFen.Common;
 using BridaFen.Common.Singleton;
 using BridaFen.Robocon.App.Services;
@@ -7,11 +6,9 @@ using BridaFen.Robocon.Domain.Model;
 using BridaFen.Robocon.Domain.Networking.Requests;
 using BridaFen.Robocon.Domain.Networking.Responses;
 using BridaFen.Supernova.Client;
-using MiniJSON;
 using Newtonsoft.Json;
 using UnityEngine;
 using ThriftMasterData;
-using BridaFen.Robocon.Domain.Model.ShopFilter;
 using C5;
 
 namespace BridaFen.Robocon.Domain.Services

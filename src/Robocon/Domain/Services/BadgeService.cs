@@ -446,7 +446,7 @@ namespace BridaFen.Robocon.Domain.Services
 			if (worldModel.World == null)
 				return false;
 				
-			return HasRegionNotification(worldModel.World, difficulty);
+			return HasRegionNotification(worldModel.World.World, difficulty);
 		}
 		
 		private bool HasRegionNotification(World world, string difficulty)
@@ -481,7 +481,7 @@ namespace BridaFen.Robocon.Domain.Services
 			var worldCount = list.Count;
 			for (int i = 0; i < worldCount; i++)
 			{
-				if(list[i].Id == worldModel.World.Id)
+				if(list[i].Id == worldModel.World.WorldId)
 					break;
 				
 				if (HasRegionNotification(list[i], "HARD") ||
@@ -508,7 +508,7 @@ namespace BridaFen.Robocon.Domain.Services
 			var worldCount = list.Count;
 			for (int i = 0; i < worldCount; i++)
 			{
-				if(list[i].Id <= worldModel.World.Id)
+				if(list[i].Id <= worldModel.World.WorldId)
 					continue;
 				
 				if (HasRegionNotification(list[i], "NORMAL") ||

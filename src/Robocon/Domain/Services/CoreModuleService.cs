@@ -1,5 +1,4 @@
 using System;
-using BridaFen.Common.Client;
 using BridaFen.Robocon.App.Services;
 using BridaFen.Robocon.Domain.Networking.Requests;
 using BridaFen.Robocon.Domain.Networking.Responses;

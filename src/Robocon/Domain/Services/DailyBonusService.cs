@@ -1,12 +1,10 @@
 using System;
-using BridaFen.Common.Client;
 using BridaFen.Robocon.App.Services;
 using BridaFen.Robocon.Domain.Networking.Requests;
 using BridaFen.Common;
 using BridaFen.Supernova.Client;
 using BridaFen.Robocon.Domain.Model;
 using BridaFen.Robocon.Domain.Networking.Responses;
-using BridaFen.Robocon.Domain.Model.Common;
 
 namespace BridaFen.Robocon.Domain.Services
 {

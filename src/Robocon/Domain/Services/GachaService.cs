@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BridaFen.Common.Client;
-using BridaFen.Robocon.App.Networking;
 using BridaFen.Robocon.App.Services;
 using BridaFen.Robocon.Domain.Networking.Requests;
 using BridaFen.Robocon.Domain.Networking.Responses;

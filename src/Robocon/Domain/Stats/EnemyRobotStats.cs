@@ -22,7 +22,7 @@ namespace BridaFen.Robocon.Domain.Stats
                 _skills = new RobotSkillModel[enemyRobot.SkillLevels.Count];
                 for (int i = 0; i < _skills.Length; ++i)
                 {
-                    RobotSkill skill = robot.GetSkill (i + 1);
+                    ThriftMasterData.RobotSkill skill = robot.GetSkill (i + 1);
                     _skills[i] = new RobotSkillModel(skill, enemyRobot.SkillLevels[i]);
                 }
             }

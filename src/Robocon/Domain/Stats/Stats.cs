@@ -1,7 +1,5 @@
 using ThriftMasterData;
 using BridaFen.Common;
-using BridaFen.Robocon.App.UI.Enums;
-using BridaFen.Robocon.App.Utils;
 using BridaFen.Robocon.Domain.Battle.Skills;
 
 namespace BridaFen.Robocon.Domain.Stats

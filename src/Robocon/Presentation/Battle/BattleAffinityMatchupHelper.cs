@@ -14,6 +14,14 @@ namespace BridaFen.Robocon.Presentation.Battle
     /// </summary>
     public class BattleAffinityMatchupHelper : SingleEventView<BoardModel>
     {
+        /// <summary>
+        /// Binds the view to the model (set when the teams are spawned).
+        /// </summary>
+        public void SetModel(BoardModel model)
+        {
+            Model = model;
+        }
+
         [SerializeField]
         private Common.BattleParticipantModel _robotParticipantModel;
         [SerializeField]

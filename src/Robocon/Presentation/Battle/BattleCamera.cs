@@ -4,7 +4,6 @@ namespace BridaFen.Robocon.Presentation.Battle
     using BridaFen.Robocon.Presentation.Common;
     using global::UnityEngine;
     using global::UnityEngine.Serialization;
-    using Core;
     using DiagnosticModule;
     using Logger = Common.Logger;
 

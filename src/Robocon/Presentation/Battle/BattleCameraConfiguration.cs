@@ -2,10 +2,8 @@ namespace BridaFen.Robocon.Presentation.Battle
 {
     using global::System;
     using Robocon.Presentation.Common;
-    using Robocon.Data;
     using global::UnityEngine;
     using global::UnityEngine.Serialization;
-    using Core;
     using DiagnosticModule;
     using Logger = Common.Logger;
 

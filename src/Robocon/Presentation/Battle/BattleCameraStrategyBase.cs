@@ -2,10 +2,8 @@ namespace BridaFen.Robocon.Presentation.Battle
 {
     using System;
     using Domain.Battle;
-    using Robocon.Data;
     using Robocon.Domain.Battle.ATB;
     using Robocon.Presentation.Common;
-    using Robocon.Utility;
     using UnityEngine;
     using DiagnosticModule;
     using Logger = Common.Logger;

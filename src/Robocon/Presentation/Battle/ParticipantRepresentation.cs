@@ -1,4 +1,3 @@
-using BridaFen.Robocon.Presentation.Battle.Message;
 using UnityEngine;
 
 namespace BridaFen.Robocon.Presentation.Battle

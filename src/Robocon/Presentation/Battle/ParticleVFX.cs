@@ -1,4 +1,3 @@
-using BridaFen.Robocon.Utils.Extensions;
 using UnityEngine;
 
 namespace BridaFen.Robocon.Presentation.Battle

@@ -54,7 +54,7 @@ namespace BridaFen.Robocon.Presentation.Common
 
         public void Refresh()
         {
-            var gamer = ModelManager.Instance.Get<Gamer>();
+            var gamer = SuperNovaModelManager.Instance.Get<Gamer>();
             UpdateModel(gamer);
         }
 
@@ -135,7 +135,7 @@ namespace BridaFen.Robocon.Presentation.Common
                 return false;
             }
 
-            var gamer = ModelManager.Instance.Get<Gamer>();
+            var gamer = SuperNovaModelManager.Instance.Get<Gamer>();
             // A source chip id of 0 means no source chip is needed.
             if (AIMasterModel.SourceAiChip != 0)
             {
@@ -175,7 +175,7 @@ namespace BridaFen.Robocon.Presentation.Common
 
         public bool CanCraft()
         {
-            var gamer = ModelManager.Instance.Get<Gamer>();
+            var gamer = SuperNovaModelManager.Instance.Get<Gamer>();
             // Also needs a free craft slot besides materials and the count limit.
             return HaveMaterials() && gamer.HasAiCraftSlots();
         }

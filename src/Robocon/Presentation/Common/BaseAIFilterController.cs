@@ -53,7 +53,7 @@ namespace BridaFen.Robocon.Presentation.Common
 
         private MasterData GetMaster()
         {
-            var master = ModelManager.Instance.Get<MasterData>();
+            var master = SuperNovaModelManager.Instance.Get<MasterData>();
             return master;
         }
 

@@ -23,7 +23,7 @@ namespace BridaFen.Robocon.Presentation.Common
         private void Awake()
         {
             // Fetched in Awake so it is ready before Start builds the list.
-            _master = ModelManager.Instance.Get<MasterData>();
+            _master = SuperNovaModelManager.Instance.Get<MasterData>();
         }
 
         public void Start()

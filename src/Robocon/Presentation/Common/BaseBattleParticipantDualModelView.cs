@@ -1,5 +1,4 @@
 using BridaFen.MVP.Common;
-using BridaFen.Robocon.BattleScene.Common;
 using BridaFen.Robocon.Presentation.Battle.ATB;
 using UnityEngine.EventSystems;
 

@@ -1,6 +1,5 @@
 using BridaFen.MVP.Common;
 using BridaFen.Common;
-using BridaFen.Robocon.Domain.Factory;
 
 namespace BridaFen.Robocon.Presentation.Common
 {

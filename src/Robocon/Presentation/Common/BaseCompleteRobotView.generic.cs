@@ -1,7 +1,6 @@
 using BridaFen.MVP.Common;
 using UnityEngine.EventSystems;
 using BridaFen.Common;
-using BridaFen.Robocon.Domain.Factory;
 
 
 namespace BridaFen.Robocon.Presentation.Common

@@ -2,7 +2,7 @@ using UnityEngine;
 using BridaFen.Robocon.Presentation.Common;
 using BridaFen.MVP.Common;
 using UnityEngine.UI;
-using BridaFen.Robocon.Domain.Model.Const;
+using static BridaFen.Robocon.Domain.Model.Const;
 using BridaFen.Robocon.Domain.Model;
 using UnityEngine.EventSystems;
 

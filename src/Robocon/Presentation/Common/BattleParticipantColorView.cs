@@ -1,4 +1,3 @@
-using BridaFen.Robocon.BattleScene.Common;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using BridaFen.Robocon.BattleScene.Common;
 using BridaFen.Robocon.Domain.Battle.ATB;
 using BridaFen.Robocon.Presentation.Battle.ATB;
 using BridaFen.Robocon.Presentation.Common;

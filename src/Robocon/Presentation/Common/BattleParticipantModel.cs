@@ -124,7 +124,7 @@ namespace BridaFen.Robocon.Presentation.Common
                 }
                 var skillId = participant.NormalSkill.Id;
                 var skillLevel = participant.NormalSkill.Level;
-                if(masterData.Skill.ContainsKey(skillId))
+                if(masterData.RobotSkill.ContainsKey(skillId))
                 {
                     UpdateDemoSkill(masterData.RobotSkill[skillId], skillLevel);
                 }
@@ -178,7 +178,7 @@ namespace BridaFen.Robocon.Presentation.Common
             _demoRobot.SetModel(body);
         }
 
-        void UpdateDemoSkill(RobotSkill skill, int level)
+        void UpdateDemoSkill(ThriftMasterData.RobotSkill skill, int level)
         {
             if (_demoSkill == null)
             {

@@ -18,8 +18,8 @@ namespace BridaFen.Robocon.Presentation.Common
                 _subscribed = true;
             }
             // Each check resets to the alive view; only the Died event switches to the dead view.
-            _aliveView.SetActive(true);
-            _deadView.SetActive(false);
+            GameObjectUtility.SetActive(_aliveView, true);
+            GameObjectUtility.SetActive(_deadView, false);
         }
 
         private void OnDestroy()
@@ -33,8 +33,8 @@ namespace BridaFen.Robocon.Presentation.Common
 
         void HandleDied()
         {
-            _aliveView.SetActive(false);
-            _deadView.SetActive(true);
+            GameObjectUtility.SetActive(_aliveView, false);
+            GameObjectUtility.SetActive(_deadView, true);
         }
 
     }

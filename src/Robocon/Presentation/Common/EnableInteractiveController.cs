@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using BridaFen.Common;
 using BridaFen.MVP.Common;
-using BridaFen.MVP.Logging;
 
 namespace BridaFen.Robocon.Presentation.Common
 {

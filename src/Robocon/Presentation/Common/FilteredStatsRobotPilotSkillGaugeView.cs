@@ -1,3 +1,4 @@
+using BridaFen.Robocon.Domain.Model;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,8 @@
 using System.Collections.Generic;
 using BridaFen.MVP.Common;
 using BridaFen.Robocon.Presentation.Common.Loading;
-using BridaFen.Robocon.Services;
+using BridaFen.Common.Singleton;
+using BridaFen.Robocon.Domain.Services;
 using BridaFen.Robocon.Domain.Model;
 using BridaFen.Robocon.Domain.Networking.Responses;
 using ThriftMasterData;
@@ -103,7 +104,7 @@ namespace BridaFen.Robocon.Presentation.Common
                 }
 
                 // A size outside these three cases is dropped without a log.
-                switch (gacha.Banner.Size)
+                switch ((GachaEntityType)gacha.Banner.Size)
                 {
                     case GachaEntityType.SMALL:
                     {

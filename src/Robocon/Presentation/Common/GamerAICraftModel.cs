@@ -30,13 +30,13 @@ namespace BridaFen.Robocon.Presentation.Common
             // again, so a finished craft clears to null.
             if (_aiSource != null && _aiSource.AIMasterModel != null)
             {
-                var gamer = ModelManager.Instance.Get<Gamer>();
+                var gamer = SuperNovaModelManager.Instance.Get<Gamer>();
                 var craft = gamer.GetAICraftingByAIID(_aiSource.AIMasterModel.Id);
                 SetModel(craft);
             }
             else if (_craft != null)
             {
-                var gamer = ModelManager.Instance.Get<Gamer>();
+                var gamer = SuperNovaModelManager.Instance.Get<Gamer>();
                 var craft = gamer.GetAICraftingByAIID((int)_craft.AIId);
                 SetModel(craft);
             }

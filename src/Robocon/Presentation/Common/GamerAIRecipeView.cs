@@ -36,7 +36,7 @@ namespace BridaFen.Robocon.Presentation.Common
 
         protected override void OnAllChecked(AIModel model)
         {
-            MasterData masterData = ModelManager.Instance.Get<MasterData>();
+            MasterData masterData = SuperNovaModelManager.Instance.Get<MasterData>();
 
             int sourceAiChip = model.AIMasterModel.SourceAiChip;
             List<int> sourceAiChipModules = model.AIMasterModel.SourceAiChipModules;
@@ -56,7 +56,7 @@ namespace BridaFen.Robocon.Presentation.Common
             // A source chip id of 0 means the recipe needs no chip.
             if (sourceAiChip != 0)
             {
-                Gamer gamer = ModelManager.Instance.Get<Gamer>();
+                Gamer gamer = SuperNovaModelManager.Instance.Get<Gamer>();
                 // A source chip is always needed exactly once.
                 _materialNeeded1.text = "/1";
                 AIModel aiChipModel = _material1.GetComponent<AIModel>();

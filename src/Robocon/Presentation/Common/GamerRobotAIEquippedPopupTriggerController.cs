@@ -63,7 +63,7 @@ namespace BridaFen.Robocon.Presentation.Common
             {
                 KickerTextController kickerController = ComponentUtility.FindComponentBottomUp<KickerTextController>(gameObject, true);
 
-                MasterData masterData = ModelManager.Instance.Get<MasterData>();
+                MasterData masterData = SuperNovaModelManager.Instance.Get<MasterData>();
                 AIChip assignedAI = masterData.AIChip[_lastIdAssigned];
 
                 List<KeyValuePair<string, double>> aiBuffs = assignedAI.GetBuffs(); // <Attribute, buff>

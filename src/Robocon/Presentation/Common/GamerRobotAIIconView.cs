@@ -34,7 +34,7 @@ namespace BridaFen.Robocon.Presentation.Common
 
         protected override void OnAllChecked(GamerRobotModel model)
         {
-            MasterData masterData = ModelManager.Instance.Get<MasterData>();
+            MasterData masterData = SuperNovaModelManager.Instance.Get<MasterData>();
 
             // Color is reset each refresh because the fallback and error paths change it.
             _uiComponent.color = _aiColor;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using BridaFen.MVP.Common;
 using BridaFen.Robocon.Domain.Model;
-using BridaFen.Robocon.Domain.Model.Const;
+using static BridaFen.Robocon.Domain.Model.Const;
 using BridaFen.Robocon.Domain.Networking.Responses;
 using BridaFen.Robocon.App.Services;
 using BridaFen.Common;

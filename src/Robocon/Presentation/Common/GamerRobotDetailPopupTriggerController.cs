@@ -4,7 +4,6 @@ using BridaFen.MVP.Common;
 using BridaFen.MVP.Popups;
 using BridaFen.MVP.Popups.Messages;
 using BridaFen.Robocon.Domain.Model;
-using BridaFen.Robocon.Presentation.Robot;
 
 namespace BridaFen.Robocon.Presentation.Common
 {

@@ -4,7 +4,6 @@ using BridaFen.MVP.Common;
 using BridaFen.MVP.Scenes;
 using BridaFen.MVP.Scenes.Messages;
 using BridaFen.Robocon.Domain.Model;
-using BridaFen.Robocon.Presentation.Robot;
 using UnityEngine;
 using UnityEngine.Events;
 

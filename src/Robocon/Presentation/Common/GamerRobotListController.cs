@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using System;
 using BridaFen.Robocon.App.Common;
 using BridaFen.Robocon.Domain.Model;
-using UI.Scroll;
 using UnityEngine.Events;
 
 namespace BridaFen.Robocon.Presentation.Common

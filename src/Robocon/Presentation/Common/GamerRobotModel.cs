@@ -1,11 +1,9 @@
 using System.Collections;
 using System.Collections.Generic;
-using ChipmunkCore.Common;
 using BridaFen.Common;
 using BridaFen.MVP.Common;
 using BridaFen.Robocon.Domain.Model;
 using BridaFen.Robocon.Domain.Stats;
-using BridaFen.Robocon.Presentation.Scripts.RobotDetails;
 using ThriftMasterData;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using UnityEngine.UI;
 using UnityEngine;
-using BridaFen.Robocon.Domain.Factory;
 using BridaFen.Robocon.Domain.Stats;
 
 namespace BridaFen.Robocon.Presentation.Common

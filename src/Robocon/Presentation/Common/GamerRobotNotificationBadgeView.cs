@@ -22,16 +22,16 @@ namespace BridaFen.Robocon.Presentation.Common
             int count = 0;
             GamerRobot robot = model.Robot;
 
-            if (robot.CoremodeuleCarftingReady())
+            if (robot.CoreModuleCraftingReady)
                 count++;
 
-            if (robot.CoremoduleAsigmentReady())
+            if (robot.CoreModuleAsignmentReady)
                 count++;
 
             if (robot.IsReadyForCoreUpgrade)
                 count++;
 
-            if (robot.CanUpgradeRobot())
+            if (robot.CanUpgradeRobot)
                 count++;
 
             if (count > 0)

@@ -1,4 +1,5 @@
 using BridaFen.Robocon.Domain.Model;
+using ThriftMasterData;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,3 @@
-using Badge.Scripts.Misc;
 using BridaFen.Common;
 using BridaFen.Common.Singleton;
 using BridaFen.MVP.Common;

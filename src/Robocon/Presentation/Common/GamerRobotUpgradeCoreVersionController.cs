@@ -1,4 +1,3 @@
-using ChipmunkCore.Common;
 using BridaFen.Common;
 using BridaFen.Common.Singleton;
 using BridaFen.MVP.Common;

@@ -4,7 +4,7 @@ using BridaFen.MVP.Common;
 using BridaFen.MVP.Popups;
 using BridaFen.MVP.Popups.Messages;
 using BridaFen.Robocon.Domain.Model;
-using BridaFen.Robocon.Domain.Model.Const;
+using static BridaFen.Robocon.Domain.Model.Const;
 using BridaFen.Robocon.Domain.Networking.Responses;
 using BridaFen.Robocon.App.Services;
 using BridaFen.Common;

@@ -44,7 +44,7 @@ namespace BridaFen.Robocon.Presentation.Common
 
         private Gamer GetGamer()
         {
-            Gamer gamer = ModelManager.Instance.Get<Gamer>();
+            Gamer gamer = SuperNovaModelManager.Instance.Get<Gamer>();
             return gamer;
         }
 

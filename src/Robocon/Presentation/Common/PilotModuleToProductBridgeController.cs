@@ -1,5 +1,5 @@
 using BridaFen.MVP.Common;
-using BridaFen.Robocon.Domain.Model.Const;
+using static BridaFen.Robocon.Domain.Model.Const;
 using UnityEngine;
 
 namespace BridaFen.Robocon.Presentation.Common

@@ -1,4 +1,4 @@
-using BridaFen.Robocon.Domain.Model.Const;
+using static BridaFen.Robocon.Domain.Model.Const;
 
 namespace BridaFen.Robocon.Presentation.Common
 {

@@ -4,7 +4,7 @@ using BridaFen.Common;
 using BridaFen.MVP.Common;
 using BridaFen.MVP.ResourceLoader;
 using BridaFen.Robocon.Domain.Model;
-using BridaFen.Robocon.Domain.Model.Const;
+using static BridaFen.Robocon.Domain.Model.Const;
 using BridaFen.Robocon.Domain.Networking.Responses;
 using ThriftMasterData;
 using UnityEngine;
@@ -54,9 +54,9 @@ namespace BridaFen.Robocon.Presentation.Common
             // duplicates.
             _loader.ClearContent();
 
-            MasterData masterData = ModelManager.Instance.Get<MasterData>();
-            Gamer gamer = ModelManager.Instance.Get<Domain.Model.Gamer>();
-            AvailableGachas availableGachas = ModelManager.Instance.Get<AvailableGachas>();
+            MasterData masterData = SuperNovaModelManager.Instance.Get<MasterData>();
+            Gamer gamer = SuperNovaModelManager.Instance.Get<Domain.Model.Gamer>();
+            AvailableGachas availableGachas = SuperNovaModelManager.Instance.Get<AvailableGachas>();
             List<ServerGacha> listGacha = availableGachas.GetGachas(ProductType.RobotModule, _model.Body.ReqModule);
 
             foreach (ServerGacha gacha in listGacha)
@@ -141,7 +141,7 @@ namespace BridaFen.Robocon.Presentation.Common
                 return;
             }
 
-            MasterData masterData = ModelManager.Instance.Get<MasterData>();
+            MasterData masterData = SuperNovaModelManager.Instance.Get<MasterData>();
             // A store missing from master data leaves the spawned entry without a model.
             if (!masterData.Store.ContainsKey(gamerStore.StoreId))
                 return;

@@ -16,7 +16,7 @@ namespace BridaFen.Robocon.Presentation.Common {
         return;
       }
 
-      var gamer = ModelManager.Instance.Get<Gamer>();
+      var gamer = SuperNovaModelManager.Instance.Get<Gamer>();
 
       // The first offer that passes every check wins; the rest are not examined.
       foreach (var gacha in model.Gacha.GachaOffers) {

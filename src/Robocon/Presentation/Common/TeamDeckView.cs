@@ -32,7 +32,7 @@ namespace BridaFen.Robocon.Presentation.Common
             {
                 // The name carries the participant slot, e.g. slot 2 gives "SkillTrigger2".
                 var instance = GameObject.Instantiate(this._robotPrefab);
-                instance.name = $"SkillTrigger{participant.slot}";
+                instance.name = $"SkillTrigger{participant.Slot}";
                 instance.transform.SetParent(this._root, false);
 
                 var robot = instance.GetComponent<BattleParticipantModel>();

@@ -24,13 +24,13 @@ namespace BridaFen.Robocon.Presentation.Common {
       }
     }
 
-    public IEnumerable<BattleParticipant> Participants {
+    public IEnumerable<IBattleParticipant> Participants {
       get {
         return _model.Participants;
       }
     }
 
-    public IEnumerable<BattleParticipant> LivingParticipants {
+    public IEnumerable<IBattleParticipant> LivingParticipants {
       get {
         return _model.LivingParticipants;
       }
@@ -65,7 +65,7 @@ namespace BridaFen.Robocon.Presentation.Common {
 
       // Auto play is fully allowed only on stages cleared with at least the minimum stars. This
       // needs a non-null team with a current wave.
-      var campaign = ModelManager.Instance.Get<CampaignProgress>();
+      var campaign = SuperNovaModelManager.Instance.Get<CampaignProgress>();
       var gamerStage = campaign.GetGamerStage(_model.Battle.CurrentWave.StageId);
       if (gamerStage != null && gamerStage.Stars >= Const.MIN_STAR_FOR_AUTO_PLAY) {
         UseAutoEnabled = true;

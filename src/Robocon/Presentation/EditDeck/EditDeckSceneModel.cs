@@ -2,7 +2,7 @@ using System;
 
 using BridaFen.Common;
 using BridaFen.Robocon.Domain.Model;
-using BridaFen.Robocon.Domain.Model.Const;
+using static BridaFen.Robocon.Domain.Model.Const;
 
 using ThriftMasterData;
 

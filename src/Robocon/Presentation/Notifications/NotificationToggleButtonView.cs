@@ -1,5 +1,4 @@
 using BridaFen.Common.Singleton;
-using BridaFen.Robocon.App.Localization;
 using BridaFen.Robocon.Presentation.GameDriver;
 using UnityEngine;
 using UnityEngine.UI;

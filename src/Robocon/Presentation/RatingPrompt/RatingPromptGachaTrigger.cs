@@ -4,7 +4,7 @@ using BridaFen.MVP.Popups;
 using BridaFen.MVP.Popups.Messages;
 using BridaFen.MVP.ResourceLoader;
 using BridaFen.Robocon.Domain.Model;
-using BridaFen.Robocon.Domain.Model.Const;
+using static BridaFen.Robocon.Domain.Model.Const;
 using BridaFen.Robocon.Presentation.Common;
 using ThriftMasterData;
 using UnityEngine;

@@ -272,7 +272,7 @@ namespace BridaFen.Robocon.App.Battle.ATB
         {
             // load model
             MasterData master = SuperNovaModelManager.Instance.Get<MasterData>();
-            Battlefield battlefield;
+            ThriftMasterData.Battlefield battlefield;
             // An unknown battlefield ID ends loading before any cell exists, and the failure is
             // reported through the callback.
             if (!master.Battlefield.TryGetValue(wave.battlefieldId, out battlefield))

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using BridaFen.Robocon.App.Battle;
-using BridaFen.Robocon.App.Battle.Lobby;
 using BridaFen.Robocon.App.Common;
 using BridaFen.Common.Singleton;
 using BridaFen.MVP.Scenes;

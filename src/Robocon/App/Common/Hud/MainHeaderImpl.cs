@@ -44,8 +44,8 @@ namespace BridaFen.Robocon.App.Common.Hud {
 
         private void Awake() {
             Singleton<PurchaseService>.instance.SubscribePermanentOnSuccess(UpdateView);
-            // Subscribes to scene-changed, but OnDestroy unsubscribes from reload, so this handler
-            // stays registered after destruction.
+            // Subscribes to scene-changed; OnDestroy removes it through the UnsubscribeOnReload
+            // overload that takes a scene-changed handler.
             SceneSystemController.instance.Events.SubscribeOnSceneChanged(TransitionHandler);
             // Sets visibility straight away for the scene that is already current, because no
             // change event will arrive for it.

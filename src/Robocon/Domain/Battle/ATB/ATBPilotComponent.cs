@@ -255,10 +255,11 @@ namespace BridaFen.Robocon.Domain.Battle.ATB
                 }
                 
                 var preferedTarget = GetPreferedTarget(skill, source, destination);
-                // The result is ignored. If the trigger fails (invalid target, no targets or
-                // failed roll), SkillService is never called, so completeCallback is not ticked
-                // for that skill and the composite callback may never complete.
+                // If the trigger fails (invalid target, no targets or failed roll), SkillService
+                // is never called, so the counter is ticked here for that skill.
                 var result = TriggerSkill(skill, preferedTarget, completeCallback);
+                if (result != TriggerResult.Success && completeCallback != null)
+                    completeCallback();
             }
         }
 

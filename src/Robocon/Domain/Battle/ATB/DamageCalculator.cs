@@ -246,8 +246,10 @@ namespace BridaFen.Robocon.Domain.Battle.ATB
             if (source.Stats.Affinity == comboTarget.Stats.Affinity)
                 comboMultiplier *= Config.comboAffinityMatchMultiplier;
 
-            // Organization Helper = Organization match between the coordinate pilots
-            if (source.Pilot.MasterPilot.OrgId == comboTarget.Pilot.MasterPilot.OrgId)
+            // Organization Helper = Organization match between the coordinate pilots; a robot
+            // without pilot, such as a wave enemy, has no organization to match
+            if (source.Pilot != null && comboTarget.Pilot != null
+                && source.Pilot.MasterPilot.OrgId == comboTarget.Pilot.MasterPilot.OrgId)
                 comboMultiplier *= Config.comboOrganizationMatchMultiplier;
             
             return comboMultiplier;

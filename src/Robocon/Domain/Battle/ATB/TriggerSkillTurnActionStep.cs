@@ -89,7 +89,7 @@ namespace BridaFen.Robocon.Domain.Battle.ATB
         }
 
         /// <summary>
-        /// Forwards to an Equals overload on the typed class, which isn't in this file.
+        /// Forwards to the typed Equals overload, in TriggerSkillTurnActionStep.2.cs.
         /// </summary>
         public bool Equals(ITurnActionStep other)
         {

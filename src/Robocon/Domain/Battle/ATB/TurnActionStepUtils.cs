@@ -5,7 +5,7 @@ namespace BridaFen.Robocon.Domain.Battle.ATB
 {
     public static class TurnActionStepUtils
     {
-        public static T GetActionStep<T>(ITurnActionStep step) where T : class, ITurnActionStep
+        public static T GetActionStep<T>(this ITurnActionStep step) where T : class, ITurnActionStep
         {
             return GetActionSteps<T>(step).FirstOrDefault();
         }
@@ -14,7 +14,7 @@ namespace BridaFen.Robocon.Domain.Battle.ATB
         /// Yields the step itself if it is of type T. Otherwise it searches sequences recursively,
         /// depth-first and in order. A matching step isn't searched further.
         /// </summary>
-        public static IEnumerable<T> GetActionSteps<T>(ITurnActionStep step) where T : class, ITurnActionStep
+        public static IEnumerable<T> GetActionSteps<T>(this ITurnActionStep step) where T : class, ITurnActionStep
         {
             var typed = step as T;
             if (typed != null)
@@ -39,7 +39,7 @@ namespace BridaFen.Robocon.Domain.Battle.ATB
         /// Where the actor ends up for this action: the skill's cell or the last cell of its path.
         /// Throws when neither kind of step is found.
         /// </summary>
-        public static CellCoordinates GetActionCell(ITurnActionStep action)
+        public static CellCoordinates GetActionCell(this ITurnActionStep action)
         {
             // Full turn actions are checked before the step types, and skill actions take priority
             // over movement.
@@ -66,7 +66,7 @@ namespace BridaFen.Robocon.Domain.Battle.ATB
             throw new System.InvalidOperationException();
         }
 
-        public static ParticipantRef GetActionTarget(ITurnActionStep step)
+        public static ParticipantRef GetActionTarget(this ITurnActionStep step)
         {
             var typed = step as TriggerSkillTurnAction;
             if (typed != null)

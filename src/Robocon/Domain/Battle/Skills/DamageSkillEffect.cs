@@ -1,7 +1,6 @@
 using System;
 using BridaFen.Robocon.Domain.Battle.Skills.Internal;
 using BridaFen.Robocon.Domain.Battle.Characters;
-using BridaFen.Robocon.Domain.Battle.Simulations;
 
 namespace BridaFen.Robocon.Domain.Battle.Skills
 {

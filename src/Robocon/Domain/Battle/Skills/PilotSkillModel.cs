@@ -2,7 +2,6 @@ using BridaFen.Common;
 using ThriftMasterData;
 using BridaFen.Robocon.Domain.Battle.ATB;
 using BridaFen.Robocon.Domain.Stats;
-using BridaFen.Robocon.Domain.FilterExpression;
 
 namespace BridaFen.Robocon.Domain.Battle.Skills
 {

@@ -4,7 +4,6 @@ using ThriftMasterData;
 using BridaFen.Common;
 using BridaFen.Robocon.Domain.Battle.ATB;
 using BridaFen.Robocon.Domain.Stats;
-using BridaFen.Robocon.Domain.FilterExpression;
 
 namespace BridaFen.Robocon.Domain.Battle.Skills
 {

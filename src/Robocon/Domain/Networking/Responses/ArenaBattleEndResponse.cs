@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using BridaFen.Robocon.Domain.Model;
-using BridaFen.Robocon.Domain.Model.ExtraResult;
+using static BridaFen.Robocon.Domain.Model.ExtraResult;
 using BridaFen.Robocon.Domain.Battle;
 using Newtonsoft.Json;
 

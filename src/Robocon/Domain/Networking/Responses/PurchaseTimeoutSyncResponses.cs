@@ -8,6 +8,15 @@ namespace BridaFen.Robocon.Domain.Networking.Responses
     {
         [JsonProperty("activeUser")]
         public bool ActiveUser { get; set; }
+
+        /// <summary>
+        /// Version of the master data to load, and where to download it.
+        /// </summary>
+        [JsonProperty("masterDataVersion")]
+        public int MasterDataVersion { get; set; }
+
+        [JsonProperty("masterDataUrl")]
+        public string MasterDataUrl { get; set; }
     }
 
     public class CostPurchaseResponse : SyncResponse

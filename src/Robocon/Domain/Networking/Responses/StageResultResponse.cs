@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using BridaFen.Robocon.Domain.Model;
-using BridaFen.Robocon.Domain.Model.ExtraResult;
+using static BridaFen.Robocon.Domain.Model.ExtraResult;
 using Newtonsoft.Json;
 using ThriftMasterData;
 using BridaFen.Robocon.Domain.Battle;

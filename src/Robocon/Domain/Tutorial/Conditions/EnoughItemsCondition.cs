@@ -2,7 +2,7 @@ using BridaFen.Common;
 using BridaFen.Common.Singleton;
 using BridaFen.Robocon.App.Services;
 using BridaFen.Robocon.Domain.Model;
-using BridaFen.Robocon.Domain.Model.Const;
+using static BridaFen.Robocon.Domain.Model.Const;
 
 namespace BridaFen.Robocon.Domain.Tutorial.Conditions
 {

@@ -1,6 +1,5 @@
 using BridaFen.Common;
 using BridaFen.Robocon.Domain.Battle;
-using BridaFen.Robocon.Domain.Skills;
 using BridaFen.Robocon.Presentation.Common;
 
 namespace BridaFen.Robocon.Domain.Tutorial.Conditions

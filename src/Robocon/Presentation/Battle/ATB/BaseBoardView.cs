@@ -67,7 +67,7 @@ namespace BridaFen.Robocon.Presentation.Battle.ATB
             if (participant == null) return;
 
             var cellCoords = _model.Grid.GetCell(participant.GetRef());
-            var status = (participant.TeamID == 0) ? CellRepresentation.CellTargetStatus.Self : CellRepresentation.CellTargetStatus.Enemy;
+            var status = (participant.TeamID == 0) ? CellRepresentation.CellTargetStatus.ALLY : CellRepresentation.CellTargetStatus.ENEMY;
             _model.CellRepo.HighlightTargetCell(cellCoords, status);
         }
 

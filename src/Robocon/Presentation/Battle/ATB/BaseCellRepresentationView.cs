@@ -7,6 +7,14 @@ namespace BridaFen.Robocon.Presentation.Battle.ATB
     /// </summary>
     public abstract class BaseCellRepresentationView : SingleEventView<CellRepresentationModel>
     {
+        /// <summary>
+        /// Binds the view to the model (the board loader sets it when it builds the board).
+        /// </summary>
+        public void SetModel(CellRepresentationModel model)
+        {
+            Model = model;
+        }
+
         protected override bool CheckModel(CellRepresentationModel model)
         {
             if (!base.CheckModel(model)) { return false; }

@@ -15,6 +15,14 @@ namespace BridaFen.Robocon.Presentation.Battle.ATB
     /// </summary>
     public class BoardActionIcons3DView : SingleEventView<BoardModel>
     {
+        /// <summary>
+        /// Binds the view to the model (the board loader sets it when it builds the board).
+        /// </summary>
+        public void SetModel(BoardModel model)
+        {
+            Model = model;
+        }
+
         [SerializeField]
         private GameObject _hexIconInstance;
 

@@ -13,7 +13,7 @@ namespace BridaFen.Robocon.Presentation.Battle.ATB
 		[SerializeField] private GameObject _skillBlockedGO;
 
 		[SerializeField]
-		private RobotSkillModel _robotSkillModel;
+		private Presentation.Common.RobotSkillModel _robotSkillModel;
 
 		[SerializeField]
 		private CoreVersionModel _coreVersionModel;
@@ -30,7 +30,7 @@ namespace BridaFen.Robocon.Presentation.Battle.ATB
         [SerializeField]
         private GameObject _skillActiveAnimationGO;
 
-		private RobotSkill _robotSkillData;
+		private ThriftMasterData.RobotSkill _robotSkillData;
 
 		/// <summary>
 		/// Assumes the board always has a current turn, since CurrentTurn is read without a null
@@ -68,7 +68,7 @@ namespace BridaFen.Robocon.Presentation.Battle.ATB
 			// configuring stops and the previous icon stays shown.
 			if(domainSkill != null)
 			{
-				RobotSkill skillData;
+				ThriftMasterData.RobotSkill skillData;
 				if(SuperNovaModelManager.Instance.Get<MasterData>().RobotSkill.TryGetValue(domainSkill.Id, out skillData))
 				{
 					_robotSkillData = skillData;

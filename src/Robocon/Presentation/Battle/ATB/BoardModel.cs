@@ -292,7 +292,7 @@ namespace BridaFen.Robocon.Presentation.Battle.ATB
 				}
 				return;
 			}
-			// Throws when currentTarget is null.
+			// With no current target (a move), GetRef gives ParticipantRef.Null: a targetless action.
 			var cellTargetAction = CurrentTurn.GetCellTargetDefaultAction(cell, 
 				CurrentTurn.currentTarget.GetRef(),
 				CurrentTurn.currentActionType);

@@ -7,6 +7,14 @@ using BridaFen.MVP.Common;
 namespace BridaFen.Robocon.Presentation.Battle.ATB {
     public class BoardSelectedActionPath3DView : SingleEventView<BoardModel>
     {
+        /// <summary>
+        /// Binds the view to the model (the board loader sets it when it builds the board).
+        /// </summary>
+        public void SetModel(BoardModel model)
+        {
+            Model = model;
+        }
+
         [SerializeField]
         private UnityEngine.LineRenderer _lineRenderer;
 

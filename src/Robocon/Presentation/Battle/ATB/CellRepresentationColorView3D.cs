@@ -62,7 +62,7 @@ namespace BridaFen.Robocon.Presentation.Battle.ATB
                     ActivateBackgroundColor("Show_Red");
                 }
             }
-            else if (_model.Cell.CellActionCandidateStatus == CellRepresentation.TargetByActionCandidateStatus.NO_CANDIDATE && _model.Cell.CellTargetSelectionStatus == CellRepresentation.CellTargetStatus.ALLY)
+            else if (_model.Cell.CellActionCandidateStatus == CellRepresentation.TargetByActionCandidateStatus.NONE && _model.Cell.CellTargetSelectionStatus == CellRepresentation.CellTargetStatus.ALLY)
             {
                 ActivateBackgroundColor("Reset");
             }

@@ -40,7 +40,7 @@ namespace BridaFen.Robocon.Presentation.Battle.ATB
                 return;
             }
 
-            if ((_model.Cell.CellActionCandidateStatus == CellRepresentation.TargetByActionCandidateStatus.NO_CANDIDATE) && (_model.Cell.CellTargetSelectionStatus == CellRepresentation.CellTargetStatus.ALLY || _model.Cell.CellTargetSelectionStatus == CellRepresentation.CellTargetStatus.ENEMY))
+            if ((_model.Cell.CellActionCandidateStatus == CellRepresentation.TargetByActionCandidateStatus.NONE) && (_model.Cell.CellTargetSelectionStatus == CellRepresentation.CellTargetStatus.ALLY || _model.Cell.CellTargetSelectionStatus == CellRepresentation.CellTargetStatus.ENEMY))
             {
                 ActiveTargetSelection(_currentHighlightGameObject);
                 return;

@@ -1,4 +1,3 @@
-using BridaFen.Robocon.Domain.Facade;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
@@ -17,7 +16,6 @@ using BridaFen.MVP.Scenes;
 using BridaFen.MVP.Scenes.Messages;
 using BridaFen.Robocon.App.SceneController;
 using BridaFen.Robocon.Domain.Networking.Responses;
-using BridaFen.Robocon.Presentation.StoryMode;
 
 namespace BridaFen.Robocon.Presentation.Common.AIPopup
 {

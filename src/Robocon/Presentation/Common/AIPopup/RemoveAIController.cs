@@ -1,4 +1,5 @@
 using BridaFen.Common;
+using BridaFen.Common.Singleton;
 using BridaFen.MVP.Popups;
 using BridaFen.MVP.Popups.Messages;
 using BridaFen.Robocon.Domain.Model;
@@ -26,7 +27,7 @@ namespace BridaFen.Robocon.Presentation.Common.AIPopup
 
         public void OnAction()
         {
-            MasterData masterData = ModelManager.Instance.Get<MasterData>();
+            MasterData masterData = SuperNovaModelManager.Instance.Get<MasterData>();
             Robot robot;
             // The robot body id is looked up in master data to get the family id passed to the
             // service.

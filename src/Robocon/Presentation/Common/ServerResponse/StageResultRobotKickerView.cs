@@ -21,7 +21,7 @@ namespace BridaFen.Robocon.Presentation.Common.ServerResponse {
         return;
       }
       
-      var gamer = ModelManager.Instance.Get<Gamer>();
+      var gamer = SuperNovaModelManager.Instance.Get<Gamer>();
       var gamerRobot = gamer.GamerRobotForId(model.Result.FamilyId);
       
       var master = gamerRobot.Master;

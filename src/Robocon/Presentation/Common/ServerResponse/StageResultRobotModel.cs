@@ -1,7 +1,8 @@
 using BridaFen.Common;
 using BridaFen.MVP.Common;
 
-using BridaFen.Robocon.Domain.Networking.Responses.StageEvent.StageResult;
+using StageResultRobot = BridaFen.Robocon.Domain.Model.ResultRobot;
+using StageResultRobotStats = BridaFen.Robocon.Domain.Model.ResultRobotStats;
 using BridaFen.Robocon.Domain.Model;
 
 using UnityEngine;
@@ -59,11 +60,11 @@ namespace BridaFen.Robocon.Presentation.Common.ServerResponse {
         return;
       }
 
-      var gamer = ModelManager.Instance.Get<Gamer>();
-      // Robot bodies are keyed by the family id as a string. If no entry matches, the robot model
-      // is left unchanged.
-      if (gamer.RobotBodys.ContainsKey(string.Empty + model.FamilyId.ToString())) {
-        _robot.SetModel(gamer.RobotBodys[string.Empty + model.FamilyId.ToString()]);
+      var gamer = SuperNovaModelManager.Instance.Get<Gamer>();
+      // Robot bodies are keyed by the family id. If no entry matches, the robot model is left
+      // unchanged.
+      if (gamer.RobotBodys.ContainsKey(model.FamilyId)) {
+        _robot.SetModel(gamer.RobotBodys[model.FamilyId]);
       }
     }
 

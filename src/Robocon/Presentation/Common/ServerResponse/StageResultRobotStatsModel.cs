@@ -1,6 +1,6 @@
 using BridaFen.MVP.Common;
 
-using BridaFen.Robocon.Domain.Networking.Responses.StageEvent.StageResult;
+using StageResultRobotStats = BridaFen.Robocon.Domain.Model.ResultRobotStats;
 
 namespace BridaFen.Robocon.Presentation.Common.ServerResponse {
   public class StageResultRobotStatsModel : MonoEventModel<StageResultRobotStatsModel> {

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using BridaFen.Robocon.Domain.Model;
-using BridaFen.Robocon.Domain.Model.ExtraResult;
+using static BridaFen.Robocon.Domain.Model.ExtraResult;
 using BridaFen.MVP.Common;
 using ThriftMasterData;
 using BridaFen.MVP.ResourceLoader;

@@ -4,10 +4,10 @@ using ThriftMasterData;
 using BridaFen.Robocon.Domain.Model;
 using BridaFen.MVP;
 using BridaFen.Robocon.Domain.Networking;
-using BridaFen.Robocon.Domain.Model.Const;
+using static BridaFen.Robocon.Domain.Model.Const;
 using BridaFen.Robocon.Presentation.Common.Animation;
 using UnityEngine.UI;
-using BridaFen.Robocon.Domain.Model.ExtraResult;
+using static BridaFen.Robocon.Domain.Model.ExtraResult;
 using BridaFen.Common.Singleton;
 using BridaFen.Robocon.Domain.Networking.Responses;
 

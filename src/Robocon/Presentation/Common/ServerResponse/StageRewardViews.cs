@@ -7,7 +7,7 @@ using ThriftMasterData;
 using BridaFen.Robocon.Domain.Model;
 using BridaFen.MVP.ResourceLoader;
 using BridaFen.Robocon.Domain.Networking;
-using BridaFen.Robocon.Domain.Model.Const;
+using static BridaFen.Robocon.Domain.Model.Const;
 using System.Collections.Generic;
 using BridaFen.Robocon.Presentation.Common.Animation;
 

@@ -23,7 +23,7 @@ namespace BridaFen.Robocon.Presentation.Scripts.ASCBankPopup
         {
             base.Start();
             // Loads the item prefab only once; later Starts reuse the loaded state.
-            if( _loader.State == ResourceState.NEW )
+            if( _loader.State == BridaFen.MVP.ResourceLoader.Messages.LoadState.None )
             {
                 _loader.Subscribe( OnResourceLoaded );
                 _loader.Load();

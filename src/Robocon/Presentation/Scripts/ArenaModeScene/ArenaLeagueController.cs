@@ -1,6 +1,6 @@
 using BridaFen.MVP.Popups;
 using BridaFen.MVP.Popups.Messages;
-using BridaFen.Robocon.Domain.Model.Const;
+using static BridaFen.Robocon.Domain.Model.Const;
 using BridaFen.Robocon.Domain.Services;
 using BridaFen.Robocon.Presentation.Scripts.Popups.MessagePopup;
 using ThriftMasterData;

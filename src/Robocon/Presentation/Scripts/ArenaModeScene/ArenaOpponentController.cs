@@ -3,7 +3,6 @@ using UnityEngine;
 
 namespace BridaFen.Robocon.Presentation.Scripts.ArenaModeScene
 {
-	using BridaFen.Common.Serialization.JsonObjectConverters;
 	using BridaFen.Common.Singleton;
 	using BridaFen.MVP.Popups;
 	using BridaFen.MVP.Popups.Messages;

@@ -1,7 +1,6 @@
 using BridaFen.Common;
 using BridaFen.MVP.Common;
 using BridaFen.MVP.ResourceLoader;
-using BridaFen.Robocon.App.Popups.BuyPopups;
 using BridaFen.Robocon.Domain.Model;
 using BridaFen.Robocon.Presentation.Common;
 using ThriftMasterData;

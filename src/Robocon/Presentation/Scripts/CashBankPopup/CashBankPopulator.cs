@@ -16,7 +16,7 @@ namespace BridaFen.Robocon.Presentation.Scripts.CashBankPopup
         
         void Start()
         {
-            if(_loader.State == BridaFen.MVP.ResourceLoader.LoaderState.NotLoaded)
+            if(_loader.State == BridaFen.MVP.ResourceLoader.Messages.LoadState.None)
             {
                 _loader.Subscribe(OnResourceLoaded);
                 _loader.Load();

@@ -33,7 +33,7 @@ namespace BridaFen.Robocon.Presentation.Scripts.Common
         private bool OpenKeyValue()
         {
             // masterdata
-            var masterdata = ModelManager.Instance.Get<MasterData>();
+            var masterdata = SuperNovaModelManager.Instance.Get<MasterData>();
             if (masterdata == null)
             {
                 return false;

@@ -3,9 +3,7 @@ using BridaFen.MVP;
 using BridaFen.MVP.Common;
 
 using BridaFen.Robocon.Presentation.Common;
-using BridaFen.Robocon.Domain.Integration2.Response;
 using BridaFen.Robocon.App.SceneController;
-using BridaFen.LocalNotifications;
 
 namespace BridaFen.Robocon.Presentation.Scripts.EditDeckScene {
     /// <summary>

@@ -35,7 +35,7 @@ namespace BridaFen.Robocon.Presentation.Scripts.HomeScene {
         
         private void Start() {
             // load
-            if (_loader.State == FetcherState.None) {
+            if (_loader.State == BridaFen.MVP.ResourceLoader.Messages.LoadState.None) {
                 _loader.Subscribe(OnResourceLoaded);
                 _loader.Load();
             }

@@ -1,7 +1,6 @@
 using BridaFen.Common.Singleton;
 using BridaFen.MVP.Popups;
 using BridaFen.MVP.Popups.Messages;
-using BridaFen.Robocon.Domain.Dependency;
 using BridaFen.Robocon.Domain.Services;
 using BridaFen.Robocon.Presentation.Common;
 using BridaFen.Robocon.Presentation.Scripts.NewsPopup;

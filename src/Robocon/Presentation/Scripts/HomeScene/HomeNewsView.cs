@@ -1,7 +1,6 @@
 using BridaFen.Common;
 using BridaFen.Common.Singleton;
 using BridaFen.MVP.ResourceLoader;
-using BridaFen.Robocon.Domain.Dependency;
 using BridaFen.Robocon.Domain.Services;
 using BridaFen.Robocon.Presentation.Common;
 using UnityEngine;
@@ -27,7 +26,7 @@ namespace BridaFen.Robocon.Presentation.Scripts.HomeScene {
 
         private void Start() {
             // load
-            if (_loader.State == FetcherState.None) {
+            if (_loader.State == BridaFen.MVP.ResourceLoader.Messages.LoadState.None) {
                 _loader.Subscribe(OnResourceLoaded);
                 _loader.Load();
             }

@@ -21,14 +21,14 @@ namespace BridaFen.Robocon.Presentation.Scripts.HomeScene
         /// </summary>
         void Awake()
         {
-            var gamer = ModelManager.Instance.Get<Gamer>();
-            var gamerGifts = ModelManager.Instance.Get<GamerGifts>();
+            var gamer = SuperNovaModelManager.Instance.Get<Gamer>();
+            var gamerGifts = SuperNovaModelManager.Instance.Get<GamerGifts>();
 
             this.UpdateGamer(gamer);
             this.UpdateGamerGifts(gamerGifts);
 
-            this.StartCoroutine(ModelManager.Instance.OnChange<Gamer>(1, this.UpdateGamer));
-            this.StartCoroutine(ModelManager.Instance.OnChange<GamerGifts>(1, this.UpdateGamerGifts));
+            this.StartCoroutine(SuperNovaModelManager.Instance.OnChange<Gamer>(1, this.UpdateGamer));
+            this.StartCoroutine(SuperNovaModelManager.Instance.OnChange<GamerGifts>(1, this.UpdateGamerGifts));
         }
 
         /// <summary>

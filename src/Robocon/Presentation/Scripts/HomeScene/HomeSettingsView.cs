@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using BridaFen.Common.Singleton;
 using BridaFen.Robocon.App.Common;
 using BridaFen.Robocon.App.Audio;
-using BridaFen.Robocon.Domain.Dependency;
 
 namespace BridaFen.Robocon.Presentation.Scripts.HomeScene {
     /// <summary>

@@ -6,7 +6,7 @@ namespace BridaFen.Robocon.Presentation.Scripts.HomeScene {
     /// <summary>
     /// Ticker that is shown only for new news, with its background tinted by the news state.
     /// </summary>
-    public class NewNewsTickerView : Common.BaseNewsView {
+    public class NewNewsTickerView : Presentation.Common.BaseNewsView {
         [SerializeField]
         private GameObject _ticker;
         [SerializeField]
@@ -16,7 +16,7 @@ namespace BridaFen.Robocon.Presentation.Scripts.HomeScene {
         [SerializeField]
         private Color oldNews;
 
-        protected override void OnAllChecked(Common.NewsModel model) {            
+        protected override void OnAllChecked(Presentation.Common.NewsModel model) {            
             // Hidden when the news is not new, but its background colour is still updated.
             _ticker.SetActive(model.IsNew);
             if (model.IsNew) {

@@ -22,7 +22,7 @@ namespace BridaFen.Robocon.Presentation.Scripts.InsufficientEnergyPopup
         {
             // Only _loader2 is started here; _loader is chained from OnPurchaseResourceLoaded, so
             // the item rows always load after the cost entry.
-            if (_loader2.State == BridaFen.MVP.ResourceLoader.LoaderState.NotLoaded)
+            if (_loader2.State == BridaFen.MVP.ResourceLoader.Messages.LoadState.None)
             {
                 _loader2.Subscribe(OnPurchaseResourceLoaded);
                 _loader2.Load();
@@ -129,8 +129,8 @@ namespace BridaFen.Robocon.Presentation.Scripts.InsufficientEnergyPopup
             model.SetModel(cp);
 
             // Starts loading the item rows only after the cost entry exists, and only once, while
-            // _loader is still NotLoaded.
-            if (_loader.State == BridaFen.MVP.ResourceLoader.LoaderState.NotLoaded)
+            // _loader is still in state None.
+            if (_loader.State == BridaFen.MVP.ResourceLoader.Messages.LoadState.None)
             {
                 _loader.Subscribe(OnResourceLoaded);
                 _loader.Load();

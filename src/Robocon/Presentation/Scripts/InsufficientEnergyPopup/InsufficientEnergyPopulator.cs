@@ -30,7 +30,7 @@ namespace BridaFen.Robocon.Presentation.Scripts.InsufficientEnergyPopup
         {
             // Only an unloaded loader is started, so re-running Start never subscribes the
             // callback twice.
-            if (_loader2.State == PrefabAutomaticInstantiator.StateType.Unloaded)
+            if (_loader2.State == BridaFen.MVP.ResourceLoader.Messages.LoadState.None)
             {
                 _loader2.Subscribe(OnPurchaseResourceLoaded);
                 _loader2.Load();
@@ -123,7 +123,7 @@ namespace BridaFen.Robocon.Presentation.Scripts.InsufficientEnergyPopup
             
             // The item loader starts only after the cost entry exists, which fixes the order of
             // the two sections.
-            if (_loader.State == PrefabAutomaticInstantiator.StateType.Unloaded)
+            if (_loader.State == BridaFen.MVP.ResourceLoader.Messages.LoadState.None)
             {
                 _loader.Subscribe(OnResourceLoaded);
                 _loader.Load();

@@ -1,5 +1,5 @@
 using System;
-using BridaFen.Robocon.Domain.Scripts.Model;
+using BridaFen.Common;
 using ThriftMasterData;
 using UnityEngine;
 
@@ -65,8 +65,8 @@ namespace BridaFen.Robocon.Presentation.Scripts.ItemCollectpopup
             this._loader.ClearContent();
 
             //add store item
-            var masterData = ModelManager.Instance.Get<MasterData>();
-            var gamer = ModelManager.Instance.Get<Domain.Model.Gamer>();
+            var masterData = SuperNovaModelManager.Instance.Get<MasterData>();
+            var gamer = SuperNovaModelManager.Instance.Get<Domain.Model.Gamer>();
             // Adds a row for each unsold store item offering this chip, so one store can appear
             // more than once.
             foreach (var store in gamer.stores.Values)

@@ -1,7 +1,7 @@
 using System;
 using BridaFen.Robocon.Domain.Model;
 using BridaFen.Robocon.Domain.Networking.Responses;
-using BridaFen.Robocon.Domain.Scripts.Model;
+using BridaFen.Common;
 using ThriftMasterData;
 
 namespace BridaFen.Robocon.Presentation.Scripts.ItemCollectpopup
@@ -53,9 +53,9 @@ namespace BridaFen.Robocon.Presentation.Scripts.ItemCollectpopup
             this._loader.ClearContent();
 
             
-            var masterData = ModelManager.Instance.Get<MasterData>();
-            var gamer = ModelManager.Instance.Get<Gamer>();
-            var availbleGachas = ModelManager.Instance.Get<AvailableGachas>();
+            var masterData = SuperNovaModelManager.Instance.Get<MasterData>();
+            var gamer = SuperNovaModelManager.Instance.Get<Gamer>();
+            var availbleGachas = SuperNovaModelManager.Instance.Get<AvailableGachas>();
 
             // add gacha item
             var gachas = availbleGachas.GetGachas(Domain.Model.Const.ProductType.CoreModule, this._model.CoreModule.Id);

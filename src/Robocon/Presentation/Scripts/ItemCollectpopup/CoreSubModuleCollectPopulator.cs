@@ -1,5 +1,5 @@
 using System;
-using BridaFen.Robocon.Domain.Scripts.Model;
+using BridaFen.Common;
 using ThriftMasterData;
 using UnityEngine;
 
@@ -54,8 +54,8 @@ namespace BridaFen.Robocon.Presentation.Scripts.ItemCollectpopup
             this._loader.ClearContent();
 
             //add store item
-            var masterData = ModelManager.Instance.Get<MasterData>();
-            var gamer = ModelManager.Instance.Get<Domain.Model.Gamer>();
+            var masterData = SuperNovaModelManager.Instance.Get<MasterData>();
+            var gamer = SuperNovaModelManager.Instance.Get<Domain.Model.Gamer>();
             foreach (var store in gamer.stores.Values)
             {
                 // Adds a row for each unsold store item offering this submodule, so one store can

@@ -44,7 +44,7 @@ namespace BridaFen.Robocon.Presentation.Scripts.ItemCollectpopup
         {
             base.Awake();
             // Loading is started in Awake, so subclasses that override Awake must call the base.
-            if (_loader.State == PrefabAutomaticInstantiator.StateType.Unloaded)
+            if (_loader.State == BridaFen.MVP.ResourceLoader.Messages.LoadState.None)
             {
                 _loader.Subscribe(OnResourceLoaded);
                 _loader.Load();

@@ -1,7 +1,7 @@
 using System;
 using BridaFen.Robocon.Domain.Model;
 using BridaFen.Robocon.Domain.Networking.Responses;
-using BridaFen.Robocon.Domain.Scripts.Model;
+using BridaFen.Common;
 using ThriftMasterData;
 using UnityEngine;
 
@@ -53,8 +53,8 @@ namespace BridaFen.Robocon.Presentation.Scripts.ItemCollectpopup
 
             this._loader.ClearContent();
 
-            var masterData = ModelManager.Instance.Get<MasterData>();
-            var availbleGachas = ModelManager.Instance.Get<AvailableGachas>();
+            var masterData = SuperNovaModelManager.Instance.Get<MasterData>();
+            var availbleGachas = SuperNovaModelManager.Instance.Get<AvailableGachas>();
 
             // add gacha item
             var gachas = availbleGachas.GetGachas(Domain.Model.Const.ProductType.RobotModule, this._model.Part.Id);
@@ -64,7 +64,7 @@ namespace BridaFen.Robocon.Presentation.Scripts.ItemCollectpopup
             }
 
             //add store item
-            var gamer = ModelManager.Instance.Get<Gamer>();
+            var gamer = SuperNovaModelManager.Instance.Get<Gamer>();
             foreach (var store in gamer.stores.Values)
             {
                 // Adds a row for each unsold store item offering this part, so one store can

@@ -2,7 +2,6 @@ using BridaFen.Common;
 using BridaFen.Common.Singleton;
 using BridaFen.MVP.Common;
 using BridaFen.MVP.ResourceLoader;
-using BridaFen.Robocon.App.Localization;
 using BridaFen.Robocon.Domain.Model;
 using BridaFen.Robocon.Domain.Networking.Responses;
 using BridaFen.Robocon.Domain.Services;
@@ -36,7 +35,7 @@ namespace BridaFen.Robocon.Presentation.Scripts.LeaderboardScene {
         }
 
         public void Top() {
-            Singleton<ArenaService>.instance.LeaderboardAll(_model.ArenaLeague.EventId, OnSuccess: OnSuccess);
+            Singleton<ArenaService>.instance.LeaderboardAll(_model.ArenaLeague.EventId, onSuccess: OnSuccess);
             SetUpButtons(false);
         }
 

@@ -1,5 +1,4 @@
 using BridaFen.Common;
-using BridaFen.Robocon.App.Localization;
 using BridaFen.Robocon.App.SceneController;
 using BridaFen.Robocon.Domain.Model;
 using BridaFen.Robocon.Presentation.Common;

@@ -1,7 +1,6 @@
 using BridaFen.MVP.Common;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;
 

@@ -5,7 +5,7 @@ using BridaFen.Robocon.Domain.Model;
 
 namespace BridaFen.Robocon.Presentation.Scripts.PlayModeScene
 {
-    using Common;
+    using BridaFen.Robocon.Presentation.Common;
 
     /// <summary>
     /// Shows a region's unlock level once a region is set.

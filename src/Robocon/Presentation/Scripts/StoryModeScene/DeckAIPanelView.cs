@@ -48,7 +48,7 @@ namespace BridaFen.Robocon.Presentation.Scripts.StoryModeScene
 		{
 			if (model == null || model.deck == null)
 				return;
-			Gamer gamer = ModelManager.Instance.Get<Gamer> ();
+			Gamer gamer = SuperNovaModelManager.Instance.Get<Gamer> ();
 			model.SelectedAIModel = null;
 			int[] bodies = model.deck.RobotBodyIds;
 

@@ -46,7 +46,7 @@ namespace BridaFen.Robocon.Presentation.Scripts.StoryModeScene
 		{
 			if (model == null || model.deck == null)
 				return;
-			Gamer gamer = ModelManager.Instance.Get<Gamer> ();
+			Gamer gamer = SuperNovaModelManager.Instance.Get<Gamer> ();
 			model.SelectedRobotModel = null;
 			int[] bodies = model.deck.RobotBodyIds;
 			bool selected = true;

@@ -1,14 +1,12 @@
 using UnityEngine;
 using BridaFen.Common;
-using BridaFen.Common.Debug;
 using BridaFen.Robocon.App.Common.EventSystem;
 using BridaFen.Robocon.Presentation.Common;
 using BridaFen.MVP.Common;
 using BridaFen.Robocon.Domain.Model;
 using BridaFen.MVP.Popups;
 using BridaFen.MVP.Popups.Messages;
-using BridaFen.Robocon.Presentation.Scripts.ShopScene;
-using BridaFen.Robocon.Domain.Networking.Responses.CampaignProgress;
+using static BridaFen.Robocon.Domain.Networking.Responses.CampaignProgress;
 
 namespace BridaFen.Robocon.Presentation.Scripts.StoryModeScene
 {
@@ -42,7 +40,7 @@ namespace BridaFen.Robocon.Presentation.Scripts.StoryModeScene
 
 				public void RobotsUpdated ()
 				{
-						Gamer gamer = ModelManager.Instance.Get<Gamer> ();
+						Gamer gamer = SuperNovaModelManager.Instance.Get<Gamer> ();
 						// Rebuilds the AI entry from its current master chip and the gamer's
 						// latest state.
 						_aiModel.SetModel (_aiModel.AIMasterModel, gamer, null);

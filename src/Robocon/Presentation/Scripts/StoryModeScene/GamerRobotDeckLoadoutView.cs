@@ -6,11 +6,7 @@ using BridaFen.Robocon.Domain;
 using BridaFen.Robocon.Domain.Model;
 using BridaFen.MVP.Common;
 using BridaFen.Robocon.Domain.Networking;
-using BridaFen.Robocon.Domain.Networking.Responses.Deck;
-using BridaFen.Robocon.Domain.Networking.Responses.Upgrades;
-using BridaFen.Robocon.Domain.Networking.Requests.Deck;
 using ThriftMasterData;
-using Vexe.Runtime.Extensions;
 using BridaFen.Robocon.Domain.Networking.Responses;
 
 namespace BridaFen.Robocon.Presentation.Scripts.StoryModeScene
@@ -34,7 +30,7 @@ namespace BridaFen.Robocon.Presentation.Scripts.StoryModeScene
 				return;
 			}
 
-			MasterData masterData = ModelManager.Instance.Get<MasterData> ();
+			MasterData masterData = SuperNovaModelManager.Instance.Get<MasterData> ();
 			GamerRobotModel robotModel = GetComponent<GamerRobotModel> ();
 			Robot master;
 			Deck deck = model.deck;

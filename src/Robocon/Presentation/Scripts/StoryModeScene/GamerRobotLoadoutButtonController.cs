@@ -1,6 +1,5 @@
 using UnityEngine;
 using BridaFen.Common;
-using BridaFen.Common.Debug;
 using BridaFen.Robocon.App.Common.EventSystem;
 using BridaFen.Robocon.Presentation.Common;
 using BridaFen.MVP.Common;
@@ -9,9 +8,6 @@ using BridaFen.Robocon.Domain;
 using BridaFen.MVP.Popups;
 using BridaFen.MVP.Popups.Messages;
 using BridaFen.Robocon.Domain.Networking;
-using BridaFen.Robocon.Domain.Networking.Responses.Deck;
-using BridaFen.Robocon.Domain.Networking.Responses.Upgrades;
-using BridaFen.Robocon.Domain.Networking.Requests.Deck;
 
 namespace BridaFen.Robocon.Presentation.Scripts.StoryModeScene
 {
@@ -28,7 +24,7 @@ namespace BridaFen.Robocon.Presentation.Scripts.StoryModeScene
 
 		public void OnTap(){
 			GamerRobotModel robotModel = GetComponentInChildren<GamerRobotModel> ();
-			Gamer gamer = ModelManager.Instance.Get<Gamer> ();
+			Gamer gamer = SuperNovaModelManager.Instance.Get<Gamer> ();
 			LoadoutController control = GetComponentInParent<LoadoutController> ();
 			GamerRobotModel tappedRobot = GetComponentInChildren<GamerRobotModel> ();
 			// Reads the stored deck for the stage, which may differ from the copy the panel model

@@ -1,6 +1,5 @@
 using UnityEngine;
 using BridaFen.Common;
-using BridaFen.Common.Debug;
 using System;
 using BridaFen.Robocon.App.Common.EventSystem;
 using BridaFen.Robocon.Presentation.Common;
@@ -8,8 +7,7 @@ using BridaFen.MVP.Common;
 using BridaFen.Robocon.Domain.Model;
 using BridaFen.MVP.Popups;
 using BridaFen.MVP.Popups.Messages;
-using BridaFen.Robocon.Presentation.Scripts.ShopScene;
-using BridaFen.Robocon.Domain.Networking.Responses.CampaignProgress;
+using static BridaFen.Robocon.Domain.Networking.Responses.CampaignProgress;
 
 namespace BridaFen.Robocon.Presentation.Scripts.StoryModeScene
 {
@@ -29,7 +27,7 @@ namespace BridaFen.Robocon.Presentation.Scripts.StoryModeScene
 				#region Events
 				void Start ()
 				{
-						gamer = ModelManager.Instance.Get<Gamer> ();
+						gamer = SuperNovaModelManager.Instance.Get<Gamer> ();
 						// A subscription is added in Start, so OnEnable can run before it with
 						// gamer still null.
 						gamer.Subscribe (DeckUpdated);	

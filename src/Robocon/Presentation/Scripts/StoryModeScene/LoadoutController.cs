@@ -2,7 +2,6 @@ using UnityEngine;
 using BridaFen.Common;
 using BridaFen.Common.Singleton;
 using ThriftMasterData;
-using BridaFen.Common.Debug;
 using System;
 using BridaFen.Robocon.App.Common.EventSystem;
 using BridaFen.Robocon.Presentation.Common;
@@ -10,10 +9,8 @@ using BridaFen.MVP.Common;
 using BridaFen.Robocon.Domain.Model;
 using BridaFen.MVP.Popups;
 using BridaFen.MVP.Popups.Messages;
-using BridaFen.Common.Support;
-using BridaFen.Robocon.Presentation.Scripts.ShopScene;
 using BridaFen.Robocon.Services;
-using BridaFen.Robocon.Domain.Networking.Responses.CampaignProgress;
+using static BridaFen.Robocon.Domain.Networking.Responses.CampaignProgress;
 
 namespace BridaFen.Robocon.Presentation.Scripts.StoryModeScene
 {
@@ -45,7 +42,7 @@ namespace BridaFen.Robocon.Presentation.Scripts.StoryModeScene
         private void Awake()
         {
 			
-			Gamer gamer = ModelManager.Instance.Get<Gamer>();	
+			Gamer gamer = SuperNovaModelManager.Instance.Get<Gamer>();	
 			// Loads the deck in Awake as well as OnEnable, so the panels have data before any
 			// Start runs.
 			deckPanelModel.deck = gamer.GetDeck (_model.Stage.Stage.DeckId);
@@ -53,7 +50,7 @@ namespace BridaFen.Robocon.Presentation.Scripts.StoryModeScene
 
         void OnEnable()
         {
-			Gamer gamer = ModelManager.Instance.Get<Gamer>();	
+			Gamer gamer = SuperNovaModelManager.Instance.Get<Gamer>();	
 			deckPanelModel.deck = gamer.GetDeck (_model.Stage.Stage.DeckId);
         }
 
@@ -114,8 +111,8 @@ namespace BridaFen.Robocon.Presentation.Scripts.StoryModeScene
 		/// array is as long as DeckElements.
 		/// </summary>
 		void RebuildDeck(){
-			MasterData masterData = ModelManager.Instance.Get<MasterData> ();
-			Gamer gamer = ModelManager.Instance.Get<Gamer> ();
+			MasterData masterData = SuperNovaModelManager.Instance.Get<MasterData> ();
+			Gamer gamer = SuperNovaModelManager.Instance.Get<Gamer> ();
 			Robot master;
 			for (int i = 0; i < deckView.DeckElements.Length; i++) {
 				GamerRobot robot = deckView.DeckElements [i].GetComponent<GamerRobotModel> ().Robot;
@@ -133,7 +130,7 @@ namespace BridaFen.Robocon.Presentation.Scripts.StoryModeScene
 			deckPanelModel.deck = deckPanelModel.deck;
 		}
 		public void RemoveAI(SquadElementModel squadModel, GamerRobotModel robotModel){
-			MasterData masterData = ModelManager.Instance.Get<MasterData> ();
+			MasterData masterData = SuperNovaModelManager.Instance.Get<MasterData> ();
 			Robot master;
 			masterData.Robot.TryGetValue (robotModel.Robot.RobotBodyId, out master);
 			// The unequip is sent by robot family id and runs asynchronously, so the RebuildDeck
@@ -156,7 +153,7 @@ namespace BridaFen.Robocon.Presentation.Scripts.StoryModeScene
 				aimodel.AIMasterModel, OnSuccess));
 		        return;
 		    }
-			MasterData masterData = ModelManager.Instance.Get<MasterData> ();
+			MasterData masterData = SuperNovaModelManager.Instance.Get<MasterData> ();
 			Robot master;
 			masterData.Robot.TryGetValue (panelModel.SelectedAIModel.Robot.RobotBodyId, out master);
 			SingletonDestroyable<AIService>.instance.Equip (aimodel.AIMasterModel.Id, master.FamilyId, OnSuccess, OnError);
@@ -173,7 +170,7 @@ namespace BridaFen.Robocon.Presentation.Scripts.StoryModeScene
 			// either way.
 			if (mainEvent != null) {
 				mainEvent ();
-				Gamer gamer = ModelManager.Instance.Get<Gamer> ();
+				Gamer gamer = SuperNovaModelManager.Instance.Get<Gamer> ();
 				deckPanelModel.deck = gamer.GetDeck (_model.Stage.Stage.DeckId);
 			}
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 using BridaFen.MVP.Common;
-using BridaFen.Robocon.Domain.Networking.Responses.CampaignProgress;
+using static BridaFen.Robocon.Domain.Networking.Responses.CampaignProgress;
 
 namespace BridaFen.Robocon.Presentation.Scripts.StoryModeScene
 {

@@ -5,7 +5,7 @@ using ThriftMasterData;
 using BridaFen.Common;
 using BridaFen.Robocon.Domain.Model;
 using BridaFen.Robocon.Presentation.Common;
-using BridaFen.Robocon.Domain.Networking.Responses.CampaignProgress;
+using static BridaFen.Robocon.Domain.Networking.Responses.CampaignProgress;
 
 namespace BridaFen.Robocon.Presentation.Scripts.StoryModeScene{
 	/// <summary>

@@ -1,6 +1,5 @@
 using System.Collections;
 using BridaFen.Common;
-using BridaFen.Common.Serialize;
 using BridaFen.Common.Singleton;
 using BridaFen.MVP.Common;
 using BridaFen.MVP.Popups;

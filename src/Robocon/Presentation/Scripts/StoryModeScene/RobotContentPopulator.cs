@@ -1,12 +1,10 @@
 using ThriftMasterData;
 using UnityEngine;
 using BridaFen.Common;
-using BridaFen.Robocon.Domain.Networking.Responses.Arrangement;
 using BridaFen.Robocon.Presentation.Common;
 using BridaFen.MVP.Common;
 using BridaFen.Robocon.Domain.Model;
 using BridaFen.Robocon.Services;
-using BridaFen.Common.Debug;
 using BridaFen.MVP.Popups;
 using BridaFen.MVP.Popups.Messages;
 
@@ -26,7 +24,7 @@ namespace BridaFen.Robocon.Presentation.Scripts.StoryModeScene
 			// Assumes the spawned object carries a GamerRobotModel with a robot already set.
 			GamerRobotModel model = ComponentUtility.FindComponentBottom<GamerRobotModel> (objinst);
 			GamerRobot gRobot = model.Robot;
-			Gamer gamer = ModelManager.Instance.Get<Gamer> ();
+			Gamer gamer = SuperNovaModelManager.Instance.Get<Gamer> ();
 			Deck deck = gamer.GetDeck (_controller.Loadout.Stage.Stage.DeckId);
 			bool isSelected = deck.HasRobotBody (gRobot.Master.FamilyId);
 			objinst.GetComponent<SquadElementModel> ().Selected = isSelected;

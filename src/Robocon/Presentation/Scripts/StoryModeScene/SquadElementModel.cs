@@ -2,7 +2,6 @@ using UnityEngine;
 using BridaFen.MVP.Common;
 using BridaFen.Robocon.Presentation.Common.Animation;
 using UnityEngine.UI;
-using BridaFen.Common.Debug;
 
 namespace BridaFen.Robocon.Presentation.Scripts.StoryModeScene
 {

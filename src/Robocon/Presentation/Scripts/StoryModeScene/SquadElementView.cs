@@ -1,7 +1,6 @@
 using UnityEngine;
 using BridaFen.MVP.Common;
 using BridaFen.Robocon.Presentation.Common.Animation;
-using BridaFen.Common.Debug;
 
 namespace BridaFen.Robocon.Presentation.Scripts.StoryModeScene
 {

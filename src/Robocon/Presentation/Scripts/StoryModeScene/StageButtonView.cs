@@ -1,6 +1,5 @@
 using BridaFen.Common;
 using BridaFen.MVP.Common;
-using BridaFen.Robocon.Common.Utilities;
 using BridaFen.Robocon.Domain.Model;
 using ThriftMasterData;
 using UnityEngine;

@@ -1,5 +1,3 @@
-using BridaFen.Common.IO;
-using BridaFen.Common.IO.SQLite;
 using BridaFen.MVP.Common;
 using BridaFen.Robocon.Domain.Networking.Responses;
 using BridaFen.Robocon.Presentation.Common;

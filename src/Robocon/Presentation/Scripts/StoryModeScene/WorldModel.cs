@@ -1,10 +1,10 @@
 using BridaFen.Common;
 using BridaFen.MVP.Common;
 using BridaFen.Robocon.Domain.Model;
-using BridaFen.Robocon.Domain.Networking.Responses.CampaignProgress;
+using BridaFen.Robocon.Domain.Networking.Responses;
+using static BridaFen.Robocon.Domain.Networking.Responses.CampaignProgress;
 using ThriftMasterData;
 using UnityEngine;
-using BridaFen.MVP.Events;
 
 namespace BridaFen.Robocon.Presentation.Scripts.StoryModeScene
 {
@@ -41,6 +41,35 @@ namespace BridaFen.Robocon.Presentation.Scripts.StoryModeScene
                     break;
                 }
             }
+        }
+
+        /// <summary>
+        /// Shows the chapter of the given master-data world: its progress entry is looked up in
+        /// the world's mode, as in Awake. A world the player has no entry for leaves the model
+        /// empty; listeners are told either way. Null does nothing.
+        /// </summary>
+        public void SetModel(World world)
+        {
+            if (world == null)
+            {
+                return;
+            }
+
+            _worldId = world.Id;
+            CampaignProgress progress =
+                SuperNovaModelManager.Instance.Get<CampaignProgress>();
+            GamerWorld[] campaignWorlds = progress.GetAvailableWorlds(world.ModeId);
+
+            GamerWorld found = null;
+            for (int i = 0; i < campaignWorlds.Length; ++i)
+            {
+                if (campaignWorlds[i].WorldId == _worldId)
+                {
+                    found = campaignWorlds[i];
+                    break;
+                }
+            }
+            World = found;
         }
 
         public override bool IsEmpty

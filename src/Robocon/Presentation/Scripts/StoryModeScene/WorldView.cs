@@ -1,10 +1,9 @@
 using BridaFen.Common;
 using BridaFen.MVP.Common;
 using BridaFen.Robocon.Domain.Model;
-using BridaFen.Robocon.Domain.Networking.Responses.CampaignProgress;
+using static BridaFen.Robocon.Domain.Networking.Responses.CampaignProgress;
 using UnityEngine;
 using UnityEngine.UI;
-using BridaFen.MVP.Events;
 
 namespace BridaFen.Robocon.Presentation.Scripts.StoryModeScene
 {

@@ -1,5 +1,4 @@
 using BridaFen.DiagnosticModule;
-using BridaFen.Robocon.Domain.Battle.ATB.Actions;
 using BridaFen.Robocon.Domain.Battle.Skills;
 using System;
 using System.Collections.Generic;

@@ -17,6 +17,18 @@ public abstract class DurationSkillEffectBase : ProbabilitySkillEffectBase {
 	protected DurationSkillEffectBase(ISkill skill, SkillEffectModel model, int duration, bool ticksOnEndOfTurns) :
 	        this(skill, model, 0, 0, 0, duration, ticksOnEndOfTurns) { }
 
+	/// <summary>
+	/// Ticks at the start of the target's turns.
+	/// </summary>
+	protected DurationSkillEffectBase(ISkill skill, SkillEffectModel model, int duration) :
+	        this(skill, model, duration, false) { }
+
+	/// <summary>
+	/// Ticks at the start of the target's turns, so a stun of duration 1 takes exactly one turn.
+	/// </summary>
+	protected DurationSkillEffectBase(ISkill skill, SkillEffectModel model, float minProbability, float successLevel, int maxLevel, int duration) :
+	        this(skill, model, minProbability, successLevel, maxLevel, duration, false) { }
+
 	protected DurationSkillEffectBase(ISkill skill, SkillEffectModel model, float minProbability, float successLevel, int maxLevel, int duration, bool ticksOnEndOfTurns) :
 	        base(skill, model, minProbability, successLevel, maxLevel) {
 		_duration         = duration;

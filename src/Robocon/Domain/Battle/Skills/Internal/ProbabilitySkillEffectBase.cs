@@ -42,9 +42,9 @@ public abstract class ProbabilitySkillEffectBase : SkillEffectBase {
 
 		if (_minProbability < 0 || _minProbability > 1) { return false; }
 
-		// A success level at or above the max level is rejected, so the equality test below can
-		// never pass.
-		if (_successLevel < 0 || _successLevel >= _maxLevel) { return false; }
+		// A success level above the max level is rejected; one equal to it (the factories'
+		// default) succeeds at every level.
+		if (_successLevel < 0 || _successLevel > _maxLevel) { return false; }
 
 		if (_maxLevel <= 0) { return false; }
 
@@ -73,7 +73,7 @@ public abstract class ProbabilitySkillEffectBase : SkillEffectBase {
 	public override float CalculateChanceToHit(IBattleSimulation simulation, IBattleParticipant source, IBattleParticipant target) {
 		if (_minProbability < 0 || _minProbability > 1) { return 0; }
 
-		if (_successLevel < 0 || _successLevel >= _maxLevel) { return 0; }
+		if (_successLevel < 0 || _successLevel > _maxLevel) { return 0; }
 
 		if (_maxLevel <= 0) { return 0; }
 

@@ -56,7 +56,7 @@ namespace BridaFen.Robocon.Presentation.Scripts.Popups.MessagePopup
             }
 
             var instance = Instantiate(_buttonPrefab);
-            TransformUtility.SetParentUI(_buttonContainer, instance.transform);
+            TransformUtility.SetParentUI(_buttonContainer.transform, instance.transform);
             // The key doubles as the object name and, upper-cased, as the label.
             instance.name = name;
 

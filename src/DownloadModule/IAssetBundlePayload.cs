@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace BridaFen.DownloadModule
+{
+    public interface IAssetBundlePayload
+    {
+        AssetBundle AssetBundle { get; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace BridaFen.DownloadModule
+{
+    /// <summary>
+    /// Tells which versions of which files a file cache holds.
+    /// </summary>
+    public interface IFileCacheIndex
+    {
+        bool Contains(string fileName, Checksum checksum);
+    }
+}

@@ -1,0 +1,7 @@
+namespace BridaFen.DownloadModule
+{
+    public interface IRawPayload
+    {
+        byte[] Raw { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace BridaFen.DownloadModule
+{
+    public interface ITextPayload
+    {
+        string Text { get; }
+    }
+}

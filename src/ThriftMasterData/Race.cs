@@ -1,0 +1,162 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using Thrift;
+using Thrift.Collections;
+using Thrift.Protocol;
+using Thrift.Transport;
+
+namespace ThriftMasterData
+{
+  /// <summary>
+  /// Thrift struct for one pilot race (MasterData.Race, keyed by Id, see Const.Race).
+  /// </summary>
+  [Serializable]
+  public class Race : TAbstractBase, TBase
+  {
+    private string _icon;
+    private int _id;
+    private string _name;
+
+    public Isset __isset;
+
+    public Race() {
+    }
+
+    public string Icon {
+      get {
+        return _icon;
+      }
+      set {
+        __isset.icon = true;
+        this._icon = value;
+      }
+    }
+
+    public int Id {
+      get {
+        return _id;
+      }
+      set {
+        __isset.id = true;
+        this._id = value;
+      }
+    }
+
+    public string Name {
+      get {
+        return _name;
+      }
+      set {
+        __isset.name = true;
+        this._name = value;
+      }
+    }
+
+    [Serializable]
+    public struct Isset {
+      public bool icon;
+      public bool id;
+      public bool name;
+    }
+
+    public void Read (TProtocol iprot)
+    {
+      TField field;
+      iprot.ReadStructBegin();
+      while (true)
+      {
+        field = iprot.ReadFieldBegin();
+        if (field.Type == TType.Stop) { 
+          break;
+        }
+        switch (field.ID)
+        {
+          case 1:
+            if (field.Type == TType.I32) {
+              Id = iprot.ReadI32();
+            } else { 
+              TProtocolUtil.Skip(iprot, field.Type);
+            }
+            break;
+          case 2:
+            if (field.Type == TType.String) {
+              Name = iprot.ReadString();
+            } else { 
+              TProtocolUtil.Skip(iprot, field.Type);
+            }
+            break;
+          case 3:
+            if (field.Type == TType.String) {
+              Icon = iprot.ReadString();
+            } else { 
+              TProtocolUtil.Skip(iprot, field.Type);
+            }
+            break;
+          default: 
+            TProtocolUtil.Skip(iprot, field.Type);
+            break;
+        }
+        iprot.ReadFieldEnd();
+      }
+      iprot.ReadStructEnd();
+    }
+
+    public void Write(TProtocol oprot) {
+      TStruct struc = new TStruct("Race");
+      oprot.WriteStructBegin(struc);
+      TField field = new TField();
+      if (__isset.id) {
+        field.Name = "id";
+        field.Type = TType.I32;
+        field.ID = 1;
+        oprot.WriteFieldBegin(field);
+        oprot.WriteI32(Id);
+        oprot.WriteFieldEnd();
+      }
+      if (Name != null && __isset.name) {
+        field.Name = "name";
+        field.Type = TType.String;
+        field.ID = 2;
+        oprot.WriteFieldBegin(field);
+        oprot.WriteString(Name);
+        oprot.WriteFieldEnd();
+      }
+      if (Icon != null && __isset.icon) {
+        field.Name = "icon";
+        field.Type = TType.String;
+        field.ID = 3;
+        oprot.WriteFieldBegin(field);
+        oprot.WriteString(Icon);
+        oprot.WriteFieldEnd();
+      }
+      oprot.WriteFieldStop();
+      oprot.WriteStructEnd();
+    }
+
+    public override string ToString() {
+      StringBuilder __sb = new StringBuilder("Race(");
+      bool __first = true;
+      if (Icon != null && __isset.icon) {
+        if(!__first) { __sb.Append(", "); }
+        __first = false;
+        __sb.Append("Icon: ");
+        __sb.Append(Icon);
+      }
+      if (__isset.id) {
+        if(!__first) { __sb.Append(", "); }
+        __first = false;
+        __sb.Append("Id: ");
+        __sb.Append(Id);
+      }
+      if (Name != null && __isset.name) {
+        if(!__first) { __sb.Append(", "); }
+        __first = false;
+        __sb.Append("Name: ");
+        __sb.Append(Name);
+      }
+      __sb.Append(")");
+      return __sb.ToString();
+    }
+  }
+}
