@@ -41,7 +41,7 @@ public class AppConfig
 
     public const string warehouseServer = "https://files.gamecdn.example/files/bot";
 
-    public const string assetBundleBaseUrl = "https://files.gamecdn.example/files/bot/AssetBundles";
+    public static string assetBundleBaseUrl = "https://files.gamecdn.example/files/bot/AssetBundles";
 
     public const string masterdataSalt = "bot";
 

@@ -39,7 +39,7 @@ namespace BridaFen.Robocon.App.AssetBundles
 		{
 			// Each asset version gets its own base directory, for example version 5 gives
 			// ".../AssetBundles/5".
-			string baseURL = string.Format("{0}/{1}", "https://files.example/files/bot/AssetBundles", assetVersion);
+			string baseURL = string.Format("{0}/{1}", AppConfig.assetBundleBaseUrl, assetVersion);
 			_onSuccessCallback = successCallback;
 			_onErrorCallback = errorCallback;
 

@@ -1,0 +1,172 @@
+// Stand-in for the game server: the asset bundles it serves, with their index and manifest.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using BridaFen.ABLib;
+using BridaFen.ABLib.Internal;
+using ICSharpCode.SharpZipLib.GZip;
+using ThriftMasterData;
+using UnityEngine;
+
+namespace GameServer
+{
+    /// <summary>
+    /// The asset bundles of the master data set, named as the game's AssetBundleNameHelper names
+    /// them: robots, portraits, pilots, skills, items, logos, maps, battlefields. Images are blank
+    /// sprites; a model or a scene object (a prefab) is the Resources path under which the start
+    /// registers it, "Bundles/{bundle}/{asset}": the start registers those it wants built, and one
+    /// it doesn't loads as null. Files: AssetBundle.index (ABLib's asset entry repository),
+    /// Android/Manifest.bytes (ABLib's manifest: each bundle's CRC-32 and size), both gzipped, and
+    /// Android/{bundle}, the stand-in engine's bundle file.
+    /// </summary>
+    public class AssetBundleFactory
+    {
+        public const string Platform = "Android";
+        public const string ResourcePrefix = "Bundles/";
+
+        readonly Dictionary<string, AssetBundleFile> _bundles = new Dictionary<string, AssetBundleFile>(StringComparer.OrdinalIgnoreCase);
+        readonly AssetEntryRepository _index = new AssetEntryRepository();
+
+        public Dictionary<string, byte[]> Files { get; private set; }
+
+        public AssetBundleFactory(MasterData md)
+        {
+            foreach (var robot in md.Robot.Values)
+            {
+                string bundle = "robot~" + robot.FamilyId;
+                Prefab(bundle, robot.Prefab);
+                Prefab(bundle, "g" + robot.Grade);
+                Sprite("robotportraits~" + robot.FamilyId, "icon_g" + robot.Grade);
+            }
+            foreach (var module in md.RobotModule.Values)
+                Sprite("robotportraits~" + module.FamilyId, string.Format("icon_{0}_module", module.FamilyId));
+            foreach (var pilot in md.Pilot.Values)
+            {
+                Sprite("pilot~" + pilot.FamilyId, "icon_g" + pilot.Grade);
+                Sprite("pilot~" + pilot.FamilyId, "cutout");
+            }
+            Sprite("assetbundle~pilot", "shadowpilot");
+            Sprite("assetbundle~pilot", "shadowpilot_cutout");
+            foreach (var race in md.Race.Values)
+                Sprite("assetbundle~race", race.Icon);
+            foreach (var skill in md.Skill.Values)
+                Sprite("skills~" + skill.IconName, skill.IconName);
+            foreach (var item in md.Item.Values)
+            {
+                Sprite("assetbundle~items", item.SmallIconString);
+                Sprite("assetbundle~items", item.LargeIconString);
+            }
+            foreach (var manufacturer in md.Manufacturer.Values)
+                Sprite("manufacture~" + manufacturer.Id, "logo_ab");
+            foreach (var organization in md.Organization.Values)
+            {
+                Sprite("organization~faction", organization.Icon);
+                Sprite("organization~background", organization.Id.ToString());
+            }
+            foreach (var module in md.CoreModule.Values)
+                Sprite("coremodule~" + module.Icon, module.Icon);
+            foreach (var world in md.World.Values)
+                Prefab("worlds~" + world.Id, "Map");
+            foreach (var stage in md.Stage.Values)
+                Sprite("worlds~" + stage.WorldId, stage.MapIcon);
+            foreach (var battlefield in md.Battlefield.Values)
+                Prefab("battlefield~" + battlefield.BattlefieldName, battlefield.BattlefieldName);
+            foreach (var environment in md.Environment.Values)
+            {
+                Prefab("cell~" + environment.CellPrefab, environment.CellPrefab);
+                Prefab("environment~" + environment.EnvironmentName.ToLowerInvariant(), environment.EnvironmentName + "_env");
+            }
+            foreach (var banner in md.Banner)
+                Sprite("home~" + banner.Filepath.ToLowerInvariant(), "Banner");
+            foreach (var banner in md.StoreBanner.Values)
+                Sprite("store~" + banner.Id, "banner_ab");
+            foreach (var pattern in md.CostPattern.Select(p => p.PatternId).Distinct())
+                Sprite("costpattern~" + pattern, "icon_ab");
+
+            Files = new Dictionary<string, byte[]>(StringComparer.OrdinalIgnoreCase);
+            var entries = new List<AssetBundleManifestEntry>();
+            foreach (var bundle in _bundles.Values)
+            {
+                var bytes = bundle.ToBytes();
+                Files[Platform + "/" + bundle.name] = bytes;
+                entries.Add(new AssetBundleManifestEntry(bundle.name, Crc32(bytes), (uint)bytes.Length, null));
+            }
+            Files["AssetBundle.index"] = Gzip(writer => _index.Serialize(writer));
+            var manifest = new BridaFen.ABLib.AssetBundleManifest(entries);
+            Files[Platform + "/Manifest.bytes"] = Gzip(writer => manifest.Serialize(writer));
+        }
+
+        AssetBundleFile Bundle(string name)
+        {
+            name = AssetEntry.NormalizeAssetBundleName(name);
+            AssetBundleFile bundle;
+            if (!_bundles.TryGetValue(name, out bundle))
+            {
+                bundle = new AssetBundleFile(name);
+                _bundles[name] = bundle;
+            }
+            return bundle;
+        }
+
+        static string AssetPath(string bundle, string asset, string extension)
+        {
+            return string.Format("Assets/Bundles/{0}/{1}{2}", bundle.Replace('~', '_'), asset, extension);
+        }
+
+        void Sprite(string bundleName, string asset)
+        {
+            if (string.IsNullOrEmpty(asset))
+                return;
+            var bundle = Bundle(bundleName);
+            var path = AssetPath(bundle.name, asset, ".png");
+            if (bundle.assets.Any(a => a.path == path))
+                return;
+            bundle.Add(path, typeof(UnityEngine.Sprite).FullName);
+            _index.Add(new AssetEntry(path, typeof(UnityEngine.Sprite).FullName, bundle.name, bundle.name));
+        }
+
+        void Prefab(string bundleName, string asset)
+        {
+            if (string.IsNullOrEmpty(asset))
+                return;
+            var bundle = Bundle(bundleName);
+            var path = AssetPath(bundle.name, asset, ".prefab");
+            if (bundle.assets.Any(a => a.path == path))
+                return;
+            bundle.AddRegistryAsset(path, typeof(GameObject), ResourcePrefix + bundle.name + "/" + asset);
+            _index.Add(new AssetEntry(path, typeof(GameObject).FullName, bundle.name, bundle.name));
+        }
+
+        static byte[] Gzip(Action<BinaryWriter> write)
+        {
+            using (var output = new MemoryStream())
+            {
+                using (var gzip = new GZipOutputStream(output))
+                using (var writer = new BinaryWriter(gzip))
+                {
+                    write(writer);
+                    writer.Flush();
+                }
+                return output.ToArray();
+            }
+        }
+
+        static uint Crc32(byte[] data)
+        {
+            var crc = new ICSharpCode.SharpZipLib.Checksum.Crc32();
+            crc.Update(data);
+            return (uint)crc.Value;
+        }
+
+        /// <summary>The Resources paths the bundles' prefabs name, for the start to register.</summary>
+        public IEnumerable<string> RegistryPaths
+        {
+            get
+            {
+                return _bundles.Values.SelectMany(b => b.assets).Where(a => a.type == typeof(GameObject).FullName)
+                    .Select(a => System.Text.Encoding.UTF8.GetString(a.data)).OrderBy(p => p);
+            }
+        }
+    }
+}
