@@ -42,7 +42,8 @@ namespace UnityEngine
         public override bool Equals(object other)
         {
             var o = other as Object;
-            if (other != null && o == null) return false;
+            // Not a UnityEngine.Object; a destroyed one still equals itself, so lists can remove it.
+            if (other != null && ReferenceEquals(o, null)) return false;
             return this == o;
         }
 
