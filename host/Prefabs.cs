@@ -1,0 +1,137 @@
+// The start: the Resources prefabs that the game loads by path on the start-up path and on Home, as
+// the engine stand-in's registry builds them. Only what the game's own flow needs; serialized
+// references left unassigned get blank placeholders from the registry.
+using BridaFen.MVP.Popups.Base;
+using BridaFen.Robocon.App.Audio;
+using BridaFen.Robocon.App.Common.EventSystem;
+using BridaFen.Robocon.App.Common.Hud;
+using BridaFen.Robocon.App.PopupControllers;
+using BridaFen.Robocon.Presentation.Common;
+using BridaFen.Robocon.Presentation.Common.ArrowPointer;
+using BridaFen.Robocon.Presentation.Scripts.Popups.MessagePopup;
+using BridaFen.Robocon.Presentation.Scripts.StoryModeScene;
+using UnityEngine;
+using UnityEngine.Audio;
+using UnityEngine.UI;
+using static Host.Scenes;
+
+namespace Host
+{
+    public static class Prefabs
+    {
+        public static void Register()
+        {
+            // The shared HUD and audio, made once by InstanceService and kept across scenes. The
+            // header and footer move and hide their pivot as a RectTransform; the footer colours
+            // the Image of the button of the current scene.
+            Registry.AddResource("Common/MainHeader", () =>
+            {
+                var header = new GameObject("MainHeader", typeof(RectTransform));
+                Registry.SetField(header.AddComponent<MainHeaderImpl>(), "pivotPoint", Child(header, "PivotPoint", typeof(RectTransform)));
+                return header;
+            });
+            Registry.AddResource("Common/Footer", () =>
+            {
+                var footer = new GameObject("Footer", typeof(RectTransform));
+                var impl = footer.AddComponent<MainFooterImpl>();
+                var pivot = Child(footer, "PivotPoint", typeof(RectTransform));
+                Registry.SetField(impl, "pivotPoint", pivot);
+                foreach (var button in new[] { "home", "robots", "guild", "store", "play" })
+                {
+                    var go = Child(pivot, char.ToUpperInvariant(button[0]) + button.Substring(1) + "Button", typeof(Image), typeof(Button));
+                    Registry.SetField(impl, button, go.GetComponent<Button>());
+                    Registry.Wire(go.GetComponent<Button>().onClick, impl, "On" + char.ToUpperInvariant(button[0]) + button.Substring(1) + "Pressed");
+                }
+                Registry.SetField(impl, "selectedColor", Color.white);
+                Registry.SetField(impl, "unselectedColor", Color.gray);
+                return footer;
+            });
+            Registry.AddResource("Common/AudioManager", () =>
+            {
+                var go = new GameObject("AudioManager");
+                var manager = go.AddComponent<AudioManager>();
+                var master = new AudioMixer { name = "Master" };
+                Registry.SetField(manager, "_masterMixer", master);
+                Registry.SetField(manager, "_mixers", new[] { master });
+                Registry.SetField(manager, "_masterDefaultSnapshot", master.FindSnapshot("Snapshot"));
+                foreach (var queue in new[] { "_frontendBGMQueue", "_campainBGMQueue", "_waveBGMQueue", "_bossBGMQueue" })
+                {
+                    var audioQueue = Child(go, queue.Substring(1), typeof(AudioQueue)).GetComponent<AudioQueue>();
+                    Registry.SetField(audioQueue, "_source1", audioQueue.gameObject.AddComponent<AudioSource>());
+                    Registry.SetField(audioQueue, "_source2", audioQueue.gameObject.AddComponent<AudioSource>());
+                    Registry.SetField(manager, queue, audioQueue);
+                }
+                Registry.SetField(manager, "_clickAudioSource", go.AddComponent<AudioSource>());
+                return go;
+            });
+            // The input guard's event system, switched off while scenes and popups change.
+            Registry.AddResource("Common/EventSystem", () =>
+            {
+                var go = new GameObject("EventSystem");
+                go.AddComponent<UnityEngine.EventSystems.EventSystem>();
+                go.AddComponent<CustomInputModule>();
+                return go;
+            });
+
+            // Popups on the start-up path: errors, loading, the database update the server may ask for.
+            Registry.AddResource("Popups/MessagePopup", () =>
+            {
+                var popup = Popup<MessagePopupController>("MessagePopup");
+                Registry.SetField(popup, "_model", popup.gameObject.AddComponent<MessagePopupModel>());
+                return popup.gameObject;
+            });
+            Registry.AddResource("Popups/LoadingPopup", () => Popup<LoadingPopupController>("LoadingPopup").gameObject);
+            Registry.AddResource("Popups/UpdateDatabasePopup", () => Popup<UpdateDatabasePopupController>("UpdateDatabasePopup").gameObject);
+
+            // The tutorial's popups. The arrow lays its phantom button, a RectTransform, over the
+            // button it points at.
+            Registry.AddResource("Popups/DialogueCutIn", () => Popup<DialogueCutInPopupController>("DialogueCutIn").gameObject);
+            Registry.AddResource("Popups/ArrowPointerPopup", () =>
+            {
+                var popup = Popup<ArrowPointerPopupController>("ArrowPointerPopup");
+                var go = popup.gameObject;
+                var phantom = go.AddComponent<PhantomButtonAdjuster>();
+                Registry.SetField(phantom, "_phantomButton", Child(go, "PhantomButton", typeof(RectTransform), typeof(Image), typeof(Button)).GetComponent<Button>());
+                Registry.Wire(phantom.PhantomButton.onClick, phantom, "TriggerTarget");
+                Registry.SetField(popup, "_phantomAdjuster", phantom);
+                Registry.SetField(popup, "_arrowAdjuster", go.AddComponent<ArrowAdjuster>());
+                Registry.SetField(popup, "_objectTracker", go.AddComponent<TargetTracker>());
+                var close = Child(go, "CloseButton", typeof(Image), typeof(Button)).GetComponent<Button>();
+                Registry.SetField(popup, "_closeButton", close);
+                Registry.Wire(close.onClick, popup, "Close");
+                return go;
+            });
+
+            // Popups on Home: the daily bonus cards and announcements shown when it opens, and
+            // those that its header and gifts open.
+            Registry.AddResource("Popups/BonusCardPopup", () => Popup<BonusCardPopupController>("BonusCardPopup").gameObject);
+            Registry.AddResource("Popups/NewsArticlePopup", () =>
+            {
+                var popup = Popup<NewsPopupController>("NewsArticlePopup");
+                Registry.SetField(popup, "_currentModel", popup.gameObject.AddComponent<NewsModel>());
+                return popup.gameObject;
+            });
+            Registry.AddResource("Popups/GiftRevealCutIn", () => Popup<GiftRevealCutInPopupController>("GiftRevealCutIn").gameObject);
+            Registry.AddResource("Popups/ASCBankPopup", () => Popup<ASCBankPopupController>("ASCBankPopup").gameObject);
+            Registry.AddResource("Popups/CashBankPopup", () => Popup<CashBankPopupController>("CashBankPopup").gameObject);
+            Registry.AddResource("Popups/PlayerInfoPopup", () => Popup<PlayerInfoPopupController>("PlayerInfoPopup").gameObject);
+            Registry.AddResource("Popups/InsufficientEnergyPopup", () => Popup<InsufficientEnergyPopupController>("InsufficientEnergyPopup").gameObject);
+            Registry.AddResource("Popups/ArenaEnergyPopup", () => Popup<InsufficientArenaEnergyPopupController>("ArenaEnergyPopup").gameObject);
+
+            // A prefab in an asset bundle is a Resources path that the bundle names: the story
+            // map of the first world, a UI root holding the map's controller.
+            Registry.AddResource("Bundles/worlds~1/Map", () =>
+            {
+                var map = new GameObject("Map", typeof(RectTransform));
+                map.AddComponent<Map>();
+                return map;
+            });
+        }
+
+        /// <summary>A popup prefab: a UI root holding its popup controller.</summary>
+        static T Popup<T>(string name) where T : BasePopupController
+        {
+            return new GameObject(name, typeof(RectTransform)).AddComponent<T>();
+        }
+    }
+}

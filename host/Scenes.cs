@@ -1,0 +1,179 @@
+// The start: the scenes, in build-index order, as the engine stand-in's registry builds them. Each
+// holds only the components, inspector values and event wirings that the game's own flow needs;
+// serialized references left unassigned get blank placeholders from the registry.
+using System;
+using BridaFen.MVP;
+using BridaFen.MVP.Popups;
+using BridaFen.MVP.ResourceLoader.Scene;
+using BridaFen.MVP.Scenes;
+using BridaFen.MVP.Scenes.Base;
+using BridaFen.MVP.Scenes.Messages;
+using BridaFen.Robocon.App.Common.EventSystem;
+using BridaFen.Robocon.App.SceneController;
+using BridaFen.Robocon.App.Services;
+using BridaFen.Robocon.Presentation.Common;
+using BridaFen.Robocon.Presentation.Scripts.Common;
+using BridaFen.Robocon.Presentation.Scripts.HomeScene;
+using BridaFen.Robocon.Presentation.Scripts.LeaderboardScene;
+using BridaFen.Robocon.Presentation.Scripts.StoryModeScene;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+namespace Host
+{
+    public static class Scenes
+    {
+        /// <summary>The login panel's "skip login" button of the LoginScene built last (the host taps it for a new player).</summary>
+        public static Button SkipLoginButton { get; private set; }
+
+        public static void Register()
+        {
+            // 0: the first scene. The splash makes the resource loader and the scene and popup
+            // systems, waits for the platform sign-in and pushes LoginScene, then fades out.
+            // SystemInitializer makes the same systems and, once they exist, has the loading popup
+            // controller attached; the provider makes the input guard (Common/EventSystem); the
+            // start-up controller makes the StartupService (again after a restart).
+            Registry.AddScene("Splash", () =>
+            {
+                var splash = new GameObject("Splash");
+                splash.AddComponent<SplashSceneController>().logo = Child(splash, "Logo").AddComponent<Image>();
+
+                var startup = new GameObject("Startup");
+                var initializer = startup.AddComponent<SystemInitializer>();
+                var attacher = startup.AddComponent<LoadingPopupControllerAttacher>();
+                Registry.SetField(initializer, "_onReady", Event(attacher, "AttachController"));
+                startup.AddComponent<EventSystemProvider>();
+                startup.AddComponent<StartupController>();
+            });
+
+            // The MVP containers, loaded additively by the scene and popup systems.
+            Registry.AddScene("MVP_SceneContainerScene", () => Root("MVP_SceneContainerScene").AddComponent<SceneSystemContentView>());
+            Registry.AddScene("MVP_PopupContainerScene", () =>
+            {
+                var view = Root("MVP_PopupContainerScene").AddComponent<BasePopupSystemView>();
+                var blocker = Child(view.gameObject, "Blocker");
+                blocker.SetActive(false);
+                Registry.SetField(view, "_blocker", blocker);
+            });
+
+            // LoginScene: its start-up controller shows the server picker (sandbox builds) once the
+            // platform sign-in is done and the login panel after pre-login when the user has no
+            // gamer yet; once the game is ready it pushes HomeScene and clears the stack (also
+            // when start-up pushes LoginScene again after reloading the asset bundles).
+            Registry.AddScene("LoginScene", () =>
+            {
+                var login = SceneWith<LoginSceneController>("LoginScene");
+                var root = login.gameObject;
+
+                var loginStuff = Child(root, "LoginPanel");
+                Registry.SetField(login, "loginStuff", loginStuff);
+                SkipLoginButton = Child(loginStuff, "SkipLoginButton").AddComponent<Button>();
+                Registry.Wire(SkipLoginButton.onClick, login, "OnSkipLoginButtonClick");
+
+                var pushHome = root.AddComponent<ScenePushController>();
+                Registry.SetField(pushHome, "_sceneName", "HomeScene");
+                Registry.SetField(pushHome, "_pushType", SceneRequestType.PushAndClearStack);
+
+                var startup = root.AddComponent<StartupController>();
+                Registry.SetField(startup, "_enableLCDEvent", true);
+                Registry.SetField(startup, "_onLCD", Event(login, "OnLCD"));
+                Registry.SetField(startup, "_enablePreloginEvent", true);
+                Registry.SetField(startup, "_onPrelogin", Event(login, "OnPreLogin"));
+                Registry.SetField(startup, "_enableGameReadyEvent", true);
+                Registry.SetField(startup, "_onGameReady", Event(pushHome, "PushScene"));
+            });
+
+            // HomeScene: the menu panel plays its open and close animations; the daily bonus runs
+            // when the scene starts and the announcements follow it.
+            Registry.AddScene("HomeScene", () =>
+            {
+                var home = SceneWith<HomeSceneController>("HomeScene");
+                var root = home.gameObject;
+                Registry.SetField(home, "menuPannel", Child(root, "MenuPanel", typeof(RectTransform), typeof(Animator)));
+                Registry.SetField(home, "pivotPoint", Child(root, "PivotPoint", typeof(RectTransform)));
+                Registry.SetField(home, "canvas", Child(root, "Canvas", typeof(RectTransform)).AddComponent<Canvas>());
+
+                var bonus = root.AddComponent<DailyBonusController>();
+                Registry.SetField(root.AddComponent<HomeAnnouncementView>(), "_bonusController", bonus);
+            });
+
+            // The other scenes the game pushes by name: a root with its tag and its controller,
+            // and what the controller itself reads. On the story map the world model shows the
+            // first world until a map is loaded, and a tapped stage opens the detail panel with
+            // the stage on its models.
+            SceneWith<StoryModeSceneController>("StoryModeScene", story =>
+            {
+                var world = Child(story.gameObject, "World").AddComponent<WorldModel>();
+                Registry.SetField(world, "_worldId", 1);
+                Registry.SetField(story, "_worldModel", world);
+                var details = Child(story.gameObject, "DetailsPanel", typeof(StageDetailModel));
+                Child(details, "Stage", typeof(StageModel));
+                Registry.SetField(story, "detailsPanel", details);
+            });
+            SceneWith<BattleSceneController>("Battle", null);
+            SceneWith<CollectionSceneController>("CollectionScene", null);
+            SceneWith<GachaSceneController>("GachaScene", null);
+            SceneWith<GachaResultSceneController>("GachaResultScene", null);
+            SceneWith<StoreDetailSceneController>("StoreScene", null);
+            SceneWith<StoreSceneController>("MarketScene", null);
+            SceneWith<GuildSceneController>("GuildScene", null);
+            SceneWith<PlayModeSceneController>("PlayModeScene", null);
+            SceneWith<ArenaModeSceneController>("ArenaModeScene", null);
+            SceneWith<SurvivalSceneController>("SurvivalModeScene", survival =>
+                Registry.SetField(survival, "detailsPanel", Child(survival.gameObject, "DetailsPanel", typeof(SurvivalStageModel))));
+            SceneWith<EditDeckSceneController>("EditDeckScene", null);
+            SceneWith<RobotDetailSceneController>("RobotDetailScene", null);
+            SceneWith<PilotDetailSceneController>("PilotDetailScene", null);
+            SceneWith<LeaderboardSceneController>("LeaderboardScene", leaderboard =>
+                Child(leaderboard.gameObject, "LeaderBoardList", typeof(ArenaLeagueLeaderBoardList)));
+            SceneWith<BattleHistorySceneController>("BattleHistoryScene", null);
+
+            // Loaded with SceneManager.LoadScene by name (Single): the battle first empties the
+            // world, then finds its light probes by tag.
+            Registry.AddScene("Empty", () => { });
+            Registry.AddScene("Lights", () => new GameObject("Lights") { tag = "LightProbes" });
+        }
+
+        /// <summary>A scene root tagged with the scene's name.</summary>
+        static GameObject Root(string sceneName)
+        {
+            var root = new GameObject(sceneName);
+            Registry.SetField(root.AddComponent<SceneRootTag>(), "_sceneName", sceneName);
+            return root;
+        }
+
+        /// <summary>A scene root holding its scene controller, whose tag is the root's.</summary>
+        static T SceneWith<T>(string sceneName) where T : BaseSceneController
+        {
+            var root = Root(sceneName);
+            var controller = root.AddComponent<T>();
+            Registry.SetField(controller, "_tag", root.GetComponent<SceneRootTag>());
+            return controller;
+        }
+
+        static void SceneWith<T>(string sceneName, Action<T> more) where T : BaseSceneController
+        {
+            Registry.AddScene(sceneName, () =>
+            {
+                var controller = SceneWith<T>(sceneName);
+                if (more != null) more(controller);
+            });
+        }
+
+        internal static GameObject Child(GameObject parent, string name, params Type[] components)
+        {
+            var child = new GameObject(name, components);
+            child.transform.SetParent(parent.transform, false);
+            return child;
+        }
+
+        /// <summary>A UnityEvent with one persistent listener, as the inspector wires it.</summary>
+        internal static UnityEvent Event(UnityEngine.Object target, string method)
+        {
+            var unityEvent = new UnityEvent();
+            Registry.Wire(unityEvent, target, method);
+            return unityEvent;
+        }
+    }
+}
