@@ -105,6 +105,7 @@ namespace Host
             // Popups on Home: the daily bonus cards and announcements shown when it opens, and
             // those that its header and gifts open.
             Registry.AddResource("Popups/BonusCardPopup", () => Popup<BonusCardPopupController>("BonusCardPopup").gameObject);
+            Registry.AddResource("Popups/ForceUpdatePopup", () => Popup<ForceUpdatePopupController>("ForceUpdatePopup").gameObject);
             Registry.AddResource("Popups/NewsArticlePopup", () =>
             {
                 var popup = Popup<NewsPopupController>("NewsArticlePopup");

@@ -36,7 +36,7 @@ namespace UnityEngine
         {
             string text = message == null ? "Null" : message.ToString();
             var e = message as Exception;
-            Console.WriteLine("[" + type + "] " + (e != null ? e.GetType().Name + ": " + e.Message : text));
+            Console.WriteLine("[" + type + "] " + (e != null ? e.ToString() : text));
             Application.RaiseLog(e != null ? e.GetType().Name + ": " + e.Message : text, e != null ? e.StackTrace ?? "" : "", type);
         }
     }

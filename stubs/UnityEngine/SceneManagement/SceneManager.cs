@@ -109,11 +109,12 @@ namespace UnityEngine.SceneManagement
             if (handler != null) handler(new Scene { m_Handle = scene.handle }, p.mode);
         }
 
+        /// <summary>The event still sees the scene's name, as in Unity; then the scene is gone.</summary>
         static void Unloaded(LoadedScene scene)
         {
-            s_Loaded.Remove(scene);
             var handler = sceneUnloaded;
             if (handler != null) handler(new Scene { m_Handle = scene.handle });
+            s_Loaded.Remove(scene);
         }
 
         /// <summary>Destroys the scene's root objects; Unity's old synchronous form.</summary>
