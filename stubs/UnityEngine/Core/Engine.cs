@@ -72,6 +72,9 @@ namespace UnityEngine
         public static void RunFrame()
         {
             Time.Advance();
+            // Destroys asked for between frames are done before a queued scene load, as a tap
+            // inside a frame would have them done at its end.
+            RunPendingDestroys();
             SceneManagement.SceneManager.LoadPending();
             foreach (var b in Snapshot())
             {

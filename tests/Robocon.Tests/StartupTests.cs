@@ -1,0 +1,215 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using BridaFen.Common;
+using BridaFen.MVP.Popups;
+using BridaFen.MVP.Popups.Messages;
+using BridaFen.MVP.Scenes;
+using BridaFen.Robocon.App.PopupControllers;
+using BridaFen.Robocon.Domain.Model;
+using BridaFen.Robocon.Domain.Networking.Responses;
+using BridaFen.Robocon.Presentation.Scripts.Popups.MessagePopup;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Robocon.Tests
+{
+    /// <summary>
+    /// Start-up as the program runs it: the host's scenes and prefabs, scene 0 loaded, frames run
+    /// in real time against the game-server stand-in on a free loopback port.
+    /// </summary>
+    public class StartupTests : IDisposable
+    {
+        // What start-up stores in the model manager, cleared between tests.
+        static readonly Type[] Models =
+        {
+            typeof(GamerSync), typeof(Gamer), typeof(CampaignProgress), typeof(GamerProgressDaily), typeof(EventStatus),
+            typeof(GamerGifts), typeof(ArenaRegistration), typeof(GamerEventProgress), typeof(ThriftMasterData.MasterData), typeof(AvailableGachas),
+        };
+
+        readonly string _data = Path.Combine(Path.GetTempPath(), "robocon-startup-" + Guid.NewGuid().ToString("N"));
+        readonly string _savedData = Environment.GetEnvironmentVariable("ROBOCON_DATA");
+        readonly string _savedUrlConfig = AppConfig.urlConfigUrl;
+        readonly string _savedBundles = AppConfig.assetBundleBaseUrl;
+        readonly string _savedServer = AppConfig.gameServer;
+        readonly int _port = FreePort();
+        readonly List<string> _scenes = new List<string>();
+        readonly HashSet<string> _popups = new HashSet<string>();
+        GameServer.Server _server;
+
+        public StartupTests()
+        {
+            Environment.SetEnvironmentVariable("ROBOCON_DATA", _data);
+            Reset();
+            Host.Scenes.Register();
+            Host.Prefabs.Register();
+            AppConfig.urlConfigUrl = string.Format("http://127.0.0.1:{0}/url-config.json", _port);
+            AppConfig.assetBundleBaseUrl = string.Format("http://127.0.0.1:{0}/AssetBundles", _port);
+        }
+
+        public void Dispose()
+        {
+            if (_server != null) _server.Stop();
+            Reset();
+            AppConfig.urlConfigUrl = _savedUrlConfig;
+            AppConfig.assetBundleBaseUrl = _savedBundles;
+            AppConfig.gameServer = _savedServer;
+            Environment.SetEnvironmentVariable("ROBOCON_DATA", _savedData);
+            try { Directory.Delete(_data, true); } catch (IOException) { }
+        }
+
+        static void Reset()
+        {
+            Engine.Reset();
+            Registry.Clear();
+            UnityEngine.AssetBundle.UnloadAllAssetBundles(false);
+            Caching.ClearCache();
+            PlayerPrefs.DeleteAll();
+            foreach (var type in Models) SuperNovaModelManager.Instance.Set(null, type);
+        }
+
+        static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        void StartServer(bool newPlayer)
+        {
+            _server = new GameServer.Server(_port, 1, newPlayer, false);
+            _server.Start();
+        }
+
+        /// <summary>Runs an action in the next frame's Update, as the event system delivers a tap (a Destroy it asks for then happens at that frame's end).</summary>
+        class Tap : MonoBehaviour
+        {
+            public Action Action;
+
+            void Update()
+            {
+                Destroy(gameObject);
+                Action();
+            }
+        }
+
+        static void TapInNextFrame(Action action)
+        {
+            var tap = new GameObject("Tap").AddComponent<Tap>();
+            tap.Action = action;
+            UnityEngine.Object.DontDestroyOnLoad(tap.gameObject);
+        }
+
+        /// <summary>Runs frames, a few milliseconds apart for the HTTP workers, noting scene and popup changes, until the condition holds or the time is up.</summary>
+        bool RunUntil(Func<bool> condition, double seconds)
+        {
+            var clock = Stopwatch.StartNew();
+            while (!condition())
+            {
+                if (clock.Elapsed.TotalSeconds > seconds) return false;
+                Engine.RunFrame();
+                if (SceneSystemController.IsInstantiated())
+                {
+                    var scene = SceneSystemController.instance.CurrentScene;
+                    if (!string.IsNullOrEmpty(scene) && (_scenes.Count == 0 || _scenes.Last() != scene)) _scenes.Add(scene);
+                }
+                if (PopupSystemController.IsInstantiated() && PopupSystemController.instance.Model != null)
+                    _popups.UnionWith(PopupSystemController.instance.Model.GetAsList().Select(p => p.Request.PopupName));
+                Thread.Sleep(5);
+            }
+            return true;
+        }
+
+        void RunFor(double seconds)
+        {
+            RunUntil(() => false, seconds);
+        }
+
+        static bool AtHome()
+        {
+            return SceneSystemController.IsInstantiated() && SceneSystemController.instance.Model != null
+                && SceneSystemController.instance.Model.GetAsList().Select(p => p.Request.SceneName).SequenceEqual(new[] { "HomeScene" })
+                && GameObject.Find("LoginScene") == null;
+        }
+
+        /// <summary>The error popup once its controller is there, else null.</summary>
+        static RequestPair ErrorPopup()
+        {
+            if (!PopupSystemController.IsInstantiated() || PopupSystemController.instance.Model == null) return null;
+            return PopupSystemController.instance.Model.GetAsList()
+                .FirstOrDefault(p => p.Request.PopupName == "Popups/MessagePopup" && p.Controller != null);
+        }
+
+        void AssertReachedHomeLoggedIn()
+        {
+            Assert.Equal(new[] { "LoginScene", "HomeScene" }, _scenes);
+            var gamer = SuperNovaModelManager.Instance.Get<Gamer>();
+            Assert.NotNull(gamer);
+            Assert.Equal(GameServer.Player.GamerId, gamer.Id);
+            Assert.NotNull(SuperNovaModelManager.Instance.Get<ThriftMasterData.MasterData>());
+            Assert.True(_server.LoggedIn);
+        }
+
+        [Fact]
+        public void StartUp_WithThePlayersGamer_GoesFromLoginSceneToHomeScene()
+        {
+            StartServer(false);
+            SceneManager.LoadScene(0);
+
+            Assert.True(RunUntil(AtHome, 20), "start-up did not reach HomeScene; scenes [" + string.Join(", ", _scenes) + "]");
+            AssertReachedHomeLoggedIn();
+            Assert.DoesNotContain("Popups/MessagePopup", _popups);
+        }
+
+        [Fact]
+        public void StartUp_ForANewUser_ShowsTheLoginPanel_AndSkipLoginMakesTheGamer()
+        {
+            StartServer(true);
+            SceneManager.LoadScene(0);
+
+            Assert.True(RunUntil(() => Host.Scenes.SkipLoginButton != null && Host.Scenes.SkipLoginButton.gameObject.activeInHierarchy, 20));
+            RunFor(1);
+            Assert.Equal(new[] { "LoginScene" }, _scenes);
+            Assert.Null(SuperNovaModelManager.Instance.Get<Gamer>());
+            Assert.False(_server.LoggedIn);
+
+            TapInNextFrame(() => Host.Scenes.SkipLoginButton.OnSubmit(null));
+
+            Assert.True(RunUntil(AtHome, 20), "start-up did not reach HomeScene; scenes [" + string.Join(", ", _scenes) + "]");
+            AssertReachedHomeLoggedIn();
+            Assert.False(Host.Scenes.SkipLoginButton != null && Host.Scenes.SkipLoginButton.gameObject.activeInHierarchy);
+        }
+
+        [Fact]
+        public void StartUp_WithNoServer_ShowsTheRestartPopup_WhoseRestartReachesHomeOnceTheServerRuns()
+        {
+            SceneManager.LoadScene(0);
+
+            Assert.True(RunUntil(() => ErrorPopup() != null, 10), "no error popup");
+            var popup = ErrorPopup();
+            var message = (MessagePopupRequestData)popup.Request.Data;
+            Assert.Equal(MessageType.Error, message.Type);
+            Assert.Equal("Something has gone wrong.  Please restart.\n", message.Message);
+            Assert.True(message.HideCloseButton);
+            Assert.Equal(new[] { "Restart" }, message.Buttons.Keys);
+            RunFor(1);
+            Assert.False(AtHome());
+
+            StartServer(false);
+            _scenes.Clear();
+            TapInNextFrame(() => ((MessagePopupController)popup.Controller).OnButtonPressed("Restart"));
+
+            Assert.True(RunUntil(AtHome, 20), "the restart did not reach HomeScene; scenes [" + string.Join(", ", _scenes) + "]");
+            AssertReachedHomeLoggedIn();
+            Assert.Null(ErrorPopup());
+        }
+    }
+}
