@@ -221,7 +221,7 @@ namespace GameServer
                     robot.UpgradeInto = grade == 1 ? RobotId(family, 2) : 0;
                     md.Robot[robot.Id] = robot;
                 }
-                md.Skill[family] = new Skill { Id = family, Name = skillNames[family], Desc = skillNames[family], DescShort = skillNames[family], IconName = "skill_" + family, FxPreset = "fx_skill", ProjectileFxPreset = "", ProjectilePrefab = "", ProjectileType = 0, PrimaryEffect = 1, IsIntangible = false, SkillEffects = new List<int> { 1 } };
+                md.Skill[family] = new Skill { Id = family, Name = skillNames[family], Desc = skillNames[family], DescShort = skillNames[family], IconName = "skill_" + family, FxPreset = "fx_skill", ProjectileFxPreset = "", ProjectilePrefab = "", ProjectileType = 0, PrimaryEffect = 0, IsIntangible = false, SkillEffects = new List<int> { 1 } };
                 md.RobotSkill[family * 10 + 1] = new RobotSkill { Id = family * 10 + 1, FamilyId = family, Slot = 1, SkillId = family, LevelPattern = 1, ReqCoreVer = 1, Gauge = 100, Range = 3, TargetType = 1, GridPatternId = 1, Animation = "skill", AnimationVariant = 0, HexIcon = "hex_skill", RotateIcon = false };
                 md.RobotSkill[family * 10 + 2] = new RobotSkill { Id = family * 10 + 2, FamilyId = family, Slot = 2, SkillId = 4, LevelPattern = 1, ReqCoreVer = 2, Gauge = 100, Range = 2, TargetType = 1, GridPatternId = 2, Animation = "super", AnimationVariant = 0, HexIcon = "hex_super", RotateIcon = false };
                 for (int slot = 1; slot <= 3; slot++)
@@ -229,8 +229,8 @@ namespace GameServer
                 for (int slot = 1; slot <= 3; slot++)
                     md.CoreModuleAssignment.Add(new CoreModuleAssignment { FamilyId = family, CoreVer = 2, Slot = slot, CoreModule = 503 });
             }
-            md.Skill[4] = new Skill { Id = 4, Name = "Overdrive", Desc = "Overdrive", DescShort = "Overdrive", IconName = "skill_4", FxPreset = "fx_skill", ProjectileFxPreset = "", ProjectilePrefab = "", PrimaryEffect = 1, SkillEffects = new List<int> { 1 } };
-            md.Skill[5] = new Skill { Id = 5, Name = "Battle Focus", Desc = "Battle Focus", DescShort = "Focus", IconName = "skill_5", FxPreset = "fx_buff", ProjectileFxPreset = "", ProjectilePrefab = "", PrimaryEffect = 2, SkillEffects = new List<int> { 2 } };
+            md.Skill[4] = new Skill { Id = 4, Name = "Overdrive", Desc = "Overdrive", DescShort = "Overdrive", IconName = "skill_4", FxPreset = "fx_skill", ProjectileFxPreset = "", ProjectilePrefab = "", PrimaryEffect = 0, SkillEffects = new List<int> { 1 } };
+            md.Skill[5] = new Skill { Id = 5, Name = "Battle Focus", Desc = "Battle Focus", DescShort = "Focus", IconName = "skill_5", FxPreset = "fx_buff", ProjectileFxPreset = "", ProjectilePrefab = "", PrimaryEffect = 0, SkillEffects = new List<int> { 2 } };
 
             // The enemy drone.
             var drone = NewRobot(RobotId(9, 1), 9, 1, "Drone");
@@ -306,7 +306,7 @@ namespace GameServer
                     {
                         long enemyId = waveId * 10 + e;
                         bool boss = w == waves && e == enemies && id % 3 == 0;
-                        md.WaveEnemy[enemyId] = new WaveEnemy { Id = enemyId, WaveId = waveId, RobotId = boss ? RobotId(1 + id % 3, 1) : RobotId(9, 1), RobotBodyLevel = id + w, OsVer = 1, IsBoss = boss, AiChipId = 0, SkillLevels = new List<int> { 1, 1 } };
+                        md.WaveEnemy[enemyId] = new WaveEnemy { Id = enemyId, WaveId = waveId, RobotId = boss ? RobotId(1 + id % 3, 1) : RobotId(9, 1), RobotBodyLevel = id + w, OsVer = 1, IsBoss = boss, AiChipId = 0, SkillLevels = boss ? new List<int> { 1, 1 } : new List<int> { 1 } };
                     }
                 }
                 // Cash on every clear, parts on the first.
