@@ -54,11 +54,7 @@ namespace ThriftMasterData
     private static RobotLevel[] SortedLevels {
       get {
         MasterData master = BridaFen.Common.SuperNovaModelManager.Instance.Get<global::ThriftMasterData.MasterData>();
-        if (master == null || master.RobotLevel == null)
-          return new RobotLevel[0];
-        var sorted = master.RobotLevel.ToArray();
-        Array.Sort(sorted, (a, b) => a.Level.CompareTo(b.Level));
-        return sorted;
+        return LevelTable.Sorted(master == null ? null : master.RobotLevel, l => l.Level);
       }
     }
 
@@ -68,15 +64,8 @@ namespace ThriftMasterData
     /// </summary>
     private static RobotLevel RowForXp(long xp) {
       var levels = SortedLevels;
-      if (levels.Length == 0)
-        return null;
-      var row = levels[0];
-      for (int i = 1; i < levels.Length; i++) {
-        if (levels[i].Xp > xp)
-          break;
-        row = levels[i];
-      }
-      return row;
+      int index = LevelTable.IndexForXp(levels, l => l.Xp, xp);
+      return index < 0 ? null : levels[index];
     }
 
     /// <summary>
@@ -97,14 +86,9 @@ namespace ThriftMasterData
       level = 1;
       startXp = 0;
       nextXp = 0;
-      if (levels.Length == 0)
+      int index = LevelTable.IndexForXp(levels, l => l.Xp, xp);
+      if (index < 0)
         return level;
-      int index = 0;
-      for (int i = 1; i < levels.Length; i++) {
-        if (levels[i].Xp > xp)
-          break;
-        index = i;
-      }
       level = levels[index].Level;
       startXp = levels[index].Xp;
       nextXp = index + 1 < levels.Length ? levels[index + 1].Xp : Math.Max(xp, startXp);
@@ -117,15 +101,8 @@ namespace ThriftMasterData
     /// </summary>
     public static long GetXpForLevel(int level) {
       var levels = SortedLevels;
-      if (levels.Length == 0)
-        return 0;
-      var row = levels[0];
-      for (int i = 1; i < levels.Length; i++) {
-        if (levels[i].Level > level)
-          break;
-        row = levels[i];
-      }
-      return row.Xp;
+      int index = LevelTable.IndexForLevel(levels, l => l.Level, level);
+      return index < 0 ? 0 : levels[index].Xp;
     }
 
     public void Read (TProtocol iprot)
