@@ -6,6 +6,8 @@ using BridaFen.Robocon.App.Audio;
 using BridaFen.Robocon.App.Common.EventSystem;
 using BridaFen.Robocon.App.Common.Hud;
 using BridaFen.Robocon.App.PopupControllers;
+using BridaFen.Robocon.Presentation.Battle;
+using BridaFen.Robocon.Presentation.Battle.ATB;
 using BridaFen.Robocon.Presentation.Common;
 using BridaFen.Robocon.Presentation.Common.ArrowPointer;
 using BridaFen.Robocon.Presentation.Scripts.Popups.MessagePopup;
@@ -119,14 +121,55 @@ namespace Host
             Registry.AddResource("Popups/InsufficientEnergyPopup", () => Popup<InsufficientEnergyPopupController>("InsufficientEnergyPopup").gameObject);
             Registry.AddResource("Popups/ArenaEnergyPopup", () => Popup<InsufficientArenaEnergyPopupController>("ArenaEnergyPopup").gameObject);
 
-            // A prefab in an asset bundle is a Resources path that the bundle names: the story
-            // map of the first world, a UI root holding the map's controller.
+            // The battle's loading screen and results.
+            Registry.AddResource("Popups/BattleLoadingPopup", () => Popup<BattleLoadingPopupController>("BattleLoadingPopup").gameObject);
+            Registry.AddResource("Popups/StageResultVictoryPopup", () => Popup<StageResultVictoryPopupController>("StageResultVictoryPopup").gameObject);
+            Registry.AddResource("Popups/StageResultFailurePopup", () => Popup<StageResultFailurePopupController>("StageResultFailurePopup").gameObject);
+
+            // The battle board's prefabs: a cell (its model, its raise animation, played by an
+            // Animator without clips), its highlight, inner hexagon and target highlight, the
+            // path guide and the action icons.
+            Registry.AddResource("Battle/defaultCellPrefab", Cell);
+            Registry.AddResource("Battle/highlightCellPrefab", () => new GameObject("HighlightCell", typeof(Animator), typeof(CellRepresentationColorView3D)));
+            Registry.AddResource("Battle/innerHexagonCellPrefab", () => new GameObject("InnerHexagon", typeof(Animator), typeof(CellRepresentationInnerHexagonView)));
+            Registry.AddResource("Battle/highlightTargetCellPrefab", () => new GameObject("TargetHighlight", typeof(CellRepresentationSelectedTargetView)));
+            Registry.AddResource("Battle/pathGuidePrefab3D", () => BoardView<BoardSelectedActionPath3DView>("PathGuide", typeof(LineRenderer), typeof(Animator)));
+            Registry.AddResource("Battle/boardActionIconsPrefab", () => BoardView<BoardActionIcons3DView>("ActionIcons"));
+
+            // A prefab in an asset bundle is a Resources path that the bundle names: the cell
+            // tile of the plains, the ranged robots' bullet, the robot model that every robot is (a root with its Animator
+            // and its body, the first child) and the story map of the first world, a UI root
+            // holding the map's controller.
+            Registry.AddResource("Bundles/cell~cell_grass/cell_grass", Cell);
+            Registry.AddResource("Bundles/projectiles~bullet/bullet", () => new GameObject("bullet", typeof(BridaFen.Robocon.Domain.Battle.Bullet)));
+            Registry.AddResource("Bundles/robot", () =>
+            {
+                var robot = new GameObject("Robot", typeof(Animator));
+                Child(robot, "Body");
+                return robot;
+            });
             Registry.AddResource("Bundles/worlds~1/Map", () =>
             {
                 var map = new GameObject("Map", typeof(RectTransform));
                 map.AddComponent<Map>();
                 return map;
             });
+        }
+
+        /// <summary>A view that the board loader binds to the scene's board model (none in the prefab).</summary>
+        static GameObject BoardView<T>(string name, params System.Type[] components) where T : Component
+        {
+            var go = new GameObject(name, components);
+            Registry.SetField(go.AddComponent<T>(), "_model", null);
+            return go;
+        }
+
+        static GameObject Cell()
+        {
+            var cell = new GameObject("Cell", typeof(CellRepresentationModel), typeof(Animator), typeof(CellRepresentationMasterTileTypeView));
+            cell.GetComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController();
+            Registry.SetField(cell.GetComponent<CellRepresentationMasterTileTypeView>(), "_model", cell.GetComponent<CellRepresentationModel>());
+            return cell;
         }
 
         /// <summary>A popup prefab: a UI root holding its popup controller.</summary>

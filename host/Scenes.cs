@@ -2,15 +2,19 @@
 // holds only the components, inspector values and event wirings that the game's own flow needs;
 // serialized references left unassigned get blank placeholders from the registry.
 using System;
+using System.Linq;
 using BridaFen.MVP;
 using BridaFen.MVP.Popups;
 using BridaFen.MVP.ResourceLoader.Scene;
 using BridaFen.MVP.Scenes;
 using BridaFen.MVP.Scenes.Base;
 using BridaFen.MVP.Scenes.Messages;
+using BridaFen.Robocon.App.Battle;
+using BridaFen.Robocon.App.Battle.ATB;
 using BridaFen.Robocon.App.Common.EventSystem;
 using BridaFen.Robocon.App.SceneController;
 using BridaFen.Robocon.App.Services;
+using BridaFen.Robocon.Presentation.Battle.ATB;
 using BridaFen.Robocon.Presentation.Common;
 using BridaFen.Robocon.Presentation.Scripts.Common;
 using BridaFen.Robocon.Presentation.Scripts.HomeScene;
@@ -111,7 +115,42 @@ namespace Host
                 Child(details, "Stage", typeof(StageModel));
                 Registry.SetField(story, "detailsPanel", details);
             });
-            SceneWith<BattleSceneController>("Battle", null);
+            // The battle: its board (a BoardLoader with the board model, a grid root, a team spawn
+            // per team, the enemy's played by its AI, and the cell, highlight, path guide and
+            // action icon prefabs), the projectile,
+            // hex icon and effect factories sharing one FXFactory, and the scene model. The HUD,
+            // wave transition and cut-in are blanks. The environment is the scene its bundle names.
+            SceneWith<BattleSceneController>("Battle", battle =>
+            {
+                var root = battle.gameObject;
+                var fx = Child(root, "FX").AddComponent<FXFactory>();
+                var presets = Child(root, "FXPresets").AddComponent<FXPresetRepository>();
+                Registry.SetField(presets, "_fxFactory", fx);
+                var projectiles = Child(root, "Projectiles").AddComponent<ProjectileFactory>();
+                Registry.SetField(projectiles, "_fxFactory", fx);
+                Registry.SetField(battle, "_fxFactory", fx);
+                Registry.SetField(battle, "_fxPresetRepo", presets);
+                Registry.SetField(battle, "_projectileFactory", projectiles);
+                Registry.SetField(battle, "_battleSceneModel", Child(root, "BattleSceneModel").AddComponent<BattleSceneModel>());
+
+                var loader = Child(root, "Board").AddComponent<BoardLoader>();
+                var board = Child(loader.gameObject, "BoardModel").AddComponent<BoardModel>();
+                Registry.SetField(board, "_cellSize", 2f);
+                Registry.SetField(loader, "_board", board);
+                Registry.SetField(loader, "_gridRoot", Child(loader.gameObject, "Grid").transform);
+                Registry.SetField(loader, "_teamSpawns", new[] { Vector3.forward, -Vector3.forward }.Select((direction, team) =>
+                {
+                    var spawn = Child(loader.gameObject, "TeamSpawn" + team).AddComponent<TeamSpawn>();
+                    Registry.SetField(spawn, "_board", board);
+                    Registry.SetField(spawn, "_spawnDirection", direction);
+                    Registry.SetField(spawn, "_isAIOn", team != 0);
+                    return spawn;
+                }).ToArray());
+                foreach (var prefab in new[] { "_defaultCellPrefab", "_highlightCellPrefab", "_highlightTargetCellPrefab", "_innerHexagonCellPrefab", "_pathGuidePrefab3D", "_boardActionIconsPrefab" })
+                    Registry.SetField(loader, prefab, Resources.Load<GameObject>("Battle/" + prefab.Substring(1)));
+                Registry.SetField(battle, "_board", loader);
+            });
+            Registry.AddScene("Plains_env", () => new GameObject("Plains_env").AddComponent<BridaFen.Robocon.App.Environment>());
             SceneWith<CollectionSceneController>("CollectionScene", null);
             SceneWith<GachaSceneController>("GachaScene", null);
             SceneWith<GachaResultSceneController>("GachaResultScene", null);

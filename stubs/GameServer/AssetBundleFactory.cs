@@ -6,6 +6,10 @@ using System.Linq;
 using BridaFen.ABLib;
 using BridaFen.ABLib.Internal;
 using ICSharpCode.SharpZipLib.GZip;
+using BridaFen.Robocon.Domain.Battle.ATB;
+using BridaFen.Robocon.Domain.Model;
+using BridaFen.Robocon.Presentation.Battle;
+using Newtonsoft.Json;
 using ThriftMasterData;
 using UnityEngine;
 
@@ -13,9 +17,9 @@ namespace GameServer
 {
     /// <summary>
     /// The asset bundles of the master data set, named as the game's AssetBundleNameHelper names
-    /// them: robots, portraits, pilots, skills, items, logos, maps, battlefields. Images are blank
-    /// sprites; a model or a scene object (a prefab) is the Resources path under which the start
-    /// registers it, "Bundles/{bundle}/{asset}": the start registers those it wants built, and one
+    /// them: robots, portraits, pilots, skills, items, logos, maps, projectiles, battlefields (their grid, as
+    /// JSON text), environments (a scene), effect presets (blank). Images are blank sprites; a
+    /// model or a scene object (a prefab) is the Resources path under which the start registers it, "Bundles/{bundle}/{asset}" ("Bundles/robot" for every robot): the start registers those it wants built, and one
     /// it doesn't loads as null. Files: AssetBundle.index (ABLib's asset entry repository),
     /// Android/Manifest.bytes (ABLib's manifest: each bundle's CRC-32 and size), both gzipped, and
     /// Android/{bundle}, the stand-in engine's bundle file.
@@ -24,6 +28,7 @@ namespace GameServer
     {
         public const string Platform = "Android";
         public const string ResourcePrefix = "Bundles/";
+        public const string RobotModel = ResourcePrefix + "robot";
 
         readonly Dictionary<string, AssetBundleFile> _bundles = new Dictionary<string, AssetBundleFile>(StringComparer.OrdinalIgnoreCase);
         readonly AssetEntryRepository _index = new AssetEntryRepository();
@@ -35,8 +40,10 @@ namespace GameServer
             foreach (var robot in md.Robot.Values)
             {
                 string bundle = "robot~" + robot.FamilyId;
-                Prefab(bundle, robot.Prefab);
-                Prefab(bundle, "g" + robot.Grade);
+                // Every robot is the one blank robot model.
+                Prefab(bundle, robot.Prefab, RobotModel);
+                Prefab(bundle, "g" + robot.Grade, RobotModel);
+                Prefab("projectiles~" + robot.RangedProjectilePrefab, robot.RangedProjectilePrefab);
                 Sprite("robotportraits~" + robot.FamilyId, "icon_g" + robot.Grade);
             }
             foreach (var module in md.RobotModule.Values)
@@ -71,11 +78,27 @@ namespace GameServer
             foreach (var stage in md.Stage.Values)
                 Sprite("worlds~" + stage.WorldId, stage.MapIcon);
             foreach (var battlefield in md.Battlefield.Values)
-                Prefab("battlefield~" + battlefield.BattlefieldName, battlefield.BattlefieldName);
+                Text("battlefield~" + battlefield.BattlefieldName, battlefield.BattlefieldName, JsonConvert.SerializeObject(Grid()));
             foreach (var environment in md.Environment.Values)
             {
                 Prefab("cell~" + environment.CellPrefab, environment.CellPrefab);
-                Prefab("environment~" + environment.EnvironmentName.ToLowerInvariant(), environment.EnvironmentName + "_env");
+                Scene("environment~" + environment.EnvironmentName.ToLowerInvariant(), environment.EnvironmentName + "_env");
+            }
+            // The effect presets that robots, skills and their effects name: blank presets (no
+            // effects to play) of the class that each kind is read as.
+            foreach (var skill in md.Skill.Values)
+            {
+                Preset<SkillFXPreset>(skill.FxPreset);
+                Preset<ProjectileFXPreset>(skill.ProjectileFxPreset);
+            }
+            foreach (var effect in md.SkillEffect.Values)
+                Preset<SkillEffectFXPreset>(effect.FxPreset);
+            foreach (var robot in md.Robot.Values)
+            {
+                Preset<SkillFXPreset>(robot.AttackFXPreset);
+                Preset<SkillEffectFXPreset>(robot.AttackImpactFXPreset);
+                Preset<ProjectileFXPreset>(robot.MeleeProjectileFXPreset);
+                Preset<ProjectileFXPreset>(robot.RangedProjectileFXPreset);
             }
             foreach (var banner in md.Banner)
                 Sprite("home~" + banner.Filepath.ToLowerInvariant(), "Banner");
@@ -126,7 +149,7 @@ namespace GameServer
             _index.Add(new AssetEntry(path, typeof(UnityEngine.Sprite).FullName, bundle.name, bundle.name));
         }
 
-        void Prefab(string bundleName, string asset)
+        void Prefab(string bundleName, string asset, string resourcePath = null)
         {
             if (string.IsNullOrEmpty(asset))
                 return;
@@ -134,8 +157,51 @@ namespace GameServer
             var path = AssetPath(bundle.name, asset, ".prefab");
             if (bundle.assets.Any(a => a.path == path))
                 return;
-            bundle.AddRegistryAsset(path, typeof(GameObject), ResourcePrefix + bundle.name + "/" + asset);
+            bundle.AddRegistryAsset(path, typeof(GameObject), resourcePath ?? ResourcePrefix + bundle.name + "/" + asset);
             _index.Add(new AssetEntry(path, typeof(GameObject).FullName, bundle.name, bundle.name));
+        }
+
+        /// <summary>
+        /// The battlefields' grid: 7 columns of 5 rows, the player's deck slots on column 0 and the
+        /// enemy's on column 6.
+        /// </summary>
+        static GridDefinition Grid()
+        {
+            var cells = new List<CellDefinition>();
+            for (int column = 0; column < 7; column++)
+                for (int row = 0; row < Const.DECK_SIZE; row++)
+                    cells.Add(new CellDefinition(column, row, CellType.Ground, null,
+                        column == 0 ? 0 : column == 6 ? 1 : -1, column == 0 || column == 6 ? row : -1));
+            return new GridDefinition(cells);
+        }
+
+        void Text(string bundleName, string asset, string text)
+        {
+            var bundle = Bundle(bundleName);
+            var path = AssetPath(bundle.name, asset, ".json");
+            bundle.AddText(path, text);
+            _index.Add(new AssetEntry(path, typeof(TextAsset).FullName, bundle.name, bundle.name));
+        }
+
+        void Scene(string bundleName, string scene)
+        {
+            var bundle = Bundle(bundleName);
+            var path = AssetPath(bundle.name, scene, ".unity");
+            bundle.AddScene(path);
+            _index.Add(new AssetEntry(path, AssetBundleFile.SceneType, bundle.name, bundle.name));
+        }
+
+        /// <summary>A blank preset, the first time a name comes.</summary>
+        void Preset<T>(string name) where T : ScriptableObject
+        {
+            if (string.IsNullOrEmpty(name))
+                return;
+            var bundle = Bundle("fxpresets~" + name);
+            var path = AssetPath(bundle.name, name, ".asset");
+            if (bundle.assets.Any(a => a.path == path))
+                return;
+            bundle.Add(path, typeof(T).FullName);
+            _index.Add(new AssetEntry(path, typeof(T).FullName, bundle.name, bundle.name));
         }
 
         static byte[] Gzip(Action<BinaryWriter> write)
@@ -165,7 +231,7 @@ namespace GameServer
             get
             {
                 return _bundles.Values.SelectMany(b => b.assets).Where(a => a.type == typeof(GameObject).FullName)
-                    .Select(a => System.Text.Encoding.UTF8.GetString(a.data)).OrderBy(p => p);
+                    .Select(a => System.Text.Encoding.UTF8.GetString(a.data)).Distinct().OrderBy(p => p);
             }
         }
     }

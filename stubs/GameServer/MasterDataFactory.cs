@@ -128,7 +128,7 @@ namespace GameServer
                 { "min_damage", "1" }, { "min_damage_rand", "0.9" }, { "max_damage_rand", "1.1" },
                 { "combo_mult", "1.1" }, { "combo_org_match_mult", "1.2" }, { "combo_affinity_match_mult", "1.2" },
                 { "affinity_bonus", "1.25" }, { "affinity_penalty", "0.8" }, { "agi_avg", "100" },
-                { "animation_safe_timeout", "5" }, { "animation_max_timeout", "10" },
+                { "animation_safe_timeout", "0.5" }, { "animation_max_timeout", "1" },
                 // Rules of the stand-in itself.
                 { "skill_point_recharge_time", "600" },
                 { "max_skill_points", "10" },
@@ -232,8 +232,10 @@ namespace GameServer
             md.Skill[4] = new Skill { Id = 4, Name = "Overdrive", Desc = "Overdrive", DescShort = "Overdrive", IconName = "skill_4", FxPreset = "fx_skill", ProjectileFxPreset = "", ProjectilePrefab = "", PrimaryEffect = 0, SkillEffects = new List<int> { 1 } };
             md.Skill[5] = new Skill { Id = 5, Name = "Battle Focus", Desc = "Battle Focus", DescShort = "Focus", IconName = "skill_5", FxPreset = "fx_buff", ProjectileFxPreset = "", ProjectilePrefab = "", PrimaryEffect = 0, SkillEffects = new List<int> { 2 } };
 
-            // The enemy drone.
+            // The enemy drone, weaker than the player's robots.
             var drone = NewRobot(RobotId(9, 1), 9, 1, "Drone");
+            drone.Hp = 100;
+            drone.Attack = 40;
             drone.EnemyOnly = true;
             drone.Clazz = 1;
             drone.ManufactId = 2;
@@ -252,7 +254,7 @@ namespace GameServer
                 Defense = 30 * g, DefenseGrowth = 2, Agility = 100, Shield = 0, CriticalRate = 0.05, CriticalMultiplier = 1.5,
                 Mobility = 3, ViewRange = 6, NumLegs = 2, Flying = false, InitSkillGauge = 0, EnemyOnly = false,
                 AttackFXPreset = "fx_attack", AttackImpactFXPreset = "fx_impact", MeleeProjectileFXPreset = "", MeleeProjectilePrefab = "",
-                RangedProjectileFXPreset = "", RangedProjectilePrefab = "",
+                RangedProjectileFXPreset = "", RangedProjectilePrefab = "bullet",
             };
         }
 

@@ -11,6 +11,9 @@ using BridaFen.MVP.Popups;
 using BridaFen.MVP.Popups.Messages;
 using BridaFen.MVP.Scenes;
 using BridaFen.Robocon.App.PopupControllers;
+using BridaFen.Robocon.App.SceneController;
+using BridaFen.Robocon.App.Scenes;
+using BridaFen.Robocon.App.Services;
 using BridaFen.Robocon.Domain.Model;
 using BridaFen.Robocon.Domain.Networking.Responses;
 using BridaFen.Robocon.Presentation.Scripts.Popups.MessagePopup;
@@ -123,7 +126,7 @@ namespace Robocon.Tests
                 }
                 if (PopupSystemController.IsInstantiated() && PopupSystemController.instance.Model != null)
                     _popups.UnionWith(PopupSystemController.instance.Model.GetAsList().Select(p => p.Request.PopupName));
-                Thread.Sleep(5);
+                Thread.Sleep(1);
             }
             return true;
         }
@@ -210,6 +213,47 @@ namespace Robocon.Tests
             Assert.True(RunUntil(AtHome, 20), "the restart did not reach HomeScene; scenes [" + string.Join(", ", _scenes) + "]");
             AssertReachedHomeLoggedIn();
             Assert.Null(ErrorPopup());
+        }
+
+        [Fact]
+        public void CampaignBattle_StartedFromHome_RunsInTheBattleScene_ToTheStageResultPopup()
+        {
+            StartServer(false);
+            SceneManager.LoadScene(0);
+            Assert.True(RunUntil(AtHome, 20), "start-up did not reach HomeScene");
+            var gamer = SuperNovaModelManager.Instance.Get<Gamer>();
+            int energy = _server.Player.CampaignEnergy;
+
+            // The squad screen's battle button, as StoryModeSceneController hands it the deck.
+            TapInNextFrame(() => BattleService.instance.StartCampaignBattle(1, gamer.Decks["default"]));
+            // Once the wave has started, the player switches the team's auto play on.
+            BattleSceneController battle = null;
+            int turns = 0;
+            Assert.True(RunUntil(() =>
+            {
+                var scene = UnityEngine.Object.FindObjectOfType<BattleSceneController>();
+                if (scene != null && battle == null && scene.WaveState == WaveState.Started)
+                {
+                    battle = scene;
+                    battle.Battle.PlayerTeam.UseAuto = true;
+                    battle.Battle.TurnController.TurnActionExecutionBegan += (turn, action) => turns++;
+                }
+                return _popups.Any(p => p.StartsWith("Popups/StageResult")) || ErrorPopup() != null;
+            }, 60), "the battle did not end; scenes [" + string.Join(", ", _scenes) + "], popups [" + string.Join(", ", _popups) + "]");
+
+            Assert.Null(ErrorPopup());
+            Assert.Equal(new[] { "LoginScene", "HomeScene", "Battle" }, _scenes);
+            Assert.Contains("Popups/BattleLoadingPopup", _popups);
+            Assert.Contains("Popups/StageResultVictoryPopup", _popups);
+            Assert.Equal(BattleState.Finished, BattleService.instance.CurrentState);
+            // every enemy of the server's wave fell, in turns of both teams
+            var enemies = battle.Battle.CurrentWave.teams[1].Participants.ToArray();
+            Assert.Equal(_server.MasterData.Stage[1].Waves[0].Enemies.Length, enemies.Length);
+            Assert.All(enemies, enemy => Assert.True(enemy.IsDead));
+            Assert.True(turns >= enemies.Length + 1);
+            // the server took the energy and cleared the stage
+            Assert.Equal(energy - _server.MasterData.Stage[1].EnergyCost, _server.Player.CampaignEnergy);
+            Assert.Equal(CampaignProgress.StatusType.Cleared, _server.Player.Campaign.Stages["1"].Status);
         }
     }
 }

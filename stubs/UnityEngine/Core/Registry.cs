@@ -16,6 +16,7 @@ namespace UnityEngine
         static readonly List<KeyValuePair<string, Action>> s_Scenes = new List<KeyValuePair<string, Action>>();
         static readonly Dictionary<string, Func<Object>> s_Resources = new Dictionary<string, Func<Object>>();
         static readonly Dictionary<string, Object> s_Loaded = new Dictionary<string, Object>();
+        static readonly HashSet<KeyValuePair<object, string>> s_Nulls = new HashSet<KeyValuePair<object, string>>();
 
         /// <summary>Adds a scene at the next build index; the builder makes its root objects.</summary>
         public static void AddScene(string name, Action build) { s_Scenes.Add(new KeyValuePair<string, Action>(name, build)); }
@@ -26,9 +27,11 @@ namespace UnityEngine
         /// <summary>A persistent listener, as the inspector wires it: kept when the object is instantiated.</summary>
         public static void Wire(UnityEventBase unityEvent, Object target, string methodName) { unityEvent.AddPersistentListener(target, methodName); }
 
-        /// <summary>An inspector value: sets a serialized field, private ones too, by name.</summary>
+        /// <summary>An inspector value: sets a serialized field, private ones too, by name. A reference
+        /// set to null stays null (gets no placeholder).</summary>
         public static void SetField(object target, string field, object value)
         {
+            if (value == null) s_Nulls.Add(new KeyValuePair<object, string>(target, field));
             for (var t = target.GetType(); t != null; t = t.BaseType)
             {
                 var f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
@@ -44,6 +47,7 @@ namespace UnityEngine
             s_Scenes.Clear();
             s_Resources.Clear();
             s_Loaded.Clear();
+            s_Nulls.Clear();
         }
 
         internal static int SceneCount { get { return s_Scenes.Count; } }
@@ -91,7 +95,7 @@ namespace UnityEngine
                 foreach (var f in SerializedFields.Of(c.GetType()))
                 {
                     var t = f.FieldType;
-                    if (!typeof(Object).IsAssignableFrom(t) || f.GetValue(c) as Object != null) continue;
+                    if (!typeof(Object).IsAssignableFrom(t) || f.GetValue(c) as Object != null || s_Nulls.Contains(new KeyValuePair<object, string>(c, f.Name))) continue;
                     var blank = Blank(go, f.Name, t, depth, chain);
                     if (blank != null) f.SetValue(c, blank);
                 }
