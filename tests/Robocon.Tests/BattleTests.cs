@@ -475,6 +475,19 @@ namespace Robocon.Tests
         }
 
         [Fact]
+        public void RangedAttackWhoseProjectileIsNotLoadedStillEndsItsTurn()
+        {
+            var master = Master();
+            master.Robot[2].RangedProjectilePrefab = "unloaded";
+            var arena = Make(7, master);
+            arena.Player = turn => turn.Participant.Stats.Name != "Gunner" ? null : arena.Actions(turn, TurnActionType.Attack).FirstOrDefault();
+            Func<int> shot = () => arena.Turns.FindIndex(t => t.Who == arena["Gunner"] && t.Action.Type == TurnActionType.Attack);
+            arena.Start();
+
+            Assert.True(Engine.RunUntil(() => shot() >= 0 && arena.Turns.Count > shot() + 1, 5000), "the turn after the shot did not come");
+        }
+
+        [Fact]
         public void RobotWalksAFoundPathAroundAnOccupiedCell()
         {
             // the Striker (mobility 3) goes from its slot [0, 0] to [0, 2]; the Gunner stands between, on [0, 1]

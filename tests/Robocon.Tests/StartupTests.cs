@@ -10,6 +10,7 @@ using BridaFen.Common;
 using BridaFen.MVP.Popups;
 using BridaFen.MVP.Popups.Messages;
 using BridaFen.MVP.Scenes;
+using BridaFen.Robocon.App.Battle.ATB;
 using BridaFen.Robocon.App.PopupControllers;
 using BridaFen.Robocon.App.SceneController;
 using BridaFen.Robocon.App.Scenes;
@@ -226,17 +227,22 @@ namespace Robocon.Tests
 
             // The squad screen's battle button, as StoryModeSceneController hands it the deck.
             TapInNextFrame(() => BattleService.instance.StartCampaignBattle(1, gamer.Decks["default"]));
-            // Once the wave has started, the player switches the team's auto play on.
+            // On each of the player's turns the player confirms the action that the board suggests.
             BattleSceneController battle = null;
-            int turns = 0;
+            int turns = 0, confirmed = 0;
             Assert.True(RunUntil(() =>
             {
                 var scene = UnityEngine.Object.FindObjectOfType<BattleSceneController>();
-                if (scene != null && battle == null && scene.WaveState == WaveState.Started)
+                if (scene != null && battle == null && scene.Battle != null)
                 {
                     battle = scene;
-                    battle.Battle.PlayerTeam.UseAuto = true;
                     battle.Battle.TurnController.TurnActionExecutionBegan += (turn, action) => turns++;
+                }
+                var board = battle == null ? null : battle.GetComponentInChildren<BoardLoader>().BoardModel;
+                if (board != null && !board.IsEmpty && board.IsCurrentTurnInteractable)
+                {
+                    board.HandleConfirmAction();
+                    confirmed++;
                 }
                 return _popups.Any(p => p.StartsWith("Popups/StageResult")) || ErrorPopup() != null;
             }, 60), "the battle did not end; scenes [" + string.Join(", ", _scenes) + "], popups [" + string.Join(", ", _popups) + "]");
@@ -246,11 +252,11 @@ namespace Robocon.Tests
             Assert.Contains("Popups/BattleLoadingPopup", _popups);
             Assert.Contains("Popups/StageResultVictoryPopup", _popups);
             Assert.Equal(BattleState.Finished, BattleService.instance.CurrentState);
-            // every enemy of the server's wave fell, in turns of both teams
-            var enemies = battle.Battle.CurrentWave.teams[1].Participants.ToArray();
-            Assert.Equal(_server.MasterData.Stage[1].Waves[0].Enemies.Length, enemies.Length);
+            // every enemy of the server's stage fell, in turns of both teams
+            var enemies = battle.Battle.Waves.SelectMany(w => w.teams[1].Participants).ToArray();
+            Assert.Equal(_server.MasterData.Stage[1].Waves.Sum(w => w.Enemies.Length), enemies.Length);
             Assert.All(enemies, enemy => Assert.True(enemy.IsDead));
-            Assert.True(turns >= enemies.Length + 1);
+            Assert.True(confirmed > 0 && turns > confirmed);
             // the server took the energy and cleared the stage
             Assert.Equal(energy - _server.MasterData.Stage[1].EnergyCost, _server.Player.CampaignEnergy);
             Assert.Equal(CampaignProgress.StatusType.Cleared, _server.Player.Campaign.Stages["1"].Status);

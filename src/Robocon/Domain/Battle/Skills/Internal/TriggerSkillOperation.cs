@@ -612,6 +612,11 @@ namespace BridaFen.Robocon.Domain.Battle.Skills.Internal
 					{
 						this._projectiles.Add(projectile);
 					}
+					else
+					{
+						// The factory gives null for a prefab it doesn't hold: counted as done too.
+						doneCount++;
+					}
 				}
 				catch (Exception error)
 				{
