@@ -75,7 +75,8 @@ namespace Host
                 return go;
             });
 
-            // Popups on the start-up path: errors, loading, the database update the server may ask for.
+            // Popups on the start-up path: errors, loading, the spinner shown during server calls,
+            // maintenance and the database update the server may ask for.
             Registry.AddResource("Popups/MessagePopup", () =>
             {
                 var popup = Popup<MessagePopupController>("MessagePopup");
@@ -83,6 +84,8 @@ namespace Host
                 return popup.gameObject;
             });
             Registry.AddResource("Popups/LoadingPopup", () => Popup<LoadingPopupController>("LoadingPopup").gameObject);
+            Registry.AddResource("Popups/NetworkSpinnerPopup", () => Popup<NetworkSpinnerPopupController>("NetworkSpinnerPopup").gameObject);
+            Registry.AddResource("Popups/MaintenancePopup", () => Popup<MaintenancePopupController>("MaintenancePopup").gameObject);
             Registry.AddResource("Popups/UpdateDatabasePopup", () => Popup<UpdateDatabasePopupController>("UpdateDatabasePopup").gameObject);
 
             // The tutorial's popups. The arrow lays its phantom button, a RectTransform, over the

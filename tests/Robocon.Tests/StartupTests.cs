@@ -87,9 +87,9 @@ namespace Robocon.Tests
             return port;
         }
 
-        void StartServer(bool newPlayer)
+        void StartServer(bool newPlayer, bool maintenance = false)
         {
-            _server = new GameServer.Server(_port, 1, newPlayer, false);
+            _server = new GameServer.Server(_port, 1, newPlayer, maintenance);
             _server.Start();
         }
 
@@ -144,12 +144,17 @@ namespace Robocon.Tests
                 && GameObject.Find("LoginScene") == null;
         }
 
-        /// <summary>The error popup once its controller is there, else null.</summary>
-        static RequestPair ErrorPopup()
+        /// <summary>The popup once its controller is there, else null.</summary>
+        static RequestPair Shown(string popup)
         {
             if (!PopupSystemController.IsInstantiated() || PopupSystemController.instance.Model == null) return null;
             return PopupSystemController.instance.Model.GetAsList()
-                .FirstOrDefault(p => p.Request.PopupName == "Popups/MessagePopup" && p.Controller != null);
+                .FirstOrDefault(p => p.Request.PopupName == popup && p.Controller != null);
+        }
+
+        static RequestPair ErrorPopup()
+        {
+            return Shown("Popups/MessagePopup");
         }
 
         void AssertReachedHomeLoggedIn()
@@ -171,6 +176,21 @@ namespace Robocon.Tests
             Assert.True(RunUntil(AtHome, 20), "start-up did not reach HomeScene; scenes [" + string.Join(", ", _scenes) + "]");
             AssertReachedHomeLoggedIn();
             Assert.DoesNotContain("Popups/MessagePopup", _popups);
+            // the spinner was shown during the server calls, and is gone once they are done
+            Assert.Contains("Popups/NetworkSpinnerPopup", _popups);
+            Assert.Null(Shown("Popups/NetworkSpinnerPopup"));
+        }
+
+        [Fact]
+        public void StartUp_DuringMaintenance_ShowsTheMaintenancePopupAndStays()
+        {
+            StartServer(false, maintenance: true);
+            SceneManager.LoadScene(0);
+
+            Assert.True(RunUntil(() => Shown("Popups/MaintenancePopup") != null, 20), "no maintenance popup; popups [" + string.Join(", ", _popups) + "]");
+            RunFor(1);
+            Assert.False(AtHome());
+            Assert.NotNull(Shown("Popups/MaintenancePopup"));
         }
 
         [Fact]
