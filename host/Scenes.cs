@@ -149,6 +149,8 @@ namespace Host
                 foreach (var prefab in new[] { "_defaultCellPrefab", "_highlightCellPrefab", "_highlightTargetCellPrefab", "_innerHexagonCellPrefab", "_pathGuidePrefab3D", "_boardActionIconsPrefab" })
                     Registry.SetField(loader, prefab, Resources.Load<GameObject>("Battle/" + prefab.Substring(1)));
                 Registry.SetField(battle, "_board", loader);
+                // The battle tutorial's conditions find the running battle's teams through it.
+                root.AddComponent<BridaFen.Robocon.Domain.Tutorial.BattleModel>();
             });
             Registry.AddScene("Plains_env", () => new GameObject("Plains_env").AddComponent<BridaFen.Robocon.App.Environment>());
             SceneWith<CollectionSceneController>("CollectionScene", null);
