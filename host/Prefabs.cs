@@ -128,6 +128,7 @@ namespace Host
             Registry.AddResource("Popups/BattleLoadingPopup", () => Popup<BattleLoadingPopupController>("BattleLoadingPopup").gameObject);
             Registry.AddResource("Popups/StageResultVictoryPopup", () => Popup<StageResultVictoryPopupController>("StageResultVictoryPopup").gameObject);
             Registry.AddResource("Popups/StageResultFailurePopup", () => Popup<StageResultFailurePopupController>("StageResultFailurePopup").gameObject);
+            Registry.AddResource("Popups/PVPResultVictoryPopup", () => Popup<PVPResultVictoryPopupController>("PVPResultVictoryPopup").gameObject);
 
             // The battle board's prefabs: a cell (its model, its raise animation, played by an
             // Animator without clips), its highlight, inner hexagon and target highlight, the

@@ -63,15 +63,7 @@ namespace GameServer
                 throw ApiException.NotFound(string.Format("No league {0} in event {1}", leagueId, eventId));
             if ((league.MinPlayerLevel != 0 && P.Level < league.MinPlayerLevel) || (league.MaxPlayerLevel != 0 && P.Level > league.MaxPlayerLevel))
                 throw ApiException.NotAllowed("The player's level is outside league " + leagueId);
-            P.Arena.Events[eventId.ToString()] = new ArenaRegistrationEvent { EventId = eventId, LeagueId = leagueId };
-            if (!P.EventProgress.Events.ContainsKey(eventId.ToString()))
-            {
-                P.EventProgress.Events[eventId.ToString()] = new GamerEventProgressEvent
-                {
-                    LeagueId = leagueId, EventPoints = 0, DailyEventPoints = 0, HighestWinStreak = 0, WinStreak = 0, WinStreakExpiredAt = 0,
-                    EpRewards = new int[0], CurrentRank = ArenaRivals + 1, CurrentParticipants = ArenaRivals + 1, BattleHistory = new BattleHistory[0],
-                };
-            }
+            P.RegisterArena(eventId, leagueId, ArenaRivals + 1);
             return new JObject();
         }
 
@@ -122,15 +114,17 @@ namespace GameServer
             int eventId = req.Int("eventId");
             var progress = ArenaProgress(eventId);
             var deck = CheckDeck(req.Obj<Deck>("deck"));
-            int index = req.IntOr("opponentIndex", 0);
+            // The game sends the chosen opponent's id under "opponentIndex".
+            int id = req.IntOr("opponentIndex", 0);
             int energy = Math.Max(1, req.IntOr("arenaEnergy", 1));
             var rivals = progress.NextOpponents == null ? null : progress.NextOpponents.Opponents;
             if (rivals == null || progress.NextOpponents.ExpiredAt <= Player.Now)
                 throw ApiException.NotAllowed("No match made, or it has expired");
-            if (index < 0 || index >= rivals.Length)
-                throw ApiException.BadRequest("No opponent " + index);
+            var rival = rivals.FirstOrDefault(o => o.Id == id);
+            if (rival == null)
+                throw ApiException.BadRequest("No opponent " + id);
             P.SpendArenaEnergy(energy);
-            progress.CurrentOpponent = rivals[index];
+            progress.CurrentOpponent = rival;
             deck.Id = Const.DeckTypeID[Const.DeckType.ARENA_OFFENSE];
             G.Decks[deck.Id] = deck;
             return new JObject();

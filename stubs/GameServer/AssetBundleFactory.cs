@@ -104,6 +104,10 @@ namespace GameServer
                 Sprite("home~" + banner.Filepath.ToLowerInvariant(), "Banner");
             foreach (var banner in md.StoreBanner.Values)
                 Sprite("store~" + banner.Id, "banner_ab");
+            foreach (var arenaEvent in md.Event.Values)
+                Sprite("event~" + arenaEvent.TopImage, "banner");
+            foreach (var league in md.ArenaLeague.Values)
+                Sprite("assetbundle~arenaleague", league.Icon);
             foreach (var pattern in md.CostPattern.Select(p => p.PatternId).Distinct())
                 Sprite("costpattern~" + pattern, "icon_ab");
 

@@ -73,6 +73,7 @@ namespace GameServer
             Pilots(md);
             Campaign(md);
             Survival(md);
+            Arena(md);
             Levels(md);
             Gacha(md);
             Stores(md);
@@ -324,6 +325,14 @@ namespace GameServer
             md.SurvivalRegion[1] = new SurvivalRegion { Id = 1, Name = "Proving Grounds", MinPlayerLevel = 3, DeckLimitId = 1, StageIds = new List<int> { 1, 2, 3 } };
             for (int id = 1; id <= 3; id++)
                 md.SurvivalStage[id] = new SurvivalStage { Id = id, Name = "Round " + id, BattlefieldId = 1, EnvironmentId = 1 };
+        }
+
+        /// <summary>One arena event, running from a day before the server started for 30 days, with one league open to every level.</summary>
+        static void Arena(MasterData md)
+        {
+            long now = Player.Now;
+            md.Event[1] = new Event { Id = 1, IsActive = true, StartAt = (int)(now - 86400), EndAt = (int)(now + 30 * 86400), TopImage = "arena_1" };
+            md.ArenaLeague[1] = new ArenaLeague { LeagueId = 1, EventId = 1, Name = "Bronze League", Icon = "league_1", Battlefield = 1, MinPlayerLevel = 0, MaxPlayerLevel = 0, MaxWinStreak = 5, SkillGauge = 0, Music = "arena" };
         }
 
         static void Levels(MasterData md)

@@ -455,6 +455,20 @@ namespace GameServer
             SetCampaignEnergy(energy - amount);
         }
 
+        /// <summary>Registers the player in a league of an arena event, among the given number of participants.</summary>
+        public void RegisterArena(int eventId, int leagueId, int participants)
+        {
+            Arena.Events[eventId.ToString()] = new ArenaRegistrationEvent { EventId = eventId, LeagueId = leagueId };
+            if (!EventProgress.Events.ContainsKey(eventId.ToString()))
+            {
+                EventProgress.Events[eventId.ToString()] = new GamerEventProgressEvent
+                {
+                    LeagueId = leagueId, EventPoints = 0, DailyEventPoints = 0, HighestWinStreak = 0, WinStreak = 0, WinStreakExpiredAt = 0,
+                    EpRewards = new int[0], CurrentRank = participants, CurrentParticipants = participants, BattleHistory = new BattleHistory[0],
+                };
+            }
+        }
+
         public void SpendArenaEnergy(int amount)
         {
             int energy = ArenaEnergy;

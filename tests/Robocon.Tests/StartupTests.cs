@@ -16,6 +16,7 @@ using BridaFen.Robocon.App.SceneController;
 using BridaFen.Robocon.App.Scenes;
 using BridaFen.Robocon.App.Services;
 using BridaFen.Robocon.Domain.Model;
+using BridaFen.Robocon.Domain.Services;
 using BridaFen.Robocon.Domain.Networking.Responses;
 using BridaFen.Robocon.Presentation.Scripts.Popups.MessagePopup;
 using UnityEngine;
@@ -236,6 +237,42 @@ namespace Robocon.Tests
             Assert.Null(ErrorPopup());
         }
 
+        /// <summary>
+        /// Starts a battle in the next frame, as its screen's battle button does, and plays it: on each of the
+        /// player's turns the player confirms the action that the board suggests. Runs until a result popup
+        /// whose name starts so, or an error popup, shows.
+        /// </summary>
+        BattleSceneController PlayBattle(Action start, string resultPopup, out int turns, out int confirmed)
+        {
+            TapInNextFrame(start);
+            BattleSceneController battle = null;
+            int began = 0, taps = 0;
+            Assert.True(RunUntil(() =>
+            {
+                var scene = UnityEngine.Object.FindObjectOfType<BattleSceneController>();
+                if (scene != null && battle == null && scene.Battle != null)
+                {
+                    battle = scene;
+                    battle.Battle.TurnController.TurnActionExecutionBegan += (turn, action) => began++;
+                }
+                var board = battle == null ? null : battle.GetComponentInChildren<BoardLoader>().BoardModel;
+                if (board != null && !board.IsEmpty && board.IsCurrentTurnInteractable)
+                {
+                    board.HandleConfirmAction();
+                    taps++;
+                }
+                return _popups.Any(p => p.StartsWith(resultPopup)) || ErrorPopup() != null;
+            }, 60), "the battle did not end; scenes [" + string.Join(", ", _scenes) + "], popups [" + string.Join(", ", _popups) + "]");
+            turns = began;
+            confirmed = taps;
+            Assert.Null(ErrorPopup());
+            Assert.Equal(new[] { "LoginScene", "HomeScene", "Battle" }, _scenes);
+            Assert.Contains("Popups/BattleLoadingPopup", _popups);
+            Assert.Equal(BattleState.Finished, BattleService.instance.CurrentState);
+            Assert.True(confirmed > 0 && turns > confirmed);
+            return battle;
+        }
+
         [Fact]
         public void CampaignBattle_StartedFromHome_RunsInTheBattleScene_ToTheStageResultPopup()
         {
@@ -243,43 +280,46 @@ namespace Robocon.Tests
             SceneManager.LoadScene(0);
             Assert.True(RunUntil(AtHome, 20), "start-up did not reach HomeScene");
             var gamer = SuperNovaModelManager.Instance.Get<Gamer>();
-            int energy = _server.Player.CampaignEnergy;
+            int energy = _server.Player.CampaignEnergy, turns, confirmed;
 
             // The squad screen's battle button, as StoryModeSceneController hands it the deck.
-            TapInNextFrame(() => BattleService.instance.StartCampaignBattle(1, gamer.Decks["default"]));
-            // On each of the player's turns the player confirms the action that the board suggests.
-            BattleSceneController battle = null;
-            int turns = 0, confirmed = 0;
-            Assert.True(RunUntil(() =>
-            {
-                var scene = UnityEngine.Object.FindObjectOfType<BattleSceneController>();
-                if (scene != null && battle == null && scene.Battle != null)
-                {
-                    battle = scene;
-                    battle.Battle.TurnController.TurnActionExecutionBegan += (turn, action) => turns++;
-                }
-                var board = battle == null ? null : battle.GetComponentInChildren<BoardLoader>().BoardModel;
-                if (board != null && !board.IsEmpty && board.IsCurrentTurnInteractable)
-                {
-                    board.HandleConfirmAction();
-                    confirmed++;
-                }
-                return _popups.Any(p => p.StartsWith("Popups/StageResult")) || ErrorPopup() != null;
-            }, 60), "the battle did not end; scenes [" + string.Join(", ", _scenes) + "], popups [" + string.Join(", ", _popups) + "]");
+            var battle = PlayBattle(() => BattleService.instance.StartCampaignBattle(1, gamer.Decks["default"]), "Popups/StageResult", out turns, out confirmed);
 
-            Assert.Null(ErrorPopup());
-            Assert.Equal(new[] { "LoginScene", "HomeScene", "Battle" }, _scenes);
-            Assert.Contains("Popups/BattleLoadingPopup", _popups);
             Assert.Contains("Popups/StageResultVictoryPopup", _popups);
-            Assert.Equal(BattleState.Finished, BattleService.instance.CurrentState);
             // every enemy of the server's stage fell, in turns of both teams
             var enemies = battle.Battle.Waves.SelectMany(w => w.teams[1].Participants).ToArray();
             Assert.Equal(_server.MasterData.Stage[1].Waves.Sum(w => w.Enemies.Length), enemies.Length);
             Assert.All(enemies, enemy => Assert.True(enemy.IsDead));
-            Assert.True(confirmed > 0 && turns > confirmed);
             // the server took the energy and cleared the stage
             Assert.Equal(energy - _server.MasterData.Stage[1].EnergyCost, _server.Player.CampaignEnergy);
             Assert.Equal(CampaignProgress.StatusType.Cleared, _server.Player.Campaign.Stages["1"].Status);
+        }
+
+        [Fact]
+        public void ArenaBattle_AgainstAMatchedOpponent_RunsInTheBattleScene_ToThePvpResultPopup()
+        {
+            // a player of the arena's level, registered for the running event
+            StartServer(false);
+            _server.Player.Gamer.Xp = _server.MasterData.PlayerLevel.Max(l => l.Xp);
+            _server.Player.RegisterArena(1, 1, 4);
+            SceneManager.LoadScene(0);
+            Assert.True(RunUntil(AtHome, 20), "start-up did not reach HomeScene");
+            var gamer = SuperNovaModelManager.Instance.Get<Gamer>();
+            bool matched = false;
+            ArenaService.instance.MatchMake(1, () => matched = true);
+            Assert.True(RunUntil(() => matched, 10));
+            var opponent = SuperNovaModelManager.Instance.Get<ArenaMatch>().Opponents[0];
+            int energy = _server.Player.ArenaEnergy, turns, confirmed;
+
+            // The squad screen's battle button, as ArenaModeSceneController hands it the deck and the energy.
+            var battle = PlayBattle(() => BattleService.instance.StartArenaBattle("Arena1", 1, 1, gamer.Decks["default"], opponent), "Popups/PVPResult", out turns, out confirmed);
+
+            Assert.Contains("Popups/PVPResultVictoryPopup", _popups);
+            // the opponent's deck was the enemy team, and the server played the battle against that opponent
+            Assert.Equal(opponent.DefDeck.RobotFamilyIds.Count(id => id != 0), battle.Battle.CurrentWave.teams[1].Participants.Count());
+            Assert.Equal(energy - 1, _server.Player.ArenaEnergy);
+            var history = _server.Player.EventProgress.Events["1"].BattleHistory;
+            Assert.Single(history);
         }
     }
 }
