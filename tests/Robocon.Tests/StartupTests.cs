@@ -8,9 +8,11 @@ using System.Net.Sockets;
 using System.Threading;
 using BridaFen.Common;
 using BridaFen.MVP.Popups;
+using BridaFen.MVP.Popups.Base;
 using BridaFen.MVP.Popups.Messages;
 using BridaFen.MVP.Scenes;
 using BridaFen.Robocon.App.Battle.ATB;
+using BridaFen.Robocon.Domain.Battle;
 using BridaFen.Robocon.App.PopupControllers;
 using BridaFen.Robocon.App.SceneController;
 using BridaFen.Robocon.App.Scenes;
@@ -177,9 +179,14 @@ namespace Robocon.Tests
             Assert.True(RunUntil(AtHome, 20), "start-up did not reach HomeScene; scenes [" + string.Join(", ", _scenes) + "]");
             AssertReachedHomeLoggedIn();
             Assert.DoesNotContain("Popups/MessagePopup", _popups);
-            // the spinner was shown during the server calls, and is gone once they are done
-            Assert.Contains("Popups/NetworkSpinnerPopup", _popups);
-            Assert.Null(Shown("Popups/NetworkSpinnerPopup"));
+            // a server call shows the spinner until its answer
+            Assert.True(RunUntil(() => Shown("Popups/NetworkSpinnerPopup") == null, 5), "the spinner stays");
+            var pushed = new List<IPopupController>();
+            PopupSystemController.instance.Events.SubscribeOnPush(pushed.Add);
+            bool answered = false;
+            GiftService.instance.GetGiftList(gifts => answered = true);
+            Assert.True(RunUntil(() => answered && Shown("Popups/NetworkSpinnerPopup") == null, 5), "the spinner stays");
+            Assert.Contains(pushed, c => c is NetworkSpinnerPopupController);
         }
 
         [Fact]
@@ -237,6 +244,16 @@ namespace Robocon.Tests
             Assert.Null(ErrorPopup());
         }
 
+        /// <summary>Starts the server, with its player set up so first, and the game, and runs to Home; gives the gamer.</summary>
+        Gamer StartAtHome(Action<GameServer.Player> setup = null)
+        {
+            StartServer(false);
+            if (setup != null) setup(_server.Player);
+            SceneManager.LoadScene(0);
+            Assert.True(RunUntil(AtHome, 20), "start-up did not reach HomeScene");
+            return SuperNovaModelManager.Instance.Get<Gamer>();
+        }
+
         /// <summary>
         /// Starts a battle in the next frame, as its screen's battle button does, and plays it: on each of the
         /// player's turns the player confirms the action that the board suggests. Runs until a result popup
@@ -276,10 +293,7 @@ namespace Robocon.Tests
         [Fact]
         public void CampaignBattle_StartedFromHome_RunsInTheBattleScene_ToTheStageResultPopup()
         {
-            StartServer(false);
-            SceneManager.LoadScene(0);
-            Assert.True(RunUntil(AtHome, 20), "start-up did not reach HomeScene");
-            var gamer = SuperNovaModelManager.Instance.Get<Gamer>();
+            var gamer = StartAtHome();
             int energy = _server.Player.CampaignEnergy, turns, confirmed;
 
             // The squad screen's battle button, as StoryModeSceneController hands it the deck.
@@ -299,12 +313,11 @@ namespace Robocon.Tests
         public void ArenaBattle_AgainstAMatchedOpponent_RunsInTheBattleScene_ToThePvpResultPopup()
         {
             // a player of the arena's level, registered for the running event
-            StartServer(false);
-            _server.Player.Gamer.Xp = _server.MasterData.PlayerLevel.Max(l => l.Xp);
-            _server.Player.RegisterArena(1, 1, 4);
-            SceneManager.LoadScene(0);
-            Assert.True(RunUntil(AtHome, 20), "start-up did not reach HomeScene");
-            var gamer = SuperNovaModelManager.Instance.Get<Gamer>();
+            var gamer = StartAtHome(player =>
+            {
+                player.Gamer.Xp = _server.MasterData.PlayerLevel.Max(l => l.Xp);
+                player.RegisterArena(1, 1, 4);
+            });
             bool matched = false;
             ArenaService.instance.MatchMake(1, () => matched = true);
             Assert.True(RunUntil(() => matched, 10));
@@ -320,6 +333,28 @@ namespace Robocon.Tests
             Assert.Equal(energy - 1, _server.Player.ArenaEnergy);
             var history = _server.Player.EventProgress.Events["1"].BattleHistory;
             Assert.Single(history);
+        }
+
+        [Fact]
+        public void SurvivalBattle_OfTheChosenZone_RunsInTheBattleScene_AndTheRobotsKeepTheirState()
+        {
+            var gamer = StartAtHome(player => player.Gamer.Xp = _server.MasterData.PlayerLevel.Max(l => l.Xp));
+            // the zone's popup sets the difficulty
+            bool set = false;
+            SurvivalService.instance.SetDifficulty(1, () => set = true);
+            Assert.True(RunUntil(() => set, 10));
+            var survival = SuperNovaModelManager.Instance.Get<GamerProgressDaily>().Survival;
+            var deck = gamer.Decks["default"];
+            int turns, confirmed;
+
+            // The squad screen's battle button, as SurvivalSceneController hands it the deck.
+            var battle = PlayBattle(() => BattleService.instance.StartSurvivalBattle(survival, _server.MasterData.SurvivalStage[1], deck), "Popups/StageResult", out turns, out confirmed);
+
+            // the enemy was the zone's current rival; the server keeps the health each robot of the deck ended with
+            Assert.Equal(survival.CurrentEnemy.Deck.RobotFamilyIds.Count(id => id != 0), battle.Battle.CurrentWave.teams[1].Participants.Count());
+            var status = _server.Player.Daily.Survival.RobotsStatus;
+            foreach (var robot in battle.Battle.PlayerTeam.Participants)
+                Assert.Equal(robot.RemainingHealth, status[((RobotParticipant)robot).Summary.ID].HP);
         }
     }
 }
