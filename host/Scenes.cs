@@ -117,9 +117,9 @@ namespace Host
             });
             // The battle: its board (a BoardLoader with the board model, a grid root, a team spawn
             // per team, the enemy's played by its AI, and the cell, highlight, path guide and
-            // action icon prefabs), the projectile,
-            // hex icon and effect factories sharing one FXFactory, and the scene model. The HUD,
-            // wave transition and cut-in are blanks. The environment is the scene its bundle names.
+            // action icon prefabs), the projectile, hex icon and effect factories sharing one
+            // FXFactory, and the scene model. The HUD, wave transition and cut-in are blanks. The
+            // environment is the scene that its bundle names.
             SceneWith<BattleSceneController>("Battle", battle =>
             {
                 var root = battle.gameObject;
