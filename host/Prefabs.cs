@@ -141,9 +141,9 @@ namespace Host
             Registry.AddResource("Battle/boardActionIconsPrefab", () => BoardView<BoardActionIcons3DView>("ActionIcons"));
 
             // A prefab in an asset bundle is a Resources path that the bundle names: the cell
-            // tile of the plains, the ranged robots' bullet, the robot model that every robot is (a root with its Animator
-            // and its body, the first child) and the story map of the first world, a UI root
-            // holding the map's controller.
+            // tile of the plains, the ranged robots' bullet, the robot model that every robot is
+            // (a root with its Animator and its body, the first child) and the story map of the
+            // first world, a UI root holding the map's controller.
             Registry.AddResource("Bundles/cell~cell_grass/cell_grass", Cell);
             Registry.AddResource("Bundles/projectiles~bullet/bullet", () => new GameObject("bullet", typeof(BridaFen.Robocon.Domain.Battle.Bullet)));
             Registry.AddResource("Bundles/robot", () =>

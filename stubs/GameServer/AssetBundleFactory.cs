@@ -17,10 +17,11 @@ namespace GameServer
 {
     /// <summary>
     /// The asset bundles of the master data set, named as the game's AssetBundleNameHelper names
-    /// them: robots, portraits, pilots, skills, items, logos, maps, projectiles, battlefields (their grid, as
-    /// JSON text), environments (a scene), effect presets (blank). Images are blank sprites; a
-    /// model or a scene object (a prefab) is the Resources path under which the start registers it, "Bundles/{bundle}/{asset}" ("Bundles/robot" for every robot): the start registers those it wants built, and one
-    /// it doesn't loads as null. Files: AssetBundle.index (ABLib's asset entry repository),
+    /// them: robots, portraits, pilots, skills, items, logos, maps, projectiles, battlefields (their
+    /// grid, as JSON text), environments (a scene), effect presets (blank). Images are blank
+    /// sprites; a model or a scene object (a prefab) is the Resources path under which the start
+    /// registers it, "Bundles/{bundle}/{asset}" ("Bundles/robot" for every robot): the start
+    /// registers those it wants built, and one it doesn't loads as null. Files: AssetBundle.index (ABLib's asset entry repository),
     /// Android/Manifest.bytes (ABLib's manifest: each bundle's CRC-32 and size), both gzipped, and
     /// Android/{bundle}, the stand-in engine's bundle file.
     /// </summary>
@@ -45,6 +46,11 @@ namespace GameServer
                 Prefab(bundle, "g" + robot.Grade, RobotModel);
                 Prefab("projectiles~" + robot.RangedProjectilePrefab, robot.RangedProjectilePrefab);
                 Sprite("robotportraits~" + robot.FamilyId, "icon_g" + robot.Grade);
+                // Its attack's effect presets, blank as those of the skills below.
+                Preset<SkillFXPreset>(robot.AttackFXPreset);
+                Preset<SkillEffectFXPreset>(robot.AttackImpactFXPreset);
+                Preset<ProjectileFXPreset>(robot.MeleeProjectileFXPreset);
+                Preset<ProjectileFXPreset>(robot.RangedProjectileFXPreset);
             }
             foreach (var module in md.RobotModule.Values)
                 Sprite("robotportraits~" + module.FamilyId, string.Format("icon_{0}_module", module.FamilyId));
@@ -84,8 +90,8 @@ namespace GameServer
                 Prefab("cell~" + environment.CellPrefab, environment.CellPrefab);
                 Scene("environment~" + environment.EnvironmentName.ToLowerInvariant(), environment.EnvironmentName + "_env");
             }
-            // The effect presets that robots, skills and their effects name: blank presets (no
-            // effects to play) of the class that each kind is read as.
+            // The effect presets that robots (above), skills and their effects name: blank presets
+            // (no effects to play) of the class that each kind is read as.
             foreach (var skill in md.Skill.Values)
             {
                 Preset<SkillFXPreset>(skill.FxPreset);
@@ -93,13 +99,6 @@ namespace GameServer
             }
             foreach (var effect in md.SkillEffect.Values)
                 Preset<SkillEffectFXPreset>(effect.FxPreset);
-            foreach (var robot in md.Robot.Values)
-            {
-                Preset<SkillFXPreset>(robot.AttackFXPreset);
-                Preset<SkillEffectFXPreset>(robot.AttackImpactFXPreset);
-                Preset<ProjectileFXPreset>(robot.MeleeProjectileFXPreset);
-                Preset<ProjectileFXPreset>(robot.RangedProjectileFXPreset);
-            }
             foreach (var banner in md.Banner)
                 Sprite("home~" + banner.Filepath.ToLowerInvariant(), "Banner");
             foreach (var banner in md.StoreBanner.Values)
@@ -141,28 +140,29 @@ namespace GameServer
             return string.Format("Assets/Bundles/{0}/{1}{2}", bundle.Replace('~', '_'), asset, extension);
         }
 
-        void Sprite(string bundleName, string asset)
+        /// <summary>Adds an asset of the class to its bundle and the index, once; an empty name adds nothing.
+        /// write puts it in the bundle file under its path.</summary>
+        void Add(string bundleName, string asset, string extension, string type, Action<AssetBundleFile, string> write)
         {
             if (string.IsNullOrEmpty(asset))
                 return;
             var bundle = Bundle(bundleName);
-            var path = AssetPath(bundle.name, asset, ".png");
+            var path = AssetPath(bundle.name, asset, extension);
             if (bundle.assets.Any(a => a.path == path))
                 return;
-            bundle.Add(path, typeof(UnityEngine.Sprite).FullName);
-            _index.Add(new AssetEntry(path, typeof(UnityEngine.Sprite).FullName, bundle.name, bundle.name));
+            write(bundle, path);
+            _index.Add(new AssetEntry(path, type, bundle.name, bundle.name));
+        }
+
+        void Sprite(string bundleName, string asset)
+        {
+            Add(bundleName, asset, ".png", typeof(UnityEngine.Sprite).FullName, (bundle, path) => bundle.Add(path, typeof(UnityEngine.Sprite).FullName));
         }
 
         void Prefab(string bundleName, string asset, string resourcePath = null)
         {
-            if (string.IsNullOrEmpty(asset))
-                return;
-            var bundle = Bundle(bundleName);
-            var path = AssetPath(bundle.name, asset, ".prefab");
-            if (bundle.assets.Any(a => a.path == path))
-                return;
-            bundle.AddRegistryAsset(path, typeof(GameObject), resourcePath ?? ResourcePrefix + bundle.name + "/" + asset);
-            _index.Add(new AssetEntry(path, typeof(GameObject).FullName, bundle.name, bundle.name));
+            Add(bundleName, asset, ".prefab", typeof(GameObject).FullName,
+                (bundle, path) => bundle.AddRegistryAsset(path, typeof(GameObject), resourcePath ?? ResourcePrefix + bundle.name + "/" + asset));
         }
 
         /// <summary>
@@ -181,31 +181,18 @@ namespace GameServer
 
         void Text(string bundleName, string asset, string text)
         {
-            var bundle = Bundle(bundleName);
-            var path = AssetPath(bundle.name, asset, ".json");
-            bundle.AddText(path, text);
-            _index.Add(new AssetEntry(path, typeof(TextAsset).FullName, bundle.name, bundle.name));
+            Add(bundleName, asset, ".json", typeof(TextAsset).FullName, (bundle, path) => bundle.AddText(path, text));
         }
 
         void Scene(string bundleName, string scene)
         {
-            var bundle = Bundle(bundleName);
-            var path = AssetPath(bundle.name, scene, ".unity");
-            bundle.AddScene(path);
-            _index.Add(new AssetEntry(path, AssetBundleFile.SceneType, bundle.name, bundle.name));
+            Add(bundleName, scene, ".unity", AssetBundleFile.SceneType, (bundle, path) => bundle.AddScene(path));
         }
 
         /// <summary>A blank preset, the first time a name comes.</summary>
         void Preset<T>(string name) where T : ScriptableObject
         {
-            if (string.IsNullOrEmpty(name))
-                return;
-            var bundle = Bundle("fxpresets~" + name);
-            var path = AssetPath(bundle.name, name, ".asset");
-            if (bundle.assets.Any(a => a.path == path))
-                return;
-            bundle.Add(path, typeof(T).FullName);
-            _index.Add(new AssetEntry(path, typeof(T).FullName, bundle.name, bundle.name));
+            Add("fxpresets~" + name, name, ".asset", typeof(T).FullName, (bundle, path) => bundle.Add(path, typeof(T).FullName));
         }
 
         static byte[] Gzip(Action<BinaryWriter> write)
