@@ -1,6 +1,7 @@
 // The start: does Unity's part and runs the game on the engine stand-in. It registers the scenes and
 // Resources prefabs, points the game at the server, loads scene 0 and runs frames in real time,
-// printing the log (Debug writes to the console) and each scene and popup change.
+// printing the log (Debug writes to the console) and each scene and popup change. Between frames it
+// carries out the player's commands from standard input (TouchScreen).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -21,6 +22,7 @@ namespace Host
     ///               its url-config.json, the asset bundles are under its AssetBundles/
     ///   frames      how many frames to run, 3000 by default (30 a second, so 100 s); the run also
     ///               ends when the game quits
+    /// Standard input: the player's commands, one a line (TouchScreen), from Home on.
     /// Exits with 0 once the game has reached HomeScene, else 1.
     /// </summary>
     public static class Program
@@ -34,6 +36,7 @@ namespace Host
         static readonly HashSet<object> s_ShownPopups = new HashSet<object>();
         static Button s_TappedSkipLogin;
         static bool s_ReachedHome;
+        static readonly TouchScreen s_Screen = new TouchScreen(Print);
 
         public static int Main(string[] args)
         {
@@ -63,6 +66,13 @@ namespace Host
                 Print("engine unloaded scene \"" + name + "\"");
             };
             Engine.FrameEnded += AfterFrame;
+            Engine.FrameEnded += s_Screen.AfterFrame;
+            // The commands arrive on a thread of their own; the frames take them in between.
+            new Thread(() =>
+            {
+                string line;
+                while ((line = Console.In.ReadLine()) != null) s_Screen.Enqueue(line);
+            }) { IsBackground = true }.Start();
 
             SceneManager.LoadScene(0);
 

@@ -254,6 +254,35 @@ namespace Robocon.Tests
             return SuperNovaModelManager.Instance.Get<Gamer>();
         }
 
+        [Fact]
+        public void TouchScreen_FromHome_ListsTheButtons_TapsPlay_ShowsItsTexts_AndBackReturnsHome()
+        {
+            StartAtHome();
+            var printed = new List<string>();
+            var screen = new Host.TouchScreen(printed.Add);
+            Engine.FrameEnded += screen.AfterFrame;
+            try
+            {
+                // the first back closes the day's bonus card; Play is not tappable on its own scene
+                foreach (var line in new[] { "back", "list", "tap PlayButton", "show", "tap PlayButton", "back", "show" }) screen.Enqueue(line);
+                Assert.True(RunUntil(() => screen.Idle, 40), "the commands did not end: " + string.Join(" | ", printed));
+            }
+            finally
+            {
+                Engine.FrameEnded -= screen.AfterFrame;
+            }
+
+            Assert.Contains("list: scene HomeScene: nothing", printed);
+            Assert.Contains("list: footer: RobotsButton, GuildButton, StoreButton, PlayButton", printed);
+            Assert.Equal(new[] { "LoginScene", "HomeScene", "PlayModeScene", "HomeScene" }, _scenes);
+            int shown = printed.IndexOf("show: scene PlayModeScene");
+            Assert.True(shown >= 0, string.Join(" | ", printed));
+            Assert.Equal("show:   level \"1\"", printed[shown + 2]);
+            Assert.Contains("tap PlayButton: nothing of that name can be tapped now", printed);
+            Assert.Contains("show: scene HomeScene", printed.Skip(shown));
+            Assert.Equal("HomeScene", SceneSystemController.instance.CurrentScene);
+        }
+
         /// <summary>
         /// Starts a battle in the next frame, as its screen's battle button does, and plays it: on each of the
         /// player's turns the player confirms the action that the board suggests. Runs until a result popup

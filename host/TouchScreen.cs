@@ -1,0 +1,272 @@
+// The start: stands in for the touch screen. It reads the player's commands, one a line, and carries them
+// out between frames on what the screen holds: the top popup, the current scene, the header and the
+// footer. The commands begin once start-up has reached HomeScene and the screen has settled; each tap,
+// back or typing waits for the screen to settle again before the next command.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using BridaFen.MVP.Popups;
+using BridaFen.MVP.Scenes;
+using BridaFen.Robocon.App.Common.Hud;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace Host
+{
+    /// <summary>
+    /// tap NAME        taps the active, interactable Button or Toggle named NAME (waits a few seconds for it)
+    /// back            Android's back key
+    /// type NAME TEXT  types TEXT into the InputField named NAME and ends the edit
+    /// list            the buttons and toggles that can be tapped now, and where they are
+    /// show            the texts that a user reads now, each with its object's name
+    /// </summary>
+    public class TouchScreen
+    {
+        const double WaitSeconds = 5, SettleSeconds = 0.5, SettleMostSeconds = 30;
+        const int SettleFrames = 10;
+
+        readonly Queue<string> _lines = new Queue<string>();
+        readonly Action<string> _print;
+        bool _started;
+        string _command;
+        Func<bool> _action;
+        readonly Stopwatch _waited = new Stopwatch();
+        readonly Stopwatch _stable = new Stopwatch();
+        int _stableFrames;
+        string _signature;
+        Action _pending;
+
+        public TouchScreen(Action<string> print)
+        {
+            _print = print;
+        }
+
+        /// <summary>Nothing queued and nothing under way.</summary>
+        public bool Idle { get { lock (_lines) return _lines.Count == 0 && _command == null; } }
+
+        public void Enqueue(string line)
+        {
+            lock (_lines) _lines.Enqueue(line);
+        }
+
+        /// <summary>Called after each frame: carries the commands on.</summary>
+        public void AfterFrame()
+        {
+            bool settled = Settled();
+            if (!_started)
+            {
+                _started = settled && SceneSystemController.instance.CurrentScene == "HomeScene";
+                return;
+            }
+            if (_command == null)
+            {
+                lock (_lines)
+                {
+                    if (_lines.Count == 0) return;
+                    _command = _lines.Dequeue().Trim();
+                }
+                _action = Begin(_command);
+                _waited.Restart();
+            }
+            if (_action != null)
+            {
+                // Waiting for the target: the action tells when it is done.
+                if (!_action() && _waited.Elapsed.TotalSeconds < WaitSeconds) return;
+                _action = null;
+                _waited.Restart();
+                _signature = null;
+                return;
+            }
+            // After the action: the next command waits until the screen settles.
+            if (settled || _waited.Elapsed.TotalSeconds > SettleMostSeconds) _command = null;
+        }
+
+        /// <summary>What the command does: null when it is done at once, else a try each frame that tells when it is done.</summary>
+        Func<bool> Begin(string command)
+        {
+            var words = command.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+            string verb = words.Length > 0 ? words[0] : "";
+            if (verb == "list")
+            {
+                foreach (var place in Places())
+                {
+                    var names = Tappables(place.Value).Select(s => s.gameObject.name).ToList();
+                    _print("list: " + place.Key + ": " + (names.Count > 0 ? string.Join(", ", names) : "nothing"));
+                }
+            }
+            else if (verb == "show")
+            {
+                foreach (var place in Places())
+                {
+                    _print("show: " + place.Key);
+                    foreach (var text in Texts(place.Value)) _print("show:   " + text.Key + " \"" + text.Value + "\"");
+                }
+            }
+            else if (verb == "back")
+            {
+                Engine.PressKey(KeyCode.Escape);
+                _print("back");
+                return () => true;
+            }
+            else if (verb == "tap" && words.Length == 2)
+            {
+                return Retry(command, () =>
+                {
+                    var target = Find<Selectable>(words[1], s => (s is Button || s is Toggle) && CanTap(s));
+                    if (target != null) Tap(target);
+                    return target != null;
+                });
+            }
+            else if (verb == "type" && words.Length >= 2)
+            {
+                string text = words.Length > 2 ? words[2] : "";
+                return Retry(command, () =>
+                {
+                    var field = Find<InputField>(words[1], CanTap);
+                    if (field != null) Type(field, text);
+                    return field != null;
+                });
+            }
+            else if (verb.Length > 0)
+            {
+                _print("unknown command \"" + command + "\" (tap NAME, back, type NAME TEXT, list, show)");
+            }
+            _command = null;
+            return null;
+        }
+
+        /// <summary>Tries the action each frame while input is on; says so when the wait runs out.</summary>
+        Func<bool> Retry(string command, Func<bool> action)
+        {
+            return () =>
+            {
+                if (InputOn() && action())
+                {
+                    _print(command);
+                    return true;
+                }
+                if (_waited.Elapsed.TotalSeconds >= WaitSeconds) _print(command + ": nothing of that name can be tapped now");
+                return false;
+            };
+        }
+
+        /// <summary>The screen has settled: input is on and the scenes and popups have stayed the same for a while.</summary>
+        bool Settled()
+        {
+            var signature = Signature();
+            if (signature != _signature)
+            {
+                _signature = signature;
+                _stable.Restart();
+                _stableFrames = 0;
+                return false;
+            }
+            _stableFrames++;
+            return signature != null && InputOn() && _pending == null && _stableFrames >= SettleFrames && _stable.Elapsed.TotalSeconds >= SettleSeconds;
+        }
+
+        static string Signature()
+        {
+            if (!SceneSystemController.IsInstantiated() || !PopupSystemController.IsInstantiated()) return null;
+            var scenes = SceneSystemController.instance;
+            var popups = PopupSystemController.instance;
+            if (scenes.Model == null || popups.Model == null) return null;
+            return string.Join(",", scenes.Model.GetAsList().Select(p => p.Request.SceneName)) + "|" + scenes.RequestCount + "|"
+                + string.Join(",", popups.Model.GetAsList().Select(p => p.Request.PopupName)) + "|" + popups.RequestCount;
+        }
+
+        /// <summary>The game's input guard lets taps through: the event system's input module is on.</summary>
+        static bool InputOn()
+        {
+            var system = EventSystem.current;
+            return system != null && system.isActiveAndEnabled && system.currentInputModule != null;
+        }
+
+        /// <summary>What the screen shows, top first: the top popup, the current scene, the header and the footer.</summary>
+        public static List<KeyValuePair<string, GameObject>> Places()
+        {
+            var places = new List<KeyValuePair<string, GameObject>>();
+            if (PopupSystemController.IsInstantiated() && PopupSystemController.instance.CurrentController != null)
+                places.Add(new KeyValuePair<string, GameObject>("popup " + PopupSystemController.instance.CurrentPopup, PopupSystemController.instance.CurrentController.Root));
+            if (SceneSystemController.IsInstantiated() && SceneSystemController.instance.CurrentController != null)
+                places.Add(new KeyValuePair<string, GameObject>("scene " + SceneSystemController.instance.CurrentScene, SceneSystemController.instance.CurrentController.Root));
+            var header = UnityEngine.Object.FindObjectOfType<MainHeaderImpl>();
+            if (header != null) places.Add(new KeyValuePair<string, GameObject>("header", header.gameObject));
+            var footer = UnityEngine.Object.FindObjectOfType<MainFooterImpl>();
+            if (footer != null) places.Add(new KeyValuePair<string, GameObject>("footer", footer.gameObject));
+            return places.Where(p => p.Value != null).ToList();
+        }
+
+        static bool CanTap(Selectable selectable)
+        {
+            return selectable.isActiveAndEnabled && selectable.IsInteractable();
+        }
+
+        static IEnumerable<Selectable> Tappables(GameObject root)
+        {
+            return root.GetComponentsInChildren<Selectable>().Where(s => (s is Button || s is Toggle) && CanTap(s));
+        }
+
+        /// <summary>The first component of that name, in the places' order, that passes the test.</summary>
+        static T Find<T>(string name, Func<T, bool> test) where T : Component
+        {
+            return Places().SelectMany(p => p.Value.GetComponentsInChildren<T>()).FirstOrDefault(c => c.gameObject.name == name && test(c));
+        }
+
+        /// <summary>The non-empty texts under the root (Text and TextMeshPro), each with its object's name.</summary>
+        static IEnumerable<KeyValuePair<string, string>> Texts(GameObject root)
+        {
+            return root.GetComponentsInChildren<Text>().Where(t => t.isActiveAndEnabled).Select(t => new KeyValuePair<string, string>(t.gameObject.name, t.text))
+                .Concat(root.GetComponentsInChildren<TMP_Text>().Where(t => t.isActiveAndEnabled).Select(t => new KeyValuePair<string, string>(t.gameObject.name, t.text)))
+                .Where(t => !string.IsNullOrEmpty(t.Value));
+        }
+
+        /// <summary>In the next frame, as the event system delivers a touch: down, up and click on the target.</summary>
+        void Tap(Selectable target)
+        {
+            Deliver(() =>
+            {
+                var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left };
+                ExecuteEvents.Execute(target.gameObject, data, ExecuteEvents.pointerDownHandler);
+                ExecuteEvents.Execute(target.gameObject, data, ExecuteEvents.pointerUpHandler);
+                ExecuteEvents.Execute(target.gameObject, data, ExecuteEvents.pointerClickHandler);
+            });
+        }
+
+        /// <summary>In the next frame, as the keyboard does: the field is focused, takes the text and ends the edit.</summary>
+        void Type(InputField field, string text)
+        {
+            Deliver(() =>
+            {
+                field.ActivateInputField();
+                field.text = text;
+                field.DeactivateInputField();
+            });
+        }
+
+        void Deliver(Action action)
+        {
+            _pending = action;
+            var delivery = new GameObject("TouchScreen").AddComponent<Delivery>();
+            delivery.Screen = this;
+            UnityEngine.Object.DontDestroyOnLoad(delivery.gameObject);
+        }
+
+        /// <summary>Runs the pending touch in its frame's Update, as the event system does, and goes.</summary>
+        class Delivery : MonoBehaviour
+        {
+            public TouchScreen Screen;
+
+            void Update()
+            {
+                Destroy(gameObject);
+                var action = Screen._pending;
+                Screen._pending = null;
+                if (action != null) action();
+            }
+        }
+    }
+}
