@@ -10,6 +10,11 @@ using BridaFen.Robocon.Presentation.Battle;
 using BridaFen.Robocon.Presentation.Battle.ATB;
 using BridaFen.Robocon.Presentation.Common;
 using BridaFen.Robocon.Presentation.Common.ArrowPointer;
+using BridaFen.Robocon.Presentation.Notifications;
+using BridaFen.Robocon.Presentation.RatingPrompt;
+using BridaFen.MVP.ResourceLoader;
+using BridaFen.Robocon.Presentation.Scripts.ASCBankPopup;
+using BridaFen.Robocon.Presentation.Scripts.CashBankPopup;
 using BridaFen.Robocon.Presentation.Scripts.Popups.MessagePopup;
 using BridaFen.Robocon.Presentation.Scripts.StoryModeScene;
 using UnityEngine;
@@ -26,10 +31,22 @@ namespace Host
             // The shared HUD and audio, made once by InstanceService and kept across scenes. The
             // header and footer move and hide their pivot as a RectTransform; the footer colours
             // the Image of the button of the current scene.
+            // The header's credits are the wallet's balance; its buttons open the player info, the
+            // banks and the energy popups.
             Registry.AddResource("Common/MainHeader", () =>
             {
                 var header = new GameObject("MainHeader", typeof(RectTransform));
-                Registry.SetField(header.AddComponent<MainHeaderImpl>(), "pivotPoint", Child(header, "PivotPoint", typeof(RectTransform)));
+                var impl = header.AddComponent<MainHeaderImpl>();
+                var pivot = Child(header, "PivotPoint", typeof(RectTransform));
+                Registry.SetField(impl, "pivotPoint", pivot);
+                var credits = Child(pivot, "ASCValue", typeof(Text)).GetComponent<Text>();
+                Registry.SetField(credits.gameObject.AddComponent<WalletBalanceComponent>(), "balanceText", credits);
+                Registry.SetField(impl, "ASCValue", credits);
+                Button(pivot, "PlayerInfoButton", impl, "OnPlayerInfo");
+                Button(pivot, "CreditsButton", impl, "OpenASCBank");
+                Button(pivot, "CashButton", impl, "OpenCashBank");
+                Button(pivot, "EnergyButton", impl, "OnCampaignEnergy");
+                Button(pivot, "ArenaEnergyButton", impl, "OnArenaEnergy");
                 return header;
             });
             Registry.AddResource("Common/Footer", () =>
@@ -118,15 +135,102 @@ namespace Host
                 return popup.gameObject;
             });
             Registry.AddResource("Popups/GiftRevealCutIn", () => Popup<GiftRevealCutInPopupController>("GiftRevealCutIn").gameObject);
-            Registry.AddResource("Popups/ASCBankPopup", () => Popup<ASCBankPopupController>("ASCBankPopup").gameObject);
-            Registry.AddResource("Popups/CashBankPopup", () => Popup<CashBankPopupController>("CashBankPopup").gameObject);
-            Registry.AddResource("Popups/PlayerInfoPopup", () => Popup<PlayerInfoPopupController>("PlayerInfoPopup").gameObject);
+            // The banks list their rows (the populators load the row prefab): credits bought through
+            // the platform's billing (Buy, Details), cash bought with credits (Buy); each purchase
+            // shows its cut-in.
+            Registry.AddResource("Popups/ASCBankPopup", () =>
+            {
+                var popup = Popup<ASCBankPopupController>("ASCBankPopup").gameObject;
+                var populator = popup.AddComponent<ASCBankPopulator>();
+                Registry.SetField(populator, "_model", popup.AddComponent<GamerModel>());
+                Registry.SetField(populator, "_loader", Rows(popup, "Bank/ASCStoreItem"));
+                return popup;
+            });
+            Registry.AddResource("Bank/ASCStoreItem", () =>
+            {
+                var row = new GameObject("ASCStoreItem", typeof(RectTransform));
+                var controller = row.AddComponent<ASCBankItemController>();
+                Registry.SetField(controller, "_model", row.AddComponent<ASCStoreItemModel>());
+                Button(row, "BuyButton", controller, "OnBuy");
+                Button(row, "DetailsButton", controller, "OnDetails");
+                return row;
+            });
+            Registry.AddResource("Popups/CashBankPopup", () =>
+            {
+                var popup = Popup<CashBankPopupController>("CashBankPopup").gameObject;
+                Registry.SetField(popup.AddComponent<CashBankPopulator>(), "_loader", Rows(popup, "Bank/CashStoreItem"));
+                return popup;
+            });
+            Registry.AddResource("Bank/CashStoreItem", () =>
+            {
+                var row = new GameObject("CashStoreItem", typeof(RectTransform));
+                var controller = row.AddComponent<CashBankItemController>();
+                Registry.SetField(controller, "_model", row.AddComponent<CashStoreItemModel>());
+                Button(row, "BuyButton", controller, "OnBuy");
+                return row;
+            });
+            Registry.AddResource("Popups/CreditPurchaseCutIn", () => Popup<CreditPurchaseCutInPopupController>("CreditPurchaseCutIn").gameObject);
+            Registry.AddResource("Popups/CashPurchaseCutIn", () => Popup<CashPurchaseCutInPopupController>("CashPurchaseCutIn").gameObject);
+            Registry.AddResource("Popups/ItemDetailPopup", () => Popup<ItemDetailPopupController>("ItemDetailPopup").gameObject);
+            Registry.AddResource("Popups/PlayerInfoPopup", () =>
+            {
+                var popup = Popup<PlayerInfoPopupController>("PlayerInfoPopup");
+                Button(popup.gameObject, "VipButton", popup, "OnVipPoints");
+                return popup.gameObject;
+            });
             Registry.AddResource("Popups/InsufficientEnergyPopup", () => Popup<InsufficientEnergyPopupController>("InsufficientEnergyPopup").gameObject);
             Registry.AddResource("Popups/ArenaEnergyPopup", () => Popup<InsufficientArenaEnergyPopupController>("ArenaEnergyPopup").gameObject);
 
+            // The notifications popup lists a row for each notification the center registers: its
+            // name and the toggle that turns it on or off. The rating prompt's title and text come
+            // from master data; rating, or asking never again, ends the prompts.
+            Registry.AddResource("Popups/NotificationsPopup", () =>
+            {
+                var popup = Popup<NotificationsPopupController>("NotificationsPopup").gameObject;
+                var content = Child(popup, "Content", typeof(RectTransform));
+                var rows = content.AddComponent<PrefabInstantiator>();
+                Registry.SetField(rows, "_prefab", Resources.Load<GameObject>("Notifications/NotificationRow"));
+                Registry.SetField(rows, "_targetContent", content);
+                Registry.SetField(popup.AddComponent<NotificationListController>(), "_instantiator", rows);
+                return popup;
+            });
+            Registry.AddResource("Notifications/NotificationRow", () =>
+            {
+                var row = new GameObject("NotificationRow", typeof(RectTransform));
+                var model = row.AddComponent<NotificationModel>();
+                var name = Child(row, "NotificationName", typeof(Text)).AddComponent<NotificationNameView>();
+                Registry.SetField(name, "_model", model);
+                Registry.SetField(name, "_uiComponent", name.GetComponent<Text>());
+                var enable = row.AddComponent<NotificationActiveStateController>();
+                Registry.SetField(enable, "_model", model);
+                var toggle = Toggle(row, "NotificationToggle", enable, "EnableNotification");
+                var view = toggle.gameObject.AddComponent<NotificationToggleButtonView>();
+                Registry.SetField(view, "_model", model);
+                Registry.SetField(view, "_uiComponent", toggle);
+                return row;
+            });
+            Registry.AddResource("Popups/RatingPromptPopup", () =>
+            {
+                var popup = Popup<RatingPromptPopupController>("RatingPromptPopup");
+                var go = popup.gameObject;
+                Registry.SetField(go.AddComponent<RatingPromptTitleController>(), "_text", Child(go, "Title", typeof(Text)).GetComponent<Text>());
+                Registry.SetField(go.AddComponent<RatingPromptTextController>(), "_text", Child(go, "Message", typeof(Text)).GetComponent<Text>());
+                var tracker = go.AddComponent<RatingPromptTracker>();
+                foreach (var answer in new[] { "RateButton", "NeverButton" })
+                    Registry.Wire(Button(go, answer, tracker, "DisableRating").onClick, popup, "Close");
+                Button(go, "LaterButton", popup, "Close");
+                return go;
+            });
+
             // The battle's loading screen and results.
             Registry.AddResource("Popups/BattleLoadingPopup", () => Popup<BattleLoadingPopupController>("BattleLoadingPopup").gameObject);
-            Registry.AddResource("Popups/StageResultVictoryPopup", () => Popup<StageResultVictoryPopupController>("StageResultVictoryPopup").gameObject);
+            Registry.AddResource("Popups/StageResultVictoryPopup", () =>
+            {
+                // Clearing a stage that master data lists asks for a rating, once.
+                var popup = Popup<StageResultVictoryPopupController>("StageResultVictoryPopup").gameObject;
+                Registry.SetField(popup.AddComponent<RatingPromptStageTrigger>(), "_tracker", popup.AddComponent<RatingPromptTracker>());
+                return popup;
+            });
             Registry.AddResource("Popups/StageResultFailurePopup", () => Popup<StageResultFailurePopupController>("StageResultFailurePopup").gameObject);
             Registry.AddResource("Popups/PVPResultVictoryPopup", () => Popup<PVPResultVictoryPopupController>("PVPResultVictoryPopup").gameObject);
 
@@ -174,6 +278,16 @@ namespace Host
             cell.GetComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController();
             Registry.SetField(cell.GetComponent<CellRepresentationMasterTileTypeView>(), "_model", cell.GetComponent<CellRepresentationModel>());
             return cell;
+        }
+
+        /// <summary>A list's content under the parent, whose rows the loader instantiates from the resource.</summary>
+        static PrefabAutomaticInstantiator Rows(GameObject parent, string resource)
+        {
+            var content = Child(parent, "Content", typeof(RectTransform));
+            var loader = content.AddComponent<PrefabAutomaticInstantiator>();
+            Registry.SetField(loader, "_resourceName", resource);
+            Registry.SetField(loader, "_targetContent", content);
+            return loader;
         }
 
         /// <summary>A popup prefab: a UI root holding its popup controller.</summary>

@@ -19,7 +19,8 @@ namespace Host
     /// <summary>
     /// Host [server URL] [frames]
     ///   server URL  the game server stand-in, http://127.0.0.1:8090/ by default: the URL config is
-    ///               its url-config.json, the asset bundles are under its AssetBundles/
+    ///               its url-config.json, the asset bundles are under its AssetBundles/, the
+    ///               platform's wallet and billing under its platform/
     ///   frames      how many frames to run, 3000 by default (30 a second, so 100 s); the run also
     ///               ends when the game quits
     /// Standard input: the player's commands, one a line (TouchScreen), from Home on.
@@ -48,6 +49,8 @@ namespace Host
             // stand-in too) and the asset bundles' base URL.
             AppConfig.urlConfigUrl = server.TrimEnd('/') + "/url-config.json";
             AppConfig.assetBundleBaseUrl = server.TrimEnd('/') + "/AssetBundles";
+            // The platform's wallet and billing are kept by the server stand-in too.
+            LCD.LCDSDK.PlatformUrl = server;
             Print("URL config " + AppConfig.urlConfigUrl + ", asset bundles " + AppConfig.assetBundleBaseUrl + ", up to " + frames + " frames");
 
             Scenes.Register();

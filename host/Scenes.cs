@@ -9,13 +9,16 @@ using BridaFen.MVP.ResourceLoader.Scene;
 using BridaFen.MVP.Scenes;
 using BridaFen.MVP.Scenes.Base;
 using BridaFen.MVP.Scenes.Messages;
+using BridaFen.Robocon.App.Audio;
 using BridaFen.Robocon.App.Battle;
 using BridaFen.Robocon.App.Battle.ATB;
 using BridaFen.Robocon.App.Common.EventSystem;
 using BridaFen.Robocon.App.SceneController;
 using BridaFen.Robocon.App.Services;
+using BridaFen.Robocon.Presentation;
 using BridaFen.Robocon.Presentation.Battle.ATB;
 using BridaFen.Robocon.Presentation.Common;
+using BridaFen.Robocon.Presentation.Notifications;
 using BridaFen.Robocon.Presentation.Scripts.Common;
 using BridaFen.Robocon.Presentation.Scripts.HomeScene;
 using BridaFen.Robocon.Presentation.Scripts.LeaderboardScene;
@@ -75,6 +78,10 @@ namespace Host
                 SkipLoginButton = Child(loginStuff, "SkipLoginButton").AddComponent<Button>();
                 Registry.Wire(SkipLoginButton.onClick, login, "OnSkipLoginButtonClick");
 
+                // The shared HUD and audio are made here, so that the audio manager has read the
+                // saved mute settings before Home shows them.
+                Registry.SetField(root.AddComponent<RoboconInitializer>(), "_initializeOnAwake", true);
+
                 var pushHome = root.AddComponent<ScenePushController>();
                 Registry.SetField(pushHome, "_sceneName", "HomeScene");
                 Registry.SetField(pushHome, "_pushType", SceneRequestType.PushAndClearStack);
@@ -94,7 +101,23 @@ namespace Host
             {
                 var home = SceneWith<HomeSceneController>("HomeScene");
                 var root = home.gameObject;
-                Registry.SetField(home, "menuPannel", Child(root, "MenuPanel", typeof(RectTransform), typeof(Animator)));
+                var menu = Child(root, "MenuPanel", typeof(RectTransform), typeof(Animator));
+                Registry.SetField(home, "menuPannel", menu);
+                Button(root, "MenuButton", home, "OnMenuPressed");
+                // The menu panel's settings: music and sound toggles, the version, the
+                // notifications popup and support.
+                var settings = menu.AddComponent<HomeSettingsView>();
+                var music = Toggle(menu, "MusicToggle", menu.AddComponent<AudioBGMController>(), "EnableBGM");
+                Registry.SetField(music.gameObject.AddComponent<AudioBGMToggleButtonView>(), "_toggle", music);
+                var sfx = Toggle(menu, "SfxToggle", menu.AddComponent<AudioSFXController>(), "EnableSFX");
+                Registry.SetField(sfx.gameObject.AddComponent<AudioSFXToggleButtonView>(), "_toggle", sfx);
+                Registry.SetField(settings, "musciToggle", music);
+                Registry.SetField(settings, "sfxToggle", sfx);
+                Registry.SetField(settings, "notificationToggle", null);
+                Registry.SetField(settings, "versionText", Child(menu, "VersionText", typeof(Text)).GetComponent<Text>());
+                Button(menu, "NotificationsButton", menu.AddComponent<NotificationPopupTrigger>(), "OpenPopup");
+                Button(menu, "SupportButton", menu.AddComponent<HelpAndSupportController>(), "GoToHelpAndSupport");
+                root.AddComponent<NotificationCenterStarter>();
                 Registry.SetField(home, "pivotPoint", Child(root, "PivotPoint", typeof(RectTransform)));
                 Registry.SetField(home, "canvas", Child(root, "Canvas", typeof(RectTransform)).AddComponent<Canvas>());
 
@@ -207,6 +230,22 @@ namespace Host
             var child = new GameObject(name, components);
             child.transform.SetParent(parent.transform, false);
             return child;
+        }
+
+        /// <summary>A tappable button under the parent, its click wired to the target's method.</summary>
+        internal static Button Button(GameObject parent, string name, UnityEngine.Object target, string method)
+        {
+            var button = Child(parent, name, typeof(RectTransform), typeof(Image), typeof(Button)).GetComponent<Button>();
+            Registry.Wire(button.onClick, target, method);
+            return button;
+        }
+
+        /// <summary>A tappable toggle under the parent, its change wired to the target's method (with the new value).</summary>
+        internal static Toggle Toggle(GameObject parent, string name, UnityEngine.Object target, string method)
+        {
+            var toggle = Child(parent, name, typeof(RectTransform), typeof(Toggle)).GetComponent<Toggle>();
+            Registry.Wire(toggle.onValueChanged, target, method);
+            return toggle;
         }
 
         /// <summary>A UnityEvent with one persistent listener, as the inspector wires it.</summary>

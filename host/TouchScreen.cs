@@ -20,8 +20,8 @@ namespace Host
     /// tap NAME        taps the active, interactable Button or Toggle named NAME (waits a few seconds for it)
     /// back            Android's back key
     /// type NAME TEXT  types TEXT into the InputField named NAME and ends the edit
-    /// list            the buttons and toggles that can be tapped now, and where they are
-    /// show            the texts that a user reads now, each with its object's name
+    /// list            the buttons and toggles (on or off) that can be tapped now, and where they are
+    /// show            the texts that a user reads now (a line break as \n), each with its object's name
     /// </summary>
     public class TouchScreen
     {
@@ -58,7 +58,9 @@ namespace Host
             bool settled = Settled();
             if (!_started)
             {
-                _started = settled && SceneSystemController.instance.CurrentScene == "HomeScene";
+                // Start-up ends at Home: past LoginScene (a touch screen made later starts where the game is).
+                var scene = settled ? SceneSystemController.instance.CurrentScene : null;
+                _started = !string.IsNullOrEmpty(scene) && scene != "LoginScene";
                 return;
             }
             if (_command == null)
@@ -93,7 +95,7 @@ namespace Host
             {
                 foreach (var place in Places())
                 {
-                    var names = Tappables(place.Value).Select(s => s.gameObject.name).ToList();
+                    var names = Tappables(place.Value).Select(s => s.gameObject.name + (s is Toggle ? ((Toggle)s).isOn ? " (on)" : " (off)" : "")).ToList();
                     _print("list: " + place.Key + ": " + (names.Count > 0 ? string.Join(", ", names) : "nothing"));
                 }
             }
@@ -102,7 +104,7 @@ namespace Host
                 foreach (var place in Places())
                 {
                     _print("show: " + place.Key);
-                    foreach (var text in Texts(place.Value)) _print("show:   " + text.Key + " \"" + text.Value + "\"");
+                    foreach (var text in Texts(place.Value)) _print("show:   " + text.Key + " \"" + text.Value.Replace("\n", "\\n") + "\"");
                 }
             }
             else if (verb == "back")

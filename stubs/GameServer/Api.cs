@@ -44,7 +44,7 @@ namespace GameServer
             r.Route("news/markread", Shape.Sync, NewsMarkRead);
             r.Route("news/markallread", Shape.Sync, NewsMarkAllRead);
             r.Route("triggerBonus", Shape.Sync, TriggerBonus);
-            r.Route("bank/transactionDone", Shape.Sync, req => new JObject());
+            r.Route("bank/transactionDone", Shape.Sync, BankTransactionDone);
             // Gifts.
             r.Route("gift/list", Shape.Sync, GiftList);
             r.Route("gift/claim", Shape.Sync, GiftClaim);
@@ -520,6 +520,23 @@ namespace GameServer
             }
             else
                 throw ApiException.NotFound("No energy cost pattern " + pattern);
+            return new JObject();
+        }
+
+        /// <summary>Grants the bank purchases that billing has paid: their credits, and the SKU in the purchase history.</summary>
+        JToken BankTransactionDone(Request req)
+        {
+            if (P.PaidBankPurchases.Count == 0)
+                throw ApiException.NotFound("No paid bank transaction");
+            foreach (var paid in P.PaidBankPurchases)
+            {
+                var item = Md.ASCStoreItem.Values.FirstOrDefault(i => i.Sku == paid.Key);
+                if (item == null)
+                    throw ApiException.NotFound("No bank item " + paid.Key);
+                P.Credits += paid.Value;
+                G.GamerASCPurchaseHistory[paid.Key] = new GamerASCPurchaseHistory { Repeat = item.Repeat, BonusCard = item.BonusCard, LastBoughtAt = DateTimeOffset.UtcNow.ToUnixTimeSeconds() };
+            }
+            P.PaidBankPurchases.Clear();
             return new JObject();
         }
 

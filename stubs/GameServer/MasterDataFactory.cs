@@ -136,6 +136,12 @@ namespace GameServer
                 { "gacha_free_cooldown", "86400" },
                 { "player_xp_per_energy", "10" },
                 { "robot_xp_per_energy", "20" },
+                // Home's support entry and the rating prompt (after stage 1, and after a draw paid in credits).
+                { "support_URL", "https://support.example/robocon" },
+                { "rating_stage_ids", "[1]" },
+                { "rating_gacha_enabled", "true" },
+                { "rating_title", "Enjoying Robocon?" },
+                { "rating_message", "Rate the game in the store." },
             };
             foreach (var pair in values)
                 md.KeyValue[pair.Key] = new KeyValue { Value = pair.Value };
@@ -467,6 +473,17 @@ namespace GameServer
             md.TimeCost.Add(new TimeCost { FromTime = 0, ToTime = 3600, ConversionRate = 1 });
             md.FreeCampaignEnergy[1] = new FreeCampaignEnergy { StartHour = 11, EndHour = 14 };
             md.PlayerData[1] = new PlayerData { Id = 1, Name = "default_nickname", Value = "Pilot" };
+            // The banks: credits through the platform's billing (the SKU's price and credits are the
+            // platform's), cash for credits at the cash cost pattern; the credits' icons (ASC 0).
+            md.ASC[0] = new ASC { IconStringSmall = "credits_s", IconStringLarge = "credits_l" };
+            md.ASCStoreItem[1] = new ASCStoreItem { Name = "Pouch of Credits", Sku = "credits_100", Icon = "credits_s", Repeat = 0, Featured = false };
+            md.ASCStoreItem[2] = new ASCStoreItem { Name = "Starter Crate", Sku = "credits_starter", Icon = "credits_l", Repeat = 1, Featured = true };
+            md.CashStoreItem[1] = new CashStoreItem { Name = "Stack of Cash", CostPatternId = Ids.CashPattern, Quantity = 1, Icon = "cash_s" };
+            md.CashStoreItem[2] = new CashStoreItem { Name = "Crate of Cash", CostPatternId = Ids.CashPattern, Quantity = 2, Icon = "cash_l" };
+            // The local notifications that the notification center registers, by key.
+            string[] notifications = { "energy_full", "skill_points_full", "store_restocked", "arena_energy_full", "suggest_play", "free_campaign_energy" };
+            for (int i = 0; i < notifications.Length; i++)
+                md.Notification[i + 1] = new Notification { Id = i + 1, Name = notifications[i], Title = "Robocon", Message = notifications[i].Replace('_', ' '), StartHour = 0, EndHour = 24 };
         }
 
         /// <summary>Reward rows of a reward id.</summary>

@@ -51,6 +51,9 @@ namespace GameServer
         /// <summary>Hard currency: the platform wallet, which starts at 0 and that only a paid bank purchase fills.</summary>
         public int Credits { get; set; }
 
+        /// <summary>Bank purchases that billing has paid (SKU and credits) and that no /bank/transactionDone has granted yet.</summary>
+        public List<KeyValuePair<string, int>> PaidBankPurchases { get; } = new List<KeyValuePair<string, int>>();
+
         /// <summary>The stage being played (0 for none) and the deck it was started with.</summary>
         public int CurrentStageId { get; set; }
         public Deck CurrentDeck { get; set; }

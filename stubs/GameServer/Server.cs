@@ -78,6 +78,7 @@ namespace GameServer
     ///   GET url-config.json                      the URL config (game server and asset bundles at this server)
     ///   GET masterdata/{version}/client_master.bin  the master data, Thrift compact, not obfuscated
     ///   GET AssetBundles/{assetVersion}/AssetBundle.index, .../Android/Manifest.bytes, .../Android/{bundle}
+    ///   GET platform/wallet, POST platform/purchase  the platform's wallet and paid bank purchases (LCD stand-in)
     ///   and the game's API paths (Api.cs), JSON in and out, for the one player.
     /// Requests are handled one at a time. A game request with an X-MasterData-Version other than
     /// the served one gets 409 with the version and URL to load; an X-Binary-Version below the
@@ -254,6 +255,28 @@ namespace GameServer
                     return;
                 }
                 NotFound(out status, out body, out contentType, path);
+                return;
+            }
+
+            // The platform's wallet and billing (the LCD stand-in's), which the server charges and fills.
+            if (path.StartsWith("platform/", StringComparison.OrdinalIgnoreCase))
+            {
+                contentType = "application/json";
+                JObject platform = null;
+                if (http.HttpMethod == "POST" && path == "platform/purchase")
+                {
+                    using (var reader = new StreamReader(http.InputStream, Encoding.UTF8))
+                        platform = JObject.Parse(reader.ReadToEnd());
+                    Player.PaidBankPurchases.Add(new KeyValuePair<string, int>((string)platform["sku"], (int)platform["credits"]));
+                }
+                if (http.HttpMethod == "GET" && path == "platform/wallet")
+                    platform = new JObject { { "balance", Player.Credits } };
+                if (platform == null)
+                {
+                    NotFound(out status, out body, out contentType, path);
+                    return;
+                }
+                body = Encoding.UTF8.GetBytes(platform.ToString(Formatting.None));
                 return;
             }
 

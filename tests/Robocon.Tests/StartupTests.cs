@@ -58,6 +58,7 @@ namespace Robocon.Tests
             Host.Prefabs.Register();
             AppConfig.urlConfigUrl = string.Format("http://127.0.0.1:{0}/url-config.json", _port);
             AppConfig.assetBundleBaseUrl = string.Format("http://127.0.0.1:{0}/AssetBundles", _port);
+            LCD.LCDSDK.PlatformUrl = string.Format("http://127.0.0.1:{0}/", _port);
         }
 
         public void Dispose()
@@ -67,6 +68,7 @@ namespace Robocon.Tests
             AppConfig.urlConfigUrl = _savedUrlConfig;
             AppConfig.assetBundleBaseUrl = _savedBundles;
             AppConfig.gameServer = _savedServer;
+            LCD.LCDSDK.PlatformUrl = null;
             Environment.SetEnvironmentVariable("ROBOCON_DATA", _savedData);
             try { Directory.Delete(_data, true); } catch (IOException) { }
         }
@@ -254,33 +256,146 @@ namespace Robocon.Tests
             return SuperNovaModelManager.Instance.Get<Gamer>();
         }
 
-        [Fact]
-        public void TouchScreen_FromHome_ListsTheButtons_TapsPlay_ShowsItsTexts_AndBackReturnsHome()
+        /// <summary>The player's commands through the start's touch screen, from Home on; gives what it printed.</summary>
+        List<string> Play(params string[] commands)
         {
-            StartAtHome();
             var printed = new List<string>();
             var screen = new Host.TouchScreen(printed.Add);
             Engine.FrameEnded += screen.AfterFrame;
             try
             {
-                // the first back closes the day's bonus card; Play is not tappable on its own scene
-                foreach (var line in new[] { "back", "list", "tap PlayButton", "show", "tap PlayButton", "back", "show" }) screen.Enqueue(line);
+                foreach (var line in commands) screen.Enqueue(line);
                 Assert.True(RunUntil(() => screen.Idle, 40), "the commands did not end: " + string.Join(" | ", printed));
             }
             finally
             {
                 Engine.FrameEnded -= screen.AfterFrame;
             }
+            return printed;
+        }
 
-            Assert.Contains("list: scene HomeScene: nothing", printed);
+        static string TopPopup()
+        {
+            return PopupSystemController.instance.CurrentPopup;
+        }
+
+        [Fact]
+        public void TouchScreen_FromHome_ListsTheButtons_TapsPlay_ShowsItsTexts_AndBackReturnsHome()
+        {
+            StartAtHome();
+            // the first back closes the day's bonus card; Play is not tappable on its own scene
+            var printed = Play("back", "list", "tap PlayButton", "show", "tap PlayButton", "back", "show");
+
             Assert.Contains("list: footer: RobotsButton, GuildButton, StoreButton, PlayButton", printed);
             Assert.Equal(new[] { "LoginScene", "HomeScene", "PlayModeScene", "HomeScene" }, _scenes);
             int shown = printed.IndexOf("show: scene PlayModeScene");
             Assert.True(shown >= 0, string.Join(" | ", printed));
-            Assert.Equal("show:   level \"1\"", printed[shown + 2]);
+            Assert.Equal("show:   level \"1\"", printed[shown + 3]);
             Assert.Contains("tap PlayButton: nothing of that name can be tapped now", printed);
             Assert.Contains("show: scene HomeScene", printed.Skip(shown));
             Assert.Equal("HomeScene", SceneSystemController.instance.CurrentScene);
+        }
+
+        [Fact]
+        public void Header_ShowsTheWalletsCredits_AndItsButtonsOpenThePlayerInfoBanksAndEnergy()
+        {
+            StartAtHome(player => player.Credits = 40);
+            var printed = Play("back", "show", "tap EnergyButton", "back", "tap ArenaEnergyButton", "back", "tap CashButton", "back",
+                "tap PlayerInfoButton", "tap VipButton");
+
+            Assert.Contains("show:   ASCValue \"40\"", printed);
+            Assert.Contains("show:   goldValue \"5000\"", printed);
+            foreach (var popup in new[] { "Popups/InsufficientEnergyPopup", "Popups/ArenaEnergyPopup", "Popups/CashBankPopup", "Popups/PlayerInfoPopup" })
+                Assert.Contains(popup, _popups);
+            // the player info's VIP button opens the credits bank over it
+            Assert.Equal(new[] { "Popups/PlayerInfoPopup", "Popups/ASCBankPopup" }, PopupSystemController.instance.Model.GetAsList().Select(p => p.Request.PopupName));
+        }
+
+        [Fact]
+        public void Banks_CashForCredits_TooFewCreditsOpensTheCreditsBank_WhoseBillingPaysOnlyWhenApproved_ThenTheVipCap()
+        {
+            StartAtHome(player => player.Credits = 15);
+            // the first cash costs 10 credits; the next 20 is more than is left
+            Play("back", "tap CashButton", "tap BuyButton");
+            Assert.Equal("Popups/CashPurchaseCutIn", TopPopup());
+            Assert.Equal(5, _server.Player.Credits);
+            Assert.Equal(6000, _server.Player.ItemCount(GameServer.Ids.Cash));
+            Play("back", "tap BuyButton");
+            Assert.Equal("Popups/ASCBankPopup", TopPopup());
+
+            // billing answers unpaid: nothing is granted
+            Play("tap BuyButton");
+            Assert.Equal("Popups/ASCBankPopup", TopPopup());
+            Assert.Equal(5, _server.Player.Credits);
+            LCD.Payment.LCDBilling.ApproveNextPurchase(100);
+            var printed = Play("tap BuyButton", "show");
+            Assert.Equal("Popups/CreditPurchaseCutIn", TopPopup());
+            Assert.Equal(105, _server.Player.Credits);
+            Assert.Contains("credits_100", _server.Player.Gamer.GamerASCPurchaseHistory.Keys);
+            Assert.Contains("show:   ASCValue \"105\"", printed);
+
+            // VIP 0 buys cash three times a day
+            Play("back", "back", "tap BuyButton", "back", "tap BuyButton", "back", "tap BuyButton");
+            Assert.Equal(55, _server.Player.Credits);
+            var message = (MessagePopupRequestData)ErrorPopup().Request.Data;
+            Assert.Equal("You need a higher VIP Level to unlock this feature.", message.Message);
+        }
+
+        [Fact]
+        public void Settings_MutingMusicAndSound_SetsTheMixer_AndSurvivesARestart()
+        {
+            StartAtHome();
+            var printed = Play("back", "tap MenuButton", "list", "tap MusicToggle", "tap SfxToggle");
+            Assert.Contains(printed, line => line.StartsWith("list: scene HomeScene: MusicToggle (on), SfxToggle (on)"));
+            var manager = UnityEngine.Object.FindObjectOfType<BridaFen.Robocon.App.Audio.AudioManager>();
+            Assert.False(manager.IsMusicOn);
+            Assert.False(manager.IsSFXOn);
+            var mixer = (UnityEngine.Audio.AudioMixer)typeof(BridaFen.Robocon.App.Audio.AudioManager).GetField("_masterMixer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(manager);
+            float volume;
+            Assert.True(mixer.GetFloat("MusicVolume", out volume));
+            Assert.Equal(-80f, volume);
+
+            // the game starts again, the player prefs kept
+            Engine.Reset();
+            Registry.Clear();
+            Host.Scenes.Register();
+            Host.Prefabs.Register();
+            foreach (var type in Models) SuperNovaModelManager.Instance.Set(null, type);
+            SceneManager.LoadScene(0);
+            Assert.True(RunUntil(AtHome, 20));
+            printed = Play("list");
+            Assert.Contains(printed, line => line.StartsWith("list: scene HomeScene: MusicToggle (off), SfxToggle (off)"));
+        }
+
+        [Fact]
+        public void Notifications_ListEachOne_AndTurningOneOffAndOnIsKept()
+        {
+            StartAtHome();
+            var printed = Play("back", "tap NotificationsButton", "show", "tap NotificationToggle");
+            Assert.Contains("show:   NotificationName \"ENERGY FULL\"", printed);
+            Assert.Contains("show:   NotificationName \"FREE CAMPAIGN ENERGY\"", printed);
+            Assert.Equal(0, PlayerPrefs.GetInt("NOTIFICATION_CENTER:energy_full"));
+            printed = Play("back", "tap NotificationsButton", "list", "tap NotificationToggle");
+            Assert.Contains(printed, line => line.StartsWith("list: popup Popups/NotificationsPopup: NotificationToggle (off), NotificationToggle (on)"));
+            Assert.Equal(1, PlayerPrefs.GetInt("NOTIFICATION_CENTER:energy_full"));
+        }
+
+        [Fact]
+        public void Support_OpensTheMasterDatasSupportPage()
+        {
+            StartAtHome();
+            var opened = new List<string>();
+            Application.LogCallback log = (text, stack, type) => { if (text.StartsWith("OpenURL ")) opened.Add(text); };
+            Application.logMessageReceived += log;
+            try
+            {
+                Play("back", "tap SupportButton");
+            }
+            finally
+            {
+                Application.logMessageReceived -= log;
+            }
+            Assert.Equal(new[] { "OpenURL " + _server.MasterData.KeyValue["support_URL"].Value }, opened);
         }
 
         /// <summary>
@@ -336,6 +451,11 @@ namespace Robocon.Tests
             // the server took the energy and cleared the stage
             Assert.Equal(energy - _server.MasterData.Stage[1].EnergyCost, _server.Player.CampaignEnergy);
             Assert.Equal(CampaignProgress.StatusType.Cleared, _server.Player.Campaign.Stages["1"].Status);
+            // stage 1 is one that master data asks a rating after, once
+            Assert.True(RunUntil(() => TopPopup() == "Popups/RatingPromptPopup", 5));
+            Assert.Contains("show:   Title \"Enjoying Robocon?\"", Play("show", "tap NeverButton"));
+            Assert.Equal(1, PlayerPrefs.GetInt("RATING_PROMPT:1"));
+            Assert.Equal(1, PlayerPrefs.GetInt("RATING_PROMPT_MASTER_KEY"));
         }
 
         [Fact]
