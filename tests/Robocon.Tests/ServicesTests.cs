@@ -322,6 +322,32 @@ namespace Robocon.Tests
         }
 
         [Fact]
+        public void ARefusedClaimsCallbackDoesNotRunWithTheNextClaim()
+        {
+            StartServerClient();
+            Models.Set(Read<GamerGifts>("{_id:7,gifts:{}}"));
+            var claims = new[]
+            {
+                (Action<Action, Action>)((done, refused) => GiftService.instance.ClaimGift(12, r => done(), (code, message) => refused())),
+                (Action<Action, Action>)((done, refused) => MissionService.instance.ClaimMission(61, r => done(), (code, message) => refused())),
+            };
+            foreach (var claim in claims)
+            {
+                int refusedRan = 0, ran = 0;
+                bool refused = false;
+                _server.Status = 400;
+                _server.Answer = hit => Json("{errorCode:1003003,name:'NotComplete',message:'no'}");
+                claim(() => refusedRan++, () => refused = true);
+                Wait(() => refused);
+                _server.Status = 200;
+                _server.Answer = hit => Json("{success:true,result:{giftClaimedResult:[]}}");
+                claim(() => ran++, null);
+                Wait(() => ran == 1);
+                Assert.Equal(0, refusedRan);
+            }
+        }
+
+        [Fact]
         public void BankPurchaseThroughTheLcdStandInComesBackUnpaid()
         {
             StartServerClient();

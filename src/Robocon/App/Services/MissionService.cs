@@ -22,7 +22,16 @@ namespace BridaFen.Robocon.App.Services
             claimSuccess += onSuccess;
             this.onError += onError;
 
-            _supernovaService.SupernovaPostRequest<SupernovaResponseData<ClaimResponse>>(request.path, request, OnClaimed, OnError);
+            _supernovaService.SupernovaPostRequest<SupernovaResponseData<ClaimResponse>>(request.path, request, OnClaimed, OnClaimError);
+        }
+
+        /// <summary>
+        /// A refused claim drops its success callback, so that the next claim doesn't run it.
+        /// </summary>
+        private void OnClaimError(int errorCode, string errorDescription)
+        {
+            claimSuccess = null;
+            OnError(errorCode, errorDescription);
         }
 
         /// <summary>

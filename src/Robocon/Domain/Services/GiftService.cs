@@ -36,7 +36,7 @@ namespace BridaFen.Robocon.Domain.Services
             _getGiftClaimSuccessAction += onSuccess;
             this.onError += onError;
 
-            _supernovaService.SupernovaPostRequest<SupernovaResponseData<GiftClaimResponse>>(request.path, request, OnClaimServerResponse, OnError);
+            _supernovaService.SupernovaPostRequest<SupernovaResponseData<GiftClaimResponse>>(request.path, request, OnClaimServerResponse, OnClaimError);
         }
 
         public void ClaimAllGift (Action<GiftClaimResponse> onSuccess = null, Action<int,string> onError = null)
@@ -46,7 +46,7 @@ namespace BridaFen.Robocon.Domain.Services
             _getGiftClaimSuccessAction += onSuccess;
             this.onError += onError;
 
-            _supernovaService.SupernovaPostRequest<SupernovaResponseData<GiftClaimResponse>>(request.path, request, OnClaimServerResponse, OnError);
+            _supernovaService.SupernovaPostRequest<SupernovaResponseData<GiftClaimResponse>>(request.path, request, OnClaimServerResponse, OnClaimError);
         }
 
         private void OnGiftListServerResponse (SupernovaResponseData<GiftListResponse> res)
@@ -64,6 +64,15 @@ namespace BridaFen.Robocon.Domain.Services
                 // plain onSuccess listeners are not called.
                 OnSuccess ();
             }
+        }
+
+        /// <summary>
+        /// A refused claim drops its success callback, so that the next claim doesn't run it.
+        /// </summary>
+        private void OnClaimError (int errorCode, string errorDescription)
+        {
+            _getGiftClaimSuccessAction = null;
+            OnError (errorCode, errorDescription);
         }
 
         private void OnClaimServerResponse (SupernovaResponseData<GiftClaimResponse> res)
