@@ -58,16 +58,6 @@ namespace BridaFen.Robocon.Domain.Battle.ATB
         }
 
         /// <summary>
-        /// Steps from the origin to the farthest cell; 0 for a pattern without cells.
-        /// </summary>
-        public static int GetExtent(CellPattern pattern)
-        {
-            if (pattern.cells.Length == 0)
-                return 0;
-            return pattern.cells.Max(c => c.GetDistanceTo(pattern.origin));
-        }
-
-        /// <summary>
         /// Moves the cells and the origin by the given cell.
         /// </summary>
         public CellPattern Translate(CellCoordinates translation)

@@ -1,4 +1,3 @@
-using System.Linq;
 
 namespace BridaFen.Robocon.Domain.Battle.ATB
 {
@@ -22,9 +21,7 @@ namespace BridaFen.Robocon.Domain.Battle.ATB
         public EffectPattern(CellPattern pattern)
         {
             this.pattern = pattern;
-            this.reach = pattern.cells
-                .Select(c => c.GetDistanceTo(pattern.origin))
-               .Max();
+            this.reach = new RangePattern(pattern).reach;
         }
 
         public static bool operator ==(EffectPattern a, EffectPattern b)

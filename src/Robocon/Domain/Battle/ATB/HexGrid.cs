@@ -85,7 +85,7 @@ namespace BridaFen.Robocon.Domain.Battle.ATB
             _graph = builder.Build();
 
             Cells = _graph.nodes.Select(n => n.label).ToArray();
-            _extent = CellPattern.GetExtent(new CellPattern(Cells));
+            _extent = Cells.Any() ? new RangePattern(new CellPattern(Cells)).reach : 0;
 
             _pathFinder = new PathFinder<CellData, CellCoordinates, ParticipantRef>(NodeFilter, NodeCostHeuristic, true);
 
