@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using BridaFen.Collections;
 
 namespace BridaFen.DownloadModule.Internal
 {
@@ -14,20 +15,15 @@ namespace BridaFen.DownloadModule.Internal
     /// </summary>
     public class DownloadPriorityHandler : IDisposable
     {
-        class Entry
-        {
-            public IDownloadPriorityRequest request;
-            public IDownloadPriorityRequest[] dependencies;
-            public long order;
-        }
-
         readonly int _reservedLanes;
         readonly int _unreservedLanes;
         readonly uint _reservedThreshold;
-        readonly List<Entry> _queue = new List<Entry>();
+        // Queued without dependencies, so an item's priority is its request's salience alone and
+        // the queue hands out the most salient first, the earliest queued among equals.
+        readonly PriorityQueue<IDownloadPriorityRequest> _queue = new PriorityQueue<IDownloadPriorityRequest>();
+        readonly Dictionary<IDownloadPriorityRequest, IDownloadPriorityRequest[]> _dependencies = new Dictionary<IDownloadPriorityRequest, IDownloadPriorityRequest[]>();
         int _reservedRunning;
         int _unreservedRunning;
-        long _nextOrder;
 
         public DownloadPriorityHandler(int reservedLanes, int unreservedLanes, uint reservedThreshold)
         {
@@ -46,7 +42,7 @@ namespace BridaFen.DownloadModule.Internal
         /// </summary>
         public bool IsEmpty
         {
-            get { return _queue.Count == 0; }
+            get { return _queue.IsEmpty; }
         }
 
         public void QueueRequest(IDownloadPriorityRequest request, IEnumerable<IDownloadPriorityRequest> dependencies)
@@ -54,12 +50,14 @@ namespace BridaFen.DownloadModule.Internal
             if (request == null)
                 throw new ArgumentNullException("request");
             request.OnQueued();
-            _queue.Add(new Entry
-            {
-                request = request,
-                dependencies = dependencies == null ? new IDownloadPriorityRequest[0] : dependencies.Where(d => d != null).ToArray(),
-                order = _nextOrder++
-            });
+            _queue.Add(request, request.Salience);
+            _dependencies.Add(request, dependencies == null ? new IDownloadPriorityRequest[0] : dependencies.Where(d => d != null).ToArray());
+            request.SalienceChanged += HandleSalienceChanged;
+        }
+
+        void HandleSalienceChanged(IDownloadPriorityRequest request, uint salience)
+        {
+            _queue.UpdateSalience(request, salience);
         }
 
         /// <summary>
@@ -67,7 +65,11 @@ namespace BridaFen.DownloadModule.Internal
         /// </summary>
         public void RemoveRequest(IDownloadPriorityRequest request)
         {
-            _queue.RemoveAll(e => e.request == request);
+            if (_queue.Remove(request))
+            {
+                _dependencies.Remove(request);
+                request.SalienceChanged -= HandleSalienceChanged;
+            }
         }
 
         /// <summary>
@@ -79,11 +81,11 @@ namespace BridaFen.DownloadModule.Internal
         {
             request = null;
 
-            var cancelled = _queue.FirstOrDefault(e => e.request.IsCancelled || e.request.IsStarted);
+            var cancelled = _queue.FirstOrDefault(r => r.IsCancelled || r.IsStarted);
             if (cancelled != null)
             {
-                _queue.Remove(cancelled);
-                request = cancelled.request;
+                RemoveRequest(cancelled);
+                request = cancelled;
                 return null;
             }
 
@@ -92,28 +94,20 @@ namespace BridaFen.DownloadModule.Internal
             if (!unreservedFree && !reservedFree)
                 return null;
 
-            Entry next = null;
-            foreach (var entry in _queue)
-            {
-                if (!unreservedFree && entry.request.Salience < _reservedThreshold)
-                    continue;
-                if (!entry.dependencies.All(d => d.IsCompleted || d.IsCancelled))
-                    continue;
-                if (next == null || entry.request.Salience > next.request.Salience)
-                    next = entry;
-            }
+            var next = _queue.FirstOrDefault(r => (unreservedFree || r.Salience >= _reservedThreshold)
+                && _dependencies[r].All(d => d.IsCompleted || d.IsCancelled));
             if (next == null)
                 return null;
 
-            _queue.Remove(next);
-            request = next.request;
+            RemoveRequest(next);
+            request = next;
 
             bool reserved = !unreservedFree;
             if (reserved)
                 ++_reservedRunning;
             else
                 ++_unreservedRunning;
-            return Run(next.request, reserved);
+            return Run(next, reserved);
         }
 
         /// <summary>
@@ -152,7 +146,8 @@ namespace BridaFen.DownloadModule.Internal
 
         public void Dispose()
         {
-            _queue.Clear();
+            foreach (var request in _dependencies.Keys.ToArray())
+                RemoveRequest(request);
         }
     }
 }
