@@ -1,8 +1,14 @@
 using System;
+using System.Globalization;
+using System.Runtime.Serialization;
+using System.Text;
 using BridaFen.Common.ObjectPool.Async;
 using BridaFen.Common.ObjectPool.Sync;
 using BridaFen.Common.Singleton;
+using BridaFen.FastString;
 using BridaFen.NativeMemoryStat;
+using BridaFen.Serialization;
+using Newtonsoft.Json;
 using UnityEngine;
 using Xunit;
 
@@ -74,6 +80,37 @@ namespace Robocon.Tests
             Assert.True(Engine.RunUntil(() => ready, 20));
             Assert.Equal(3, pool.ObjectsCreated);
             Assert.Equal(3, host.transform.childCount);
+        }
+
+        [Fact]
+        public void FastAppend_WritesDigitsAndTheFractionToItsPrecision()
+        {
+            var text = new StringBuilder("x=");
+            text.FastAppendInt(-305);
+            text.Append(' ');
+            // 7.0625 is exact in binary; its fraction at precision 4 is 625, padded to 0625.
+            text.FastAppendSingle(7.0625f, 4, NumberFormatInfo.InvariantInfo);
+            Assert.Equal("x=-305 7.0625", text.ToString());
+        }
+
+        class PilotData : IData
+        {
+            public string id { get; set; }
+        }
+
+        [Fact]
+        public void DataRef_IsWrittenAsItsId_AndReadBackFindsTheDataThroughTheContext()
+        {
+            var pilot = new PilotData { id = "p1" };
+            var context = new DataContext();
+            context.Register<PilotData>(id => id == pilot.id ? pilot : null);
+
+            var json = JsonConvert.SerializeObject(new DataRef<PilotData>(pilot));
+            Assert.Equal("{\"_id\":\"p1\"}", json);
+
+            var settings = new JsonSerializerSettings { Context = new StreamingContext(StreamingContextStates.All, context) };
+            Assert.Same(pilot, JsonConvert.DeserializeObject<DataRef<PilotData>>(json, settings).value);
+            Assert.Null(JsonConvert.DeserializeObject<DataRef<PilotData>>("{\"_id\":\"p2\"}", settings).value);
         }
     }
 }

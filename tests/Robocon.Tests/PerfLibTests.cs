@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using BridaFen.PerfLib;
+using BridaFen.PerfLib.Profiling;
+using UnityEngine;
 using Xunit;
 
 namespace Robocon.Tests
@@ -71,6 +73,37 @@ namespace Robocon.Tests
             stats.Push(7f);
             Assert.Equal(6f, stats.Average, 4);
             Assert.Equal(Math.Sqrt(2), stats.StdDev, 4);
+        }
+
+        [Fact]
+        public void AnalyticsListener_ReportsTheFrameTimeAndHeapOfTheFramesRunInAContext()
+        {
+            Engine.Reset();
+            var perf = new GameObject("Perf").AddComponent<PerfLibController>();
+            Recorder.StartRecorder("Robocon");
+            var reports = new List<IDictionary<string, object>>();
+            var listener = new AnalyticsListener(Recorder.CurrentState, perf, perf.FrameTimeDetector, perf.HeapDetector);
+            listener.AnalyticsProduced += a => reports.Add((IDictionary<string, object>)a);
+            try
+            {
+                Recorder.SwitchContext("Home");
+                // Ten frames of 1/30 s; the heap is read on the first and then every 3 s, so once.
+                Engine.RunFrames(10);
+                Recorder.SwitchContext("Battle");
+
+                var report = Assert.Single(reports);
+                Assert.Equal("Home", report[AnalyticsListener.KEY_CONTEXT]);
+                Assert.Equal(Math.Round(1000.0 / 30, 2), (double)report[AnalyticsListener.KEY_FRAME_TIME_MEAN], 2);
+                Assert.True(perf.HeapSize > 0);
+                Assert.Equal(perf.HeapSize, report[AnalyticsListener.KEY_MEM_HEAP_SIZE]);
+                Assert.Equal(perf.HeapSize / 1048576.0, (double)report[AnalyticsListener.KEY_HEAP_SIZE_MEAN], 1);
+            }
+            finally
+            {
+                listener.Dispose();
+                Recorder.StopRecorder();
+                Engine.Reset();
+            }
         }
     }
 }
