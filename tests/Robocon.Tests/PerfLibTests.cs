@@ -96,7 +96,7 @@ namespace Robocon.Tests
                 Assert.Equal(Math.Round(1000.0 / 30, 2), (double)report[AnalyticsListener.KEY_FRAME_TIME_MEAN], 2);
                 Assert.True(perf.HeapSize > 0);
                 Assert.Equal(perf.HeapSize, report[AnalyticsListener.KEY_MEM_HEAP_SIZE]);
-                Assert.Equal(perf.HeapSize / 1048576.0, (double)report[AnalyticsListener.KEY_HEAP_SIZE_MEAN], 1);
+                Assert.Equal(Math.Round(perf.HeapSize / 1048576f, 2), report[AnalyticsListener.KEY_HEAP_SIZE_MEAN]);
             }
             finally
             {
