@@ -1,9 +1,7 @@
 using UnityEngine;
 
-namespace BridaFen.DownloadModule
-{
-    public interface IAssetBundlePayload
-    {
+namespace BridaFen.DownloadModule {
+    public interface IAssetBundlePayload {
         AssetBundle AssetBundle { get; }
     }
 }

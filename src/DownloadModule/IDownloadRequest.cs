@@ -1,13 +1,11 @@
 using System;
 
-namespace BridaFen.DownloadModule
-{
+namespace BridaFen.DownloadModule {
     /// <summary>
     /// One download: what it fetches, where from, its state and timings (from the service's time
     /// provider) and its outcome.
     /// </summary>
-    public interface IDownloadRequest
-    {
+    public interface IDownloadRequest {
         string URL { get; }
         DownloadRequestType Type { get; }
         Checksum Checksum { get; }

@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
 
-namespace BridaFen.DownloadModule
-{
+namespace BridaFen.DownloadModule {
     /// <summary>
     /// Creates download requests, queues them behind their dependencies and cancels them.
     /// </summary>
-    public interface IDownloadService : IDisposable
-    {
+    public interface IDownloadService : IDisposable {
         /// <summary>
         /// Raised after a request has been accepted into the queue.
         /// </summary>

@@ -1,10 +1,8 @@
-namespace BridaFen.DownloadModule
-{
+namespace BridaFen.DownloadModule {
     /// <summary>
     /// A place that may already hold a version of a file, and the URL to load it from there.
     /// </summary>
-    public interface IFileCache
-    {
+    public interface IFileCache {
         string Name { get; }
 
         /// <summary>

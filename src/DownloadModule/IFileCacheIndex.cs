@@ -1,10 +1,8 @@
-namespace BridaFen.DownloadModule
-{
+namespace BridaFen.DownloadModule {
     /// <summary>
     /// Tells which versions of which files a file cache holds.
     /// </summary>
-    public interface IFileCacheIndex
-    {
+    public interface IFileCacheIndex {
         bool Contains(string fileName, Checksum checksum);
     }
 }

@@ -1,9 +1,7 @@
-namespace BridaFen.DownloadModule
-{
+namespace BridaFen.DownloadModule {
     /// <summary>
     /// What a download yields; the kinds it can be read as are the payload interfaces it implements.
     /// </summary>
-    public interface IPayload
-    {
+    public interface IPayload {
     }
 }

@@ -1,7 +1,5 @@
-namespace BridaFen.DownloadModule
-{
-    public interface IRawPayload
-    {
+namespace BridaFen.DownloadModule {
+    public interface IRawPayload {
         byte[] Raw { get; }
     }
 }

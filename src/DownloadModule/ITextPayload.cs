@@ -1,7 +1,5 @@
-namespace BridaFen.DownloadModule
-{
-    public interface ITextPayload
-    {
+namespace BridaFen.DownloadModule {
+    public interface ITextPayload {
         string Text { get; }
     }
 }

@@ -1,9 +1,7 @@
 using UnityEngine;
 
-namespace BridaFen.DownloadModule
-{
-    public interface ITexturePayload
-    {
+namespace BridaFen.DownloadModule {
+    public interface ITexturePayload {
         Texture2D Texture { get; }
     }
 }

@@ -4,8 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using BridaFen.Collections;
 
-namespace BridaFen.DownloadModule.Internal
-{
+namespace BridaFen.DownloadModule.Internal {
     /// <summary>
     /// Decides which queued request runs next. A request is ready once each of its dependencies has
     /// completed or been cancelled; the most salient ready request goes first, the earliest queued
@@ -13,8 +12,7 @@ namespace BridaFen.DownloadModule.Internal
     /// salience is at least the reserved threshold, so salient downloads never wait behind a full
     /// queue of others.
     /// </summary>
-    public class DownloadPriorityHandler : IDisposable
-    {
+    public class DownloadPriorityHandler : IDisposable {
         readonly int _reservedLanes;
         readonly int _unreservedLanes;
         readonly uint _reservedThreshold;
@@ -25,8 +23,7 @@ namespace BridaFen.DownloadModule.Internal
         int _reservedRunning;
         int _unreservedRunning;
 
-        public DownloadPriorityHandler(int reservedLanes, int unreservedLanes, uint reservedThreshold)
-        {
+        public DownloadPriorityHandler(int reservedLanes, int unreservedLanes, uint reservedThreshold) {
             if (reservedLanes < 0)
                 throw new ArgumentOutOfRangeException("reservedLanes");
             if (unreservedLanes < 0)
@@ -40,13 +37,11 @@ namespace BridaFen.DownloadModule.Internal
         /// <summary>
         /// True when no request waits to be started; running requests don't count.
         /// </summary>
-        public bool IsEmpty
-        {
+        public bool IsEmpty {
             get { return _queue.IsEmpty; }
         }
 
-        public void QueueRequest(IDownloadPriorityRequest request, IEnumerable<IDownloadPriorityRequest> dependencies)
-        {
+        public void QueueRequest(IDownloadPriorityRequest request, IEnumerable<IDownloadPriorityRequest> dependencies) {
             if (request == null)
                 throw new ArgumentNullException("request");
             request.OnQueued();
@@ -55,18 +50,15 @@ namespace BridaFen.DownloadModule.Internal
             request.SalienceChanged += HandleSalienceChanged;
         }
 
-        void HandleSalienceChanged(IDownloadPriorityRequest request, uint salience)
-        {
+        void HandleSalienceChanged(IDownloadPriorityRequest request, uint salience) {
             _queue.UpdateSalience(request, salience);
         }
 
         /// <summary>
         /// Takes a request out of the queue; one already started is left to end by itself.
         /// </summary>
-        public void RemoveRequest(IDownloadPriorityRequest request)
-        {
-            if (_queue.Remove(request))
-            {
+        public void RemoveRequest(IDownloadPriorityRequest request) {
+            if (_queue.Remove(request)) {
                 _dependencies.Remove(request);
                 request.SalienceChanged -= HandleSalienceChanged;
             }
@@ -77,13 +69,11 @@ namespace BridaFen.DownloadModule.Internal
         /// or null for both when none may. A request that was cancelled, or had already run, when it was
         /// queued is handed out with a null coroutine.
         /// </summary>
-        public IEnumerator ExecuteRequest(out IDownloadPriorityRequest request)
-        {
+        public IEnumerator ExecuteRequest(out IDownloadPriorityRequest request) {
             request = null;
 
             var cancelled = _queue.FirstOrDefault(r => r.IsCancelled || r.IsStarted);
-            if (cancelled != null)
-            {
+            if (cancelled != null) {
                 RemoveRequest(cancelled);
                 request = cancelled;
                 return null;
@@ -114,18 +104,13 @@ namespace BridaFen.DownloadModule.Internal
         /// Runs the request's coroutine step by step and frees its lane when it ends, even by an
         /// exception.
         /// </summary>
-        IEnumerator Run(IDownloadPriorityRequest request, bool reserved)
-        {
+        IEnumerator Run(IDownloadPriorityRequest request, bool reserved) {
             var routine = request.ExecuteCoroutine();
-            while (true)
-            {
+            while (true) {
                 bool moved;
-                try
-                {
+                try {
                     moved = routine.MoveNext();
-                }
-                catch
-                {
+                } catch {
                     FreeLane(reserved);
                     throw;
                 }
@@ -136,16 +121,14 @@ namespace BridaFen.DownloadModule.Internal
             FreeLane(reserved);
         }
 
-        void FreeLane(bool reserved)
-        {
+        void FreeLane(bool reserved) {
             if (reserved)
                 --_reservedRunning;
             else
                 --_unreservedRunning;
         }
 
-        public void Dispose()
-        {
+        public void Dispose() {
             foreach (var request in _dependencies.Keys.ToArray())
                 RemoveRequest(request);
         }

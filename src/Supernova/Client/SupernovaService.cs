@@ -7,8 +7,7 @@ using BridaFen.EvreRix;
 using Newtonsoft.Json;
 using UnityEngine;
 
-namespace BridaFen.Supernova.Client
-{
+namespace BridaFen.Supernova.Client {
     /// <summary>
     /// Client of the game server: JSON requests over HTTP on worker threads, whose answers wait in a
     /// queue until SynchronizeThreads hands them back on the calling (main) thread, read into the
@@ -18,13 +17,11 @@ namespace BridaFen.Supernova.Client
     /// OnMaintenanceMode; the hooks that get an Action can send the request again with it. Any other
     /// failure goes to the request's onError, or without one to OnUnrecoverableError.
     /// </summary>
-    public class SupernovaService : ISupernovaService
-    {
+    public class SupernovaService : ISupernovaService {
         readonly ConcurrentQueue<Action> _answers = new ConcurrentQueue<Action>();
         bool _destroyed;
 
-        public SupernovaService(string host, string binaryVersion, int? masterDataVersion = null)
-        {
+        public SupernovaService(string host, string binaryVersion, int? masterDataVersion = null) {
             Reset(host, binaryVersion, masterDataVersion);
         }
 
@@ -54,13 +51,11 @@ namespace BridaFen.Supernova.Client
 
         public SupernovaRestClient SupernovaClient { get; set; }
 
-        public void SupernovaGetRequest<T>(string endpoint, Action<T> onSuccess, Action<int, string> onError = null, Dictionary<string, string> queryParams = null) where T : SupernovaResponse
-        {
+        public void SupernovaGetRequest<T>(string endpoint, Action<T> onSuccess, Action<int, string> onError = null, Dictionary<string, string> queryParams = null) where T : SupernovaResponse {
             Send("GET", endpoint, null, onSuccess, onError, queryParams);
         }
 
-        public void SupernovaPostRequest<T>(string endpoint, object postData, Action<T> onSuccess, Action<int, string> onError = null, Dictionary<string, string> queryParams = null) where T : SupernovaResponse
-        {
+        public void SupernovaPostRequest<T>(string endpoint, object postData, Action<T> onSuccess, Action<int, string> onError = null, Dictionary<string, string> queryParams = null) where T : SupernovaResponse {
             Send("POST", endpoint, JsonConvert.SerializeObject(postData), onSuccess, onError, queryParams);
         }
 
@@ -68,15 +63,13 @@ namespace BridaFen.Supernova.Client
         /// Each call reads the current client and master data version, so a retry after an update
         /// goes out with the new ones.
         /// </summary>
-        void Send<T>(string method, string endpoint, string body, Action<T> onSuccess, Action<int, string> onError, Dictionary<string, string> queryParams) where T : SupernovaResponse
-        {
+        void Send<T>(string method, string endpoint, string body, Action<T> onSuccess, Action<int, string> onError, Dictionary<string, string> queryParams) where T : SupernovaResponse {
             if (_destroyed)
                 return;
 
             var request = new RestRequest(method, endpoint);
             request.Body = body;
-            if (queryParams != null)
-            {
+            if (queryParams != null) {
                 foreach (var param in queryParams)
                     request.Parameters[param.Key] = param.Value;
             }
@@ -95,17 +88,13 @@ namespace BridaFen.Supernova.Client
         /// Runs the answers that came back since the last call. An exception of one callback is
         /// logged and the others still run.
         /// </summary>
-        public void SynchronizeThreads()
-        {
+        public void SynchronizeThreads() {
             Action answer;
-            while (!_destroyed && _answers.TryDequeue(out answer))
-            {
-                try
-                {
+            while (!_destroyed && _answers.TryDequeue(out answer)) {
+                try {
                     answer();
                 }
-                catch (Exception e)
-                {
+                catch (Exception e) {
                     Debug.LogException(e);
                 }
             }
@@ -114,8 +103,7 @@ namespace BridaFen.Supernova.Client
         /// <summary>
         /// Answers still on their way are dropped, and later requests are not sent.
         /// </summary>
-        public void Destroy()
-        {
+        public void Destroy() {
             _destroyed = true;
             if (SupernovaClient != null)
                 SupernovaClient.CancelAll();
@@ -123,14 +111,12 @@ namespace BridaFen.Supernova.Client
             while (_answers.TryDequeue(out dropped)) { }
         }
 
-        public void Reset(string host, string binaryVersion, int? masterDataVersion = null)
-        {
+        public void Reset(string host, string binaryVersion, int? masterDataVersion = null) {
             SupernovaClient = new SupernovaRestClient(host, binaryVersion);
             MasterDataVersion = masterDataVersion;
         }
 
-        void HandleResponse<T>(RestResponse response, Action<T> onSuccess, Action<int, string> onError, Action retry) where T : SupernovaResponse
-        {
+        void HandleResponse<T>(RestResponse response, Action<T> onSuccess, Action<int, string> onError, Action retry) where T : SupernovaResponse {
             if (OnAfterResponse != null)
                 OnAfterResponse();
 
@@ -139,16 +125,13 @@ namespace BridaFen.Supernova.Client
             if (response.Headers.TryGetValue("Date", out date) && DateTime.TryParse(date, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal, out serverTime))
                 ServerTime.SetServerTime(serverTime);
 
-            if (response.IsSuccessful)
-            {
+            if (response.IsSuccessful) {
                 T result;
-                try
-                {
+                try {
                     // Read here, on the main thread: a JSON patch in the answer updates the stored models.
                     result = JsonConvert.DeserializeObject<T>(response.Body as string ?? string.Empty);
                 }
-                catch (Exception e)
-                {
+                catch (Exception e) {
                     HandleError(new SupernovaError { StatusCode = response.StatusCode, Name = "InvalidResponse", Message = e.Message }, false, onError, retry);
                     return;
                 }
@@ -160,24 +143,18 @@ namespace BridaFen.Supernova.Client
             HandleError(ReadError(response), response.StatusCode == 0 || response.TimedOut, onError, retry);
         }
 
-        static SupernovaError ReadError(RestResponse response)
-        {
+        static SupernovaError ReadError(RestResponse response) {
             SupernovaError error = null;
             var body = response.Body as string;
-            if (response.Error == null && !string.IsNullOrEmpty(body))
-            {
-                try
-                {
+            if (response.Error == null && !string.IsNullOrEmpty(body)) {
+                try {
                     error = JsonConvert.DeserializeObject<SupernovaError>(body);
                 }
-                catch (JsonException)
-                {
+                catch (JsonException) {
                 }
             }
-            if (error == null)
-            {
-                error = new SupernovaError
-                {
+            if (error == null) {
+                error = new SupernovaError {
                     Name = response.Error != null ? response.Error.GetType().Name : response.StatusCode.ToString(),
                     Message = response.Error != null ? response.Error.Message : body
                 };
@@ -186,30 +163,24 @@ namespace BridaFen.Supernova.Client
             return error;
         }
 
-        void HandleError(SupernovaError error, bool noAnswer, Action<int, string> onError, Action retry)
-        {
-            if ((noAnswer || error.StatusCode == HttpStatusCode.RequestTimeout) && OnTimeout != null)
-            {
+        void HandleError(SupernovaError error, bool noAnswer, Action<int, string> onError, Action retry) {
+            if ((noAnswer || error.StatusCode == HttpStatusCode.RequestTimeout) && OnTimeout != null) {
                 OnTimeout(error, retry);
                 return;
             }
-            if (error.StatusCode == HttpStatusCode.Unauthorized && OnUnauthorized != null)
-            {
+            if (error.StatusCode == HttpStatusCode.Unauthorized && OnUnauthorized != null) {
                 OnUnauthorized(error, retry);
                 return;
             }
-            if (error.StatusCode == HttpStatusCode.Conflict && OnDataModelUpdated != null)
-            {
+            if (error.StatusCode == HttpStatusCode.Conflict && OnDataModelUpdated != null) {
                 OnDataModelUpdated(error.MasterDataVersion, error.MasterDataUrl, retry);
                 return;
             }
-            if (error.StatusCode == HttpStatusCode.PreconditionFailed && OnBinaryUpdateAvailable != null)
-            {
+            if (error.StatusCode == HttpStatusCode.PreconditionFailed && OnBinaryUpdateAvailable != null) {
                 OnBinaryUpdateAvailable(error);
                 return;
             }
-            if (error.StatusCode == HttpStatusCode.ServiceUnavailable && OnMaintenanceMode != null)
-            {
+            if (error.StatusCode == HttpStatusCode.ServiceUnavailable && OnMaintenanceMode != null) {
                 OnMaintenanceMode(error);
                 return;
             }

@@ -1,12 +1,12 @@
 namespace BridaFen.Robocon.Domain.Battle.Skills
 {
-    /// <summary>
-    /// Slot of a robot skill in master data.
-    /// </summary>
-    public enum RobotSkillSlot
-    {
-        None,
-        NormalSkill,
-        SuperSkill
-    }
+	/// <summary>
+	/// Slot of a robot skill in master data.
+	/// </summary>
+	public enum RobotSkillSlot
+	{
+		None,
+		NormalSkill,
+		SuperSkill
+	}
 }

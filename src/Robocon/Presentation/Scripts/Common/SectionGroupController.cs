@@ -1,14 +1,12 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace BridaFen.Robocon.Presentation.Scripts.Common
-{
+namespace BridaFen.Robocon.Presentation.Scripts.Common {
     /// <summary>
     /// Keeps one section of a group selected: selecting a section deselects the others. It
     /// remembers the last section selected.
     /// </summary>
-    public class SectionGroupController : MonoBehaviour
-    {
+    public class SectionGroupController : MonoBehaviour {
         [SerializeField]
         private List<SectionModel> _sections;
 
@@ -17,35 +15,26 @@ namespace BridaFen.Robocon.Presentation.Scripts.Common
 
         private bool _selecting;
 
-        public int LastSelectedIndex
-        {
-            get
-            {
+        public int LastSelectedIndex {
+            get {
                 return _lastSelectedIndex;
             }
         }
 
-        private void Awake()
-        {
-            if (_sections == null)
-            {
+        private void Awake() {
+            if (_sections == null) {
                 _sections = new List<SectionModel>();
             }
-            foreach (SectionModel section in _sections)
-            {
-                if (section != null)
-                {
+            foreach (SectionModel section in _sections) {
+                if (section != null) {
                     section.Subscribe(OnSectionChanged);
                 }
             }
         }
 
-        private void OnDestroy()
-        {
-            foreach (SectionModel section in _sections)
-            {
-                if (section != null)
-                {
+        private void OnDestroy() {
+            foreach (SectionModel section in _sections) {
+                if (section != null) {
                     section.Unsubscribe(OnSectionChanged);
                 }
             }
@@ -55,26 +44,21 @@ namespace BridaFen.Robocon.Presentation.Scripts.Common
         /// Selects the section at index and deselects the others; an index out of range does
         /// nothing.
         /// </summary>
-        public void Select(int index)
-        {
-            if (index < 0 || index >= _sections.Count)
-            {
+        public void Select(int index) {
+            if (index < 0 || index >= _sections.Count) {
                 return;
             }
 
             _selecting = true;
-            for (int i = 0; i < _sections.Count; i++)
-            {
-                if (_sections[i] != null && i != index)
-                {
+            for (int i = 0; i < _sections.Count; i++) {
+                if (_sections[i] != null && i != index) {
                     _sections[i].Selected = false;
                 }
             }
             _selecting = false;
 
             _lastSelectedIndex = index;
-            if (_sections[index] != null)
-            {
+            if (_sections[index] != null) {
                 _sections[index].Selected = true;
             }
         }
@@ -82,13 +66,10 @@ namespace BridaFen.Robocon.Presentation.Scripts.Common
         /// <summary>
         /// Deselects every section; the last selected index is kept.
         /// </summary>
-        public void UnselectAll()
-        {
+        public void UnselectAll() {
             _selecting = true;
-            foreach (SectionModel section in _sections)
-            {
-                if (section != null)
-                {
+            foreach (SectionModel section in _sections) {
+                if (section != null) {
                     section.Selected = false;
                 }
             }
@@ -98,15 +79,12 @@ namespace BridaFen.Robocon.Presentation.Scripts.Common
         /// <summary>
         /// A section selected from its own button makes the group deselect the others.
         /// </summary>
-        private void OnSectionChanged(SectionModel section)
-        {
-            if (_selecting || section == null || !section.Selected)
-            {
+        private void OnSectionChanged(SectionModel section) {
+            if (_selecting || section == null || !section.Selected) {
                 return;
             }
             int index = _sections.IndexOf(section);
-            if (index >= 0)
-            {
+            if (index >= 0) {
                 Select(index);
             }
         }

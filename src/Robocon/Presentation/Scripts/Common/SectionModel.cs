@@ -2,14 +2,12 @@ using BridaFen.MVP.Common;
 using UnityEngine;
 using UnityEngine.Events;
 
-namespace BridaFen.Robocon.Presentation.Scripts.Common
-{
+namespace BridaFen.Robocon.Presentation.Scripts.Common {
     /// <summary>
     /// One section (a tab) that is selected or not. A change tells the listeners and runs the
     /// inspector events, unless MuteUnityEvents is set.
     /// </summary>
-    public class SectionModel : MonoEventModel<SectionModel>
-    {
+    public class SectionModel : MonoEventModel<SectionModel> {
         [SerializeField]
         private bool _selected;
 
@@ -31,10 +29,8 @@ namespace BridaFen.Robocon.Presentation.Scripts.Common
         /// <summary>
         /// A section is never empty.
         /// </summary>
-        public override bool IsEmpty
-        {
-            get
-            {
+        public override bool IsEmpty {
+            get {
                 return false;
             }
         }
@@ -42,29 +38,22 @@ namespace BridaFen.Robocon.Presentation.Scripts.Common
         /// <summary>
         /// Setting the value it already has does nothing.
         /// </summary>
-        public bool Selected
-        {
-            get
-            {
+        public bool Selected {
+            get {
                 return _selected;
             }
-            set
-            {
-                if (_selected == value)
-                {
+            set {
+                if (_selected == value) {
                     return;
                 }
                 _selected = value;
 
-                if (!MuteUnityEvents)
-                {
+                if (!MuteUnityEvents) {
                     UnityEvent selectionEvent = _selected ? _onSelected : _onDeselected;
-                    if (selectionEvent != null)
-                    {
+                    if (selectionEvent != null) {
                         selectionEvent.Invoke();
                     }
-                    if (_onSelectionChanged != null)
-                    {
+                    if (_onSelectionChanged != null) {
                         _onSelectionChanged.Invoke(_selected);
                     }
                 }
@@ -73,16 +62,14 @@ namespace BridaFen.Robocon.Presentation.Scripts.Common
             }
         }
 
-        public void ToggleSelect()
-        {
+        public void ToggleSelect() {
             Selected = !Selected;
         }
 
         /// <summary>
         /// For a button of the section.
         /// </summary>
-        public void Select()
-        {
+        public void Select() {
             Selected = true;
         }
     }

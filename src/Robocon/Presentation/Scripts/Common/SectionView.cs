@@ -1,13 +1,11 @@
 using BridaFen.MVP.Common;
 using UnityEngine;
 
-namespace BridaFen.Robocon.Presentation.Scripts.Common
-{
+namespace BridaFen.Robocon.Presentation.Scripts.Common {
     /// <summary>
     /// Shows the section's panel while the section is selected.
     /// </summary>
-    public class SectionView : MonoEventView<SectionModel>
-    {
+    public class SectionView : MonoEventView<SectionModel> {
         [SerializeField]
         private GameObject _mainPanel;
 
@@ -15,23 +13,18 @@ namespace BridaFen.Robocon.Presentation.Scripts.Common
         /// The panel can be set at run time (from a map that was just loaded); it is shown or
         /// hidden at once.
         /// </summary>
-        public GameObject MainPanel
-        {
-            get
-            {
+        public GameObject MainPanel {
+            get {
                 return _mainPanel;
             }
-            set
-            {
+            set {
                 _mainPanel = value;
                 UpdateView();
             }
         }
 
-        protected override void OnModelUpdate(SectionModel model)
-        {
-            if (_mainPanel == null || model == null)
-            {
+        protected override void OnModelUpdate(SectionModel model) {
+            if (_mainPanel == null || model == null) {
                 return;
             }
             _mainPanel.SetActive(model.Selected);

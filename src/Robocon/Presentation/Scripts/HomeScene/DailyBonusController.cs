@@ -10,15 +10,13 @@ using BridaFen.Robocon.Domain.Services;
 using ThriftMasterData;
 using UnityEngine;
 
-namespace BridaFen.Robocon.Presentation.Scripts.HomeScene
-{
+namespace BridaFen.Robocon.Presentation.Scripts.HomeScene {
     /// <summary>
     /// Runs the daily login bonus when the home screen starts: it claims the bonus and shows the
     /// bonus card of each campaign whose day changed, one after the other. OnBonusDone is raised
     /// once the last card is closed (at once when there is none, or when the claim fails).
     /// </summary>
-    public class DailyBonusController : MonoBehaviour
-    {
+    public class DailyBonusController : MonoBehaviour {
         [SerializeField]
         private string _bonusGroup = "LOGIN";
 
@@ -26,26 +24,20 @@ namespace BridaFen.Robocon.Presentation.Scripts.HomeScene
 
         private readonly Queue<DailyBonusCampaign> _campaigns = new Queue<DailyBonusCampaign>();
 
-        private void Start()
-        {
+        private void Start() {
             Singleton<DailyBonusService>.instance.TriggerBonus(_bonusGroup, OnBonusResponse, OnBonusError);
         }
 
-        private void OnBonusResponse(DailyBonusResponse response)
-        {
+        private void OnBonusResponse(DailyBonusResponse response) {
             _campaigns.Clear();
             MasterData master = SuperNovaModelManager.Instance.Get<MasterData>();
-            if (response != null && response.DailyBonusResult != null && response.DailyBonusResult.ClaimResults != null && master != null && master.DailyBonusCampaign != null)
-            {
-                foreach (ClaimResult claim in response.DailyBonusResult.ClaimResults)
-                {
-                    if (!claim.HasDayChanged)
-                    {
+            if (response != null && response.DailyBonusResult != null && response.DailyBonusResult.ClaimResults != null && master != null && master.DailyBonusCampaign != null) {
+                foreach (ClaimResult claim in response.DailyBonusResult.ClaimResults) {
+                    if (!claim.HasDayChanged) {
                         continue;
                     }
                     DailyBonusCampaign campaign = master.DailyBonusCampaign.FirstOrDefault(c => c.CampaignId == claim.CampaignId);
-                    if (campaign != null)
-                    {
+                    if (campaign != null) {
                         _campaigns.Enqueue(campaign);
                     }
                 }
@@ -53,19 +45,15 @@ namespace BridaFen.Robocon.Presentation.Scripts.HomeScene
             ShowNext();
         }
 
-        private void OnBonusError(int code, string message)
-        {
+        private void OnBonusError(int code, string message) {
             Debug.LogWarningFormat("Daily bonus failed: [{0}] {1}", code, message);
             _campaigns.Clear();
             ShowNext();
         }
 
-        private void ShowNext()
-        {
-            if (_campaigns.Count == 0)
-            {
-                if (OnBonusDone != null)
-                {
+        private void ShowNext() {
+            if (_campaigns.Count == 0) {
+                if (OnBonusDone != null) {
                     OnBonusDone();
                 }
                 return;
