@@ -2,9 +2,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using BridaFen.Collections;
 
-namespace BridaFen.DownloadModule.Internal
-{
+namespace BridaFen.DownloadModule.Internal {
     /// <summary>
     /// Decides which queued request runs next. A request is ready once each of its dependencies has
     /// completed or been cancelled; the most salient ready request goes first, the earliest queued
@@ -12,25 +12,18 @@ namespace BridaFen.DownloadModule.Internal
     /// salience is at least the reserved threshold, so salient downloads never wait behind a full
     /// queue of others.
     /// </summary>
-    public class DownloadPriorityHandler : IDisposable
-    {
-        class Entry
-        {
-            public IDownloadPriorityRequest request;
-            public IDownloadPriorityRequest[] dependencies;
-            public long order;
-        }
-
+    public class DownloadPriorityHandler : IDisposable {
         readonly int _reservedLanes;
         readonly int _unreservedLanes;
         readonly uint _reservedThreshold;
-        readonly List<Entry> _queue = new List<Entry>();
+        // Queued without dependencies, so an item's priority is its request's salience alone and
+        // the queue hands out the most salient first, the earliest queued among equals.
+        readonly PriorityQueue<IDownloadPriorityRequest> _queue = new PriorityQueue<IDownloadPriorityRequest>();
+        readonly Dictionary<IDownloadPriorityRequest, IDownloadPriorityRequest[]> _dependencies = new Dictionary<IDownloadPriorityRequest, IDownloadPriorityRequest[]>();
         int _reservedRunning;
         int _unreservedRunning;
-        long _nextOrder;
 
-        public DownloadPriorityHandler(int reservedLanes, int unreservedLanes, uint reservedThreshold)
-        {
+        public DownloadPriorityHandler(int reservedLanes, int unreservedLanes, uint reservedThreshold) {
             if (reservedLanes < 0)
                 throw new ArgumentOutOfRangeException("reservedLanes");
             if (unreservedLanes < 0)
@@ -44,30 +37,31 @@ namespace BridaFen.DownloadModule.Internal
         /// <summary>
         /// True when no request waits to be started; running requests don't count.
         /// </summary>
-        public bool IsEmpty
-        {
-            get { return _queue.Count == 0; }
+        public bool IsEmpty {
+            get { return _queue.IsEmpty; }
         }
 
-        public void QueueRequest(IDownloadPriorityRequest request, IEnumerable<IDownloadPriorityRequest> dependencies)
-        {
+        public void QueueRequest(IDownloadPriorityRequest request, IEnumerable<IDownloadPriorityRequest> dependencies) {
             if (request == null)
                 throw new ArgumentNullException("request");
             request.OnQueued();
-            _queue.Add(new Entry
-            {
-                request = request,
-                dependencies = dependencies == null ? new IDownloadPriorityRequest[0] : dependencies.Where(d => d != null).ToArray(),
-                order = _nextOrder++
-            });
+            _queue.Add(request, request.Salience);
+            _dependencies.Add(request, dependencies == null ? new IDownloadPriorityRequest[0] : dependencies.Where(d => d != null).ToArray());
+            request.SalienceChanged += HandleSalienceChanged;
+        }
+
+        void HandleSalienceChanged(IDownloadPriorityRequest request, uint salience) {
+            _queue.UpdateSalience(request, salience);
         }
 
         /// <summary>
         /// Takes a request out of the queue; one already started is left to end by itself.
         /// </summary>
-        public void RemoveRequest(IDownloadPriorityRequest request)
-        {
-            _queue.RemoveAll(e => e.request == request);
+        public void RemoveRequest(IDownloadPriorityRequest request) {
+            if (_queue.Remove(request)) {
+                _dependencies.Remove(request);
+                request.SalienceChanged -= HandleSalienceChanged;
+            }
         }
 
         /// <summary>
@@ -75,15 +69,13 @@ namespace BridaFen.DownloadModule.Internal
         /// or null for both when none may. A request that was cancelled, or had already run, when it was
         /// queued is handed out with a null coroutine.
         /// </summary>
-        public IEnumerator ExecuteRequest(out IDownloadPriorityRequest request)
-        {
+        public IEnumerator ExecuteRequest(out IDownloadPriorityRequest request) {
             request = null;
 
-            var cancelled = _queue.FirstOrDefault(e => e.request.IsCancelled || e.request.IsStarted);
-            if (cancelled != null)
-            {
-                _queue.Remove(cancelled);
-                request = cancelled.request;
+            var cancelled = _queue.FirstOrDefault(r => r.IsCancelled || r.IsStarted);
+            if (cancelled != null) {
+                RemoveRequest(cancelled);
+                request = cancelled;
                 return null;
             }
 
@@ -92,46 +84,33 @@ namespace BridaFen.DownloadModule.Internal
             if (!unreservedFree && !reservedFree)
                 return null;
 
-            Entry next = null;
-            foreach (var entry in _queue)
-            {
-                if (!unreservedFree && entry.request.Salience < _reservedThreshold)
-                    continue;
-                if (!entry.dependencies.All(d => d.IsCompleted || d.IsCancelled))
-                    continue;
-                if (next == null || entry.request.Salience > next.request.Salience)
-                    next = entry;
-            }
+            var next = _queue.FirstOrDefault(r => (unreservedFree || r.Salience >= _reservedThreshold)
+                && _dependencies[r].All(d => d.IsCompleted || d.IsCancelled));
             if (next == null)
                 return null;
 
-            _queue.Remove(next);
-            request = next.request;
+            RemoveRequest(next);
+            request = next;
 
             bool reserved = !unreservedFree;
             if (reserved)
                 ++_reservedRunning;
             else
                 ++_unreservedRunning;
-            return Run(next.request, reserved);
+            return Run(next, reserved);
         }
 
         /// <summary>
         /// Runs the request's coroutine step by step and frees its lane when it ends, even by an
         /// exception.
         /// </summary>
-        IEnumerator Run(IDownloadPriorityRequest request, bool reserved)
-        {
+        IEnumerator Run(IDownloadPriorityRequest request, bool reserved) {
             var routine = request.ExecuteCoroutine();
-            while (true)
-            {
+            while (true) {
                 bool moved;
-                try
-                {
+                try {
                     moved = routine.MoveNext();
-                }
-                catch
-                {
+                } catch {
                     FreeLane(reserved);
                     throw;
                 }
@@ -142,17 +121,16 @@ namespace BridaFen.DownloadModule.Internal
             FreeLane(reserved);
         }
 
-        void FreeLane(bool reserved)
-        {
+        void FreeLane(bool reserved) {
             if (reserved)
                 --_reservedRunning;
             else
                 --_unreservedRunning;
         }
 
-        public void Dispose()
-        {
-            _queue.Clear();
+        public void Dispose() {
+            foreach (var request in _dependencies.Keys.ToArray())
+                RemoveRequest(request);
         }
     }
 }
