@@ -132,7 +132,7 @@ namespace ThriftMasterData
 
       if (sort)
       {
-        retVal.Sort( (x, y) => y.StartAt.CompareTo(x.AnnouncementDisplayOrder));        
+        retVal.Sort( (x, y) => y.AnnouncementDisplayOrder.CompareTo(x.AnnouncementDisplayOrder));        
       }
 
       return retVal;

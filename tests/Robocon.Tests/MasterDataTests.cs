@@ -33,6 +33,25 @@ namespace Robocon.Tests
             File.Delete(_path);
         }
 
+        [Fact]
+        public void LiveUnreadAnnouncementsFollowTheirDisplayOrder()
+        {
+            var md = new MasterData { News = new Dictionary<int, News>() };
+            int[] order = { 3, 1, 5, 2, 4 };
+            for (int id = 1; id <= order.Length; id++)
+                md.News[id] = new News { Id = id, Announcement = true, StartAt = 100 * id, AnnouncementDisplayOrder = order[id - 1] };
+            md.News[6] = new News { Id = 6, Announcement = true, StartAt = 0, AnnouncementDisplayOrder = 6 };
+            SuperNovaModelManager.Instance.Set(new BridaFen.Robocon.Domain.Model.Gamer { News = new[] { 6 } });
+            try
+            {
+                Assert.Equal(new[] { 5, 4, 3, 2, 1 }, md.GetNewsAnnouncements().Select(n => n.AnnouncementDisplayOrder));
+            }
+            finally
+            {
+                SuperNovaModelManager.Instance.Set<BridaFen.Robocon.Domain.Model.Gamer>(null);
+            }
+        }
+
         static MasterData Build()
         {
             var data = new MasterData(42);
