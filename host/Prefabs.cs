@@ -57,9 +57,8 @@ namespace Host
                 Registry.SetField(impl, "pivotPoint", pivot);
                 foreach (var button in new[] { "home", "robots", "guild", "store", "play" })
                 {
-                    var go = Child(pivot, char.ToUpperInvariant(button[0]) + button.Substring(1) + "Button", typeof(Image), typeof(Button));
-                    Registry.SetField(impl, button, go.GetComponent<Button>());
-                    Registry.Wire(go.GetComponent<Button>().onClick, impl, "On" + char.ToUpperInvariant(button[0]) + button.Substring(1) + "Pressed");
+                    var name = char.ToUpperInvariant(button[0]) + button.Substring(1);
+                    Registry.SetField(impl, button, Button(pivot, name + "Button", impl, "On" + name + "Pressed"));
                 }
                 Registry.SetField(impl, "selectedColor", Color.white);
                 Registry.SetField(impl, "unselectedColor", Color.gray);
@@ -118,9 +117,7 @@ namespace Host
                 Registry.SetField(popup, "_phantomAdjuster", phantom);
                 Registry.SetField(popup, "_arrowAdjuster", go.AddComponent<ArrowAdjuster>());
                 Registry.SetField(popup, "_objectTracker", go.AddComponent<TargetTracker>());
-                var close = Child(go, "CloseButton", typeof(Image), typeof(Button)).GetComponent<Button>();
-                Registry.SetField(popup, "_closeButton", close);
-                Registry.Wire(close.onClick, popup, "Close");
+                Registry.SetField(popup, "_closeButton", Button(go, "CloseButton", popup, "Close"));
                 return go;
             });
 

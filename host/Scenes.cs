@@ -75,8 +75,7 @@ namespace Host
 
                 var loginStuff = Child(root, "LoginPanel");
                 Registry.SetField(login, "loginStuff", loginStuff);
-                SkipLoginButton = Child(loginStuff, "SkipLoginButton").AddComponent<Button>();
-                Registry.Wire(SkipLoginButton.onClick, login, "OnSkipLoginButtonClick");
+                SkipLoginButton = Button(loginStuff, "SkipLoginButton", login, "OnSkipLoginButtonClick");
 
                 // The shared HUD and audio are made here, so that the audio manager has read the
                 // saved mute settings before Home shows them.

@@ -117,7 +117,7 @@ namespace Host
             {
                 return Retry(command, () =>
                 {
-                    var target = Find<Selectable>(words[1], s => (s is Button || s is Toggle) && CanTap(s));
+                    var target = Places().SelectMany(p => Tappables(p.Value)).FirstOrDefault(s => s.gameObject.name == words[1]);
                     if (target != null) Tap(target);
                     return target != null;
                 });
@@ -127,7 +127,7 @@ namespace Host
                 string text = words.Length > 2 ? words[2] : "";
                 return Retry(command, () =>
                 {
-                    var field = Find<InputField>(words[1], CanTap);
+                    var field = Places().SelectMany(p => p.Value.GetComponentsInChildren<InputField>()).FirstOrDefault(f => f.gameObject.name == words[1] && CanTap(f));
                     if (field != null) Type(field, text);
                     return field != null;
                 });
@@ -210,12 +210,6 @@ namespace Host
         static IEnumerable<Selectable> Tappables(GameObject root)
         {
             return root.GetComponentsInChildren<Selectable>().Where(s => (s is Button || s is Toggle) && CanTap(s));
-        }
-
-        /// <summary>The first component of that name, in the places' order, that passes the test.</summary>
-        static T Find<T>(string name, Func<T, bool> test) where T : Component
-        {
-            return Places().SelectMany(p => p.Value.GetComponentsInChildren<T>()).FirstOrDefault(c => c.gameObject.name == name && test(c));
         }
 
         /// <summary>The non-empty texts under the root (Text and TextMeshPro), each with its object's name.</summary>
