@@ -24,7 +24,7 @@ using static Host.Scenes;
 
 namespace Host
 {
-    public static class Prefabs
+    public static partial class Prefabs
     {
         public static void Register()
         {

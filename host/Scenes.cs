@@ -29,7 +29,7 @@ using UnityEngine.UI;
 
 namespace Host
 {
-    public static class Scenes
+    public static partial class Scenes
     {
         /// <summary>The login panel's "skip login" button of the LoginScene built last (the host taps it for a new player).</summary>
         public static Button SkipLoginButton { get; private set; }

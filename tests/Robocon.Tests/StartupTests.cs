@@ -31,7 +31,7 @@ namespace Robocon.Tests
     /// Start-up as the program runs it: the host's scenes and prefabs, scene 0 loaded, frames run
     /// in real time against the game-server stand-in on a free loopback port.
     /// </summary>
-    public class StartupTests : IDisposable
+    public partial class StartupTests : IDisposable
     {
         // What start-up stores in the model manager, cleared between tests.
         static readonly Type[] Models =
