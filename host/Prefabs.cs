@@ -10,11 +10,14 @@ using BridaFen.Robocon.Presentation.Battle;
 using BridaFen.Robocon.Presentation.Battle.ATB;
 using BridaFen.Robocon.Presentation.Common;
 using BridaFen.Robocon.Presentation.Common.ArrowPointer;
+using BridaFen.Robocon.Presentation.Common.BonusCardPopup;
 using BridaFen.Robocon.Presentation.Notifications;
 using BridaFen.Robocon.Presentation.RatingPrompt;
 using BridaFen.MVP.ResourceLoader;
 using BridaFen.Robocon.Presentation.Scripts.ASCBankPopup;
+using BridaFen.Robocon.Presentation.Scripts.BonusCardPopup;
 using BridaFen.Robocon.Presentation.Scripts.CashBankPopup;
+using BridaFen.Robocon.Presentation.Scripts.HomeScene;
 using BridaFen.Robocon.Presentation.Scripts.Popups.MessagePopup;
 using BridaFen.Robocon.Presentation.Scripts.StoryModeScene;
 using UnityEngine;
@@ -123,15 +126,109 @@ namespace Host
 
             // Popups on Home: the daily bonus cards and announcements shown when it opens, and
             // those that its header and gifts open.
-            Registry.AddResource("Popups/BonusCardPopup", () => Popup<BonusCardPopupController>("BonusCardPopup").gameObject);
+            // The daily bonus card: the campaign's title and text and a card for each day's reward;
+            // tapping a card closes it.
+            Registry.AddResource("Popups/BonusCardPopup", () =>
+            {
+                var popup = Popup<BonusCardPopupController>("BonusCardPopup");
+                var go = popup.gameObject;
+                var campaign = go.AddComponent<DailyBonusCampaignModel>();
+                Registry.SetField(popup, "_model", campaign);
+                TextView<DailyBonusCampaignNameView>(go, "Title", campaign);
+                TextView<DailyBonusCampaignDescriptionView>(go, "Description", campaign);
+                var cards = go.AddComponent<BonusCardPopulator>();
+                Registry.SetField(cards, "_model", campaign);
+                Registry.SetField(cards, "_loader", Rows(go, "BonusCard/BonusReward"));
+                return go;
+            });
+            Registry.AddResource("BonusCard/BonusReward", () =>
+            {
+                var card = new GameObject("BonusReward", typeof(RectTransform), typeof(BonusRewardModel), typeof(ProductLinkModel));
+                Button(card, "BonusCardButton", card.AddComponent<BonusRewardController>(), "OnTap");
+                return card;
+            });
             Registry.AddResource("Popups/ForceUpdatePopup", () => Popup<ForceUpdatePopupController>("ForceUpdatePopup").gameObject);
             Registry.AddResource("Popups/NewsArticlePopup", () =>
             {
                 var popup = Popup<NewsPopupController>("NewsArticlePopup");
                 Registry.SetField(popup, "_currentModel", popup.gameObject.AddComponent<NewsModel>());
+                Button(popup.gameObject, "NextButton", popup, "ShowNext");
                 return popup.gameObject;
             });
-            Registry.AddResource("Popups/GiftRevealCutIn", () => Popup<GiftRevealCutInPopupController>("GiftRevealCutIn").gameObject);
+            // Home's rows: a gift (claim it), a mission (claim it, or go to its screen) and an
+            // article (read it; its ticker lit while unread).
+            Registry.AddResource("Home/GiftItem", () =>
+            {
+                var row = new GameObject("GiftItem", typeof(RectTransform));
+                var controller = row.AddComponent<HomeGiftItemController>();
+                Registry.SetField(controller, "_model", row.AddComponent<GiftModel>());
+                Button(row, "ClaimGiftButton", controller, "OnTap");
+                return row;
+            });
+            Registry.AddResource("Home/MissionItem", () =>
+            {
+                var row = new GameObject("MissionItem", typeof(RectTransform));
+                var controller = row.AddComponent<HomeMissionItemController>();
+                Registry.SetField(controller, "_model", row.AddComponent<MissionModel>());
+                Button(row, "ClaimMissionButton", controller, "OnClaim");
+                Button(row, "GoButton", controller, "OnGo");
+                return row;
+            });
+            Registry.AddResource("Home/NewsItem", () =>
+            {
+                var row = new GameObject("NewsItem", typeof(RectTransform));
+                var model = row.AddComponent<NewsModel>();
+                var controller = row.AddComponent<HomeNewsItemController>();
+                Registry.SetField(controller, "_model", model);
+                Button(row, "NewsButton", controller, "OnTap");
+                var ticker = row.AddComponent<NewNewsTickerView>();
+                Registry.SetField(ticker, "_model", model);
+                Registry.SetField(ticker, "_ticker", Child(row, "NewTicker"));
+                Registry.SetField(ticker, "_bgImage", row.AddComponent<Image>());
+                return row;
+            });
+            // The reveals, each a tap: the claimed gifts, then a mission's rewards and its XP; the
+            // level-up shows the player's new level.
+            Registry.AddResource("Popups/GiftRevealCutIn", () =>
+            {
+                var popup = Popup<GiftRevealCutInPopupController>("GiftRevealCutIn");
+                Registry.SetField(popup, "_currentModel", popup.gameObject.AddComponent<GiftModel>());
+                Button(popup.gameObject, "NextButton", popup, "ShowNext");
+                return popup.gameObject;
+            });
+            Registry.AddResource("Popups/MissionRewardCutIn", () =>
+            {
+                var popup = Popup<MissionRewardCutInPopupController>("MissionRewardCutIn");
+                var go = popup.gameObject;
+                var reward = go.AddComponent<RewardModel>();
+                Registry.SetField(popup, "_currentModel", reward);
+                Registry.SetField(popup, "_xpModel", go.AddComponent<XPModel>());
+                TextView<RewardQuantityView>(go, "Quantity", reward);
+                Button(go, "NextButton", popup, "ShowNext");
+                return go;
+            });
+            Registry.AddResource("Popups/PlayerLevelUpCutIn", () =>
+            {
+                var popup = Popup<PlayerLevelUpCutInPopupController>("PlayerLevelUpCutIn");
+                var go = popup.gameObject;
+                var level = go.AddComponent<LevelUpModel>();
+                Registry.SetField(popup, "_model", level);
+                var panel = go.AddComponent<LevelUpPanelView>();
+                Registry.SetField(panel, "_model", level);
+                foreach (var text in new[] { "_currentLevel", "_previousLevel", "_differenceLevel" })
+                    Registry.SetField(panel, text, Child(go, text.Substring(1), typeof(Text)).GetComponent<Text>());
+                Button(go, "OkButton", popup, "Close");
+                return go;
+            });
+            // A chat message: who sent it and what it says.
+            Registry.AddResource("Chat/ChatMessage", () =>
+            {
+                var row = new GameObject("ChatMessage", typeof(RectTransform));
+                var model = row.AddComponent<BridaFen.Chat.App.ChatMessageModel>();
+                TextView<BridaFen.Chat.Presentation.ChatMessageSenderView>(row, "Sender", model);
+                TextView<BridaFen.Chat.Presentation.ChatMessageMessageView>(row, "Message", model);
+                return row;
+            });
             // The banks list their rows (the populators load the row prefab): credits bought through
             // the platform's billing (Buy, Details), cash bought with credits (Buy); each purchase
             // shows its cut-in.
@@ -277,8 +374,16 @@ namespace Host
             return cell;
         }
 
+        /// <summary>A Text under the parent, written by the view from the model.</summary>
+        static void TextView<T>(GameObject parent, string name, Component model) where T : Component
+        {
+            var view = Child(parent, name, typeof(Text)).AddComponent<T>();
+            Registry.SetField(view, "_model", model);
+            Registry.SetField(view, "_uiComponent", view.GetComponent<Text>());
+        }
+
         /// <summary>A list's content under the parent, whose rows the loader instantiates from the resource.</summary>
-        static PrefabAutomaticInstantiator Rows(GameObject parent, string resource)
+        internal static PrefabAutomaticInstantiator Rows(GameObject parent, string resource)
         {
             var content = Child(parent, "Content", typeof(RectTransform));
             var loader = content.AddComponent<PrefabAutomaticInstantiator>();

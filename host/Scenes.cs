@@ -3,6 +3,8 @@
 // serialized references left unassigned get blank placeholders from the registry.
 using System;
 using System.Linq;
+using BridaFen.Chat.App;
+using BridaFen.Chat.BasicChat.App;
 using BridaFen.MVP;
 using BridaFen.MVP.Popups;
 using BridaFen.MVP.ResourceLoader.Scene;
@@ -15,6 +17,7 @@ using BridaFen.Robocon.App.Battle.ATB;
 using BridaFen.Robocon.App.Common.EventSystem;
 using BridaFen.Robocon.App.SceneController;
 using BridaFen.Robocon.App.Services;
+using BridaFen.Robocon.Domain.Services;
 using BridaFen.Robocon.Presentation;
 using BridaFen.Robocon.Presentation.Battle.ATB;
 using BridaFen.Robocon.Presentation.Common;
@@ -102,7 +105,7 @@ namespace Host
                 var root = home.gameObject;
                 var menu = Child(root, "MenuPanel", typeof(RectTransform), typeof(Animator));
                 Registry.SetField(home, "menuPannel", menu);
-                Button(root, "MenuButton", home, "OnMenuPressed");
+                var menuButton = Button(root, "MenuButton", home, "OnMenuPressed").gameObject;
                 // The menu panel's settings: music and sound toggles, the version, the
                 // notifications popup and support.
                 var settings = menu.AddComponent<HomeSettingsView>();
@@ -122,6 +125,42 @@ namespace Host
 
                 var bonus = root.AddComponent<DailyBonusController>();
                 Registry.SetField(root.AddComponent<HomeAnnouncementView>(), "_bonusController", bonus);
+
+                // The menu's badges: news and gifts follow the menu model (which also opens the
+                // menu while one is lit); Home's own follows the badge service.
+                var menuView = menu.AddComponent<HomeSceneMenuView>();
+                Registry.SetField(menuView, "_model", root.AddComponent<HomeSceneMenuModel>());
+                Registry.SetField(menuView, "_controller", home);
+                Registry.SetField(menuView, "_newsBadge", Child(menu, "NewsBadge"));
+                Registry.SetField(menuView, "_giftBadge", Child(menu, "GiftBadge"));
+                Badge(menuButton, "HomeBadge", BadgeService.Badge.HOME);
+
+                // The menu's lists: gifts (claim one, claim all), the daily missions (claim, go) and
+                // the news (read one); each row is the prefab that its list loads.
+                var gifts = Child(menu, "Gifts");
+                var giftList = gifts.AddComponent<HomeGiftsView>();
+                Registry.SetField(giftList, "_loader", Prefabs.Rows(gifts, "Home/GiftItem"));
+                Registry.SetField(giftList, "_claimAllButton", Button(gifts, "ClaimAllButton", home, "OnClaimAllGifts"));
+                Badge(gifts, "GiftsBadge", BadgeService.Badge.GIFTS);
+                var missions = Child(menu, "Missions");
+                var missionList = missions.AddComponent<HomeMissionsView>();
+                Registry.SetField(missionList, "_loader", Prefabs.Rows(missions, "Home/MissionItem"));
+                Registry.SetField(missionList, "_daily", true);
+                Badge(missions, "MissionsBadge", BadgeService.Badge.DAILYMISSION);
+                var news = Child(menu, "News");
+                Registry.SetField(news.AddComponent<HomeNewsView>(), "_loader", Prefabs.Rows(news, "Home/NewsItem"));
+
+                // The chat panel, prepared as Home opens: the chat button slides it in and out, its
+                // list shows each message that arrives, and Send hands the field's text on.
+                root.AddComponent<ChatInitializer>();
+                Button(root, "ChatButton", home, "OnChatButton");
+                var chat = Child(root, "ChatPanel", typeof(RectTransform));
+                var chatList = chat.AddComponent<BasicChatMessageListController>();
+                var chatRows = Prefabs.Rows(chat, "Chat/ChatMessage");
+                Registry.SetField(chatRows, "_loadOnAwake", true);
+                Registry.SetField(chatList, "_loader", chatRows);
+                var field = Child(chat, "ChatInput", typeof(RectTransform), typeof(InputField)).GetComponent<InputField>();
+                Button(chat, "SendButton", chat.AddComponent<ChatSubmitComponent>(), "SubmitMessage", field);
             });
 
             // The other scenes the game pushes by name: a root with its tag and its controller,
@@ -231,11 +270,11 @@ namespace Host
             return child;
         }
 
-        /// <summary>A tappable button under the parent, its click wired to the target's method.</summary>
-        internal static Button Button(GameObject parent, string name, UnityEngine.Object target, string method)
+        /// <summary>A tappable button under the parent, its click wired to the target's method (with the argument, if any).</summary>
+        internal static Button Button(GameObject parent, string name, UnityEngine.Object target, string method, UnityEngine.Object argument = null)
         {
             var button = Child(parent, name, typeof(RectTransform), typeof(Image), typeof(Button)).GetComponent<Button>();
-            Registry.Wire(button.onClick, target, method);
+            Registry.Wire(button.onClick, target, method, argument);
             return button;
         }
 
@@ -245,6 +284,17 @@ namespace Host
             var toggle = Child(parent, name, typeof(RectTransform), typeof(Toggle)).GetComponent<Toggle>();
             Registry.Wire(toggle.onValueChanged, target, method);
             return toggle;
+        }
+
+        /// <summary>A badge under the parent, lit while the badge service says so for its kind.</summary>
+        static void Badge(GameObject parent, string name, BadgeService.Badge kind)
+        {
+            var badge = Child(parent, name);
+            var model = parent.AddComponent<BadgeModel>();
+            Registry.SetField(model, "_badge", kind);
+            var controller = parent.AddComponent<BadgeController>();
+            Registry.SetField(controller, "_model", model);
+            Registry.SetField(controller, "_enableOnTrue", new[] { badge });
         }
 
         /// <summary>A UnityEvent with one persistent listener, as the inspector wires it.</summary>

@@ -17,7 +17,8 @@ using UnityEngine.UI;
 namespace Host
 {
     /// <summary>
-    /// tap NAME        taps the active, interactable Button or Toggle named NAME (waits a few seconds for it)
+    /// tap NAME [N]    taps the active, interactable Button or Toggle named NAME (the Nth of that name in list order;
+    ///                 waits a few seconds for it)
     /// back            Android's back key
     /// type NAME TEXT  types TEXT into the InputField named NAME and ends the edit
     /// list            the buttons and toggles (on or off) that can be tapped now, and where they are
@@ -91,6 +92,7 @@ namespace Host
         {
             var words = command.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
             string verb = words.Length > 0 ? words[0] : "";
+            int nth = 1;
             if (verb == "list")
             {
                 foreach (var place in Places())
@@ -113,11 +115,11 @@ namespace Host
                 _print("back");
                 return () => true;
             }
-            else if (verb == "tap" && words.Length == 2)
+            else if (verb == "tap" && (words.Length == 2 || int.TryParse(words[2], out nth) && nth > 0))
             {
                 return Retry(command, () =>
                 {
-                    var target = Places().SelectMany(p => Tappables(p.Value)).FirstOrDefault(s => s.gameObject.name == words[1]);
+                    var target = Places().SelectMany(p => Tappables(p.Value)).Where(s => s.gameObject.name == words[1]).Skip(nth - 1).FirstOrDefault();
                     if (target != null) Tap(target);
                     return target != null;
                 });
@@ -134,7 +136,7 @@ namespace Host
             }
             else if (verb.Length > 0)
             {
-                _print("unknown command \"" + command + "\" (tap NAME, back, type NAME TEXT, list, show)");
+                _print("unknown command \"" + command + "\" (tap NAME [N], back, type NAME TEXT, list, show)");
             }
             _command = null;
             return null;

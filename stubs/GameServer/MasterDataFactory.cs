@@ -197,7 +197,9 @@ namespace GameServer
             md.LoadingTips[1] = new LoadingTips { Id = 1, Message = "Upgrade your robots with parts from the store." };
             md.LoadingTips[2] = new LoadingTips { Id = 2, Message = "Clear a stage with no losses for three stars." };
             md.Banner.Add(new Banner { Filepath = "home_recruit" });
-            md.News[1] = new News { Id = 1, Title = "Welcome, pilot", Message = "The first sector is open.", Image = "news_welcome", Announcement = true, AnnouncementDisplayOrder = 1, NewsList = true, StartAt = 0, EndAt = 0 };
+            // Live from the start with no end: an announcement, and an article of the news list only.
+            md.News[1] = new News { Id = 1, Title = "Welcome, pilot", Message = "The first sector is open.", Image = "news_welcome", Announcement = true, AnnouncementDisplayOrder = 1, NewsList = true, StartAt = 0 };
+            md.News[2] = new News { Id = 2, Title = "Arena season", Message = "The arena's first league opens at level 10.", Image = "news_arena", Announcement = false, NewsList = true, StartAt = 0 };
             md.FeatureUnlocks.Add(new FeatureUnlocks { Feature = "gacha", DisplayName = "Recruit", PlayerLevel = 1, VipLevel = 0 });
             md.FeatureUnlocks.Add(new FeatureUnlocks { Feature = "store", DisplayName = "Store", PlayerLevel = 1, VipLevel = 0 });
             md.FeatureUnlocks.Add(new FeatureUnlocks { Feature = "survival", DisplayName = "Survival", PlayerLevel = 3, VipLevel = 0 });

@@ -66,7 +66,6 @@ namespace GameServer
         public readonly Dictionary<int, int> OfferDrawsToday = new Dictionary<int, int>();
 
         /// <summary>Read news ids.</summary>
-        public readonly HashSet<int> ReadNews = new HashSet<int>();
 
         int _nextGiftId = 1;
         long _day;

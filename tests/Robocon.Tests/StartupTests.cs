@@ -250,10 +250,24 @@ namespace Robocon.Tests
         Gamer StartAtHome(Action<GameServer.Player> setup = null)
         {
             StartServer(false);
+            // a returning player, who has read the news (so no announcement shows at Home)
+            _server.Player.Gamer.News = _server.MasterData.News.Keys.ToArray();
             if (setup != null) setup(_server.Player);
             SceneManager.LoadScene(0);
             Assert.True(RunUntil(AtHome, 20), "start-up did not reach HomeScene");
             return SuperNovaModelManager.Instance.Get<Gamer>();
+        }
+
+        /// <summary>The game starts again to Home, against the same server, the player prefs kept.</summary>
+        void StartAgain()
+        {
+            Engine.Reset();
+            Registry.Clear();
+            Host.Scenes.Register();
+            Host.Prefabs.Register();
+            foreach (var type in Models) SuperNovaModelManager.Instance.Set(null, type);
+            SceneManager.LoadScene(0);
+            Assert.True(RunUntil(AtHome, 20), "start-up did not reach HomeScene again");
         }
 
         /// <summary>The player's commands through the start's touch screen, from Home on; gives what it printed.</summary>
@@ -355,14 +369,7 @@ namespace Robocon.Tests
             Assert.True(mixer.GetFloat("MusicVolume", out volume));
             Assert.Equal(-80f, volume);
 
-            // the game starts again, the player prefs kept
-            Engine.Reset();
-            Registry.Clear();
-            Host.Scenes.Register();
-            Host.Prefabs.Register();
-            foreach (var type in Models) SuperNovaModelManager.Instance.Set(null, type);
-            SceneManager.LoadScene(0);
-            Assert.True(RunUntil(AtHome, 20));
+            StartAgain();
             printed = Play("list");
             Assert.Contains(printed, line => line.StartsWith("list: scene HomeScene: MusicToggle (off), SfxToggle (off)"));
         }

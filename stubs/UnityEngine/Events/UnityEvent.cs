@@ -15,6 +15,8 @@ namespace UnityEngine.Events
     {
         public Object target;
         public string methodName = "";
+        /// <summary>The inspector's object argument, passed instead of the event's own (null: none).</summary>
+        public Object argument;
     }
 
     [Serializable]
@@ -23,9 +25,9 @@ namespace UnityEngine.Events
         [SerializeField] List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
         [NonSerialized] protected List<Delegate> m_Listeners = new List<Delegate>();
 
-        internal void AddPersistentListener(Object target, string methodName)
+        internal void AddPersistentListener(Object target, string methodName, Object argument = null)
         {
-            m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
+            m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName, argument = argument });
         }
 
         public int GetPersistentEventCount() { return m_PersistentCalls.Count; }
@@ -39,8 +41,9 @@ namespace UnityEngine.Events
             foreach (var call in m_PersistentCalls.ToList())
             {
                 if (call.target == null) continue;
-                var method = FindMethod(call.target.GetType(), call.methodName, args.Length);
-                if (method != null) method.Invoke(call.target, method.GetParameters().Length == 0 ? new object[0] : args);
+                var given = call.argument != null ? new object[] { call.argument } : args;
+                var method = FindMethod(call.target.GetType(), call.methodName, given.Length);
+                if (method != null) method.Invoke(call.target, method.GetParameters().Length == 0 ? new object[0] : given);
             }
             foreach (var listener in Listeners.ToList()) listener.DynamicInvoke(args);
         }

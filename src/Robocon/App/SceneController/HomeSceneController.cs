@@ -126,8 +126,7 @@ namespace BridaFen.Robocon.App.SceneController
                 chatOpen = false;
 
                 pivotPoint.transform.Translate(new Vector3(-chatPanelSize * canvas.scaleFactor, 0, 0));
-                // A zero translation does nothing, so these menus do not move back when the chat
-                // closes.
+                // Translate sets the menus' offset, so a zero vector puts them back in place.
                 topMenu.Translate(Vector3.zero);
                 botMenu.Translate(Vector3.zero);
                 imageDecorator.transform.Rotate(new Vector3(0, 0, -180));

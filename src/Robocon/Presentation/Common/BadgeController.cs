@@ -119,6 +119,14 @@ namespace BridaFen.Robocon.Presentation.Common
         }
     }
 
+    public class BadgeController : BaseBadgeController
+    {
+        protected override bool IsConditionMet(BadgeModel model)
+        {
+            return BadgeService.instance.GetStatusFor(model.Badge);
+        }
+    }
+
     public class DailyModeBadgeController : BaseBadgeController<DailyModeModel>
     {
         /// <summary>

@@ -48,17 +48,16 @@ namespace BridaFen.Robocon.Presentation.Scripts.HomeScene
         private HomeSceneController _controller;
 
         /// <summary>
-        /// The menu expands and badges update only while some flag is set; once all are false, the
-        /// badges keep their last state.
+        /// The menu expands while some flag is set; the badges follow their flags.
         /// </summary>
         protected override void OnAllChecked(HomeSceneMenuModel model)
         {
             if (model.News || model.Achievement || model.Gift)
             {
                 this._controller.ExpandMenu();
-                this._newsBadge.SetActive(model.News);
-                this._giftBadge.SetActive(model.Gift);
             }
+            this._newsBadge.SetActive(model.News);
+            this._giftBadge.SetActive(model.Gift);
         }
     }
 }
