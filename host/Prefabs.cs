@@ -107,9 +107,26 @@ namespace Host
             Registry.AddResource("Popups/MaintenancePopup", () => Popup<MaintenancePopupController>("MaintenancePopup").gameObject);
             Registry.AddResource("Popups/UpdateDatabasePopup", () => Popup<UpdateDatabasePopupController>("UpdateDatabasePopup").gameObject);
 
-            // The tutorial's popups. The arrow lays its phantom button, a RectTransform, over the
-            // button it points at.
-            Registry.AddResource("Popups/DialogueCutIn", () => Popup<DialogueCutInPopupController>("DialogueCutIn").gameObject);
+            // The tutorial's popups. The dialogue lists its speakers and adds a line a tap (Next;
+            // Show All adds the rest); the arrow lays its phantom button, a RectTransform, over the
+            // button it points at, and a tap on it taps that button and closes the arrow.
+            Registry.AddResource("Popups/DialogueCutIn", () =>
+            {
+                var popup = Popup<DialogueCutInPopupController>("DialogueCutIn");
+                var go = popup.gameObject;
+                var container = Child(go, "Messages", typeof(RectTransform));
+                Registry.SetField(popup, "_messageContainer", container);
+                Registry.SetField(container.AddComponent<CutInMessageController>(), "_instantiator", Lines(container, "Tutorial/CutInLine"));
+                var characters = Child(go, "Characters", typeof(RectTransform));
+                Registry.SetField(characters.AddComponent<CutInCharacterListController>(), "_instantiator", Lines(characters, "Tutorial/CutInCharacter"));
+                Registry.SetField(popup, "_messageController", container.GetComponent<CutInMessageController>());
+                Registry.SetField(popup, "_characterController", characters.GetComponent<CutInCharacterListController>());
+                Registry.SetField(popup, "_showAllButton", Button(go, "ShowAllButton", popup, "ShowAll"));
+                Button(go, "NextButton", popup, "NextDialogue");
+                return go;
+            });
+            Registry.AddResource("Tutorial/CutInLine", () => new GameObject("CutInLine", typeof(RectTransform), typeof(CutinCharacterModel)));
+            Registry.AddResource("Tutorial/CutInCharacter", () => new GameObject("CutInCharacter", typeof(RectTransform), typeof(CutinCharacterModel)));
             Registry.AddResource("Popups/ArrowPointerPopup", () =>
             {
                 var popup = Popup<ArrowPointerPopupController>("ArrowPointerPopup");
@@ -117,6 +134,7 @@ namespace Host
                 var phantom = go.AddComponent<PhantomButtonAdjuster>();
                 Registry.SetField(phantom, "_phantomButton", Child(go, "PhantomButton", typeof(RectTransform), typeof(Image), typeof(Button)).GetComponent<Button>());
                 Registry.Wire(phantom.PhantomButton.onClick, phantom, "TriggerTarget");
+                Registry.Wire(phantom.PhantomButton.onClick, popup, "Close");
                 Registry.SetField(popup, "_phantomAdjuster", phantom);
                 Registry.SetField(popup, "_arrowAdjuster", go.AddComponent<ArrowAdjuster>());
                 Registry.SetField(popup, "_objectTracker", go.AddComponent<TargetTracker>());
@@ -281,10 +299,7 @@ namespace Host
             Registry.AddResource("Popups/NotificationsPopup", () =>
             {
                 var popup = Popup<NotificationsPopupController>("NotificationsPopup").gameObject;
-                var content = Child(popup, "Content", typeof(RectTransform));
-                var rows = content.AddComponent<PrefabInstantiator>();
-                Registry.SetField(rows, "_prefab", Resources.Load<GameObject>("Notifications/NotificationRow"));
-                Registry.SetField(rows, "_targetContent", content);
+                var rows = Lines(Child(popup, "Content", typeof(RectTransform)), "Notifications/NotificationRow");
                 Registry.SetField(popup.AddComponent<NotificationListController>(), "_instantiator", rows);
                 return popup;
             });
@@ -380,6 +395,15 @@ namespace Host
             var view = Child(parent, name, typeof(Text)).AddComponent<T>();
             Registry.SetField(view, "_model", model);
             Registry.SetField(view, "_uiComponent", view.GetComponent<Text>());
+        }
+
+        /// <summary>A list under the parent whose rows are instances of the resource's prefab.</summary>
+        static PrefabInstantiator Lines(GameObject parent, string resource)
+        {
+            var lines = parent.AddComponent<PrefabInstantiator>();
+            Registry.SetField(lines, "_prefab", Resources.Load<GameObject>(resource));
+            Registry.SetField(lines, "_targetContent", parent);
+            return lines;
         }
 
         /// <summary>A list's content under the parent, whose rows the loader instantiates from the resource.</summary>

@@ -80,6 +80,7 @@ namespace GameServer
             CostPatterns(md);
             Missions(md);
             DailyBonus(md);
+            Tutorial(md);
             Misc(md);
             return md;
         }
@@ -468,6 +469,33 @@ namespace GameServer
                     ? new Reward { RewardId = id, ProductType = (int)Const.ProductType.Item, ProductId = Ids.GachaTicket, Quantity = 1, Repeat = true, ElementName = "" }
                     : new Reward { RewardId = id, ProductType = (int)Const.ProductType.Item, ProductId = Ids.Cash, Quantity = 200 * day, Repeat = true, ElementName = "" });
             }
+        }
+
+        /// <summary>
+        /// A new player's tutorial: a dialogue at Home once no popup is up, then an arrow at the
+        /// footer's Play, then a dialogue in the play-mode screen. Condition and action types are the
+        /// game's ConditionType and TutorialActionType numbers.
+        /// </summary>
+        static void Tutorial(MasterData md)
+        {
+            const int scene = 1, stepFinished = 2, noPopup = 25, dialogue = 1, arrow = 2;
+            md.CutinCharacter[1] = new CutinCharacter { Id = 1 };
+            md.CutinText[1] = new CutinText { CutinId = 1, CharId = 1, Order = 1 };
+            md.CutinText[2] = new CutinText { CutinId = 1, CharId = 1, Order = 2 };
+            md.CutinText[3] = new CutinText { CutinId = 2, CharId = 1, Order = 1 };
+            md.TutorialStep[1] = new TutorialStep { Id = 1, Name = "welcome", SequenceId = 1, ConditionGroupId = 1, ActionGroupId = 1 };
+            md.TutorialStep[2] = new TutorialStep { Id = 2, Name = "play_button", SequenceId = 1, ConditionGroupId = 2, ActionGroupId = 2 };
+            md.TutorialStep[3] = new TutorialStep { Id = 3, Name = "play_modes", SequenceId = 1, ConditionGroupId = 3, ActionGroupId = 3 };
+            md.TutorialCondition.Add(new TutorialCondition { Id = 1, GroupId = 1, Type = scene, Param = "HomeScene" });
+            md.TutorialCondition.Add(new TutorialCondition { Id = 2, GroupId = 1, Type = noPopup, Param = "" });
+            md.TutorialCondition.Add(new TutorialCondition { Id = 3, GroupId = 2, Type = scene, Param = "HomeScene" });
+            md.TutorialCondition.Add(new TutorialCondition { Id = 4, GroupId = 2, Type = stepFinished, Param = "1" });
+            md.TutorialCondition.Add(new TutorialCondition { Id = 5, GroupId = 2, Type = noPopup, Param = "" });
+            md.TutorialCondition.Add(new TutorialCondition { Id = 6, GroupId = 3, Type = scene, Param = "PlayModeScene" });
+            md.TutorialCondition.Add(new TutorialCondition { Id = 7, GroupId = 3, Type = stepFinished, Param = "2" });
+            md.TutorialAction.Add(new TutorialAction { Id = 1, GroupId = 1, Type = dialogue, Param = "1" });
+            md.TutorialAction.Add(new TutorialAction { Id = 2, GroupId = 2, Type = arrow, Param = "SingletonManager/-InstanceService/Footer(Clone)/PivotPoint/PlayButton" });
+            md.TutorialAction.Add(new TutorialAction { Id = 3, GroupId = 3, Type = dialogue, Param = "2" });
         }
 
         static void Misc(MasterData md)

@@ -194,7 +194,8 @@ namespace GameServer
                 Id = GamerId,
                 GamerTag = "P" + GamerId,
                 Nickname = "Pilot",
-                TutorialStepsCompleted = _md.TutorialStep.Keys.OrderBy(k => k).ToArray(),
+                // a new gamer has the tutorial ahead; the existing player has been through it
+                TutorialStepsCompleted = Exists ? _md.TutorialStep.Keys.OrderBy(k => k).ToArray() : new int[0],
                 GamerASCPurchaseHistory = new Dictionary<string, GamerASCPurchaseHistory>(),
                 HighestStage = new Dictionary<string, int>(),
                 StageId = 0,

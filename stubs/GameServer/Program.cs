@@ -9,7 +9,7 @@ namespace GameServer
     ///   port           8090 by default; the server listens on http://127.0.0.1:{port}/
     ///   --seed N       seed of the draws (gacha, store stock, secret stores); 1 by default
     ///   --new-player   the platform user has no gamer yet: pre-login answers activeUser false
-    ///                  until the game logs in (the login screen's button)
+    ///                  until the game logs in (the login screen's button); its gamer has the tutorial ahead
     ///   --maintenance  every game request gets 503
     ///   --list         print the paths and files served, and the Resources paths the bundles name, then exit
     /// The start points AppConfig.urlConfigUrl at http://127.0.0.1:{port}/url-config.json. It runs

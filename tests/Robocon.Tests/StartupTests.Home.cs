@@ -6,6 +6,7 @@ using BridaFen.Robocon.App.Common.Hud;
 using BridaFen.Robocon.Domain.Model;
 using BridaFen.Robocon.Presentation.Common;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Robocon.Tests
@@ -46,7 +47,6 @@ namespace Robocon.Tests
         public void DailyBonus_TheDaysCardShowsAndItsCardClosesIt_AndASecondLoginThatDayGrantsNothing()
         {
             StartAtHome();
-            Assert.True(RunUntil(() => TopPopup() == "Popups/BonusCardPopup", 10));
             var printed = Play("show", "list", "tap BonusCardButton");
             Assert.Contains("show:   Title \"LOGIN BONUS\"", printed);
             Assert.Contains("list: popup Popups/BonusCardPopup: " + string.Join(", ", Enumerable.Repeat("BonusCardButton", 7)), printed);
@@ -130,6 +130,36 @@ namespace Robocon.Tests
             Assert.NotEqual("Popups/MissionRewardCutIn", TopPopup());
             Play("back", "tap GoButton 1");
             Assert.Equal("GachaScene", SceneSystemController.instance.CurrentScene);
+        }
+
+        [Fact]
+        public void Tutorial_ANewPlayerIsTalkedToAtHome_ThePointedPlayButtonLeadsOn_AndEachStepIsRecordedOnBoth()
+        {
+            StartServer(true);
+            _server.Player.Gamer.News = _server.MasterData.News.Keys.ToArray();
+            SceneManager.LoadScene(0);
+            Assert.True(RunUntil(() => Host.Scenes.SkipLoginButton != null && Host.Scenes.SkipLoginButton.gameObject.activeInHierarchy, 20));
+            TapInNextFrame(() => Host.Scenes.SkipLoginButton.OnSubmit(null));
+            Assert.True(RunUntil(() => TopPopup() == "Popups/BonusCardPopup", 20));
+
+            // once the bonus card is closed: a line, Next adds the second, Next again ends it
+            var first = Play("back");
+            Assert.True(RunUntil(() => TopPopup() == "Popups/DialogueCutIn", 10), TopPopup() + " " + string.Join(",", _popups) + " " + string.Join("|", first));
+            Play("tap NextButton");
+            Assert.Equal(2, GameObject.Find("Messages").GetComponentsInChildren<CutinCharacterModel>().Length);
+            var printed = Play("tap NextButton", "list");
+            Assert.Equal(new[] { 1 }, _server.Player.Gamer.TutorialStepsCompleted);
+            Assert.Equal(new[] { 1 }, SuperNovaModelManager.Instance.Get<Gamer>().TutorialStepsCompleted);
+
+            // the arrow over the footer's Play: tapping it plays and closes it
+            Assert.Contains("list: popup Popups/ArrowPointerPopup: PhantomButton", printed);
+            Play("tap PhantomButton");
+            Assert.Equal("PlayModeScene", SceneSystemController.instance.CurrentScene);
+            Assert.True(RunUntil(() => TopPopup() == "Popups/DialogueCutIn", 5));
+            Play("tap NextButton");
+            Assert.Null(TopPopup());
+            Assert.Equal(new[] { 1, 2, 3 }, _server.Player.Gamer.TutorialStepsCompleted);
+            Assert.True(BridaFen.Robocon.App.Tutorial.TutorialSystem.instance.Data.isComplete(3));
         }
 
         [Fact]

@@ -255,6 +255,8 @@ namespace Robocon.Tests
             if (setup != null) setup(_server.Player);
             SceneManager.LoadScene(0);
             Assert.True(RunUntil(AtHome, 20), "start-up did not reach HomeScene");
+            // the day's first login: the bonus card comes with the server's answer
+            Assert.True(RunUntil(() => TopPopup() == "Popups/BonusCardPopup", 10), "no daily bonus card");
             return SuperNovaModelManager.Instance.Get<Gamer>();
         }
 
