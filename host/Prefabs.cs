@@ -175,8 +175,6 @@ namespace Host
                 Button(popup.gameObject, "VipButton", popup, "OnVipPoints");
                 return popup.gameObject;
             });
-            Registry.AddResource("Popups/InsufficientEnergyPopup", () => Popup<InsufficientEnergyPopupController>("InsufficientEnergyPopup").gameObject);
-            Registry.AddResource("Popups/ArenaEnergyPopup", () => Popup<InsufficientArenaEnergyPopupController>("ArenaEnergyPopup").gameObject);
 
             // The notifications popup lists a row for each notification the center registers: its
             // name and the toggle that turns it on or off. The rating prompt's title and text come
@@ -259,6 +257,8 @@ namespace Host
                 map.AddComponent<Map>();
                 return map;
             });
+
+            RegisterMarket();
         }
 
         /// <summary>A view that the board loader binds to the scene's board model (none in the prefab).</summary>

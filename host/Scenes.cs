@@ -176,10 +176,11 @@ namespace Host
             });
             Registry.AddScene("Plains_env", () => new GameObject("Plains_env").AddComponent<BridaFen.Robocon.App.Environment>());
             SceneWith<CollectionSceneController>("CollectionScene", null);
-            SceneWith<GachaSceneController>("GachaScene", null);
-            SceneWith<GachaResultSceneController>("GachaResultScene", null);
-            SceneWith<StoreDetailSceneController>("StoreScene", null);
-            SceneWith<StoreSceneController>("MarketScene", null);
+            SceneWith<GachaSceneController>("GachaScene", GachaScene);
+            SceneWith<CutInGachaSceneController>("CutInGachaScene", CutInGachaScene);
+            SceneWith<GachaResultSceneController>("GachaResultScene", GachaResultScene);
+            SceneWith<StoreDetailSceneController>("StoreScene", StoreScene);
+            SceneWith<StoreSceneController>("MarketScene", MarketScene);
             SceneWith<GuildSceneController>("GuildScene", null);
             SceneWith<PlayModeSceneController>("PlayModeScene", null);
             SceneWith<ArenaModeSceneController>("ArenaModeScene", null);

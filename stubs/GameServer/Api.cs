@@ -158,7 +158,7 @@ namespace GameServer
             if (quantity <= 0)
                 throw ApiException.BadRequest("Quantity must be positive");
             Item item;
-            if (!Md.Item.TryGetValue(itemId, out item) || item.Type != (arena ? "arena energy boost" : "campaign energy boost"))
+            if (!Md.Item.TryGetValue(itemId, out item) || item.Type != (arena ? "Arena energy" : "Campaign energy"))
                 throw ApiException.NotFound("No energy item " + itemId);
             if (P.ItemCount(itemId) < quantity)
                 throw ApiException.NotAllowed(string.Format("Has {0} of item {1}", P.ItemCount(itemId), itemId));

@@ -41,10 +41,10 @@ namespace GameServer
     }
 
     /// <summary>
-    /// Three robot families (two grades each) and an enemy drone, three pilot families, their
-    /// skills, one campaign world of two regions with three stages each (waves of enemies), a
-    /// survival zone, player, robot, skill and VIP levels, a gacha with its bucket and offers, a
-    /// parts store, items, cost patterns, missions, a login bonus, news and loading tips, and the
+    /// Three robot families (two grades each) and an enemy drone, four pilot families (the
+    /// fourth not the starting player's), their skills, one campaign world of two regions with
+    /// three stages each (waves of enemies), a survival zone, player, robot, skill and VIP levels,
+    /// a gacha with its bucket and offers, a parts store, items, cost patterns, missions, a login bonus, news and loading tips, and the
     /// KeyValue rows the game reads. Every table is present, the ones the set doesn't use empty.
     /// </summary>
     public static class MasterDataFactory
@@ -153,8 +153,8 @@ namespace GameServer
             Add(md.Item, new Item { Id = Ids.Cash, Name = "Cash", Type = "currency", SmallIconString = "cash_s", LargeIconString = "cash_l", Value = 1, HasStore = true });
             Add(md.Item, new Item { Id = Ids.GachaTicket, Name = "Recruit Ticket", Type = "ticket", SmallIconString = "ticket_s", LargeIconString = "ticket_l", Value = 1, HasStore = false });
             Add(md.Item, new Item { Id = Ids.XpChip, Name = "XP Chip", Type = "XP boost", SmallIconString = "xpchip_s", LargeIconString = "xpchip_l", Value = 100, HasStore = true });
-            Add(md.Item, new Item { Id = Ids.CampaignEnergyDrink, Name = "Energy Cell", Type = "campaign energy boost", SmallIconString = "energy_s", LargeIconString = "energy_l", Value = 10, HasStore = true });
-            Add(md.Item, new Item { Id = Ids.ArenaEnergyDrink, Name = "Battle Cell", Type = "arena energy boost", SmallIconString = "battle_s", LargeIconString = "battle_l", Value = 2, HasStore = true });
+            Add(md.Item, new Item { Id = Ids.CampaignEnergyDrink, Name = "Energy Cell", Type = "Campaign energy", SmallIconString = "energy_s", LargeIconString = "energy_l", Value = 10, HasStore = true });
+            Add(md.Item, new Item { Id = Ids.ArenaEnergyDrink, Name = "Battle Cell", Type = "Arena energy", SmallIconString = "battle_s", LargeIconString = "battle_l", Value = 2, HasStore = true });
         }
 
         static void Add(Dictionary<int, Item> table, Item item) { table[item.Id] = item; }
@@ -270,8 +270,8 @@ namespace GameServer
 
         static void Pilots(MasterData md)
         {
-            string[] names = { "", "Aya", "Bram", "Cole" };
-            for (int family = 1; family <= 3; family++)
+            string[] names = { "", "Aya", "Bram", "Cole", "Dana" };
+            for (int family = 1; family <= 4; family++)
             {
                 md.PilotModule[2000 + family] = new PilotModule { Id = 2000 + family, FamilyId = family, Name = names[family] + " Dossier", Description = "Records to recruit and promote " + names[family] };
                 for (int grade = 1; grade <= 2; grade++)
@@ -374,7 +374,7 @@ namespace GameServer
             md.StoreBanner[1] = new StoreBanner { Id = 1, DisplayOrder = 1, Size = 1 };
             md.StoreBanner[2] = new StoreBanner { Id = 2, DisplayOrder = 2, Size = 1 };
             md.StoreBanner[3] = new StoreBanner { Id = 3, DisplayOrder = 3, Size = 2 };
-            md.Gacha[1] = new ThriftMasterData.Gacha { Id = 1, Name = "Standard Recruit", Description = "Robots, pilots and parts.", GeneralBucketId = 1, StoreBannerID = 1, UnlockLevel = 1, EndAt = 0, HelpURL = "" };
+            md.Gacha[1] = new ThriftMasterData.Gacha { Id = 1, Name = "Standard Recruit", Description = "Robots, pilots and parts.", GeneralBucketId = 1, StoreBannerID = 1, UnlockLevel = 1, EndAt = 0, HelpURL = "https://support.example/robocon/recruit" };
             var bucket = new List<KeyValuePair<Const.ProductType, int>>
             {
                 new KeyValuePair<Const.ProductType, int>(Const.ProductType.Robot, RobotId(1, 1)),
@@ -383,6 +383,7 @@ namespace GameServer
                 new KeyValuePair<Const.ProductType, int>(Const.ProductType.Pilot, PilotId(1, 1)),
                 new KeyValuePair<Const.ProductType, int>(Const.ProductType.Pilot, PilotId(2, 1)),
                 new KeyValuePair<Const.ProductType, int>(Const.ProductType.Pilot, PilotId(3, 1)),
+                new KeyValuePair<Const.ProductType, int>(Const.ProductType.Pilot, PilotId(4, 1)),
                 new KeyValuePair<Const.ProductType, int>(Const.ProductType.RobotModule, 1001),
                 new KeyValuePair<Const.ProductType, int>(Const.ProductType.RobotModule, 1002),
                 new KeyValuePair<Const.ProductType, int>(Const.ProductType.RobotModule, 1003),
@@ -395,7 +396,7 @@ namespace GameServer
                 md.GachaBucket.Add(new GachaBucket { GachaBucketId = 1, Type = (int)product.Key, ProductId = product.Value });
             md.GachaOffer.Add(new GachaOffer { Id = 1, GachaId = 1, Name = "Daily free draw", CurrencyId = Ids.Cash, Price = 0, OldPrice = 0 });
             md.GachaOffer.Add(new GachaOffer { Id = 2, GachaId = 1, Name = "Single draw", CurrencyId = Ids.Cash, Price = 1000, OldPrice = 0 });
-            md.GachaOffer.Add(new GachaOffer { Id = 3, GachaId = 1, Name = "Ten draws", CurrencyId = Ids.Cash, Price = 9000, OldPrice = 10000 });
+            md.GachaOffer.Add(new GachaOffer { Id = 3, GachaId = 1, Name = "Ten draws", CurrencyId = Ids.Credits, Price = 90, OldPrice = 100 });
             md.GachaOffer.Add(new GachaOffer { Id = 4, GachaId = 1, Name = "Ticket draw", CurrencyId = Ids.GachaTicket, Price = 1, OldPrice = 0 });
         }
 

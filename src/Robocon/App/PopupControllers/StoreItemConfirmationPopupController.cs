@@ -1,5 +1,7 @@
+using BridaFen.Common.Singleton;
 using BridaFen.MVP.Common;
 using BridaFen.MVP.Popups.Base;
+using BridaFen.Robocon.App.Services;
 using BridaFen.Robocon.Domain.Networking.Responses;
 using BridaFen.Robocon.Presentation.Common.ServerResponse;
 using UnityEngine;
@@ -43,6 +45,14 @@ namespace BridaFen.Robocon.App.PopupControllers
 			// Runs after the button state is set; a missing button reference throws here and the
 			// model is not filled.
 			_model.SetModel(_modelData);
+		}
+
+		/// <summary>
+		/// The buy button: buys the item, then closes.
+		/// </summary>
+		public void OnBuy()
+		{
+			Singleton<PurchaseService>.instance.StoreBucketItemPurchase(_modelData.Item.Id, response => Close());
 		}
 	}
 }

@@ -1,5 +1,7 @@
+using BridaFen.Common.Singleton;
 using BridaFen.MVP.Common;
 using BridaFen.MVP.Popups.Base;
+using BridaFen.Robocon.App.Services;
 using BridaFen.Robocon.Domain.Model;
 using BridaFen.Robocon.Presentation.Common;
 using ThriftMasterData;
@@ -61,6 +63,14 @@ namespace BridaFen.Robocon.App.PopupControllers
 			CostPattern pattern = gamer.GetCurrentCostPattern(costPatternId);
 
 			_model.SetModel(pattern);
+		}
+
+		/// <summary>
+		/// The refresh button: pays for the store's new stock, then closes.
+		/// </summary>
+		public void OnRefresh()
+		{
+			Singleton<PurchaseService>.instance.StoreRefreshPurchase(_modelData.Id, _modelData.CostPatternId, response => Close());
 		}
 	}
 }

@@ -1,11 +1,15 @@
 using BridaFen.Common;
+using BridaFen.Common.Singleton;
 using BridaFen.MVP.Common;
 using BridaFen.MVP.Scenes.Base;
 using BridaFen.MVP.Scenes.Messages;
 using BridaFen.MVP.Popups;
 using BridaFen.MVP.Popups.Messages;
+using BridaFen.MVP.ResourceLoader;
 using BridaFen.Robocon.App.Common;
+using BridaFen.Robocon.App.Services;
 using BridaFen.Robocon.Presentation.Common;
+using BridaFen.Robocon.Presentation.Common.ServerResponse;
 using BridaFen.Supernova.Client;
 using UnityEngine;
 using BridaFen.Robocon.App.Audio;
@@ -20,6 +24,8 @@ namespace BridaFen.Robocon.App.SceneController
 
         [SerializeField]
         private StoreModel _store;
+        [SerializeField]
+        private PrefabInstantiator _items;
 
         public void GamerHasChanged() {
             this.Reload();
@@ -39,6 +45,7 @@ namespace BridaFen.Robocon.App.SceneController
             }
 
             this._store.SetModel(this._modelData);
+            this.LoadItems();
             // Saves the server time per store id, under a key like "pref_storelastchecked-7" for
             // store id 7.
             PlayerPrefs.SetString("pref_storelastchecked-" + this._modelData.Id, ServerTime.CurrentServerUnixTime.ToString());
@@ -68,6 +75,26 @@ namespace BridaFen.Robocon.App.SceneController
         public override void Reload() {
             // Reload assumes Initialize found the store model; if it is null this throws.
             this._store.SetModel(this._modelData);
+            this.LoadItems();
+        }
+
+        /// <summary>
+        /// Lists the items that the server stocks in the store, a row each.
+        /// </summary>
+        private void LoadItems() {
+            Singleton<StoreService>.instance.GetStoreItems(this._modelData.Id, response => {
+                this._items.ClearContent();
+                foreach (var item in response.Items) {
+                    this._items.InstantiateResource<StoreItemResponseModel>().SetModel(item);
+                }
+            });
+        }
+
+        /// <summary>
+        /// The refresh button: asks to pay for new stock; the items are listed again once it closes.
+        /// </summary>
+        public void OnRefresh() {
+            PopupSystemController.instance.Push(new PopupRequestModel<ThriftMasterData.Store>("Popups/StoreRefreshPurchaseConfirmationPopup", this._modelData, this.Reload));
         }
     }
 }

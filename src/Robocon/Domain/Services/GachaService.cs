@@ -48,7 +48,16 @@ namespace BridaFen.Robocon.Domain.Services
             _getAvailableGachaSuccessAction += onSuccess;
             this.onError += onError;
 
-            _supernovaService.SupernovaPostRequest<SupernovaResponseData<GachaResponse>>(request.path, request, OnServerResponse, OnError);
+            _supernovaService.SupernovaPostRequest<SupernovaResponseData<GachaResponse>>(request.path, request, OnServerResponse, OnSpinError);
+        }
+
+        /// <summary>
+        /// A refused spin drops its success callback, so that the next reply doesn't run it.
+        /// </summary>
+        private void OnSpinError(int errorCode, string errorDescription)
+        {
+            _getAvailableGachaSuccessAction = null;
+            OnError(errorCode, errorDescription);
         }
 
         public void OnServerResponse(SupernovaResponseData<GachaResponse> res)

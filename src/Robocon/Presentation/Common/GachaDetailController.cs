@@ -16,7 +16,7 @@ namespace BridaFen.Robocon.Presentation.Common
     /// Opens the gacha scene for the bound banner; does nothing until a model with a gacha is
     /// bound.
     /// </summary>
-    public class GachaDetailController : MonoEventController<GachaModel>
+    public class GachaDetailController : MonoEventController<ServerGachaModel>
     {
         public void OnDetailClicked()
         {
@@ -29,7 +29,7 @@ namespace BridaFen.Robocon.Presentation.Common
                 return;
             }
             
-            SceneSystemController.instance.Push(new SceneRequestModel<Gacha>("GachaScene", _model.Gacha));
+            SceneSystemController.instance.Push(new SceneRequestModel<ServerGacha>("GachaScene", _model.Gacha));
         }
     };
 }

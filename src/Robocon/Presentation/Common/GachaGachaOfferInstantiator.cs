@@ -1,5 +1,6 @@
 using BridaFen.MVP.Common;
 using BridaFen.MVP.ResourceLoader;
+using BridaFen.Robocon.Domain.Model;
 using System.Collections.Generic;
 using ThriftMasterData;
 using UnityEngine;
@@ -9,12 +10,12 @@ namespace BridaFen.Robocon.Presentation.Common
 	/// <summary>
 	/// Rebuilds one offer prefab per offer each time the gacha model changes.
 	/// </summary>
-	public class GachaGachaOfferInstantiator : MonoEventController<GachaModel>
+	public class GachaGachaOfferInstantiator : MonoEventController<ServerGachaModel>
 	{
 		[SerializeField]
 		private PrefabInstantiator _instantiator;
 
-		protected override void OnModelUpdate(GachaModel model)
+		protected override void OnModelUpdate(ServerGachaModel model)
 		{
 			if (model == null)
 			{
@@ -26,16 +27,16 @@ namespace BridaFen.Robocon.Presentation.Common
 			}
 			// Old entries are cleared first so repeated updates do not stack duplicates.
 			this._instantiator.ClearContent();
-			List<GachaOffer> list = model.Gacha.GachaOffers;
+			ServerGachaOffer[] list = model.Gacha.GachaOffers;
 			// A null GachaOffers list would throw here; null entries are skipped by
 			// InstantiateOffer.
-			foreach (GachaOffer offer in list)
+			foreach (ServerGachaOffer offer in list)
 			{
 				this.InstantiateOffer(offer);
 			}
 		}
 
-		private void InstantiateOffer(GachaOffer offer)
+		private void InstantiateOffer(ServerGachaOffer offer)
 		{
 			if (offer == null)
 			{
@@ -46,7 +47,7 @@ namespace BridaFen.Robocon.Presentation.Common
 			{
 				return;
 			}
-			GachaOfferModel model = ComponentUtility.FindComponentBottom<GachaOfferModel>(gameObject, true);
+			ServerGachaOfferModel model = ComponentUtility.FindComponentBottom<ServerGachaOfferModel>(gameObject, true);
 			if (model != null)
 			{
 				model.SetModel(offer);

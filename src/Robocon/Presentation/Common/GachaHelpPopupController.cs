@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace BridaFen.Robocon.Presentation.Common
 {
-	public class GachaHelpPopupController : MonoEventController<GachaModel>
+	public class GachaHelpPopupController : MonoEventController<ServerGachaModel>
 	{
 		/// <summary>
 		/// Pushes the URL popup for the help link, and does nothing if there is no model or link.
@@ -21,11 +21,11 @@ namespace BridaFen.Robocon.Presentation.Common
 			{
 				return;
 			}
-			if (string.IsNullOrEmpty(this._model.Gacha.HelpURL))
+			if (string.IsNullOrEmpty(this._model.Gacha.GachaData.HelpURL))
 			{
 				return;
 			}
-			SingletonUnit<PopupSystemController>.instance.Push(new PopupRequestModel<string>("Popups/UrlPopup", this._model.Gacha.HelpURL));
+			SingletonUnit<PopupSystemController>.instance.Push(new PopupRequestModel<string>("Popups/UrlPopup", this._model.Gacha.GachaData.HelpURL));
 		}
 	}
 }

@@ -1,5 +1,10 @@
+using BridaFen.Common.Singleton;
 using BridaFen.MVP.Common;
+using BridaFen.MVP.Scenes;
+using BridaFen.MVP.Scenes.Messages;
 using BridaFen.Robocon.Domain.Model;
+using BridaFen.Robocon.Domain.Services;
+using BridaFen.Robocon.Presentation.Scripts.GachaResultPopup;
 
 namespace BridaFen.Robocon.Presentation.Common
 {
@@ -33,6 +38,17 @@ namespace BridaFen.Robocon.Presentation.Common
         {
             _gachaOffer = gachaOffer;
             RaiseEvent(this);
+        }
+
+        /// <summary>
+        /// The offer's draw button: spins the offer and plays the draw's cut-in with its results.
+        /// </summary>
+        public void Spin()
+        {
+            var offer = _gachaOffer;
+            Singleton<GachaService>.instance.SpinGacha(offer.Id, response =>
+                SingletonUnit<SceneSystemController>.instance.Push(new SceneRequestModel<GachaResultRequestData>("CutInGachaScene",
+                    new GachaResultRequestData { Results = response.FullResult, FromOffer = offer })));
         }
     }
 }

@@ -64,6 +64,12 @@ namespace BridaFen.Robocon.Presentation.Common
             {
                 model.SetModel(result);
             }
+            // The result's information button opens the product's detail.
+            var link = instance.FindComponentBottom<ProductLinkModel>(true);
+            if (link != null)
+            {
+                link.SetModel(result.ProductType, result.ProductId);
+            }
         }
     }
 }

@@ -1,4 +1,7 @@
+using BridaFen.Common.Singleton;
 using BridaFen.MVP.Common;
+using BridaFen.MVP.Scenes;
+using BridaFen.MVP.Scenes.Messages;
 using UnityEngine;
 using ThriftMasterData;
 using BridaFen.MVP;
@@ -47,6 +50,14 @@ namespace BridaFen.Robocon.Presentation.Common
                 RaiseEvent(this);
             }
 
+        }
+
+        /// <summary>
+        /// The banner's button: opens the store.
+        /// </summary>
+        public void OpenStore()
+        {
+            SingletonUnit<SceneSystemController>.instance.Push(new SceneRequestModel<Store>("StoreScene", _model.Store));
         }
 
         private void UpdateStoreModel(Store store)

@@ -1,0 +1,126 @@
+using System.Linq;
+using BridaFen.MVP.Popups;
+using BridaFen.MVP.Scenes;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+namespace Robocon.Tests
+{
+    /// <summary>The market (gacha and stores), the energy purchases and the guild, by taps from Home.</summary>
+    public partial class StartupTests
+    {
+        static void SetCash(Player player, int cash)
+        {
+            player.AddItem(Ids.Cash, cash - player.ItemCount(Ids.Cash));
+        }
+
+        [Fact]
+        public void Gacha_DrawsOnceInCashAndTenTimesInCredits_ThroughTheCutInAndResults_ThenTooLittleCashIsRefused()
+        {
+            StartAtHome(player => { SetCash(player, 1500); player.Credits = 100; });
+            var printed = Play("back", "tap StoreButton", "tap GachaButton", "show", "tap HelpButton");
+            Assert.Contains("show:   Price \"1000\"", printed);
+            Assert.Contains("show:   SpinCount \"x10\"", printed);
+            Assert.Equal("Popups/UrlPopup", TopPopup());
+            Assert.Equal(_server.MasterData.Gacha[1].HelpURL, PopupSystemController.instance.Model.GetAsList().Last().Request.Data);
+
+            // one draw: its cut-in, its result revealed, the results scene and a result's detail
+            printed = Play("back", "tap SingleDrawButton", "tap SkipButton", "tap NextButton", "show", "tap InfoButton");
+            Assert.Equal(new[] { "GachaScene", "CutInGachaScene", "GachaResultScene" }, _scenes.Skip(3));
+            Assert.Contains("Popups/GachaRevealCutIn", _popups);
+            Assert.Contains("show:   SpinCount \"x1\"", printed);
+            Assert.Equal("Popups/ItemDetailPopup", TopPopup());
+            Assert.Equal(500, _server.Player.ItemCount(Ids.Cash));
+
+            // ten draws in credits, a result a tap; the rating prompt shows once the offers are back
+            Play(new[] { "back", "tap OkButton", "tap TenDrawsButton", "tap SkipButton" }.Concat(Enumerable.Repeat("tap NextButton", 10)).ToArray());
+            Assert.Equal("GachaResultScene", SceneSystemController.instance.CurrentScene);
+            Assert.Equal(10, _server.Player.Credits);
+            Play("tap OkButton");
+            Assert.Equal("GachaScene", SceneSystemController.instance.CurrentScene);
+            Assert.True(RunUntil(() => TopPopup() == "Popups/RatingPromptPopup", 5));
+
+            // 500 cash is short of a draw: refused, nothing taken, and no draw plays when the offers come again
+            int cutIns = _scenes.Count(scene => scene == "CutInGachaScene");
+            Play("tap LaterButton", "tap SingleDrawButton", "back", "tap GachaButton");
+            Assert.Equal("GachaScene", SceneSystemController.instance.CurrentScene);
+            Assert.Equal(cutIns, _scenes.Count(scene => scene == "CutInGachaScene"));
+            Assert.Equal(500, _server.Player.ItemCount(Ids.Cash));
+        }
+
+        [Fact]
+        public void Store_ListsItsItems_BuysTwo_Refreshes_ThenTooLittleCashIsRefused()
+        {
+            StartAtHome(player => SetCash(player, 1000));
+            var printed = Play("back", "tap StoreButton", "tap StoreButton", "list");
+            var stock = _server.Player.Gamer.stores["1"].Items;
+            Assert.Contains("list: scene StoreScene: " + string.Join(", ", stock.Select(i => "Item" + i.ItemId + "Button")) + ", RefreshButton", printed);
+
+            // the first and last slots' items (500 and 300 or 200 cash)
+            int first = stock[0].ItemId, last = stock[2].ItemId;
+            Play("tap Item" + first + "Button", "tap BuyButton", "tap Item" + last + "Button");
+            Assert.Equal("Popups/StoreItemConfirmationPopup", TopPopup());
+            Play("tap BuyButton");
+            Assert.True(stock[0].Sold && stock[2].Sold && !stock[1].Sold);
+            var price = _server.MasterData.StoreBucketItem.ToDictionary(i => i.Id, i => i.Price);
+            int cash = 1000 - price[first] - price[last];
+            Assert.Equal(cash, _server.Player.ItemCount(Ids.Cash));
+
+            // a refresh costs 100 and stocks the store again
+            Play("tap RefreshButton", "tap RefreshButton");
+            Assert.Contains("Popups/StoreRefreshPurchaseConfirmationPopup", _popups);
+            Assert.Equal(1, _server.Player.Gamer.stores["1"].RefreshCount);
+            Assert.Equal(cash - 100, _server.Player.ItemCount(Ids.Cash));
+            stock = _server.Player.Gamer.stores["1"].Items;
+            Assert.All(stock, item => Assert.False(item.Sold));
+
+            // the second slot's items cost 500, more than is left
+            Play("tap Item" + stock[1].ItemId + "Button", "tap BuyButton");
+            Assert.Equal("Popups/StoreItemConfirmationPopup", TopPopup());
+            Assert.False(stock[1].Sold);
+            Assert.Equal(cash - 100, _server.Player.ItemCount(Ids.Cash));
+        }
+
+        [Fact]
+        public void Energy_AnEnergyCellUsed_ArenaAndCampaignEnergyBought_ThenTooLittleCashOpensTheBank()
+        {
+            StartAtHome(player => { SetCash(player, 700); player.AddItem(Ids.CampaignEnergyDrink, 1); });
+            int energy = _server.Player.CampaignEnergy, arena = _server.Player.ArenaEnergy;
+
+            // the one cell is used, and its use button is off then
+            var printed = Play("back", "tap EnergyButton", "show", "tap UseButton", "show", "tap UseButton");
+            Assert.Contains("show:   ItemName \"ENERGY CELL\"", printed);
+            Assert.Contains("show:   ItemQuantity \"x1\"", printed);
+            Assert.Contains("show:   ItemQuantity \"x0\"", printed);
+            Assert.Contains("tap UseButton: nothing of that name can be tapped now", printed);
+            Assert.Equal(energy + 10, _server.Player.CampaignEnergy);
+            Assert.Equal(0, _server.Player.ItemCount(Ids.CampaignEnergyDrink));
+
+            // arena energy, then campaign energy, at 300 cash each; confirming closes both popups
+            printed = Play("back", "tap ArenaEnergyButton", "show", "tap BuyEnergyButton", "tap OkButton", "tap EnergyButton", "tap BuyEnergyButton", "tap OkButton", "show");
+            Assert.Contains("show:   ItemName \"BATTLE CELL\"", printed);
+            Assert.Equal(arena + 5, _server.Player.ArenaEnergy);
+            Assert.Equal(energy + 40, _server.Player.CampaignEnergy);
+            Assert.Equal(100, _server.Player.ItemCount(Ids.Cash));
+            Assert.Contains("show:   energy \"" + (energy + 40) + "/" + energy + "\"", printed);
+            Assert.Null(TopPopup());
+
+            // the next costs 600: the bank opens, nothing bought
+            Play("tap EnergyButton", "tap BuyEnergyButton", "tap OkButton");
+            Assert.Equal("Popups/ASCBankPopup", TopPopup());
+            Assert.Equal(energy + 40, _server.Player.CampaignEnergy);
+            Assert.Equal(100, _server.Player.ItemCount(Ids.Cash));
+        }
+
+        [Fact]
+        public void Guild_ShowsTheHeaderAndTheFooter()
+        {
+            StartAtHome();
+            var printed = Play("back", "tap GuildButton", "show", "list");
+            Assert.Equal("GuildScene", SceneSystemController.instance.CurrentScene);
+            Assert.Contains("show:   goldValue \"5000\"", printed);
+            Assert.Contains("list: footer: HomeButton, RobotsButton, StoreButton, PlayButton", printed);
+        }
+    }
+}
