@@ -259,6 +259,8 @@ namespace Host
                 map.AddComponent<Map>();
                 return map;
             });
+
+            RegisterCollection();
         }
 
         /// <summary>A view that the board loader binds to the scene's board model (none in the prefab).</summary>

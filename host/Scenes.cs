@@ -185,7 +185,7 @@ namespace Host
             SceneWith<ArenaModeSceneController>("ArenaModeScene", null);
             SceneWith<SurvivalSceneController>("SurvivalModeScene", survival =>
                 Registry.SetField(survival, "detailsPanel", Child(survival.gameObject, "DetailsPanel", typeof(SurvivalStageModel))));
-            SceneWith<EditDeckSceneController>("EditDeckScene", null);
+            SceneWith<EditDeckSceneController>("EditDeckScene", EditDeck);
             SceneWith<RobotDetailSceneController>("RobotDetailScene", null);
             SceneWith<PilotDetailSceneController>("PilotDetailScene", null);
             SceneWith<LeaderboardSceneController>("LeaderboardScene", leaderboard =>

@@ -204,7 +204,13 @@ namespace Host
 
         static bool CanTap(Selectable selectable)
         {
-            return selectable.isActiveAndEnabled && selectable.IsInteractable();
+            return selectable.isActiveAndEnabled && selectable.IsInteractable() && Drawn(selectable);
+        }
+
+        /// <summary>No canvas above it is switched off (a disabled Canvas draws nothing and takes no touch).</summary>
+        static bool Drawn(Component component)
+        {
+            return component.GetComponentsInParent<Canvas>(true).All(c => c.enabled);
         }
 
         static IEnumerable<Selectable> Tappables(GameObject root)
@@ -215,8 +221,8 @@ namespace Host
         /// <summary>The non-empty texts under the root (Text and TextMeshPro), each with its object's name.</summary>
         static IEnumerable<KeyValuePair<string, string>> Texts(GameObject root)
         {
-            return root.GetComponentsInChildren<Text>().Where(t => t.isActiveAndEnabled).Select(t => new KeyValuePair<string, string>(t.gameObject.name, t.text))
-                .Concat(root.GetComponentsInChildren<TMP_Text>().Where(t => t.isActiveAndEnabled).Select(t => new KeyValuePair<string, string>(t.gameObject.name, t.text)))
+            return root.GetComponentsInChildren<Text>().Where(t => t.isActiveAndEnabled && Drawn(t)).Select(t => new KeyValuePair<string, string>(t.gameObject.name, t.text))
+                .Concat(root.GetComponentsInChildren<TMP_Text>().Where(t => t.isActiveAndEnabled && Drawn(t)).Select(t => new KeyValuePair<string, string>(t.gameObject.name, t.text)))
                 .Where(t => !string.IsNullOrEmpty(t.Value));
         }
 

@@ -45,7 +45,7 @@ namespace GameServer
             return (stage.UnlockedBy ?? new List<int>()).All(id => { var s = StageState(id); return s != null && s.Status == CampaignProgress.StatusType.Cleared; });
         }
 
-        /// <summary>A deck of owned robots (by family) and pilots, at least one robot.</summary>
+        /// <summary>A deck of owned robots and pilots (both by family, as the game keeps them), at least one robot.</summary>
         Deck CheckDeck(Deck deck)
         {
             if (deck == null || deck.RobotFamilyIds == null)
@@ -57,12 +57,10 @@ namespace GameServer
                 if (!G.RobotBodys.ContainsKey(family))
                     throw ApiException.NotAllowed("No robot of family " + family + " owned");
             }
-            foreach (var pilotId in (deck.PilotIds ?? new int[0]).Where(p => p != 0))
+            foreach (var family in (deck.PilotIds ?? new int[0]).Where(p => p != 0))
             {
-                Pilot pilot;
-                GamerPilot owned;
-                if (!Md.Pilot.TryGetValue(pilotId, out pilot) || !G.Pilots.TryGetValue(pilot.FamilyId, out owned) || owned.PilotId != pilotId)
-                    throw ApiException.NotAllowed("No pilot " + pilotId + " owned");
+                if (!G.Pilots.ContainsKey(family))
+                    throw ApiException.NotAllowed("No pilot of family " + family + " owned");
             }
             return deck;
         }
@@ -144,7 +142,8 @@ namespace GameServer
             CheckDailyLimits(stage, 1);
             P.SpendCampaignEnergy(stage.EnergyCost);
 
-            deck.Id = Const.DeckTypeID[Const.DeckType.CAMPAIGN];
+            // Kept under the stage's region's deck id, the one its squad screen opens.
+            deck.Id = Md.Region[stage.RegionId].DeckId.ToString();
             G.Decks[deck.Id] = deck;
             P.CurrentStageId = stage.Id;
             P.CurrentDeck = deck;
@@ -402,7 +401,7 @@ namespace GameServer
                 var pilot = Md.Pilot.Values.FirstOrDefault(p => p.FamilyId == families[i] && p.Grade == 1);
                 if (pilot != null)
                 {
-                    deck.PilotIds[i] = pilot.Id;
+                    deck.PilotIds[i] = pilot.FamilyId;
                     pilots[pilot.FamilyId] = new GamerPilot { PilotId = pilot.Id, ObtainedAt = 0, Skills = Md.PilotSkill.Values.Where(s => s.FamilyId == pilot.FamilyId).ToDictionary(s => s.Slot.ToString(), s => new GamerPilotSkill { SkillId = s.Id, Level = 1 }) };
                 }
             }

@@ -245,7 +245,7 @@ namespace GameServer
             }
             var deck = new Deck("default");
             deck.RobotFamilyIds = new[] { 1, 2, 3, 0, 0 };
-            deck.PilotIds = new[] { MasterDataFactory.PilotId(1, 1), MasterDataFactory.PilotId(2, 1), MasterDataFactory.PilotId(3, 1), 0, 0 };
+            deck.PilotIds = new[] { 1, 2, 3, 0, 0 };
             Gamer.Decks["default"] = deck;
             AddItem(Ids.Cash, 5000);
             AddItem(Ids.GachaTicket, 1);

@@ -70,7 +70,7 @@ namespace BridaFen.Robocon.App.Services
             PreloadRobots(preferableRobots);
 
             var deckPilottIds = new HashSet<int>(decks.SelectMany(d => d.PilotIds));
-            var pilots = gamer.Pilots.Values.Select(p => p.MasterPilot).Where(p => deckPilottIds.Contains(p.Id));
+            var pilots = gamer.Pilots.Values.Select(p => p.MasterPilot).Where(p => deckPilottIds.Contains(p.FamilyId));
             PreloadPilots(pilots);
         }
 

@@ -1,0 +1,106 @@
+// The start: the scenes of the robots and pilots (collection, robot and pilot detail, edit deck), as the
+// engine stand-in's registry builds them. Only what their jobs' flows read and tap.
+using BridaFen.MVP.ResourceLoader;
+using BridaFen.Robocon.App.SceneController;
+using BridaFen.Robocon.Presentation.Common;
+using BridaFen.Robocon.Presentation.Scripts.EditDeckScene;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host
+{
+    public static partial class Scenes
+    {
+        /// <summary>
+        /// EditDeckScene: the formation canvas shows the deck's five slots (a robot and its pilot by name), each
+        /// slot's button opens the loadout canvas on it; there the robot and pilot lists put a robot, then a
+        /// pilot, in the loadout, which Accept writes into the slot and Cancel drops.
+        /// </summary>
+        static void EditDeck(EditDeckSceneController editDeck)
+        {
+            var root = editDeck.gameObject;
+            var formation = Child(root, "Formation", typeof(RectTransform), typeof(Canvas));
+            var loadout = Child(root, "Loadout", typeof(RectTransform), typeof(Canvas));
+            Registry.SetField(editDeck, "_canvases", new[] { formation.GetComponent<Canvas>(), loadout.GetComponent<Canvas>() });
+            Registry.SetField(editDeck, "_canvasEnabled", new[] { true, false });
+
+            var deck = Child(root, "Deck").AddComponent<DeckModel>();
+            Registry.SetField(editDeck, "_deck", deck);
+            var slots = Child(formation, "Slots").AddComponent<FormationDeckView>();
+            Registry.SetField(slots, "_model", deck);
+            for (int i = 1; i <= 5; i++)
+            {
+                var robot = Child(slots.gameObject, "Robot" + i).AddComponent<GamerRobotModel>();
+                Label<GamerRobotNameView>(robot.gameObject, "Robot" + i + "Name", robot);
+                // The slot takes a dragged robot or pilot (the drop handlers' slots are set by the view).
+                Registry.SetField(robot.gameObject.AddComponent<RobotDropHandler>(), "_robotBodyModel", null);
+                Registry.SetField(robot.gameObject.AddComponent<PilotDropHandler>(), "_pilotModel", null);
+                var pilot = Child(slots.gameObject, "Pilot" + i).AddComponent<GamerPilotModel>();
+                Label<PilotNameView>(pilot.gameObject, "Pilot" + i + "Name", Pilot(pilot));
+                Registry.SetField(slots, "_robot" + i, robot);
+                Registry.SetField(slots, "_pilot" + i, pilot);
+                Registry.SetField(slots, "_position" + i, Child(slots.gameObject, "Position" + i, typeof(RectTransform), typeof(Text)).GetComponent<Text>());
+                // The slot, its robot and its pilot open the same loadout (the view wires them).
+                var button = Child(slots.gameObject, "Slot" + i + "Button", typeof(RectTransform), typeof(Image), typeof(Button)).GetComponent<Button>();
+                foreach (var field in new[] { "_button", "_robotButton", "_pilotButton" })
+                    Registry.SetField(slots, field + i, button);
+            }
+
+            var loadoutRobot = Child(loadout, "LoadoutRobot").AddComponent<GamerRobotModel>();
+            Label<GamerRobotNameView>(loadoutRobot.gameObject, "LoadoutRobotName", loadoutRobot);
+            var loadoutPilot = Child(loadout, "LoadoutPilot").AddComponent<CompletePilotModel>();
+            Label<CompletePilotNameView>(loadoutPilot.gameObject, "LoadoutPilotName", loadoutPilot);
+            Registry.SetField(editDeck, "_loadoutRobot", loadoutRobot);
+            Registry.SetField(editDeck, "_loadoutPilot", loadoutPilot);
+            var limit = Child(root, "DeckLimit").AddComponent<DeckLimitModel>();
+            Registry.SetField(editDeck, "_deckLimitModel", limit);
+            var robots = List<GamerRobotListController, GamerRobotSortModel>(loadout, "RobotList", "EditDeck/RobotItem");
+            Registry.SetField(robots, "_deckLimitModel", limit);
+            Registry.SetField(editDeck, "_robotList", robots);
+            Registry.SetField(editDeck, "_pilotList", List<GamerPilotListController, GamerPilotSortModel>(loadout, "PilotList", "EditDeck/PilotItem"));
+            Button(loadout, "AcceptButton", editDeck, "OnAcceptConfigure");
+            Button(loadout, "CancelButton", editDeck, "OnCancelConfigure");
+        }
+
+        /// <summary>The pilot model under a gamer pilot model (the gamer pilot passes its master pilot on to it).</summary>
+        internal static PilotModel Pilot(Component gamerPilot)
+        {
+            var pilot = gamerPilot.gameObject.AddComponent<PilotModel>();
+            Registry.SetField(gamerPilot, "_pilotModel", pilot);
+            return pilot;
+        }
+
+        /// <summary>A text under the parent that the view writes from the model.</summary>
+        internal static T Label<T>(GameObject parent, string name, Component model) where T : Component
+        {
+            var text = Child(parent, name, typeof(RectTransform), typeof(Text)).GetComponent<Text>();
+            var view = text.gameObject.AddComponent<T>();
+            Registry.SetField(view, "_model", model);
+            Registry.SetField(view, "_uiComponent", text);
+            return view;
+        }
+
+        /// <summary>
+        /// A list under the parent, sorted by name (its filters blank: they pass every item), whose items
+        /// the loader makes from the resource. The list is inactive until the loader has loaded the item
+        /// prefab: its enabling builds the items.
+        /// </summary>
+        internal static T List<T, TSort>(GameObject parent, string name, string resource) where T : MonoBehaviour where TSort : Component
+        {
+            var list = Child(parent, name, typeof(RectTransform));
+            list.SetActive(false);
+            var content = Child(parent, name + "Content", typeof(RectTransform));
+            var loader = content.AddComponent<PrefabAutomaticInstantiator>();
+            Registry.SetField(loader, "_resourceName", resource);
+            Registry.SetField(loader, "_targetContent", content);
+            Registry.SetField(loader, "_loadOnAwake", true);
+            loader.Subscribe((Object prefab) => list.SetActive(true));
+            var controller = list.AddComponent<T>();
+            Registry.SetField(controller, "_loader", loader);
+            var sort = list.AddComponent<TSort>();
+            Registry.SetField(sort, "_primaryIsAscending", true);
+            Registry.SetField(controller, "_sortModel", sort);
+            return controller;
+        }
+    }
+}
