@@ -27,14 +27,31 @@ namespace Host
                 Registry.SetField(item, "_buttonGamerPilot", GamerPilot(item.gameObject));
                 return item.gameObject;
             });
+
+            // The collection's list items: a robot (or pilot) by name, tapped by its name, opens its detail
+            // scene on the list.
+            Registry.AddResource("Collection/RobotItem", () =>
+            {
+                var item = Item<GamerRobotEditButtonController>("RobotItem", "OnEditClicked");
+                Registry.SetField(item, "_model", Robot(item.gameObject));
+                Registry.SetField(item, "_model2", item.gameObject.AddComponent<GamerRobotListModel>());
+                return item.gameObject;
+            });
+            Registry.AddResource("Collection/PilotItem", () =>
+            {
+                var item = Item<GamerPilotEditButtonController>("PilotItem", "OnEditClicked");
+                Registry.SetField(item, "_model", GamerPilot(item.gameObject));
+                Registry.SetField(item, "_model2", item.gameObject.AddComponent<GamerPilotListModel>());
+                return item.gameObject;
+            });
         }
 
-        /// <summary>A list item: a button whose tap runs the controller's OnSelect.</summary>
-        static T Item<T>(string name) where T : MonoBehaviour
+        /// <summary>A list item: a button whose tap runs the controller's method.</summary>
+        static T Item<T>(string name, string method = "OnSelect") where T : MonoBehaviour
         {
             var item = new GameObject(name, typeof(RectTransform), typeof(Image), typeof(Button));
             var controller = item.AddComponent<T>();
-            Registry.Wire(item.GetComponent<Button>().onClick, controller, "OnSelect");
+            Registry.Wire(item.GetComponent<Button>().onClick, controller, method);
             return controller;
         }
 

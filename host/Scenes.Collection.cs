@@ -3,6 +3,7 @@
 using BridaFen.MVP.ResourceLoader;
 using BridaFen.Robocon.App.SceneController;
 using BridaFen.Robocon.Presentation.Common;
+using BridaFen.Robocon.Presentation.Scripts.Common;
 using BridaFen.Robocon.Presentation.Scripts.EditDeckScene;
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,6 +12,90 @@ namespace Host
 {
     public static partial class Scenes
     {
+        /// <summary>
+        /// CollectionScene: the robots' and pilots' sections, chosen by their tabs (the robots' at first); each
+        /// lists the player's own by name, sorted by name (its sort button turns the order around); the pilots
+        /// are filtered by race. An item's tap opens its detail scene.
+        /// </summary>
+        static void Collection(CollectionSceneController collection)
+        {
+            var canvas = Child(collection.gameObject, "CollectionCanvas", typeof(RectTransform), typeof(Canvas));
+            var chooser = canvas.AddComponent<SectionGroupController>();
+            Registry.SetField(collection, "_listChooser", chooser);
+            var robots = Section(canvas, "Robots");
+            var pilots = Section(canvas, "Pilots");
+            Registry.SetField(chooser, "_sections", new System.Collections.Generic.List<SectionModel> { robots, pilots });
+
+            var robotList = List<GamerRobotListController, GamerRobotSortModel>(robots.GetComponent<SectionView>().MainPanel, "RobotList", "Collection/RobotItem");
+            SortButton<GamerRobotSortOptionController, GamerRobotSortOptionModel>(robotList, "RobotSortButton");
+            var pilotList = List<GamerPilotListController, GamerPilotSortModel>(pilots.GetComponent<SectionView>().MainPanel, "PilotList", "Collection/PilotItem");
+            SortButton<GamerPilotSortOptionController, GamerPilotSortOptionModel>(pilotList, "PilotSortButton");
+            var race = pilotList.gameObject.AddComponent<RaceFilterModel>();
+            Registry.SetField(pilotList, "_raceFilterModel", race);
+            var races = pilotList.transform.parent.gameObject.AddComponent<RaceFilterController>();
+            Registry.SetField(races, "_model", race);
+            foreach (var filter in new[] { "None", "Human", "Cyborg", "Psychic" })
+                Button(races.gameObject, "Race" + filter + "Button", races, "FilterBy" + filter);
+        }
+
+        /// <summary>
+        /// RobotDetailScene: the robot opened, its name, level, grade and stats; Back returns to the list.
+        /// </summary>
+        static void RobotDetail(RobotDetailSceneController detail)
+        {
+            var robot = Child(detail.gameObject, "Robot", typeof(RectTransform), typeof(Canvas)).AddComponent<GamerRobotModel>();
+            Registry.SetField(detail, "_robotViewModel", robot);
+            Registry.SetField(detail, "_carouselModel", null);
+            Label<GamerRobotNameView>(robot.gameObject, "Name", robot);
+            Label<GamerRobotLevelView>(robot.gameObject, "Level", robot);
+            Label<GamerRobotGradeView>(robot.gameObject, "Grade", robot);
+            Label<GamerRobotHPView>(robot.gameObject, "HP", robot);
+            Label<GamerRobotAttackView>(robot.gameObject, "Attack", robot);
+            Label<GamerRobotDefenseView>(robot.gameObject, "Defense", robot);
+            Label<GamerRobotAgilityView>(robot.gameObject, "Agility", robot);
+            Button(robot.gameObject, "BackButton", detail, "OnBack");
+        }
+
+        /// <summary>
+        /// PilotDetailScene: the pilot opened (the carousel hands it on), its name and grade; Back returns to the
+        /// list.
+        /// </summary>
+        static void PilotDetail(PilotDetailSceneController detail)
+        {
+            var carousel = Child(detail.gameObject, "Pilot", typeof(RectTransform), typeof(Canvas)).AddComponent<GamerPilotCarouselModel>();
+            Registry.SetField(detail, "_carouselModel", carousel);
+            var pilot = carousel.gameObject.AddComponent<GamerPilotModel>();
+            Registry.SetField(carousel, "_gamerPilotModel", pilot);
+            var master = Pilot(pilot);
+            Label<PilotNameView>(pilot.gameObject, "Name", master);
+            Label<PilotGradeView>(pilot.gameObject, "Grade", master);
+            Button(pilot.gameObject, "BackButton", detail, "OnBack");
+        }
+
+        /// <summary>A section of the collection: its tab selects it, and its panel shows while it is selected.</summary>
+        static SectionModel Section(GameObject parent, string name)
+        {
+            var section = Child(parent, name + "Section").AddComponent<SectionModel>();
+            Button(section.gameObject, name + "Tab", section, "Select");
+            var panel = Child(parent, name + "Panel", typeof(RectTransform));
+            panel.SetActive(false);
+            var view = section.gameObject.AddComponent<SectionView>();
+            Registry.SetField(view, "_model", section);
+            Registry.SetField(view, "_mainPanel", panel);
+            return section;
+        }
+
+        /// <summary>A button that sorts the list by name, and turns the order around when tapped again.</summary>
+        static void SortButton<TController, TOption>(Component list, string name) where TController : Component where TOption : Component
+        {
+            var button = Child(list.transform.parent.gameObject, name, typeof(RectTransform), typeof(Image), typeof(Button));
+            var option = button.AddComponent<TOption>();
+            var controller = button.AddComponent<TController>();
+            Registry.SetField(controller, "_model", option);
+            Registry.SetField(controller, "_sortModel", list.GetComponent(typeof(GamerRobotSortModel)) ?? list.GetComponent(typeof(GamerPilotSortModel)));
+            Registry.Wire(button.GetComponent<Button>().onClick, controller, "Select");
+        }
+
         /// <summary>
         /// EditDeckScene: the formation canvas shows the deck's five slots (a robot and its pilot by name), each
         /// slot's button opens the loadout canvas on it; there the robot and pilot lists put a robot, then a

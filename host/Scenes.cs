@@ -175,7 +175,7 @@ namespace Host
                 root.AddComponent<BridaFen.Robocon.Domain.Tutorial.BattleModel>();
             });
             Registry.AddScene("Plains_env", () => new GameObject("Plains_env").AddComponent<BridaFen.Robocon.App.Environment>());
-            SceneWith<CollectionSceneController>("CollectionScene", null);
+            SceneWith<CollectionSceneController>("CollectionScene", Collection);
             SceneWith<GachaSceneController>("GachaScene", null);
             SceneWith<GachaResultSceneController>("GachaResultScene", null);
             SceneWith<StoreDetailSceneController>("StoreScene", null);
@@ -186,8 +186,8 @@ namespace Host
             SceneWith<SurvivalSceneController>("SurvivalModeScene", survival =>
                 Registry.SetField(survival, "detailsPanel", Child(survival.gameObject, "DetailsPanel", typeof(SurvivalStageModel))));
             SceneWith<EditDeckSceneController>("EditDeckScene", EditDeck);
-            SceneWith<RobotDetailSceneController>("RobotDetailScene", null);
-            SceneWith<PilotDetailSceneController>("PilotDetailScene", null);
+            SceneWith<RobotDetailSceneController>("RobotDetailScene", RobotDetail);
+            SceneWith<PilotDetailSceneController>("PilotDetailScene", PilotDetail);
             SceneWith<LeaderboardSceneController>("LeaderboardScene", leaderboard =>
                 Child(leaderboard.gameObject, "LeaderBoardList", typeof(ArenaLeagueLeaderBoardList)));
             SceneWith<BattleHistorySceneController>("BattleHistoryScene", null);

@@ -37,5 +37,29 @@ namespace Robocon.Tests
             Assert.Equal(new[] { 3, 2, 0, 0, 0 }, kept.RobotFamilyIds);
             Assert.Equal(new[] { 1, 2, 0, 0, 0 }, kept.PilotIds);
         }
+
+        [Fact]
+        public void Collection_ListsTheRobotsAndPilots_SortsAndFilters_AndAnItemOpensItsDetail()
+        {
+            var gamer = StartAtHome();
+            var printed = Play("back", "tap RobotsButton", "show", "tap RobotSortButton", "show", "tap [Longshot]", "show");
+            Assert.Equal(new[] { "BULWARK", "LONGSHOT", "STRIKER", "STRIKER", "LONGSHOT", "BULWARK" }, Shown(printed, "Name").Take(6));
+            Assert.Equal("RobotDetailScene", SceneSystemController.instance.CurrentScene);
+            Assert.Contains("show:   HP \"500\"", printed);
+            Assert.Contains("show:   Attack \"60\"", printed);
+
+            // the manufacturer filter (ManufacturerFilterController.AddFilter) keeps Fen Heavy Industries' robots
+            TapInNextFrame(() => gamer.AddRobotFilterFunction(_server.MasterData.Manufacturer[2].Filter));
+            printed = Play("tap BackButton", "tap PilotsTab", "tap RaceCyborgButton", "show", "tap [Bram]", "show", "tap BackButton", "tap RobotsTab", "show");
+            Assert.Equal(new[] { "BRAM", "BRAM", "LONGSHOT" }, Shown(printed, "Name"));
+            Assert.Contains("show: scene PilotDetailScene", printed);
+        }
+
+        /// <summary>The texts shown of the objects of that name, in order.</summary>
+        static string[] Shown(System.Collections.Generic.IEnumerable<string> printed, string name)
+        {
+            string prefix = "show:   " + name + " \"";
+            return printed.Where(line => line.StartsWith(prefix)).Select(line => line.Substring(prefix.Length).TrimEnd('"')).ToArray();
+        }
     }
 }

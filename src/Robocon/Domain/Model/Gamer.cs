@@ -1370,6 +1370,11 @@ namespace BridaFen.Robocon.Domain.Model
         }
         
         bool FilterGamerRobot(HashSet<Func<GamerRobot, bool>> filters, GamerRobot gamerRobot) {
+            foreach (Func<GamerRobot, bool> filter in _robotFilterFunctions) {
+                if(!filter(gamerRobot)) {
+                    return false;
+                }
+            }
             if( filters == null ) {
                 return true;
             }

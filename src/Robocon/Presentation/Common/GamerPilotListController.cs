@@ -185,6 +185,9 @@ namespace BridaFen.Robocon.Presentation.Common {
 	private void InstantiatePilot(GamerPilot pilot, List<GamerPilot> allPilots) {
 	    // create model for the pilot
 	    GameObject instance = _loader.InstantiateResource();
+	    if (instance == null) {
+		return;
+	    }
 	    
 	    // bind domain pilot to view model
 	    GamerPilotModel model = ComponentUtility.FindComponentBottom<GamerPilotModel>(instance, true);
