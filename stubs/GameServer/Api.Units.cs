@@ -92,7 +92,7 @@ namespace GameServer
             return new JObject();
         }
 
-        /// <summary>The next level of a skill's level pattern: needs its required level (the robot's, or the player's for a pilot), its cash cost and a skill point.</summary>
+        /// <summary>The next level of a skill's level pattern: needs its required level (the robot's level, or the pilot's grade, as the game's Gamer.IsPilotSkillUpgradableIgnoreCash asks), its cash cost and a skill point.</summary>
         void LevelUp(int pattern, int level, int unitLevel, Action raise)
         {
             var next = Md.SkillLevel.FirstOrDefault(l => l.PatternId == pattern && l.Level == level + 1);
@@ -177,7 +177,7 @@ namespace GameServer
             PilotSkill master;
             if (!Md.PilotSkill.TryGetValue(skill.SkillId, out master))
                 throw ApiException.NotFound("No pilot skill " + skill.SkillId);
-            LevelUp(master.LevelPattern, skill.Level, P.Level, () => skill.Level++);
+            LevelUp(master.LevelPattern, skill.Level, MasterPilot(owned.PilotId).Grade, () => skill.Level++);
             return new JObject();
         }
 

@@ -287,7 +287,7 @@ namespace GameServer
                     };
                     md.Pilot[pilot.Id] = pilot;
                 }
-                md.PilotSkill[family * 10 + 1] = new PilotSkill { Id = family * 10 + 1, FamilyId = family, Slot = 1, SkillId = 5, LevelPattern = 1, ReqGrade = 1, ActivationType = 1, ActivationLimit = 1, TargetType = 1, PilotPhrase = "Focus!", Probabilities = new List<double> { 1.0 } };
+                md.PilotSkill[family * 10 + 1] = new PilotSkill { Id = family * 10 + 1, FamilyId = family, Slot = 1, SkillId = 5, LevelPattern = 2, ReqGrade = 1, ActivationType = 1, ActivationLimit = 1, TargetType = 1, PilotPhrase = "Focus!", Probabilities = new List<double> { 1.0 } };
             }
         }
 
@@ -357,6 +357,9 @@ namespace GameServer
             }
             for (int level = 1; level <= 5; level++)
                 md.SkillLevel.Add(new SkillLevel { PatternId = 1, Level = level, Cost = level == 1 ? 0 : 100 * level, ReqLevel = level == 1 ? 1 : 2 * level });
+            // The pilot skills' pattern: a level asks the pilot's grade, the top one grade 2.
+            for (int level = 1; level <= 3; level++)
+                md.SkillLevel.Add(new SkillLevel { PatternId = 2, Level = level, Cost = level == 1 ? 0 : 100 * level, ReqLevel = Math.Max(1, level - 1) });
             int[] points = { 0, 100, 500, 2000 };
             for (int level = 0; level < points.Length; level++)
             {

@@ -55,6 +55,28 @@ namespace Robocon.Tests
             Assert.Contains("show: scene PilotDetailScene", printed);
         }
 
+        [Fact]
+        public void PilotSkillUpgrade_TheServerAsksThePilotsGradeAsTheGameDoes()
+        {
+            var gamer = StartAtHome();
+            var pilot = gamer.Pilots[1];
+            var skill = pilot.Skills["1"];
+            // level 2 asks grade 1: the game offers it and the server grants it
+            Assert.True(gamer.IsPilotSkillUpgradableIgnoreCash(skill));
+            int answered = 0, refused = 0;
+            TapInNextFrame(() => PilotService.instance.SkillLevelUp(pilot.PilotId, 1, () => answered++));
+            Assert.True(RunUntil(() => answered > 0 || ErrorPopup() != null, 10));
+            Assert.Equal(1, answered);
+            Assert.Equal(2, _server.Player.Gamer.Pilots[1].Skills["1"].Level);
+            // level 3 asks grade 2: neither offers it
+            skill.Level = 2;
+            Assert.False(gamer.IsPilotSkillUpgradableIgnoreCash(skill));
+            TapInNextFrame(() => PilotService.instance.SkillLevelUp(pilot.PilotId, 1, () => answered++, (code, message) => refused++));
+            Assert.True(RunUntil(() => answered + refused > 1, 10));
+            Assert.Equal(1, refused);
+            Assert.Equal(2, _server.Player.Gamer.Pilots[1].Skills["1"].Level);
+        }
+
         /// <summary>The texts shown of the objects of that name, in order.</summary>
         static string[] Shown(System.Collections.Generic.IEnumerable<string> printed, string name)
         {

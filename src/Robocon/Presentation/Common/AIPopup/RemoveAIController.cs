@@ -32,7 +32,7 @@ namespace BridaFen.Robocon.Presentation.Common.AIPopup
             // The robot body id is looked up in master data to get the family id passed to the
             // service.
             masterData.Robot.TryGetValue(this.robotModel.Robot.RobotBodyId, out robot);
-            SingletonDestroyable<AIService>.instance.Unequip(robot.FamilyId, this.successModel.Action, null);
+            AIService.instance.Unequip(robot.FamilyId, this.successModel.Action, null);
         }
     }
 }

@@ -131,13 +131,13 @@ namespace BridaFen.Robocon.Presentation.Scripts.CollectionScene
         {
             // The success callback passes null for the failure handler, so nothing reacts when
             // equipping fails.
-            SingletonDestroyable<AIService>.instance.Equip(_model.AIMasterModel.Id, _model3.Body.FamilyId, TriggerOnInstalled, null);
+            AIService.instance.Equip(_model.AIMasterModel.Id, _model3.Body.FamilyId, TriggerOnInstalled, null);
         }
 
         void OnUninstall()
         {
             // Unequip also uses TriggerOnInstalled as its success callback.
-            SingletonDestroyable<AIService>.instance.Unequip(_model3.Body.FamilyId, TriggerOnInstalled, null);
+            AIService.instance.Unequip(_model3.Body.FamilyId, TriggerOnInstalled, null);
         }
 
         void TriggerOnRequesting()

@@ -135,7 +135,7 @@ namespace BridaFen.Robocon.Presentation.Scripts.StoryModeScene
 			masterData.Robot.TryGetValue (robotModel.Robot.RobotBodyId, out master);
 			// The unequip is sent by robot family id and runs asynchronously, so the RebuildDeck
 			// that follows sees the deck before the server answers.
-			SingletonDestroyable<AIService>.instance.Unequip (master.FamilyId, OnSuccess, OnError);
+			AIService.instance.Unequip (master.FamilyId, OnSuccess, OnError);
 			RebuildDeck ();
 		}
 		public void SelectAI(AIModel aimodel){
@@ -156,13 +156,13 @@ namespace BridaFen.Robocon.Presentation.Scripts.StoryModeScene
 			MasterData masterData = SuperNovaModelManager.Instance.Get<MasterData> ();
 			Robot master;
 			masterData.Robot.TryGetValue (panelModel.SelectedAIModel.Robot.RobotBodyId, out master);
-			SingletonDestroyable<AIService>.instance.Equip (aimodel.AIMasterModel.Id, master.FamilyId, OnSuccess, OnError);
+			AIService.instance.Equip (aimodel.AIMasterModel.Id, master.FamilyId, OnSuccess, OnError);
 			RebuildDeck ();
 		}
 
 		public void SwapAI(GamerRobotModel robotA, GamerRobotModel robotB){
 			// Swaps the chips by family id; the views catch up when OnSuccess reloads the deck.
-			SingletonDestroyable<AIService>.instance.Swap (robotA.Robot.Master.FamilyId,robotB.Robot.Master.FamilyId, OnSuccess, OnError);
+			AIService.instance.Swap (robotA.Robot.Master.FamilyId,robotB.Robot.Master.FamilyId, OnSuccess, OnError);
 			RebuildDeck ();
 		}
 		private void OnSuccess(){
