@@ -114,13 +114,15 @@ namespace Host
             {
                 var popup = Popup<DialogueCutInPopupController>("DialogueCutIn");
                 var go = popup.gameObject;
-                var container = Child(go, "Messages", typeof(RectTransform));
-                Registry.SetField(popup, "_messageContainer", container);
-                Registry.SetField(container.AddComponent<CutInMessageController>(), "_instantiator", Lines(container, "Tutorial/CutInLine"));
-                var characters = Child(go, "Characters", typeof(RectTransform));
-                Registry.SetField(characters.AddComponent<CutInCharacterListController>(), "_instantiator", Lines(characters, "Tutorial/CutInCharacter"));
-                Registry.SetField(popup, "_messageController", container.GetComponent<CutInMessageController>());
-                Registry.SetField(popup, "_characterController", characters.GetComponent<CutInCharacterListController>());
+                var lines = List(go, "Messages", "Tutorial/CutInLine");
+                Registry.SetField(popup, "_messageContainer", lines.gameObject);
+                var messages = lines.gameObject.AddComponent<CutInMessageController>();
+                Registry.SetField(messages, "_instantiator", lines);
+                Registry.SetField(popup, "_messageController", messages);
+                var speakers = List(go, "Characters", "Tutorial/CutInCharacter");
+                var characters = speakers.gameObject.AddComponent<CutInCharacterListController>();
+                Registry.SetField(characters, "_instantiator", speakers);
+                Registry.SetField(popup, "_characterController", characters);
                 Registry.SetField(popup, "_showAllButton", Button(go, "ShowAllButton", popup, "ShowAll"));
                 Button(go, "NextButton", popup, "NextDialogue");
                 return go;
@@ -297,7 +299,7 @@ namespace Host
             Registry.AddResource("Popups/NotificationsPopup", () =>
             {
                 var popup = Popup<NotificationsPopupController>("NotificationsPopup").gameObject;
-                var rows = Lines(Child(popup, "Content", typeof(RectTransform)), "Notifications/NotificationRow");
+                var rows = List(popup, "Content", "Notifications/NotificationRow");
                 Registry.SetField(popup.AddComponent<NotificationListController>(), "_instantiator", rows);
                 return popup;
             });
@@ -371,6 +373,7 @@ namespace Host
             });
 
             RegisterMarket();
+            RegisterCollection();
         }
 
         /// <summary>A view that the board loader binds to the scene's board model (none in the prefab).</summary>
@@ -387,23 +390,6 @@ namespace Host
             cell.GetComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController();
             Registry.SetField(cell.GetComponent<CellRepresentationMasterTileTypeView>(), "_model", cell.GetComponent<CellRepresentationModel>());
             return cell;
-        }
-
-        /// <summary>A Text under the parent, written by the view from the model.</summary>
-        static void TextView<T>(GameObject parent, string name, Component model) where T : Component
-        {
-            var view = Child(parent, name, typeof(Text)).AddComponent<T>();
-            Registry.SetField(view, "_model", model);
-            Registry.SetField(view, "_uiComponent", view.GetComponent<Text>());
-        }
-
-        /// <summary>A list under the parent whose rows are instances of the resource's prefab.</summary>
-        static PrefabInstantiator Lines(GameObject parent, string resource)
-        {
-            var lines = parent.AddComponent<PrefabInstantiator>();
-            Registry.SetField(lines, "_prefab", Resources.Load<GameObject>(resource));
-            Registry.SetField(lines, "_targetContent", parent);
-            return lines;
         }
 
         /// <summary>A list's content under the parent, whose rows the loader instantiates from the resource.</summary>

@@ -214,7 +214,7 @@ namespace Host
                 root.AddComponent<BridaFen.Robocon.Domain.Tutorial.BattleModel>();
             });
             Registry.AddScene("Plains_env", () => new GameObject("Plains_env").AddComponent<BridaFen.Robocon.App.Environment>());
-            SceneWith<CollectionSceneController>("CollectionScene", null);
+            SceneWith<CollectionSceneController>("CollectionScene", Collection);
             SceneWith<GachaSceneController>("GachaScene", GachaScene);
             SceneWith<CutInGachaSceneController>("CutInGachaScene", CutInGachaScene);
             SceneWith<GachaResultSceneController>("GachaResultScene", GachaResultScene);
@@ -225,9 +225,9 @@ namespace Host
             SceneWith<ArenaModeSceneController>("ArenaModeScene", null);
             SceneWith<SurvivalSceneController>("SurvivalModeScene", survival =>
                 Registry.SetField(survival, "detailsPanel", Child(survival.gameObject, "DetailsPanel", typeof(SurvivalStageModel))));
-            SceneWith<EditDeckSceneController>("EditDeckScene", null);
-            SceneWith<RobotDetailSceneController>("RobotDetailScene", null);
-            SceneWith<PilotDetailSceneController>("PilotDetailScene", null);
+            SceneWith<EditDeckSceneController>("EditDeckScene", EditDeck);
+            SceneWith<RobotDetailSceneController>("RobotDetailScene", RobotDetail);
+            SceneWith<PilotDetailSceneController>("PilotDetailScene", PilotDetail);
             SceneWith<LeaderboardSceneController>("LeaderboardScene", leaderboard =>
                 Child(leaderboard.gameObject, "LeaderBoardList", typeof(ArenaLeagueLeaderBoardList)));
             SceneWith<BattleHistorySceneController>("BattleHistoryScene", null);

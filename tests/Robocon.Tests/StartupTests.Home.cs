@@ -135,16 +135,16 @@ namespace Robocon.Tests
         [Fact]
         public void Tutorial_ANewPlayerIsTalkedToAtHome_ThePointedPlayButtonLeadsOn_AndEachStepIsRecordedOnBoth()
         {
+            // the news read and today's bonus taken, so that nothing else comes up at Home
             StartServer(true);
             _server.Player.Gamer.News = _server.MasterData.News.Keys.ToArray();
+            _server.Player.Gamer.DailyBonuses["1"] = new DailyBonus { Day = 1, LastClaimDay = (int)_server.Player.Today };
             SceneManager.LoadScene(0);
             Assert.True(RunUntil(() => Host.Scenes.SkipLoginButton != null && Host.Scenes.SkipLoginButton.gameObject.activeInHierarchy, 20));
             TapInNextFrame(() => Host.Scenes.SkipLoginButton.OnSubmit(null));
-            Assert.True(RunUntil(() => TopPopup() == "Popups/BonusCardPopup", 20));
 
-            // once the bonus card is closed: a line, Next adds the second, Next again ends it
-            var first = Play("back");
-            Assert.True(RunUntil(() => TopPopup() == "Popups/DialogueCutIn", 10), TopPopup() + " " + string.Join(",", _popups) + " " + string.Join("|", first));
+            // a line, Next adds the second, Next again ends it
+            Assert.True(RunUntil(() => TopPopup() == "Popups/DialogueCutIn", 20));
             Play("tap NextButton");
             Assert.Equal(2, GameObject.Find("Messages").GetComponentsInChildren<CutinCharacterModel>().Length);
             var printed = Play("tap NextButton", "list");

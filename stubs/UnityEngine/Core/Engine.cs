@@ -109,6 +109,7 @@ namespace UnityEngine
             QuitRequested = false;
             SceneManagement.SceneManager.Reset();
             Time.Reset();
+            Input.Reset();
         }
 
         static List<MonoBehaviour> Snapshot() { return s_Behaviours.ToList(); }

@@ -27,6 +27,13 @@ namespace UnityEngine
             s_Pressed.Add(key);
         }
 
+        /// <summary>A new run: no key pressed (frame numbers start again).</summary>
+        internal static void Reset()
+        {
+            s_Pressed.Clear();
+            s_PressedFrame = -1;
+        }
+
         public static bool multiTouchEnabled { get; set; } = true;
 
         /// <summary>No touch screen: no touches and the mouse rests at the origin, never pressed.</summary>
