@@ -28,6 +28,7 @@ namespace Host
     {
         public static void Register()
         {
+            RegisterPlayModes();
             // The shared HUD and audio, made once by InstanceService and kept across scenes. The
             // header and footer move and hide their pivot as a RectTransform; the footer colours
             // the Image of the button of the current scene.
@@ -242,9 +243,8 @@ namespace Host
             Registry.AddResource("Battle/boardActionIconsPrefab", () => BoardView<BoardActionIcons3DView>("ActionIcons"));
 
             // A prefab in an asset bundle is a Resources path that the bundle names: the cell
-            // tile of the plains, the ranged robots' bullet, the robot model that every robot is
-            // (a root with its Animator and its body, the first child) and the story map of the
-            // first world, a UI root holding the map's controller.
+            // tile of the plains, the ranged robots' bullet and the robot model that every robot
+            // is (a root with its Animator and its body, the first child).
             Registry.AddResource("Bundles/cell~cell_grass/cell_grass", Cell);
             Registry.AddResource("Bundles/projectiles~bullet/bullet", () => new GameObject("bullet", typeof(BridaFen.Robocon.Domain.Battle.Bullet)));
             Registry.AddResource("Bundles/robot", () =>
@@ -252,12 +252,6 @@ namespace Host
                 var robot = new GameObject("Robot", typeof(Animator));
                 Child(robot, "Body");
                 return robot;
-            });
-            Registry.AddResource("Bundles/worlds~1/Map", () =>
-            {
-                var map = new GameObject("Map", typeof(RectTransform));
-                map.AddComponent<Map>();
-                return map;
             });
         }
 

@@ -125,18 +125,8 @@ namespace Host
             });
 
             // The other scenes the game pushes by name: a root with its tag and its controller,
-            // and what the controller itself reads. On the story map the world model shows the
-            // first world until a map is loaded, and a tapped stage opens the detail panel with
-            // the stage on its models.
-            SceneWith<StoryModeSceneController>("StoryModeScene", story =>
-            {
-                var world = Child(story.gameObject, "World").AddComponent<WorldModel>();
-                Registry.SetField(world, "_worldId", 1);
-                Registry.SetField(story, "_worldModel", world);
-                var details = Child(story.gameObject, "DetailsPanel", typeof(StageDetailModel));
-                Child(details, "Stage", typeof(StageModel));
-                Registry.SetField(story, "detailsPanel", details);
-            });
+            // and what the controller itself reads (the play modes' in Scenes.PlayModes.cs).
+            SceneWith<StoryModeSceneController>("StoryModeScene", StoryMode);
             // The battle: its board (a BoardLoader with the board model, a grid root, a team spawn
             // per team, the enemy's played by its AI, and the cell, highlight, path guide and
             // action icon prefabs), the projectile, hex icon and effect factories sharing one
@@ -181,7 +171,7 @@ namespace Host
             SceneWith<StoreDetailSceneController>("StoreScene", null);
             SceneWith<StoreSceneController>("MarketScene", null);
             SceneWith<GuildSceneController>("GuildScene", null);
-            SceneWith<PlayModeSceneController>("PlayModeScene", null);
+            SceneWith<PlayModeSceneController>("PlayModeScene", PlayMode);
             SceneWith<ArenaModeSceneController>("ArenaModeScene", null);
             SceneWith<SurvivalSceneController>("SurvivalModeScene", survival =>
                 Registry.SetField(survival, "detailsPanel", Child(survival.gameObject, "DetailsPanel", typeof(SurvivalStageModel))));
