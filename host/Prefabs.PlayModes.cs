@@ -1,8 +1,15 @@
 // The start: the play modes' Resources prefabs and popups (the story map, raids, the battle's
 // pause and results, survival, the arena and its leaderboard), as the engine stand-in's registry
 // builds them.
+using BridaFen.MVP.Common;
+using BridaFen.MVP.Popups.Base;
+using BridaFen.Robocon.App.PopupControllers;
+using BridaFen.Robocon.Presentation.Common;
+using BridaFen.Robocon.Presentation.Common.ServerResponse;
+using BridaFen.Robocon.Presentation.RatingPrompt;
 using BridaFen.Robocon.Presentation.Scripts.StoryModeScene;
 using UnityEngine;
+using UnityEngine.UI;
 using static Host.Scenes;
 
 namespace Host
@@ -35,6 +42,125 @@ namespace Host
                 }
                 return map;
             });
+
+            // The stage's results: the cash and XP earned and a row for each reward, drawn one
+            // section after another; the buttons show once they are drawn. A victory's Next goes
+            // back to the map (or the survival zone), Play Again to the map; clearing a stage
+            // that master data lists asks for a rating, once. Raids show the same results.
+            Registry.AddResource("Popups/StageResultVictoryPopup", () =>
+            {
+                var popup = Popup<StageResultVictoryPopupController>("StageResultVictoryPopup");
+                var buttons = StageResult(popup, "_model", "_sections");
+                Registry.SetField(popup, "_playAgainButton", Button(buttons, "PlayAgainButton", popup, "PlayAgain").gameObject);
+                Button(buttons, "NextButton", popup, "OnNextClicked");
+                Button(buttons, "DamageDealtButton", popup, "OnDamageDealtClicked");
+                Registry.SetField(popup.gameObject.AddComponent<RatingPromptStageTrigger>(), "_tracker", popup.gameObject.AddComponent<RatingPromptTracker>());
+                return popup.gameObject;
+            });
+            Registry.AddResource("Popups/StageResultFailurePopup", () =>
+            {
+                var popup = Popup<StageResultFailurePopupController>("StageResultFailurePopup");
+                var buttons = StageResult(popup, "_model", "_sections");
+                Button(buttons, "CloseButton", popup, "Close");
+                Button(buttons, "DamageDealtButton", popup, "OnDamageDealtClicked");
+                return popup.gameObject;
+            });
+            Registry.AddResource("Popups/RaidResultPopup", () =>
+            {
+                var popup = Popup<RaidResultPopupController>("RaidResultPopup");
+                StageResult(popup, "_model", null);
+                var glitter = popup.gameObject.AddComponent<StageResultConcurrentDrawGlitterController>();
+                Registry.SetField(glitter, "_model", popup.GetComponentInChildren<StageResultModel>(true));
+                Registry.SetField(glitter, "_views", popup.GetComponentsInChildren<BaseStageResultView>(true));
+                Registry.SetField(popup, "_glitter", glitter);
+                Button(popup.gameObject, "CloseButton", popup, "Close");
+                return popup.gameObject;
+            });
+            Registry.AddResource("Battle/StageReward", () =>
+            {
+                var row = new GameObject("StageReward", typeof(RectTransform));
+                var model = row.AddComponent<StageRewardModel>();
+                TextView<StageRewardQuantityView>(row, "RewardQuantity", model);
+                return row;
+            });
+            // Each robot's damage in the battle, the most first.
+            Registry.AddResource("Popups/DamageDealtPopup", () =>
+            {
+                var popup = Popup<DamageDealtPopupController>("DamageDealtPopup");
+                Registry.SetField(popup, "_loader", Rows(popup.gameObject, "Battle/DamageDealtRow"));
+                Button(popup.gameObject, "CloseButton", popup, "Close");
+                return popup.gameObject;
+            });
+            Registry.AddResource("Battle/DamageDealtRow", () =>
+            {
+                var row = new GameObject("DamageDealtRow", typeof(RectTransform));
+                var model = row.AddComponent<BattleParticipantModel>();
+                TextView<BattleParticipantNameView>(row, "RobotName", model);
+                TextView<BattleParticipantDamageView>(row, "Damage", model);
+                return row;
+            });
+            // The stores a clear unlocks, one after another; the player level reached.
+            Registry.AddResource("Popups/UnlockMarketCutIn", () =>
+            {
+                var popup = Popup<UnlockMarketCutInPopupController>("UnlockMarketCutIn");
+                Registry.SetField(popup, "_currentModel", popup.gameObject.AddComponent<StoreModel>());
+                Button(popup.gameObject, "NextButton", popup, "ShowNext");
+                return popup.gameObject;
+            });
+            // A daily clear limit reached: the reset's price (or the bank when it is too dear).
+            Registry.AddResource("Popups/NoChancesLeftPopup", () =>
+            {
+                var popup = Popup<NoChancesLeftPopupController>("NoChancesLeftPopup");
+                Registry.SetField(popup, "_costModel", popup.gameObject.AddComponent<CostPatternModel>());
+                Registry.SetField(popup, "_gamer", popup.gameObject.AddComponent<GamerModel>());
+                Button(popup.gameObject, "ResetButton", popup, "OnAction");
+                Button(popup.gameObject, "CloseButton", popup, "Close");
+                return popup.gameObject;
+            });
+            // The battle's pause: play on, or stop (forfeit).
+            Registry.AddResource("Popups/PausePopup", () =>
+            {
+                var popup = Popup<PausePopupController>("PausePopup");
+                Button(popup.gameObject, "PlayButton", popup, "OnPlay");
+                Button(popup.gameObject, "StopButton", popup, "OnStop");
+                return popup.gameObject;
+            });
+        }
+
+        /// <summary>
+        /// A stage result popup's model, its cash, XP and rewards sections drawn one after another
+        /// (when the sections field is given), and its button panel, closed until they are drawn.
+        /// </summary>
+        static GameObject StageResult(BasePopupController popup, string modelField, string sectionsField)
+        {
+            var go = popup.gameObject;
+            var model = go.AddComponent<StageResultModel>();
+            Registry.SetField(popup, modelField, model);
+            var gold = TextView<StageResultGoldView>(go, "Cash", model);
+            Registry.SetField(gold, "_format", "+{0}");
+            var xp = TextView<StageResultXPView>(go, "XP", model);
+            Registry.SetField(xp, "_format", "+{0} XP");
+            var rewards = Scenes.Child(go, "Rewards", typeof(RectTransform)).AddComponent<StageResultRewardsView>();
+            Registry.SetField(rewards, "_model", model);
+            Registry.SetField(rewards, "_loader", Rows(rewards.gameObject, "Battle/StageReward"));
+            var buttons = Scenes.Child(go, "Buttons", typeof(RectTransform));
+            if (sectionsField == null) return buttons;
+            buttons.SetActive(false);
+            var sections = go.AddComponent<StageResultGlitterController>();
+            Registry.SetField(sections, "_model", model);
+            Registry.SetField(sections, "_sections", new[] { gold.gameObject, xp.gameObject, rewards.gameObject });
+            Registry.SetField(sections, "_buttonPanel", buttons);
+            Registry.SetField(popup, sectionsField, sections);
+            return buttons;
+        }
+
+        /// <summary>A Text under the parent with a view of the model that writes it.</summary>
+        static T TextView<T>(GameObject parent, string name, Object model) where T : Component
+        {
+            var view = Scenes.Child(parent, name, typeof(RectTransform), typeof(Text)).AddComponent<T>();
+            Registry.SetField(view, "_model", model);
+            Registry.SetField(view, "_uiComponent", view.GetComponent<Text>());
+            return view;
         }
     }
 }

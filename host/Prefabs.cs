@@ -220,16 +220,8 @@ namespace Host
                 return go;
             });
 
-            // The battle's loading screen and results.
+            // The battle's loading screen and the arena's result (the stage's in Prefabs.PlayModes.cs).
             Registry.AddResource("Popups/BattleLoadingPopup", () => Popup<BattleLoadingPopupController>("BattleLoadingPopup").gameObject);
-            Registry.AddResource("Popups/StageResultVictoryPopup", () =>
-            {
-                // Clearing a stage that master data lists asks for a rating, once.
-                var popup = Popup<StageResultVictoryPopupController>("StageResultVictoryPopup").gameObject;
-                Registry.SetField(popup.AddComponent<RatingPromptStageTrigger>(), "_tracker", popup.AddComponent<RatingPromptTracker>());
-                return popup;
-            });
-            Registry.AddResource("Popups/StageResultFailurePopup", () => Popup<StageResultFailurePopupController>("StageResultFailurePopup").gameObject);
             Registry.AddResource("Popups/PVPResultVictoryPopup", () => Popup<PVPResultVictoryPopupController>("PVPResultVictoryPopup").gameObject);
 
             // The battle board's prefabs: a cell (its model, its raise animation, played by an

@@ -299,11 +299,12 @@ namespace GameServer
             for (int id = 1; id <= 6; id++)
             {
                 int region = id <= 3 ? 1 : 2;
+                // Stage 1 may be cleared 5 times a day, the others without a limit.
                 md.Stage[id] = new Stage
                 {
                     Id = id, WorldId = 1, RegionId = region, ModeId = 0, Name = "Stage " + region + "-" + ((id - 1) % 3 + 1), Desc = "",
                     EnergyCost = 6, EnvironmentId = 1, MapIcon = "stage_" + id, RequiredProgress = true, RewardId = 100 + id,
-                    UnlockLevel = 1, UnlockedBy = id == 1 ? new List<int>() : new List<int> { id - 1 }, ClearLimit = 0,
+                    UnlockLevel = 1, UnlockedBy = id == 1 ? new List<int>() : new List<int> { id - 1 }, ClearLimit = id == 1 ? 5 : 0,
                 };
                 int waves = id % 3 == 0 ? 2 : 1;
                 for (int w = 1; w <= waves; w++)

@@ -265,7 +265,7 @@ namespace GameServer
                 Id = GamerId,
                 Stages = new Dictionary<string, GamerProgressDailyStage>(),
                 Modes = new Dictionary<int, GamerProgressDailyMode>(),
-                Survival = new GamerProgressSurvival { Day = (int)_day, Difficulty = 1, RobotsStatus = new Dictionary<int, RobotInfo>(), EnemiesBeaten = new long[0] },
+                Survival = new GamerProgressSurvival { Day = (int)_day, Difficulty = 0, RobotsStatus = new Dictionary<int, RobotInfo>(), EnemiesBeaten = new long[0] },
             };
             Gifts = new GamerGifts { Id = GamerId, Gifts = new Dictionary<string, Gift>(), CreatedAt = (int)now, UpdatedAt = (int)now };
             EventProgress = new GamerEventProgress { Id = GamerId, Events = new Dictionary<string, GamerEventProgressEvent>() };

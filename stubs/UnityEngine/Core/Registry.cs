@@ -27,6 +27,9 @@ namespace UnityEngine
         /// <summary>A persistent listener, as the inspector wires it: kept when the object is instantiated.</summary>
         public static void Wire(UnityEventBase unityEvent, Object target, string methodName) { unityEvent.AddPersistentListener(target, methodName); }
 
+        /// <summary>A persistent listener with the inspector's static argument (an int or an object), passed in place of the event's.</summary>
+        public static void Wire(UnityEventBase unityEvent, Object target, string methodName, object argument) { unityEvent.AddPersistentListener(target, methodName, argument); }
+
         /// <summary>An inspector value: sets a serialized field, private ones too, by name. A reference
         /// set to null stays null (gets no placeholder).</summary>
         public static void SetField(object target, string field, object value)

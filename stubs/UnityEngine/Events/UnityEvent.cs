@@ -15,6 +15,10 @@ namespace UnityEngine.Events
     {
         public Object target;
         public string methodName = "";
+        // The inspector's one static argument, in place of the event's: an int or an object.
+        public bool hasArgument;
+        public int intArgument;
+        public Object objectArgument;
     }
 
     [Serializable]
@@ -28,6 +32,12 @@ namespace UnityEngine.Events
             m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
         }
 
+        internal void AddPersistentListener(Object target, string methodName, object argument)
+        {
+            m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName, hasArgument = true,
+                intArgument = argument is int ? (int)argument : 0, objectArgument = argument as Object });
+        }
+
         public int GetPersistentEventCount() { return m_PersistentCalls.Count; }
 
         public void RemoveAllListeners() { Listeners.Clear(); }
@@ -39,8 +49,9 @@ namespace UnityEngine.Events
             foreach (var call in m_PersistentCalls.ToList())
             {
                 if (call.target == null) continue;
-                var method = FindMethod(call.target.GetType(), call.methodName, args.Length);
-                if (method != null) method.Invoke(call.target, method.GetParameters().Length == 0 ? new object[0] : args);
+                var callArgs = call.hasArgument ? new object[] { call.objectArgument != null ? (object)call.objectArgument : call.intArgument } : args;
+                var method = FindMethod(call.target.GetType(), call.methodName, callArgs.Length);
+                if (method != null) method.Invoke(call.target, method.GetParameters().Length == 0 ? new object[0] : callArgs);
             }
             foreach (var listener in Listeners.ToList()) listener.DynamicInvoke(args);
         }
