@@ -3,10 +3,12 @@
 // builds them.
 using BridaFen.MVP.Common;
 using BridaFen.MVP.Popups.Base;
+using BridaFen.MVP.ResourceLoader;
 using BridaFen.Robocon.App.PopupControllers;
 using BridaFen.Robocon.Presentation.Common;
 using BridaFen.Robocon.Presentation.Common.ServerResponse;
 using BridaFen.Robocon.Presentation.RatingPrompt;
+using BridaFen.Robocon.Presentation.Scripts.PlayModeScene;
 using BridaFen.Robocon.Presentation.Scripts.StoryModeScene;
 using UnityEngine;
 using UnityEngine.UI;
@@ -124,6 +126,52 @@ namespace Host
                 Button(popup.gameObject, "PlayButton", popup, "OnPlay");
                 Button(popup.gameObject, "StopButton", popup, "OnStop");
                 return popup.gameObject;
+            });
+
+            // Survival's zones, a panel for each (its name, its button that sets the difficulty,
+            // or resets the day's zone when the popup is opened for a reset).
+            Registry.AddResource("Popups/SelectSurvivalPopup", () =>
+            {
+                var popup = Popup<SurvivalPopupController>("SelectSurvivalPopup");
+                var go = popup.gameObject;
+                Registry.SetField(popup, "_infoText", Scenes.Child(go, "Info", typeof(RectTransform), typeof(Text)).GetComponent<Text>());
+                Registry.SetField(popup, "_resetText", "Choose the zone to start again.");
+                var zone = Scenes.Child(go, "Zone1", typeof(RectTransform)).AddComponent<SurvivalRegionModel>();
+                TextView<SurvivalRegionNameView>(zone.gameObject, "ZoneName", zone);
+                Button(zone.gameObject, "Zone1Button", popup, "SelectDifficulty", zone);
+                Registry.SetField(popup, "_panels", new[] { zone });
+                return go;
+            });
+            // A world's (or a survival zone's) last stage cleared: its name.
+            Registry.AddResource("Popups/StageResultWorldClearVictoryPopup", () =>
+            {
+                var popup = Popup<StageResultWorldClearVictoryPopupController>("StageResultWorldClearVictoryPopup");
+                var zone = popup.gameObject.AddComponent<SurvivalRegionModel>();
+                TextView<SurvivalRegionNameView>(popup.gameObject, "ZoneName", zone);
+                Registry.SetField(popup, "_survivalRegionModel", zone);
+                Registry.SetField(popup, "_regionModel", popup.gameObject.AddComponent<BridaFen.Robocon.Presentation.Common.RegionModel>());
+                Button(popup.gameObject, "CloseButton", popup, "Close");
+                return popup.gameObject;
+            });
+            // The enemy's robots: a row for each, with its level.
+            Registry.AddResource("Popups/EnemyDetailPopup", () =>
+            {
+                var popup = Popup<EnemyDetailPopupController>("EnemyDetailPopup");
+                var go = popup.gameObject;
+                var content = Scenes.Child(go, "Content", typeof(RectTransform));
+                var rows = content.AddComponent<PrefabInstantiator>();
+                Registry.SetField(rows, "_prefab", Resources.Load<GameObject>("Battle/EnemyRobotRow"));
+                Registry.SetField(rows, "_targetContent", content);
+                Registry.SetField(popup, "_instantiator", rows);
+                Button(go, "CloseButton", popup, "Close");
+                return go;
+            });
+            Registry.AddResource("Battle/EnemyRobotRow", () =>
+            {
+                var row = new GameObject("EnemyRobotRow", typeof(RectTransform));
+                var level = TextView<CompleteRobotLevelView>(row, "RobotLevel", row.AddComponent<CompleteRobotModel>());
+                Registry.SetField(level, "_format", "LV {0}");
+                return row;
             });
         }
 

@@ -3,6 +3,7 @@
 using System.Linq;
 using BridaFen.Robocon.App.SceneController;
 using BridaFen.Robocon.Presentation.Common;
+using BridaFen.Robocon.Presentation.Common.Animation;
 using BridaFen.Robocon.Presentation.Scripts.Common;
 using BridaFen.Robocon.Presentation.Scripts.StoryModeScene;
 using UnityEngine;
@@ -79,6 +80,53 @@ namespace Host
             Button(details, "EnemyDetailButton", story, "OnEnemyDetailClicked");
             Button(details, "SquadButton", story, "OnSquadEdit");
             Registry.SetField(story, "detailsPanel", details);
+        }
+
+        /// <summary>
+        /// Survival's zone: the day's progress, a button for each of its stages (only the current one
+        /// can be tapped) and the back and reset buttons. A tapped stage opens the detail panel: its
+        /// number in the zone, the rival's robots, the squad and the panel's back.
+        /// </summary>
+        static void Survival(SurvivalSceneController survival)
+        {
+            var root = survival.gameObject;
+            var progress = root.AddComponent<GamerDailyModel>();
+            Registry.SetField(survival, "_progressModel", progress);
+            var map = root.AddComponent<SurvivalMapPopulatorView>();
+            Registry.SetField(map, "_model", progress);
+            var stages = Enumerable.Range(1, 3).Select(i =>
+            {
+                var stage = Child(root, "Stage" + i, typeof(SurvivalStageModel)).GetComponent<SurvivalStageModel>();
+                var button = Button(stage.gameObject, "Stage" + i + "Button", survival, "OnStageSelect", stage);
+                button.gameObject.AddComponent<SimpleRotate>();
+                var view = button.gameObject.AddComponent<SurvivalStageButtonView>();
+                Registry.SetField(view, "_model", progress);
+                Registry.SetField(view, "_model2", stage);
+                Registry.SetField(view, "_uiComponent", button);
+                return stage;
+            }).ToList();
+            Registry.SetField(map, "_buttons", stages);
+            Registry.SetField(map, "_miniMapItems", stages.Select(stage => Child(stage.gameObject, "MiniMap").AddComponent<SurvivalStageModel>()).ToList());
+            Button(root, "BackButton", survival, "OnBack");
+            Button(root, "ResetButton", survival, "OnReset");
+
+            var details = Child(root, "DetailsPanel", typeof(SurvivalStageModel));
+            var number = Child(details, "StageNumber", typeof(Text)).AddComponent<SurvivalStageNumView>();
+            Registry.SetField(number, "_model", progress);
+            Registry.SetField(number, "_model2", details.GetComponent<SurvivalStageModel>());
+            Registry.SetField(number, "_uiComponent", number.GetComponent<Text>());
+            Button(details, "EnemyDetailButton", survival, "OnEnemyDetailClicked");
+            Button(details, "SquadButton", survival, "OnStageAccept");
+            Button(details, "StageBackButton", survival, "OnStageBack");
+            Registry.SetField(survival, "detailsPanel", details);
+        }
+
+        /// <summary>A tappable button under the parent, its click wired to the target's method with the inspector's argument.</summary>
+        internal static Button Button(GameObject parent, string name, UnityEngine.Object target, string method, object argument)
+        {
+            var button = Child(parent, name, typeof(RectTransform), typeof(Image), typeof(Button)).GetComponent<Button>();
+            Registry.Wire(button.onClick, target, method, argument);
+            return button;
         }
     }
 }

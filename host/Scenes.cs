@@ -173,8 +173,7 @@ namespace Host
             SceneWith<GuildSceneController>("GuildScene", null);
             SceneWith<PlayModeSceneController>("PlayModeScene", PlayMode);
             SceneWith<ArenaModeSceneController>("ArenaModeScene", null);
-            SceneWith<SurvivalSceneController>("SurvivalModeScene", survival =>
-                Registry.SetField(survival, "detailsPanel", Child(survival.gameObject, "DetailsPanel", typeof(SurvivalStageModel))));
+            SceneWith<SurvivalSceneController>("SurvivalModeScene", Survival);
             SceneWith<EditDeckSceneController>("EditDeckScene", null);
             SceneWith<RobotDetailSceneController>("RobotDetailScene", null);
             SceneWith<PilotDetailSceneController>("PilotDetailScene", null);

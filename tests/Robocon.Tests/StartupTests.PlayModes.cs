@@ -43,5 +43,21 @@ namespace Robocon.Tests
             Assert.Equal("Popups/NoChancesLeftPopup", TopPopup());
             Assert.Equal(5, _server.Player.Daily.Stages["1"].Count);
         }
+
+        [Fact]
+        public void Survival_TheZoneIsChosenFirst_ThenItsCurrentStageShowsTheRivalsRobots()
+        {
+            StartAtHome(player => player.Gamer.Xp = _server.MasterData.PlayerLevel.Max(l => l.Xp));
+            var printed = Play("back", "tap PlayButton", "tap SurvivalButton", "show", "tap Zone1Button");
+            Assert.Contains("show:   ZoneName \"Survival: Proving Grounds\"", printed);
+            Assert.Equal(1, _server.Player.Daily.Survival.Difficulty);
+
+            // only the current stage can be tapped
+            printed = Play("tap SurvivalButton", "tap Stage2Button", "tap Stage1Button", "show", "tap EnemyDetailButton", "show");
+            Assert.Contains("tap Stage2Button: nothing of that name can be tapped now", printed);
+            Assert.Contains("show:   StageNumber \"1 / 3\"", printed);
+            Assert.Equal("Popups/EnemyDetailPopup", TopPopup());
+            Assert.Equal(_server.Player.Daily.Survival.CurrentEnemy.Deck.RobotFamilyIds.Count(id => id != 0), printed.Count(line => line.StartsWith("show:   RobotLevel")));
+        }
     }
 }
