@@ -28,7 +28,6 @@ namespace Host
     {
         public static void Register()
         {
-            RegisterPlayModes();
             // The shared HUD and audio, made once by InstanceService and kept across scenes. The
             // header and footer move and hide their pivot as a RectTransform; the footer colours
             // the Image of the button of the current scene.
@@ -245,6 +244,9 @@ namespace Host
                 Child(robot, "Body");
                 return robot;
             });
+
+            RegisterCollection();
+            RegisterPlayModes();
         }
 
         /// <summary>A view that the board loader binds to the scene's board model (none in the prefab).</summary>

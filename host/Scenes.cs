@@ -163,9 +163,10 @@ namespace Host
                 Registry.SetField(battle, "_board", loader);
                 // The battle tutorial's conditions find the running battle's teams through it.
                 root.AddComponent<BridaFen.Robocon.Domain.Tutorial.BattleModel>();
+                Button(root, "PauseButton", battle, "Pause");
             });
             Registry.AddScene("Plains_env", () => new GameObject("Plains_env").AddComponent<BridaFen.Robocon.App.Environment>());
-            SceneWith<CollectionSceneController>("CollectionScene", null);
+            SceneWith<CollectionSceneController>("CollectionScene", Collection);
             SceneWith<GachaSceneController>("GachaScene", null);
             SceneWith<GachaResultSceneController>("GachaResultScene", null);
             SceneWith<StoreDetailSceneController>("StoreScene", null);
@@ -174,9 +175,9 @@ namespace Host
             SceneWith<PlayModeSceneController>("PlayModeScene", PlayMode);
             SceneWith<ArenaModeSceneController>("ArenaModeScene", null);
             SceneWith<SurvivalSceneController>("SurvivalModeScene", Survival);
-            SceneWith<EditDeckSceneController>("EditDeckScene", null);
-            SceneWith<RobotDetailSceneController>("RobotDetailScene", null);
-            SceneWith<PilotDetailSceneController>("PilotDetailScene", null);
+            SceneWith<EditDeckSceneController>("EditDeckScene", EditDeck);
+            SceneWith<RobotDetailSceneController>("RobotDetailScene", RobotDetail);
+            SceneWith<PilotDetailSceneController>("PilotDetailScene", PilotDetail);
             SceneWith<LeaderboardSceneController>("LeaderboardScene", leaderboard =>
                 Child(leaderboard.gameObject, "LeaderBoardList", typeof(ArenaLeagueLeaderBoardList)));
             SceneWith<BattleHistorySceneController>("BattleHistoryScene", null);

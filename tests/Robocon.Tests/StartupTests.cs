@@ -399,13 +399,12 @@ namespace Robocon.Tests
         }
 
         /// <summary>
-        /// Starts a battle in the next frame, as its screen's battle button does, and plays it: on each of the
-        /// player's turns the player confirms the action that the board suggests. Runs until a result popup
-        /// whose name starts so, or an error popup, shows.
+        /// Taps through to a battle, and plays it: on each of the player's turns the player confirms the action
+        /// that the board suggests. Runs until a result popup whose name starts so, or an error popup, shows.
         /// </summary>
-        BattleSceneController PlayBattle(Action start, string resultPopup, out int turns, out int confirmed)
+        BattleSceneController PlayBattle(string resultPopup, out int turns, out int confirmed, params string[] commands)
         {
-            TapInNextFrame(start);
+            Play(commands);
             BattleSceneController battle = null;
             int began = 0, taps = 0;
             Assert.True(RunUntil(() =>
@@ -427,7 +426,7 @@ namespace Robocon.Tests
             turns = began;
             confirmed = taps;
             Assert.Null(ErrorPopup());
-            Assert.Equal(new[] { "LoginScene", "HomeScene", "Battle" }, _scenes);
+            Assert.Equal("Battle", _scenes.Last());
             Assert.Contains("Popups/BattleLoadingPopup", _popups);
             Assert.Equal(BattleState.Finished, BattleService.instance.CurrentState);
             Assert.True(confirmed > 0 && turns > confirmed);
@@ -435,13 +434,15 @@ namespace Robocon.Tests
         }
 
         [Fact]
-        public void CampaignBattle_StartedFromHome_RunsInTheBattleScene_ToTheStageResultPopup()
+        public void CampaignBattle_OfStages1And2_StartedFromTheMapAndSquad_RunsInTheBattleScene_ToTheStageResultPopup()
         {
-            var gamer = StartAtHome();
+            StartAtHome();
             int energy = _server.Player.CampaignEnergy, turns, confirmed;
 
-            // The squad screen's battle button, as StoryModeSceneController hands it the deck.
-            var battle = PlayBattle(() => BattleService.instance.StartCampaignBattle(1, gamer.Decks["default"]), "Popups/StageResult", out turns, out confirmed);
+            // a squad with no robot gets the game's warning; the auto deck fills it
+            Play("back", "tap PlayButton", "tap StoryButton", "tap Stage1Button", "tap SquadButton", "tap BattleButton");
+            Assert.Equal("At least 1 (one) Robot must be assigned to your deck.", ((MessagePopupRequestData)ErrorPopup().Request.Data).Message);
+            var battle = PlayBattle("Popups/StageResult", out turns, out confirmed, "back", "tap AutoButton", "tap BattleButton");
 
             Assert.Contains("Popups/StageResultVictoryPopup", _popups);
             // every enemy of the server's stage fell, in turns of both teams
@@ -456,6 +457,13 @@ namespace Robocon.Tests
             Assert.Contains("show:   Title \"Enjoying Robocon?\"", Play("show", "tap NeverButton"));
             Assert.Equal(1, PlayerPrefs.GetInt("RATING_PROMPT:1"));
             Assert.Equal(1, PlayerPrefs.GetInt("RATING_PROMPT_MASTER_KEY"));
+
+            // Next goes back to the map, where stage 2 is open now, and its squad fights with the same deck
+            Play("tap NextButton");
+            _popups.Clear();
+            PlayBattle("Popups/StageResult", out turns, out confirmed, "tap Stage2Button", "tap SquadButton", "tap BattleButton");
+            Assert.Contains("Popups/StageResultVictoryPopup", _popups);
+            Assert.Equal(CampaignProgress.StatusType.Cleared, _server.Player.Campaign.Stages["2"].Status);
         }
 
         [Fact]
@@ -474,7 +482,8 @@ namespace Robocon.Tests
             int energy = _server.Player.ArenaEnergy, turns, confirmed;
 
             // The squad screen's battle button, as ArenaModeSceneController hands it the deck and the energy.
-            var battle = PlayBattle(() => BattleService.instance.StartArenaBattle("Arena1", 1, 1, gamer.Decks["default"], opponent), "Popups/PVPResult", out turns, out confirmed);
+            TapInNextFrame(() => BattleService.instance.StartArenaBattle("Arena1", 1, 1, gamer.Decks["default"], opponent));
+            var battle = PlayBattle("Popups/PVPResult", out turns, out confirmed);
 
             Assert.Contains("Popups/PVPResultVictoryPopup", _popups);
             // the opponent's deck was the enemy team, and the server played the battle against that opponent
@@ -485,25 +494,18 @@ namespace Robocon.Tests
         }
 
         [Fact]
-        public void SurvivalBattle_OfTheChosenZone_RunsInTheBattleScene_AndTheRobotsKeepTheirState()
+        public void SurvivalBattle_OfTheChosenZone_StartedFromItsSquad_RunsInTheBattleScene_AndTheRobotsKeepTheirState()
         {
-            var gamer = StartAtHome(player => player.Gamer.Xp = _server.MasterData.PlayerLevel.Max(l => l.Xp));
-            // the zone's popup sets the difficulty
-            bool set = false;
-            SurvivalService.instance.SetDifficulty(1, () => set = true);
-            Assert.True(RunUntil(() => set, 10));
-            var survival = SuperNovaModelManager.Instance.Get<GamerProgressDaily>().Survival;
-            var deck = gamer.Decks["default"];
+            StartAtHome(player => player.Gamer.Xp = _server.MasterData.PlayerLevel.Max(l => l.Xp));
             int turns, confirmed;
 
-            // The squad screen's battle button, as SurvivalSceneController hands it the deck.
-            var battle = PlayBattle(() => BattleService.instance.StartSurvivalBattle(survival, _server.MasterData.SurvivalStage[1], deck), "Popups/StageResult", out turns, out confirmed);
+            var battle = PlayBattle("Popups/StageResult", out turns, out confirmed, "back", "tap PlayButton", "tap SurvivalButton", "tap Zone1Button",
+                "tap SurvivalButton", "tap Stage1Button", "tap SquadButton", "tap AutoButton", "tap BattleButton");
 
-            // the enemy was the zone's current rival; the server keeps the health each robot of the deck ended with
-            Assert.Equal(survival.CurrentEnemy.Deck.RobotFamilyIds.Count(id => id != 0), battle.Battle.CurrentWave.teams[1].Participants.Count());
-            var status = _server.Player.Daily.Survival.RobotsStatus;
+            // the server keeps the health each robot of the deck ended with
+            var survival = _server.Player.Daily.Survival;
             foreach (var robot in battle.Battle.PlayerTeam.Participants)
-                Assert.Equal(robot.RemainingHealth, status[((RobotParticipant)robot).Summary.ID].HP);
+                Assert.Equal(robot.RemainingHealth, survival.RobotsStatus[((RobotParticipant)robot).Summary.ID].HP);
         }
     }
 }

@@ -1,0 +1,199 @@
+// The start: the scenes of the robots and pilots (collection, robot and pilot detail, edit deck), as the
+// engine stand-in's registry builds them. Only what their jobs' flows read and tap.
+using BridaFen.MVP.ResourceLoader;
+using BridaFen.Robocon.App.SceneController;
+using BridaFen.Robocon.Presentation.Common;
+using BridaFen.Robocon.Presentation.Scripts.Common;
+using BridaFen.Robocon.Presentation.Scripts.EditDeckScene;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host
+{
+    public static partial class Scenes
+    {
+        /// <summary>
+        /// CollectionScene: the robots' and pilots' sections, chosen by their tabs (the robots' at first); each
+        /// lists the player's own by name, sorted by name (its sort button turns the order around); the pilots
+        /// are filtered by race. An item's tap opens its detail scene.
+        /// </summary>
+        static void Collection(CollectionSceneController collection)
+        {
+            var canvas = Child(collection.gameObject, "CollectionCanvas", typeof(RectTransform), typeof(Canvas));
+            var chooser = canvas.AddComponent<SectionGroupController>();
+            Registry.SetField(collection, "_listChooser", chooser);
+            var robots = Section(canvas, "Robots");
+            var pilots = Section(canvas, "Pilots");
+            Registry.SetField(chooser, "_sections", new System.Collections.Generic.List<SectionModel> { robots, pilots });
+
+            var robotList = List<GamerRobotListController, GamerRobotSortModel>(robots.GetComponent<SectionView>().MainPanel, "RobotList", "Collection/RobotItem");
+            SortButton<GamerRobotSortOptionController, GamerRobotSortOptionModel>(robotList, "RobotSortButton");
+            var pilotList = List<GamerPilotListController, GamerPilotSortModel>(pilots.GetComponent<SectionView>().MainPanel, "PilotList", "Collection/PilotItem");
+            SortButton<GamerPilotSortOptionController, GamerPilotSortOptionModel>(pilotList, "PilotSortButton");
+            var race = pilotList.gameObject.AddComponent<RaceFilterModel>();
+            Registry.SetField(pilotList, "_raceFilterModel", race);
+            var races = pilotList.transform.parent.gameObject.AddComponent<RaceFilterController>();
+            Registry.SetField(races, "_model", race);
+            foreach (var filter in new[] { "None", "Human", "Cyborg", "Psychic" })
+                Button(races.gameObject, "Race" + filter + "Button", races, "FilterBy" + filter);
+        }
+
+        /// <summary>
+        /// RobotDetailScene: the robot opened, its name, level, grade and stats; Back returns to the list.
+        /// </summary>
+        static void RobotDetail(RobotDetailSceneController detail)
+        {
+            var robot = Child(detail.gameObject, "Robot", typeof(RectTransform), typeof(Canvas)).AddComponent<GamerRobotModel>();
+            Registry.SetField(detail, "_robotViewModel", robot);
+            Registry.SetField(detail, "_carouselModel", null);
+            Label<GamerRobotNameView>(robot.gameObject, "Name", robot);
+            Label<GamerRobotLevelView>(robot.gameObject, "Level", robot);
+            Label<GamerRobotGradeView>(robot.gameObject, "Grade", robot);
+            Label<GamerRobotHPView>(robot.gameObject, "HP", robot);
+            Label<GamerRobotAttackView>(robot.gameObject, "Attack", robot);
+            Label<GamerRobotDefenseView>(robot.gameObject, "Defense", robot);
+            Label<GamerRobotAgilityView>(robot.gameObject, "Agility", robot);
+            Button(robot.gameObject, "BackButton", detail, "OnBack");
+        }
+
+        /// <summary>
+        /// PilotDetailScene: the pilot opened (the carousel hands it on), its name and grade; Back returns to the
+        /// list.
+        /// </summary>
+        static void PilotDetail(PilotDetailSceneController detail)
+        {
+            var carousel = Child(detail.gameObject, "Pilot", typeof(RectTransform), typeof(Canvas)).AddComponent<GamerPilotCarouselModel>();
+            Registry.SetField(detail, "_carouselModel", carousel);
+            var pilot = carousel.gameObject.AddComponent<GamerPilotModel>();
+            Registry.SetField(carousel, "_gamerPilotModel", pilot);
+            var master = Pilot(pilot);
+            Label<PilotNameView>(pilot.gameObject, "Name", master);
+            Label<PilotGradeView>(pilot.gameObject, "Grade", master);
+            Button(pilot.gameObject, "BackButton", detail, "OnBack");
+        }
+
+        /// <summary>A section of the collection: its tab selects it, and its panel shows while it is selected.</summary>
+        static SectionModel Section(GameObject parent, string name)
+        {
+            var section = Child(parent, name + "Section").AddComponent<SectionModel>();
+            Button(section.gameObject, name + "Tab", section, "Select");
+            var panel = Child(parent, name + "Panel", typeof(RectTransform));
+            panel.SetActive(false);
+            var view = section.gameObject.AddComponent<SectionView>();
+            Registry.SetField(view, "_model", section);
+            Registry.SetField(view, "_mainPanel", panel);
+            return section;
+        }
+
+        /// <summary>A button that sorts the list by name, and turns the order around when tapped again.</summary>
+        static void SortButton<TController, TOption>(Component list, string name) where TController : Component where TOption : Component
+        {
+            var button = Child(list.transform.parent.gameObject, name, typeof(RectTransform), typeof(Image), typeof(Button));
+            var option = button.AddComponent<TOption>();
+            var controller = button.AddComponent<TController>();
+            Registry.SetField(controller, "_model", option);
+            Registry.SetField(controller, "_sortModel", list.GetComponent(typeof(GamerRobotSortModel)) ?? list.GetComponent(typeof(GamerPilotSortModel)));
+            Registry.Wire(button.GetComponent<Button>().onClick, controller, "Select");
+        }
+
+        /// <summary>
+        /// EditDeckScene: the formation canvas shows the deck's five slots (a robot and its pilot by name), each
+        /// slot's button opens the loadout canvas on it; there the robot and pilot lists put a robot, then a
+        /// pilot, in the loadout, which Accept writes into the slot and Cancel drops.
+        /// </summary>
+        static void EditDeck(EditDeckSceneController editDeck)
+        {
+            var root = editDeck.gameObject;
+            var formation = Child(root, "Formation", typeof(RectTransform), typeof(Canvas));
+            var loadout = Child(root, "Loadout", typeof(RectTransform), typeof(Canvas));
+            Registry.SetField(editDeck, "_canvases", new[] { formation.GetComponent<Canvas>(), loadout.GetComponent<Canvas>() });
+            Registry.SetField(editDeck, "_canvasEnabled", new[] { true, false });
+
+            var deck = Child(root, "Deck").AddComponent<DeckModel>();
+            Registry.SetField(editDeck, "_deck", deck);
+            var slots = Child(formation, "Slots").AddComponent<FormationDeckView>();
+            Registry.SetField(slots, "_model", deck);
+            for (int i = 1; i <= 5; i++)
+            {
+                var robot = Child(slots.gameObject, "Robot" + i).AddComponent<GamerRobotModel>();
+                Label<GamerRobotNameView>(robot.gameObject, "Robot" + i + "Name", robot);
+                // The slot takes a dragged robot or pilot (the drop handlers' slots are set by the view).
+                Registry.SetField(robot.gameObject.AddComponent<RobotDropHandler>(), "_robotBodyModel", null);
+                Registry.SetField(robot.gameObject.AddComponent<PilotDropHandler>(), "_pilotModel", null);
+                var pilot = Child(slots.gameObject, "Pilot" + i).AddComponent<GamerPilotModel>();
+                Label<PilotNameView>(pilot.gameObject, "Pilot" + i + "Name", Pilot(pilot));
+                Registry.SetField(slots, "_robot" + i, robot);
+                Registry.SetField(slots, "_pilot" + i, pilot);
+                Registry.SetField(slots, "_position" + i, Child(slots.gameObject, "Position" + i, typeof(RectTransform), typeof(Text)).GetComponent<Text>());
+                // The slot, its robot and its pilot open the same loadout (the view wires them).
+                var button = Child(slots.gameObject, "Slot" + i + "Button", typeof(RectTransform), typeof(Image), typeof(Button)).GetComponent<Button>();
+                foreach (var field in new[] { "_button", "_robotButton", "_pilotButton" })
+                    Registry.SetField(slots, field + i, button);
+            }
+
+            var loadoutRobot = Child(loadout, "LoadoutRobot").AddComponent<GamerRobotModel>();
+            Label<GamerRobotNameView>(loadoutRobot.gameObject, "LoadoutRobotName", loadoutRobot);
+            var loadoutPilot = Child(loadout, "LoadoutPilot").AddComponent<CompletePilotModel>();
+            Label<CompletePilotNameView>(loadoutPilot.gameObject, "LoadoutPilotName", loadoutPilot);
+            Registry.SetField(editDeck, "_loadoutRobot", loadoutRobot);
+            Registry.SetField(editDeck, "_loadoutPilot", loadoutPilot);
+            var limit = Child(root, "DeckLimit").AddComponent<DeckLimitModel>();
+            Registry.SetField(editDeck, "_deckLimitModel", limit);
+            var robots = List<GamerRobotListController, GamerRobotSortModel>(loadout, "RobotList", "EditDeck/RobotItem");
+            Registry.SetField(robots, "_deckLimitModel", limit);
+            Registry.SetField(editDeck, "_robotList", robots);
+            Registry.SetField(editDeck, "_pilotList", List<GamerPilotListController, GamerPilotSortModel>(loadout, "PilotList", "EditDeck/PilotItem"));
+            Button(loadout, "AcceptButton", editDeck, "OnAcceptConfigure");
+            Button(loadout, "CancelButton", editDeck, "OnCancelConfigure");
+            // The squad's battle (a story or survival battle, or an arena battle for one energy) and auto deck.
+            var battle = Child(formation, "BattleButtons", typeof(RectTransform), typeof(CanvasGroup));
+            Registry.SetField(editDeck, "_normalBattleButtons", battle.GetComponent<CanvasGroup>());
+            Button(battle, "BattleButton", editDeck, "OnBattle", 0);
+            var arena = Child(formation, "ArenaBattleButtons", typeof(RectTransform), typeof(CanvasGroup));
+            Registry.SetField(editDeck, "_arenaBattleButtons", arena.GetComponent<CanvasGroup>());
+            Button(arena, "ArenaBattleButton", editDeck, "OnBattle", 1);
+            Button(formation, "AutoButton", editDeck, "SetAutoDeck");
+        }
+
+        /// <summary>The pilot model under a gamer pilot model (the gamer pilot passes its master pilot on to it).</summary>
+        internal static PilotModel Pilot(Component gamerPilot)
+        {
+            var pilot = gamerPilot.gameObject.AddComponent<PilotModel>();
+            Registry.SetField(gamerPilot, "_pilotModel", pilot);
+            return pilot;
+        }
+
+        /// <summary>A text under the parent that the view writes from the model.</summary>
+        internal static T Label<T>(GameObject parent, string name, Component model) where T : Component
+        {
+            var text = Child(parent, name, typeof(RectTransform), typeof(Text)).GetComponent<Text>();
+            var view = text.gameObject.AddComponent<T>();
+            Registry.SetField(view, "_model", model);
+            Registry.SetField(view, "_uiComponent", text);
+            return view;
+        }
+
+        /// <summary>
+        /// A list under the parent, sorted by name (its filters blank: they pass every item), whose items
+        /// the loader makes from the resource. The list is inactive until the loader has loaded the item
+        /// prefab: its enabling builds the items.
+        /// </summary>
+        internal static T List<T, TSort>(GameObject parent, string name, string resource) where T : MonoBehaviour where TSort : Component
+        {
+            var list = Child(parent, name, typeof(RectTransform));
+            list.SetActive(false);
+            var content = Child(parent, name + "Content", typeof(RectTransform));
+            var loader = content.AddComponent<PrefabAutomaticInstantiator>();
+            Registry.SetField(loader, "_resourceName", resource);
+            Registry.SetField(loader, "_targetContent", content);
+            Registry.SetField(loader, "_loadOnAwake", true);
+            loader.Subscribe((Object prefab) => list.SetActive(true));
+            var controller = list.AddComponent<T>();
+            Registry.SetField(controller, "_loader", loader);
+            var sort = list.AddComponent<TSort>();
+            Registry.SetField(sort, "_primaryIsAscending", true);
+            Registry.SetField(controller, "_sortModel", sort);
+            return controller;
+        }
+    }
+}
