@@ -331,16 +331,8 @@ namespace Host
                 return go;
             });
 
-            // The battle's loading screen and results.
+            // The battle's loading screen and the arena's result (the stage's in Prefabs.PlayModes.cs).
             Registry.AddResource("Popups/BattleLoadingPopup", () => Popup<BattleLoadingPopupController>("BattleLoadingPopup").gameObject);
-            Registry.AddResource("Popups/StageResultVictoryPopup", () =>
-            {
-                // Clearing a stage that master data lists asks for a rating, once.
-                var popup = Popup<StageResultVictoryPopupController>("StageResultVictoryPopup").gameObject;
-                Registry.SetField(popup.AddComponent<RatingPromptStageTrigger>(), "_tracker", popup.AddComponent<RatingPromptTracker>());
-                return popup;
-            });
-            Registry.AddResource("Popups/StageResultFailurePopup", () => Popup<StageResultFailurePopupController>("StageResultFailurePopup").gameObject);
             Registry.AddResource("Popups/PVPResultVictoryPopup", () => Popup<PVPResultVictoryPopupController>("PVPResultVictoryPopup").gameObject);
 
             // The battle board's prefabs: a cell (its model, its raise animation, played by an
@@ -354,9 +346,8 @@ namespace Host
             Registry.AddResource("Battle/boardActionIconsPrefab", () => BoardView<BoardActionIcons3DView>("ActionIcons"));
 
             // A prefab in an asset bundle is a Resources path that the bundle names: the cell
-            // tile of the plains, the ranged robots' bullet, the robot model that every robot is
-            // (a root with its Animator and its body, the first child) and the story map of the
-            // first world, a UI root holding the map's controller.
+            // tile of the plains, the ranged robots' bullet and the robot model that every robot
+            // is (a root with its Animator and its body, the first child).
             Registry.AddResource("Bundles/cell~cell_grass/cell_grass", Cell);
             Registry.AddResource("Bundles/projectiles~bullet/bullet", () => new GameObject("bullet", typeof(BridaFen.Robocon.Domain.Battle.Bullet)));
             Registry.AddResource("Bundles/robot", () =>
@@ -365,15 +356,10 @@ namespace Host
                 Child(robot, "Body");
                 return robot;
             });
-            Registry.AddResource("Bundles/worlds~1/Map", () =>
-            {
-                var map = new GameObject("Map", typeof(RectTransform));
-                map.AddComponent<Map>();
-                return map;
-            });
 
             RegisterMarket();
             RegisterCollection();
+            RegisterPlayModes();
         }
 
         /// <summary>A view that the board loader binds to the scene's board model (none in the prefab).</summary>

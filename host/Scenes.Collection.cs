@@ -145,6 +145,14 @@ namespace Host
             Registry.SetField(editDeck, "_pilotList", List<GamerPilotListController, GamerPilotSortModel>(loadout, "PilotList", "EditDeck/PilotItem"));
             Button(loadout, "AcceptButton", editDeck, "OnAcceptConfigure");
             Button(loadout, "CancelButton", editDeck, "OnCancelConfigure");
+            // The squad's battle (a story or survival battle, or an arena battle for one energy) and auto deck.
+            var battle = Child(formation, "BattleButtons", typeof(RectTransform), typeof(CanvasGroup));
+            Registry.SetField(editDeck, "_normalBattleButtons", battle.GetComponent<CanvasGroup>());
+            Button(battle, "BattleButton", editDeck, "OnBattle", 0);
+            var arena = Child(formation, "ArenaBattleButtons", typeof(RectTransform), typeof(CanvasGroup));
+            Registry.SetField(editDeck, "_arenaBattleButtons", arena.GetComponent<CanvasGroup>());
+            Button(arena, "ArenaBattleButton", editDeck, "OnBattle", 1);
+            Button(formation, "AutoButton", editDeck, "SetAutoDeck");
         }
 
         /// <summary>The pilot model under a gamer pilot model (the gamer pilot passes its master pilot on to it).</summary>

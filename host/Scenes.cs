@@ -164,18 +164,8 @@ namespace Host
             });
 
             // The other scenes the game pushes by name: a root with its tag and its controller,
-            // and what the controller itself reads. On the story map the world model shows the
-            // first world until a map is loaded, and a tapped stage opens the detail panel with
-            // the stage on its models.
-            SceneWith<StoryModeSceneController>("StoryModeScene", story =>
-            {
-                var world = Child(story.gameObject, "World").AddComponent<WorldModel>();
-                Registry.SetField(world, "_worldId", 1);
-                Registry.SetField(story, "_worldModel", world);
-                var details = Child(story.gameObject, "DetailsPanel", typeof(StageDetailModel));
-                Child(details, "Stage", typeof(StageModel));
-                Registry.SetField(story, "detailsPanel", details);
-            });
+            // and what the controller itself reads (the play modes' in Scenes.PlayModes.cs).
+            SceneWith<StoryModeSceneController>("StoryModeScene", StoryMode);
             // The battle: its board (a BoardLoader with the board model, a grid root, a team spawn
             // per team, the enemy's played by its AI, and the cell, highlight, path guide and
             // action icon prefabs), the projectile, hex icon and effect factories sharing one
@@ -212,6 +202,7 @@ namespace Host
                 Registry.SetField(battle, "_board", loader);
                 // The battle tutorial's conditions find the running battle's teams through it.
                 root.AddComponent<BridaFen.Robocon.Domain.Tutorial.BattleModel>();
+                Button(root, "PauseButton", battle, "Pause");
             });
             Registry.AddScene("Plains_env", () => new GameObject("Plains_env").AddComponent<BridaFen.Robocon.App.Environment>());
             SceneWith<CollectionSceneController>("CollectionScene", Collection);
@@ -221,10 +212,9 @@ namespace Host
             SceneWith<StoreDetailSceneController>("StoreScene", StoreScene);
             SceneWith<StoreSceneController>("MarketScene", MarketScene);
             SceneWith<GuildSceneController>("GuildScene", null);
-            SceneWith<PlayModeSceneController>("PlayModeScene", null);
+            SceneWith<PlayModeSceneController>("PlayModeScene", PlayMode);
             SceneWith<ArenaModeSceneController>("ArenaModeScene", null);
-            SceneWith<SurvivalSceneController>("SurvivalModeScene", survival =>
-                Registry.SetField(survival, "detailsPanel", Child(survival.gameObject, "DetailsPanel", typeof(SurvivalStageModel))));
+            SceneWith<SurvivalSceneController>("SurvivalModeScene", Survival);
             SceneWith<EditDeckSceneController>("EditDeckScene", EditDeck);
             SceneWith<RobotDetailSceneController>("RobotDetailScene", RobotDetail);
             SceneWith<PilotDetailSceneController>("PilotDetailScene", PilotDetail);
@@ -271,11 +261,12 @@ namespace Host
             return child;
         }
 
-        /// <summary>A tappable button under the parent, its click wired to the target's method (with the argument, if any).</summary>
-        internal static Button Button(GameObject parent, string name, UnityEngine.Object target, string method, UnityEngine.Object argument = null)
+        /// <summary>A tappable button under the parent, its click wired to the target's method (with the inspector's argument, an int or an object, if any).</summary>
+        internal static Button Button(GameObject parent, string name, UnityEngine.Object target, string method, object argument = null)
         {
             var button = Child(parent, name, typeof(RectTransform), typeof(Image), typeof(Button)).GetComponent<Button>();
-            Registry.Wire(button.onClick, target, method, argument);
+            if (argument != null) Registry.Wire(button.onClick, target, method, argument);
+            else Registry.Wire(button.onClick, target, method);
             return button;
         }
 

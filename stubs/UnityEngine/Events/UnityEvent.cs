@@ -15,8 +15,10 @@ namespace UnityEngine.Events
     {
         public Object target;
         public string methodName = "";
-        /// <summary>The inspector's object argument, passed instead of the event's own (null: none).</summary>
-        public Object argument;
+        // The inspector's one static argument, in place of the event's: an int or an object.
+        public bool hasArgument;
+        public int intArgument;
+        public Object objectArgument;
     }
 
     [Serializable]
@@ -25,9 +27,15 @@ namespace UnityEngine.Events
         [SerializeField] List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
         [NonSerialized] protected List<Delegate> m_Listeners = new List<Delegate>();
 
-        internal void AddPersistentListener(Object target, string methodName, Object argument = null)
+        internal void AddPersistentListener(Object target, string methodName)
         {
-            m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName, argument = argument });
+            m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
+        }
+
+        internal void AddPersistentListener(Object target, string methodName, object argument)
+        {
+            m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName, hasArgument = true,
+                intArgument = argument is int ? (int)argument : 0, objectArgument = argument as Object });
         }
 
         public int GetPersistentEventCount() { return m_PersistentCalls.Count; }
@@ -41,9 +49,9 @@ namespace UnityEngine.Events
             foreach (var call in m_PersistentCalls.ToList())
             {
                 if (call.target == null) continue;
-                var given = call.argument != null ? new object[] { call.argument } : args;
-                var method = FindMethod(call.target.GetType(), call.methodName, given.Length);
-                if (method != null) method.Invoke(call.target, method.GetParameters().Length == 0 ? new object[0] : given);
+                var callArgs = call.hasArgument ? new object[] { call.objectArgument != null ? (object)call.objectArgument : call.intArgument } : args;
+                var method = FindMethod(call.target.GetType(), call.methodName, callArgs.Length);
+                if (method != null) method.Invoke(call.target, method.GetParameters().Length == 0 ? new object[0] : callArgs);
             }
             foreach (var listener in Listeners.ToList()) listener.DynamicInvoke(args);
         }

@@ -1,0 +1,205 @@
+// The start: the play modes' Resources prefabs and popups (the story map, raids, the battle's
+// pause and results, survival, the arena and its leaderboard), as the engine stand-in's registry
+// builds them.
+using BridaFen.MVP.Common;
+using BridaFen.MVP.Popups.Base;
+using BridaFen.MVP.ResourceLoader;
+using BridaFen.Robocon.App.PopupControllers;
+using BridaFen.Robocon.Presentation.Common;
+using BridaFen.Robocon.Presentation.Common.ServerResponse;
+using BridaFen.Robocon.Presentation.RatingPrompt;
+using BridaFen.Robocon.Presentation.Scripts.PlayModeScene;
+using BridaFen.Robocon.Presentation.Scripts.StoryModeScene;
+using UnityEngine;
+using UnityEngine.UI;
+using static Host.Scenes;
+
+namespace Host
+{
+    public static partial class Prefabs
+    {
+        static void RegisterPlayModes()
+        {
+            // The story map of the first world (a prefab in its asset bundle): a UI root holding the
+            // map's controller and its difficulties' panels; the normal one holds a button for each
+            // of the world's stages (its model reads the stage's progress, its view forwards the tap
+            // to the map).
+            Registry.AddResource("Bundles/worlds~1/Map", () =>
+            {
+                var map = new GameObject("Map", typeof(RectTransform));
+                var controller = map.AddComponent<Map>();
+                var normal = Child(map, "NormalPanel", typeof(RectTransform));
+                Registry.SetField(controller, "_normal", normal);
+                Registry.SetField(controller, "_hard", Child(map, "HardPanel", typeof(RectTransform)));
+                Registry.SetField(controller, "_hell", Child(map, "HellPanel", typeof(RectTransform)));
+                for (int stage = 1; stage <= 6; stage++)
+                {
+                    var button = Child(normal, "Stage" + stage + "Button", typeof(RectTransform), typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button));
+                    var model = button.AddComponent<StageButtonModel>();
+                    Registry.SetField(model, "_stageId", stage);
+                    var view = button.AddComponent<StageButtonView>();
+                    Registry.SetField(view, "_model", model);
+                    Registry.SetField(view, "_StageButton", button);
+                    Registry.SetField(view, "_starPanel", null);
+                }
+                return map;
+            });
+
+            // The stage's results: the cash and XP earned and a row for each reward, drawn one
+            // section after another; the buttons show once they are drawn. A victory's Next goes
+            // back to the map (or the survival zone), Play Again to the map; clearing a stage
+            // that master data lists asks for a rating, once. Raids show the same results.
+            Registry.AddResource("Popups/StageResultVictoryPopup", () =>
+            {
+                var popup = Popup<StageResultVictoryPopupController>("StageResultVictoryPopup");
+                var buttons = StageResult(popup, "_model", "_sections");
+                Registry.SetField(popup, "_playAgainButton", Button(buttons, "PlayAgainButton", popup, "PlayAgain").gameObject);
+                Button(buttons, "NextButton", popup, "OnNextClicked");
+                Button(buttons, "DamageDealtButton", popup, "OnDamageDealtClicked");
+                Registry.SetField(popup.gameObject.AddComponent<RatingPromptStageTrigger>(), "_tracker", popup.gameObject.AddComponent<RatingPromptTracker>());
+                return popup.gameObject;
+            });
+            Registry.AddResource("Popups/StageResultFailurePopup", () =>
+            {
+                var popup = Popup<StageResultFailurePopupController>("StageResultFailurePopup");
+                var buttons = StageResult(popup, "_model", "_sections");
+                Button(buttons, "CloseButton", popup, "Close");
+                Button(buttons, "DamageDealtButton", popup, "OnDamageDealtClicked");
+                return popup.gameObject;
+            });
+            Registry.AddResource("Popups/RaidResultPopup", () =>
+            {
+                var popup = Popup<RaidResultPopupController>("RaidResultPopup");
+                StageResult(popup, "_model", null);
+                var glitter = popup.gameObject.AddComponent<StageResultConcurrentDrawGlitterController>();
+                Registry.SetField(glitter, "_model", popup.GetComponentInChildren<StageResultModel>(true));
+                Registry.SetField(glitter, "_views", popup.GetComponentsInChildren<BaseStageResultView>(true));
+                Registry.SetField(popup, "_glitter", glitter);
+                Button(popup.gameObject, "CloseButton", popup, "Close");
+                return popup.gameObject;
+            });
+            Registry.AddResource("Battle/StageReward", () =>
+            {
+                var row = new GameObject("StageReward", typeof(RectTransform));
+                var model = row.AddComponent<StageRewardModel>();
+                TextView<StageRewardQuantityView>(row, "RewardQuantity", model);
+                return row;
+            });
+            // Each robot's damage in the battle, the most first.
+            Registry.AddResource("Popups/DamageDealtPopup", () =>
+            {
+                var popup = Popup<DamageDealtPopupController>("DamageDealtPopup");
+                Registry.SetField(popup, "_loader", Rows(popup.gameObject, "Battle/DamageDealtRow"));
+                Button(popup.gameObject, "CloseButton", popup, "Close");
+                return popup.gameObject;
+            });
+            Registry.AddResource("Battle/DamageDealtRow", () =>
+            {
+                var row = new GameObject("DamageDealtRow", typeof(RectTransform));
+                var model = row.AddComponent<BattleParticipantModel>();
+                TextView<BattleParticipantNameView>(row, "RobotName", model);
+                TextView<BattleParticipantDamageView>(row, "Damage", model);
+                return row;
+            });
+            // The stores a clear unlocks, one after another; the player level reached.
+            Registry.AddResource("Popups/UnlockMarketCutIn", () =>
+            {
+                var popup = Popup<UnlockMarketCutInPopupController>("UnlockMarketCutIn");
+                Registry.SetField(popup, "_currentModel", popup.gameObject.AddComponent<StoreModel>());
+                Button(popup.gameObject, "NextButton", popup, "ShowNext");
+                return popup.gameObject;
+            });
+            // A daily clear limit reached: the reset's price (or the bank when it is too dear).
+            Registry.AddResource("Popups/NoChancesLeftPopup", () =>
+            {
+                var popup = Popup<NoChancesLeftPopupController>("NoChancesLeftPopup");
+                Registry.SetField(popup, "_costModel", popup.gameObject.AddComponent<CostPatternModel>());
+                Registry.SetField(popup, "_gamer", popup.gameObject.AddComponent<GamerModel>());
+                Button(popup.gameObject, "ResetButton", popup, "OnAction");
+                Button(popup.gameObject, "CloseButton", popup, "Close");
+                return popup.gameObject;
+            });
+            // The battle's pause: play on, or stop (forfeit).
+            Registry.AddResource("Popups/PausePopup", () =>
+            {
+                var popup = Popup<PausePopupController>("PausePopup");
+                Button(popup.gameObject, "PlayButton", popup, "OnPlay");
+                Button(popup.gameObject, "StopButton", popup, "OnStop");
+                return popup.gameObject;
+            });
+
+            // Survival's zones, a panel for each (its name, its button that sets the difficulty,
+            // or resets the day's zone when the popup is opened for a reset).
+            Registry.AddResource("Popups/SelectSurvivalPopup", () =>
+            {
+                var popup = Popup<SurvivalPopupController>("SelectSurvivalPopup");
+                var go = popup.gameObject;
+                Registry.SetField(popup, "_infoText", Scenes.Child(go, "Info", typeof(RectTransform), typeof(Text)).GetComponent<Text>());
+                Registry.SetField(popup, "_resetText", "Choose the zone to start again.");
+                var zone = Scenes.Child(go, "Zone1", typeof(RectTransform)).AddComponent<SurvivalRegionModel>();
+                TextView<SurvivalRegionNameView>(zone.gameObject, "ZoneName", zone);
+                Button(zone.gameObject, "Zone1Button", popup, "SelectDifficulty", zone);
+                Registry.SetField(popup, "_panels", new[] { zone });
+                return go;
+            });
+            // A world's (or a survival zone's) last stage cleared: its name.
+            Registry.AddResource("Popups/StageResultWorldClearVictoryPopup", () =>
+            {
+                var popup = Popup<StageResultWorldClearVictoryPopupController>("StageResultWorldClearVictoryPopup");
+                var zone = popup.gameObject.AddComponent<SurvivalRegionModel>();
+                TextView<SurvivalRegionNameView>(popup.gameObject, "ZoneName", zone);
+                Registry.SetField(popup, "_survivalRegionModel", zone);
+                Registry.SetField(popup, "_regionModel", popup.gameObject.AddComponent<BridaFen.Robocon.Presentation.Common.RegionModel>());
+                Button(popup.gameObject, "CloseButton", popup, "Close");
+                return popup.gameObject;
+            });
+            // The enemy's robots: a row for each, with its level.
+            Registry.AddResource("Popups/EnemyDetailPopup", () =>
+            {
+                var popup = Popup<EnemyDetailPopupController>("EnemyDetailPopup");
+                var go = popup.gameObject;
+                var content = Scenes.Child(go, "Content", typeof(RectTransform));
+                var rows = content.AddComponent<PrefabInstantiator>();
+                Registry.SetField(rows, "_prefab", Resources.Load<GameObject>("Battle/EnemyRobotRow"));
+                Registry.SetField(rows, "_targetContent", content);
+                Registry.SetField(popup, "_instantiator", rows);
+                Button(go, "CloseButton", popup, "Close");
+                return go;
+            });
+            Registry.AddResource("Battle/EnemyRobotRow", () =>
+            {
+                var row = new GameObject("EnemyRobotRow", typeof(RectTransform));
+                var level = TextView<CompleteRobotLevelView>(row, "RobotLevel", row.AddComponent<CompleteRobotModel>());
+                Registry.SetField(level, "_format", "LV {0}");
+                return row;
+            });
+        }
+
+        /// <summary>
+        /// A stage result popup's model, its cash, XP and rewards sections drawn one after another
+        /// (when the sections field is given), and its button panel, closed until they are drawn.
+        /// </summary>
+        static GameObject StageResult(BasePopupController popup, string modelField, string sectionsField)
+        {
+            var go = popup.gameObject;
+            var model = go.AddComponent<StageResultModel>();
+            Registry.SetField(popup, modelField, model);
+            var gold = TextView<StageResultGoldView>(go, "Cash", model);
+            Registry.SetField(gold, "_format", "+{0}");
+            var xp = TextView<StageResultXPView>(go, "XP", model);
+            Registry.SetField(xp, "_format", "+{0} XP");
+            var rewards = Scenes.Child(go, "Rewards", typeof(RectTransform)).AddComponent<StageResultRewardsView>();
+            Registry.SetField(rewards, "_model", model);
+            Registry.SetField(rewards, "_loader", Rows(rewards.gameObject, "Battle/StageReward"));
+            var buttons = Scenes.Child(go, "Buttons", typeof(RectTransform));
+            if (sectionsField == null) return buttons;
+            buttons.SetActive(false);
+            var sections = go.AddComponent<StageResultGlitterController>();
+            Registry.SetField(sections, "_model", model);
+            Registry.SetField(sections, "_sections", new[] { gold.gameObject, xp.gameObject, rewards.gameObject });
+            Registry.SetField(sections, "_buttonPanel", buttons);
+            Registry.SetField(popup, sectionsField, sections);
+            return buttons;
+        }
+    }
+}
