@@ -9,6 +9,7 @@ using System.Linq;
 using System.Threading;
 using BridaFen.MVP.Popups;
 using BridaFen.MVP.Scenes;
+using BridaFen.Robocon.App.Services;
 using BridaFen.Robocon.Presentation.Scripts.Popups.MessagePopup;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -17,14 +18,15 @@ using UnityEngine.UI;
 namespace Host
 {
     /// <summary>
-    /// Host [server URL] [frames]
+    /// Host [server URL] [frames] [scene]
     ///   server URL  the game server stand-in, http://127.0.0.1:8090/ by default: the URL config is
     ///               its url-config.json, the asset bundles are under its AssetBundles/, the
     ///               platform's wallet and billing under its platform/
     ///   frames      how many frames to run, 3000 by default (30 a second, so 100 s); the run also
     ///               ends when the game quits
+    ///   scene       the scene to load in place of scene 0: DebugBattle runs the debug battle
     /// Standard input: the player's commands, one a line (TouchScreen), from Home on.
-    /// Exits with 0 once the game has reached HomeScene, else 1.
+    /// Exits with 0 once the game has reached HomeScene (or the debug battle has ended), else 1.
     /// </summary>
     public static class Program
     {
@@ -37,6 +39,7 @@ namespace Host
         static readonly HashSet<object> s_ShownPopups = new HashSet<object>();
         static Button s_TappedSkipLogin;
         static bool s_ReachedHome;
+        static bool s_RanDebugBattle;
         static readonly TouchScreen s_Screen = new TouchScreen(Print);
 
         public static int Main(string[] args)
@@ -77,7 +80,8 @@ namespace Host
                 while ((line = Console.In.ReadLine()) != null) s_Screen.Enqueue(line);
             }) { IsBackground = true }.Start();
 
-            SceneManager.LoadScene(0);
+            if (args.Length > 2) SceneManager.LoadScene(args[2]);
+            else SceneManager.LoadScene(0);
 
             var clock = Stopwatch.StartNew();
             int frame = 0;
@@ -98,6 +102,12 @@ namespace Host
 
             Print(string.Format("stopped after {0} frames ({1:0.0} s){2}: scene \"{3}\", popups [{4}]",
                 frame, clock.Elapsed.TotalSeconds, Engine.QuitRequested ? ", the game quit" : "", s_Scene, s_Popups));
+            if (args.Length > 2)
+            {
+                bool ended = s_RanDebugBattle && BattleService.instance.CurrentState == BattleState.Finished && s_Scenes == "";
+                Print(ended ? "the debug battle ended" : "the debug battle did not end");
+                return ended ? 0 : 1;
+            }
             Print(s_ReachedHome ? "start-up reached HomeScene" : "start-up did not reach HomeScene");
             return s_ReachedHome ? 0 : 1;
         }
@@ -134,6 +144,13 @@ namespace Host
                         Print(string.Format("  {0}: {1} \"{2}\" \"{3}\" buttons [{4}]", pair.Request.PopupName, message.Type,
                             message.Title, message.Message, string.Join(", ", message.Buttons.Keys)));
                 }
+            }
+
+            // The debug battle's runner: the host presses its Run once it has filled its robots.
+            if (!s_RanDebugBattle && Scenes.PressRun())
+            {
+                s_RanDebugBattle = true;
+                Print("the debug battle's runner has filled its robots: the developer presses Run");
             }
 
             // A player without a gamer yet is shown the login panel: the host taps "skip login",

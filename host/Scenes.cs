@@ -166,45 +166,7 @@ namespace Host
             // The other scenes the game pushes by name: a root with its tag and its controller,
             // and what the controller itself reads (the play modes' in Scenes.PlayModes.cs).
             SceneWith<StoryModeSceneController>("StoryModeScene", StoryMode);
-            // The battle: its board (a BoardLoader with the board model, a grid root, a team spawn
-            // per team, the enemy's played by its AI, and the cell, highlight, path guide and
-            // action icon prefabs), the projectile, hex icon and effect factories sharing one
-            // FXFactory, and the scene model. The HUD, wave transition and cut-in are blanks. The
-            // environment is the scene that its bundle names.
-            SceneWith<BattleSceneController>("Battle", battle =>
-            {
-                var root = battle.gameObject;
-                var fx = Child(root, "FX").AddComponent<FXFactory>();
-                var presets = Child(root, "FXPresets").AddComponent<FXPresetRepository>();
-                Registry.SetField(presets, "_fxFactory", fx);
-                var projectiles = Child(root, "Projectiles").AddComponent<ProjectileFactory>();
-                Registry.SetField(projectiles, "_fxFactory", fx);
-                Registry.SetField(battle, "_fxFactory", fx);
-                Registry.SetField(battle, "_fxPresetRepo", presets);
-                Registry.SetField(battle, "_projectileFactory", projectiles);
-                Registry.SetField(battle, "_battleSceneModel", Child(root, "BattleSceneModel").AddComponent<BattleSceneModel>());
-
-                var loader = Child(root, "Board").AddComponent<BoardLoader>();
-                var board = Child(loader.gameObject, "BoardModel").AddComponent<BoardModel>();
-                Registry.SetField(board, "_cellSize", 2f);
-                Registry.SetField(loader, "_board", board);
-                Registry.SetField(loader, "_gridRoot", Child(loader.gameObject, "Grid").transform);
-                Registry.SetField(loader, "_teamSpawns", new[] { Vector3.forward, -Vector3.forward }.Select((direction, team) =>
-                {
-                    var spawn = Child(loader.gameObject, "TeamSpawn" + team).AddComponent<TeamSpawn>();
-                    Registry.SetField(spawn, "_board", board);
-                    Registry.SetField(spawn, "_spawnDirection", direction);
-                    Registry.SetField(spawn, "_isAIOn", team != 0);
-                    return spawn;
-                }).ToArray());
-                foreach (var prefab in new[] { "_defaultCellPrefab", "_highlightCellPrefab", "_highlightTargetCellPrefab", "_innerHexagonCellPrefab", "_pathGuidePrefab3D", "_boardActionIconsPrefab" })
-                    Registry.SetField(loader, prefab, Resources.Load<GameObject>("Battle/" + prefab.Substring(1)));
-                Registry.SetField(battle, "_board", loader);
-                // The battle tutorial's conditions find the running battle's teams through it.
-                root.AddComponent<BridaFen.Robocon.Domain.Tutorial.BattleModel>();
-                Button(root, "PauseButton", battle, "Pause");
-            });
-            Registry.AddScene("Plains_env", () => new GameObject("Plains_env").AddComponent<BridaFen.Robocon.App.Environment>());
+            RegisterBattle();
             SceneWith<CollectionSceneController>("CollectionScene", Collection);
             SceneWith<GachaSceneController>("GachaScene", GachaScene);
             SceneWith<CutInGachaSceneController>("CutInGachaScene", CutInGachaScene);

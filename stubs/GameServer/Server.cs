@@ -146,6 +146,8 @@ namespace GameServer
                             { "urls", new JArray
                                 {
                                     new JObject { { "env", "Production" }, { "url", BaseUrl + "/" } },
+                                    // The debug battle's runner picks this one.
+                                    new JObject { { "env", "Development" }, { "url", BaseUrl + "/" } },
                                     new JObject { { "env", "AssetBundles" }, { "url", AssetBundleBaseUrl } },
                                 }
                             },

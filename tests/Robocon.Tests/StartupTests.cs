@@ -413,6 +413,12 @@ namespace Robocon.Tests
         /// </summary>
         BattleSceneController PlayBattle(string resultPopup, out int turns, out int confirmed, params string[] commands)
         {
+            return PlayBattle(() => _popups.Any(p => p.StartsWith(resultPopup)), out turns, out confirmed, commands);
+        }
+
+        /// <summary>The same, run until the battle's end shows so.</summary>
+        BattleSceneController PlayBattle(Func<bool> ended, out int turns, out int confirmed, params string[] commands)
+        {
             Play(commands);
             BattleSceneController battle = null;
             int began = 0, taps = 0;
@@ -430,7 +436,7 @@ namespace Robocon.Tests
                     board.HandleConfirmAction();
                     taps++;
                 }
-                return _popups.Any(p => p.StartsWith(resultPopup)) || ErrorPopup() != null;
+                return ended() || ErrorPopup() != null;
             }, 60), "the battle did not end; scenes [" + string.Join(", ", _scenes) + "], popups [" + string.Join(", ", _popups) + "]");
             turns = began;
             confirmed = taps;
