@@ -346,17 +346,11 @@ namespace Host
             Registry.AddResource("Battle/boardActionIconsPrefab", () => BoardView<BoardActionIcons3DView>("ActionIcons"));
 
             // A prefab in an asset bundle is a Resources path that the bundle names: the cell
-            // tile of the plains, the ranged robots' bullet and the robot model that every robot
-            // is (a root with its Animator and its body, the first child).
+            // tile of the plains and the ranged robots' bullet (the robot model in Prefabs.Battle.cs).
             Registry.AddResource("Bundles/cell~cell_grass/cell_grass", Cell);
             Registry.AddResource("Bundles/projectiles~bullet/bullet", () => new GameObject("bullet", typeof(BridaFen.Robocon.Domain.Battle.Bullet)));
-            Registry.AddResource("Bundles/robot", () =>
-            {
-                var robot = new GameObject("Robot", typeof(Animator));
-                Child(robot, "Body");
-                return robot;
-            });
 
+            RegisterBattle();
             RegisterMarket();
             RegisterCollection();
             RegisterPlayModes();

@@ -19,7 +19,21 @@ namespace Host
         static void RegisterBattle()
         {
             SceneWith<BattleSceneController>("Battle", Battle);
-            Registry.AddScene("Plains_env", () => new GameObject("Plains_env").AddComponent<BridaFen.Robocon.App.Environment>());
+            // The plains: its light and baked lightmap (which the proxy adds to the active ones), one
+            // of its two rocks shown at random, and the welding robot arm with its spark.
+            Registry.AddScene("Plains_env", () =>
+            {
+                var env = new GameObject("Plains_env").AddComponent<BridaFen.Robocon.App.Environment>().gameObject;
+                Child(env, "Light", typeof(Light), typeof(Lightflicker));
+                var lightmap = env.AddComponent<LightmapProxy>();
+                lightmap.content = new Texture2D(1, 1);
+                lightmap.mapIndex = 0;
+                lightmap.sceneRootGameObject = env;
+                var rocks = Child(env, "Rocks").AddComponent<RandomChoose>();
+                rocks.ItemList = new[] { Child(rocks.gameObject, "Rock1", typeof(MeshRenderer)), Child(rocks.gameObject, "Rock2", typeof(MeshRenderer)) };
+                var arm = Child(env, "RobotArm").AddComponent<IndustrialRobotArmWeld>();
+                arm.VFX_Spark = Child(arm.gameObject, "Spark", typeof(ParticleSystem));
+            });
             // The debug battle, a scene of its own that the start loads in place of scene 0 (Program's
             // third argument): the scene and popup systems, the start-up service, and the runner with
             // its battle. The runner picks the "Development" server, fills each robot from master data
@@ -30,6 +44,27 @@ namespace Host
                 var startup = new GameObject("Startup");
                 startup.AddComponent<SystemInitializer>();
                 startup.AddComponent<StartupController>();
+                // The art test level: the character level, the fire test (its button fires a bullet
+                // from the gun to the strike point), the hex grid's viewer and the camera's fly-through.
+                var level = new GameObject("TestLevel");
+                level.AddComponent<CharacterDebugLevel>();
+                var fire = level.AddComponent<VFX_Fire_Test_Cycle>();
+                fire.Gun = Child(level, "Gun").transform;
+                fire.Strike = Child(level, "Strike").transform;
+                fire.Strike.position = new Vector3(0, 0, 20);
+                fire.ProjectileMesh = Resources.Load<GameObject>("Battle/TestProjectile");
+                foreach (var effect in new[] { "MuzzleFlashVFX", "ProjectileTrail", "ImpactVFX", "AffectedVFX", "AffectedVFX_DOT" })
+                    Registry.SetField(fire, effect, null);
+                Button(level, "FireButton", fire, "FireBullet");
+                var grid = level.AddComponent<HexGridViewer>();
+                grid.isHexShaped = true;
+                grid.radius = 3;
+                var moves = level.AddComponent<CameraMoves>();
+                moves.CameraForMove = Child(level, "TestCamera", typeof(Camera)).GetComponent<Camera>();
+                moves.CameraPositions = new List<Transform> { fire.Gun, fire.Strike };
+                moves.AnimCurve = AnimationCurve.EaseInOut(0, 0, 1, 1);
+                moves.CameraMoveDuration = 5;
+
                 var runner = new GameObject("DebugBattleRunner").AddComponent<DebugBattleRunner>();
                 runner.battle = new DebugBattle
                 {
@@ -114,6 +149,9 @@ namespace Host
             foreach (var prefab in new[] { "_defaultCellPrefab", "_highlightCellPrefab", "_highlightTargetCellPrefab", "_innerHexagonCellPrefab", "_pathGuidePrefab3D", "_boardActionIconsPrefab" })
                 Registry.SetField(loader, prefab, Resources.Load<GameObject>("Battle/" + prefab.Substring(1)));
             Registry.SetField(battle, "_board", loader);
+            // The main camera, the effects' world camera: a camera effect shakes it (CameraShake),
+            // and it renders a depth texture.
+            Child(root, "MainCamera", typeof(Camera), typeof(CameraShake), typeof(TurnOnDepthTexture)).tag = "MainCamera";
             // The battle tutorial's conditions find the running battle's teams through it.
             root.AddComponent<BridaFen.Robocon.Domain.Tutorial.BattleModel>();
             Button(root, "PauseButton", battle, "Pause");

@@ -47,5 +47,33 @@ namespace Robocon.Tests
             Assert.All(battle.Battle.Waves.Single().teams[1].Participants, enemy => Assert.True(enemy.IsDead));
             Assert.Equal(new[] { "Battle" }, _scenes);
         }
+
+        [Fact]
+        public void EngineComponents_RunOnThePlayerLoop_InTheDebugLevel_TheBattlesCameraAndEnvironment_AndTheRobotModel()
+        {
+            StartServer(false);
+            SceneManager.LoadScene("DebugBattle");
+            Assert.True(RunUntil(() => DebugBattleRunner.ready, 20), "the runner is not ready");
+
+            // the art test level: the hex grid viewer's material, the fire test's bullet flying to the strike point, the fly-through
+            var level = GameObject.Find("TestLevel");
+            Assert.NotNull(level.GetComponent<HexGridViewer>().hexMaterial);
+            GameObject.Find("FireButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            var bullet = GameObject.Find("TestProjectile(Clone)");
+            RunUntil(() => bullet.transform.position.z > 0, 1);
+            Assert.InRange(bullet.transform.position.z, 0.1f, 19.9f);
+            Assert.True(RunUntil(() => bullet == null, 2), "the bullet did not reach the strike point");
+            Assert.True(GameObject.Find("TestCamera").transform.position.z > 0);
+
+            // the battle: its camera renders depth; the plains' lightmap is active and one rock shows; a robot's treads scroll as it moves
+            Assert.True(RunUntil(Host.Scenes.PressRun, 20), "Run was not pressed");
+            Assert.True(RunUntil(() => GameObject.Find("Plains_env") != null, 20), "no environment");
+            Assert.Equal(DepthTextureMode.Depth, Camera.main.depthTextureMode);
+            Assert.NotNull(Camera.main.GetComponent<CameraShake>());
+            Assert.Single(LightmapSettings.lightmaps);
+            Assert.Single(Object.FindObjectsOfType<MeshRenderer>().Where(r => r.name.StartsWith("Rock") && r.enabled));
+            Assert.True(RunUntil(() => Object.FindObjectsOfType<TreadScroll>().Any(t => t.GetComponent<Renderer>().material.GetTextureOffset("_MainTex").x != 0), 30),
+                "no tread scrolled");
+        }
     }
 }

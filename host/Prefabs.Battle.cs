@@ -1,0 +1,25 @@
+// The start: the battle's prefabs, as the engine stand-in's registry builds them.
+using UnityEngine;
+using static Host.Scenes;
+
+namespace Host
+{
+    public static partial class Prefabs
+    {
+        static void RegisterBattle()
+        {
+            // The robot model that every robot of the server's bundles is: a root with its Animator
+            // and its body, the first child, whose treads scroll their texture as the robot moves.
+            Registry.AddResource("Bundles/robot", () =>
+            {
+                var robot = new GameObject("Robot", typeof(Animator));
+                var body = Child(robot, "Body");
+                var treads = Child(body, "Treads", typeof(MeshRenderer), typeof(TreadScroll));
+                treads.GetComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Standard")) { name = "Tread" };
+                return robot;
+            });
+            // The debug battle's fire test: the projectile's mesh.
+            Registry.AddResource("Battle/TestProjectile", () => new GameObject("TestProjectile", typeof(MeshRenderer)));
+        }
+    }
+}
