@@ -8,6 +8,7 @@ using BridaFen.Robocon.App.PopupControllers;
 using BridaFen.Robocon.Presentation.Common;
 using BridaFen.Robocon.Presentation.Common.ServerResponse;
 using BridaFen.Robocon.Presentation.RatingPrompt;
+using BridaFen.Robocon.Presentation.Scripts.ArenaModeScene;
 using BridaFen.Robocon.Presentation.Scripts.PlayModeScene;
 using BridaFen.Robocon.Presentation.Scripts.StoryModeScene;
 using UnityEngine;
@@ -173,6 +174,78 @@ namespace Host
                 Registry.SetField(level, "_format", "LV {0}");
                 return row;
             });
+
+            // The arena's league row: join it (a confirmation whose YES registers) or see its
+            // leaderboard rewards.
+            Registry.AddResource("Arena/League", () =>
+            {
+                var row = new GameObject("League", typeof(RectTransform));
+                var league = row.AddComponent<ArenaLeagueController>();
+                Registry.SetField(league, "_model", row.AddComponent<ArenaLeagueModel>());
+                Button(row, "EnterButton", league, "OnEnter");
+                Button(row, "RewardsButton", league, "OnInfo");
+                return row;
+            });
+            // A matched opponent: its strongest robot's level; attack opens the squad, details its robots.
+            Registry.AddResource("Arena/Opponent", () =>
+            {
+                var row = new GameObject("Opponent", typeof(RectTransform));
+                var opponent = row.AddComponent<ArenaOpponentController>();
+                Registry.SetField(opponent, "_model", row.AddComponent<ArenaOpponentModel>());
+                TextView<CompleteRobotLevelView>(row, "StrongestRobotLevel", row.AddComponent<CompleteRobotModel>(), "_format", "LV {0}");
+                Button(row, "AttackButton", opponent, "OnAttack");
+                Button(row, "DetailsButton", opponent, "OnDetails");
+                return row;
+            });
+            Registry.AddResource("Arena/LeaderboardEntry", () => new GameObject("LeaderboardEntry", typeof(RectTransform), typeof(EntryModel)));
+            Registry.AddResource("Arena/BattleHistoryRow", () =>
+            {
+                var row = new GameObject("BattleHistoryRow", typeof(RectTransform));
+                Registry.SetField(row.AddComponent<BattleHistoryModel>(), "_opponent", row.AddComponent<ArenaOpponentModel>());
+                return row;
+            });
+
+            // A league's leaderboard rewards, a row for each band of ranks (the ranks, the first
+            // reward's amount).
+            Registry.AddResource("Popups/LeaderBoardRewardPopup", () => LeagueRewards<LeaderBoardRewardPopupController, LeaderboardRewardPopulator>("LeaderBoardRewardPopup", "Arena/LeaderboardReward"));
+            Registry.AddResource("Arena/LeaderboardReward", () =>
+            {
+                var row = new GameObject("LeaderboardReward", typeof(RectTransform));
+                var model = row.AddComponent<LeaderboardRewardsModel>();
+                TextView<LeaderboardRewardsRangeView>(row, "Ranks", model, "_format", "RANK {0}-{1}");
+                TextView<LeaderboardRewardsFeatureAmountView>(row, "Amount", model, "_format", "x{0}");
+                return row;
+            });
+            // A league's event point rewards, a row for each.
+            Registry.AddResource("Popups/EPRewardPopup", () => LeagueRewards<EPRewardPopupController, EPRewardPopulator>("EPRewardPopup", "Arena/EpReward"));
+            Registry.AddResource("Arena/EpReward", () => new GameObject("EpReward", typeof(RectTransform), typeof(EpRewardsModel)));
+
+            // An arena battle's result: Next back to the arena (its opponents after a win), the
+            // robots' damage; the cut-ins of a win streak, of the event points won and of the
+            // first event point reward reached (its amount) come over it.
+            Registry.AddResource("Popups/PVPResultVictoryPopup", () =>
+            {
+                var popup = Popup<PVPResultVictoryPopupController>("PVPResultVictoryPopup");
+                Registry.SetField(popup, "_model", popup.gameObject.AddComponent<ArenaResultModel>());
+                Button(popup.gameObject, "NextButton", popup, "OnNextClicked");
+                Button(popup.gameObject, "DamageDealtButton", popup, "OnDamageDealtClicked");
+                return popup.gameObject;
+            });
+            Registry.AddResource("Popups/ArenaResultCutIn", () => WithClose(Popup<ArenaResultCutInPopupController>("ArenaResultCutIn")));
+            Registry.AddResource("Popups/EventPointGetCutIn", () =>
+            {
+                var popup = Popup<EventPointGetCutInPopupController>("EventPointGetCutIn");
+                Registry.SetField(popup, "_model", popup.gameObject.AddComponent<ArenaResultModel>());
+                return WithClose(popup);
+            });
+            Registry.AddResource("Popups/EpRewardCutIn", () =>
+            {
+                var popup = Popup<EPRewardCutInPopupController>("EpRewardCutIn");
+                var reward = popup.gameObject.AddComponent<RewardModel>();
+                Registry.SetField(popup, "_currentModel", reward);
+                TextView<RewardQuantityView>(popup.gameObject, "RewardQuantity", reward);
+                return WithClose(popup);
+            });
         }
 
         /// <summary>
@@ -200,6 +273,23 @@ namespace Host
             Registry.SetField(sections, "_buttonPanel", buttons);
             Registry.SetField(popup, sectionsField, sections);
             return buttons;
+        }
+
+        /// <summary>A popup (or cut-in) with a close button.</summary>
+        static GameObject WithClose(BasePopupController popup)
+        {
+            Button(popup.gameObject, "CloseButton", popup, "Close");
+            return popup.gameObject;
+        }
+
+        /// <summary>A league's rewards popup: the league it is handed, and the list of its rewards that the populator fills.</summary>
+        static GameObject LeagueRewards<TPopup, TRows>(string name, string rowResource) where TPopup : BasePopupController where TRows : Component
+        {
+            var popup = Popup<TPopup>(name);
+            var league = popup.gameObject.AddComponent<ArenaLeagueModel>();
+            Registry.SetField(popup, "_arenaLeague", league);
+            Registry.SetField(Populator<TRows>(popup.gameObject, "Rewards", rowResource, "_rewardPrefab"), "_arenaLeague", league);
+            return WithClose(popup);
         }
     }
 }

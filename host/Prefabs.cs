@@ -96,11 +96,26 @@ namespace Host
 
             // Popups on the start-up path: errors, loading, the spinner shown during server calls,
             // maintenance and the database update the server may ask for.
+            // A message: its title, its text and a button for each of its actions (named as its key).
             Registry.AddResource("Popups/MessagePopup", () =>
             {
                 var popup = Popup<MessagePopupController>("MessagePopup");
-                Registry.SetField(popup, "_model", popup.gameObject.AddComponent<MessagePopupModel>());
+                var model = popup.gameObject.AddComponent<MessagePopupModel>();
+                Registry.SetField(popup, "_model", model);
+                TextView<MessagePopupTitleView>(popup.gameObject, "Title", model);
+                TextView<MessagePopupMessageView>(popup.gameObject, "Message", model);
+                var buttons = popup.gameObject.AddComponent<MessagePopupButtonsView>();
+                Registry.SetField(buttons, "_model", model);
+                Registry.SetField(buttons, "_controller", popup);
+                Registry.SetField(buttons, "_buttonPrefab", Resources.Load<GameObject>("Popups/MessageButton"));
+                Registry.SetField(buttons, "_buttonContainer", Child(popup.gameObject, "Buttons", typeof(RectTransform)));
                 return popup.gameObject;
+            });
+            Registry.AddResource("Popups/MessageButton", () =>
+            {
+                var button = new GameObject("MessageButton", typeof(RectTransform), typeof(Image), typeof(Button));
+                Child(button, "Label", typeof(RectTransform), typeof(Text));
+                return button;
             });
             Registry.AddResource("Popups/LoadingPopup", () => Popup<LoadingPopupController>("LoadingPopup").gameObject);
             Registry.AddResource("Popups/NetworkSpinnerPopup", () => Popup<NetworkSpinnerPopupController>("NetworkSpinnerPopup").gameObject);

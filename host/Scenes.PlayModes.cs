@@ -4,6 +4,7 @@ using System.Linq;
 using BridaFen.Robocon.App.SceneController;
 using BridaFen.Robocon.Presentation.Common;
 using BridaFen.Robocon.Presentation.Common.Animation;
+using BridaFen.Robocon.Presentation.Scripts.ArenaModeScene;
 using BridaFen.Robocon.Presentation.Scripts.Common;
 using BridaFen.Robocon.Presentation.Scripts.StoryModeScene;
 using UnityEngine;
@@ -119,6 +120,85 @@ namespace Host
             Button(details, "SquadButton", survival, "OnStageAccept");
             Button(details, "StageBackButton", survival, "OnStageBack");
             Registry.SetField(survival, "detailsPanel", details);
+        }
+
+        /// <summary>
+        /// The arena: the running event, and one of its three panels. League select lists the
+        /// event's leagues (a row each, to join it or see its rewards) and the previous event's
+        /// leaderboard button; the main panel holds the player's registration (win streak, points,
+        /// rank, the next win-streak reward) and its buttons (opponents, leaderboard, history,
+        /// rewards, back); opponent select lists the matched opponents and goes back to the main
+        /// panel.
+        /// </summary>
+        static void Arena(ArenaModeSceneController arena)
+        {
+            var root = arena.gameObject;
+            var arenaEvent = root.AddComponent<EventModel>();
+            Registry.SetField(arena, "_event", arenaEvent);
+
+            var leagueSelect = Child(root, "LeagueSelect", typeof(RectTransform));
+            var leagues = Populator<LeaguePopulator>(leagueSelect, "Leagues", "Arena/League", "_leaguePrefab");
+            Registry.SetField(leagues, "_event", arenaEvent);
+            Registry.SetField(arena, "_leadeboardButton", Button(leagueSelect, "PreviousLeaderboardButton", arena, "OnPreviousLeaderBoard").gameObject);
+            Registry.SetField(arena, "_leagueSelect", leagueSelect);
+
+            var main = Child(root, "MainPanel", typeof(RectTransform));
+            var registration = main.AddComponent<ArenaRegistrationEventModel>();
+            Registry.SetField(registration, "_league", main.AddComponent<ArenaLeagueModel>());
+            Registry.SetField(arena, "_registration", registration);
+            TextView<ArenaRegistrationEventWinStreakView>(main, "WinStreak", registration, "_format", "WIN STREAK {0}");
+            TextView<ArenaRegistrationEventWeeklyEPView>(main, "EventPoints", registration, "_format", "{0} EP");
+            TextView<ArenaRegistrationEventRankView>(main, "Rank", registration, "_format", "RANK {0} / {1}");
+            var nextReward = main.AddComponent<ArenaRegistrationEventNextWinStreakRewardView>();
+            Registry.SetField(nextReward, "_model", registration);
+            Registry.SetField(nextReward, "_battleRewardmodel", main.AddComponent<ArenaBattleRewardsModel>());
+            Button(main, "OpponentsButton", arena, "OnOpponents");
+            Button(main, "LeaderboardButton", arena, "OnLeaderBoard");
+            Button(main, "HistoryButton", arena, "OnHistory");
+            Button(main, "LeagueRewardButton", arena, "OnLeagueReward");
+            Button(main, "DailyRewardButton", arena, "OnDailyEPReward");
+            Button(main, "BackButton", arena, "OnBack");
+            Registry.SetField(arena, "_mainPanel", main);
+
+            var opponentSelect = Child(root, "OpponentSelect", typeof(RectTransform));
+            var opponents = Populator<OpponentPopulator>(opponentSelect, "Opponents", "Arena/Opponent", "_OpponentPrefab");
+            Registry.SetField(opponents, "_controller", arena);
+            Registry.SetField(opponents, "_event", arenaEvent);
+            Button(opponentSelect, "OpponentsBackButton", arena, "OnMainPanel");
+            Registry.SetField(arena, "_opponentSelect", opponentSelect);
+        }
+
+        /// <summary>
+        /// An event's leaderboard: the league shown (its list, the top or the entries around the
+        /// player, switched by the Top and Me buttons) and its rewards.
+        /// </summary>
+        static void Leaderboard(LeaderboardSceneController leaderboard)
+        {
+            var root = leaderboard.gameObject;
+            Registry.SetField(leaderboard, "_event", root.AddComponent<EventModel>());
+            var league = root.AddComponent<ArenaLeagueModel>();
+            Registry.SetField(leaderboard, "_league", league);
+            var list = Populator<BridaFen.Robocon.Presentation.Scripts.LeaderboardScene.ArenaLeagueLeaderBoardList>(root, "LeaderBoardList", "Arena/LeaderboardEntry", "_rankPrefab");
+            Registry.SetField(list, "_model", league);
+            Registry.SetField(list, "_topButton", Button(root, "TopButton", leaderboard, "OnTop").gameObject);
+            Registry.SetField(list, "_meButton", Button(root, "MeButton", leaderboard, "OnMe").gameObject);
+            Button(root, "RewardsButton", leaderboard, "OnRewards");
+        }
+
+        /// <summary>The arena's battle history: a row for each battle, newest first, and back.</summary>
+        static void BattleHistory(BattleHistorySceneController history)
+        {
+            Registry.SetField(history, "_loader", List(history.gameObject, "Battles", "Arena/BattleHistoryRow"));
+            Button(history.gameObject, "BackButton", history, "OnBack");
+        }
+
+        /// <summary>A list (a PrefabInstantiator of the resource) with the populator that fills it, its instantiator in the field.</summary>
+        internal static T Populator<T>(GameObject parent, string name, string resource, string field) where T : Component
+        {
+            var list = List(parent, name, resource);
+            var populator = list.gameObject.AddComponent<T>();
+            Registry.SetField(populator, field, list);
+            return populator;
         }
     }
 }

@@ -24,7 +24,6 @@ using BridaFen.Robocon.Presentation.Common;
 using BridaFen.Robocon.Presentation.Notifications;
 using BridaFen.Robocon.Presentation.Scripts.Common;
 using BridaFen.Robocon.Presentation.Scripts.HomeScene;
-using BridaFen.Robocon.Presentation.Scripts.LeaderboardScene;
 using BridaFen.Robocon.Presentation.Scripts.StoryModeScene;
 using UnityEngine;
 using UnityEngine.Events;
@@ -213,14 +212,13 @@ namespace Host
             SceneWith<StoreSceneController>("MarketScene", MarketScene);
             SceneWith<GuildSceneController>("GuildScene", null);
             SceneWith<PlayModeSceneController>("PlayModeScene", PlayMode);
-            SceneWith<ArenaModeSceneController>("ArenaModeScene", null);
+            SceneWith<ArenaModeSceneController>("ArenaModeScene", Arena);
             SceneWith<SurvivalSceneController>("SurvivalModeScene", Survival);
             SceneWith<EditDeckSceneController>("EditDeckScene", EditDeck);
             SceneWith<RobotDetailSceneController>("RobotDetailScene", RobotDetail);
             SceneWith<PilotDetailSceneController>("PilotDetailScene", PilotDetail);
-            SceneWith<LeaderboardSceneController>("LeaderboardScene", leaderboard =>
-                Child(leaderboard.gameObject, "LeaderBoardList", typeof(ArenaLeagueLeaderBoardList)));
-            SceneWith<BattleHistorySceneController>("BattleHistoryScene", null);
+            SceneWith<LeaderboardSceneController>("LeaderboardScene", Leaderboard);
+            SceneWith<BattleHistorySceneController>("BattleHistoryScene", BattleHistory);
 
             // Loaded with SceneManager.LoadScene by name (Single): the battle first empties the
             // world, then finds its light probes by tag.

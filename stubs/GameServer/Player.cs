@@ -80,6 +80,7 @@ namespace GameServer
                 yield return new KeyValuePair<string, object>("GamerProgressDaily", Daily);
                 yield return new KeyValuePair<string, object>("GamerGifts", Gifts);
                 yield return new KeyValuePair<string, object>("GamerEventProgress", EventProgress);
+                yield return new KeyValuePair<string, object>("ArenaRegistration", Arena);
             }
         }
 
@@ -90,7 +91,6 @@ namespace GameServer
         {
             var snapshot = PatchableModels.ToDictionary(m => m.Key, m => Wire.ToJson(m.Value));
             snapshot["EventStatus"] = Wire.ToJson(EventStatus);
-            snapshot["ArenaRegistration"] = Wire.ToJson(Arena);
             snapshot["#credits"] = Credits;
             snapshot["#stage"] = CurrentStageId;
             snapshot["#deck"] = Wire.ToJson(CurrentDeck);
@@ -270,7 +270,7 @@ namespace GameServer
             Gifts = new GamerGifts { Id = GamerId, Gifts = new Dictionary<string, Gift>(), CreatedAt = (int)now, UpdatedAt = (int)now };
             EventProgress = new GamerEventProgress { Id = GamerId, Events = new Dictionary<string, GamerEventProgressEvent>() };
             EventStatus = new EventStatus { Events = new EventStatus.Event[0] };
-            Arena = new ArenaRegistration { Events = new Dictionary<string, ArenaRegistrationEvent>() };
+            Arena = new ArenaRegistration { Id = GamerId, Events = new Dictionary<string, ArenaRegistrationEvent>() };
 
             // A welcome gift in the inbox.
             AddGift((int)BridaFen.Robocon.Domain.Model.Const.ProductType.Item, Ids.Cash, 1000, "Welcome to the front, pilot!");

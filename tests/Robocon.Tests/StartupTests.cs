@@ -476,23 +476,22 @@ namespace Robocon.Tests
         }
 
         [Fact]
-        public void ArenaBattle_AgainstAMatchedOpponent_RunsInTheBattleScene_ToThePvpResultPopup()
+        public void ArenaBattle_JoinedFromLeagueSelect_AgainstAMatchedOpponent_FromItsSquad_RunsInTheBattleScene_ToThePvpResultPopup()
         {
-            // a player of the arena's level, registered for the running event
-            var gamer = StartAtHome(player =>
-            {
-                player.Gamer.Xp = _server.MasterData.PlayerLevel.Max(l => l.Xp);
-                player.RegisterArena(1, 1, 4);
-            });
-            bool matched = false;
-            ArenaService.instance.MatchMake(1, () => matched = true);
-            Assert.True(RunUntil(() => matched, 10));
-            var opponent = SuperNovaModelManager.Instance.Get<ArenaMatch>().Opponents[0];
+            // a player of the arena's level, not registered yet
+            StartAtHome(player => player.Gamer.Xp = _server.MasterData.PlayerLevel.Max(l => l.Xp));
             int energy = _server.Player.ArenaEnergy, turns, confirmed;
 
-            // The squad screen's battle button, as ArenaModeSceneController hands it the deck and the energy.
-            TapInNextFrame(() => BattleService.instance.StartArenaBattle("Arena1", 1, 1, gamer.Decks["default"], opponent));
-            var battle = PlayBattle("Popups/PVPResult", out turns, out confirmed);
+            // league select's YES registers; the server's answer carries the registration, so the main panel shows
+            var printed = Play("back", "tap PlayButton", "tap ArenaButton", "tap EnterButton", "show", "tap YES", "show", "tap OpponentsButton", "list");
+            Assert.Contains("show:   Message \"SELECT BRONZE LEAGUE?\\nNOTE: LEAGUE WILL BE LOCKED IN FOR THE EVENT.\"", printed);
+            Assert.Equal(1, _server.Player.Arena.Events["1"].LeagueId);
+            Assert.Contains("show:   WinStreak \"WIN STREAK 0\"", printed);
+            Assert.Contains(printed, line => line.StartsWith("list: scene ArenaModeScene: AttackButton, DetailsButton, AttackButton"));
+
+            // the first opponent, from the squad (the auto deck) to the battle
+            var opponent = _server.Player.EventProgress.Events["1"].NextOpponents.Opponents[0];
+            var battle = PlayBattle("Popups/PVPResult", out turns, out confirmed, "tap AttackButton", "tap AutoButton", "tap ArenaBattleButton");
 
             Assert.Contains("Popups/PVPResultVictoryPopup", _popups);
             // the opponent's deck was the enemy team, and the server played the battle against that opponent
@@ -500,6 +499,7 @@ namespace Robocon.Tests
             Assert.Equal(energy - 1, _server.Player.ArenaEnergy);
             var history = _server.Player.EventProgress.Events["1"].BattleHistory;
             Assert.Single(history);
+            Assert.Equal(opponent.Id, history[0].Opponent.Id);
         }
 
         [Fact]

@@ -37,6 +37,7 @@ namespace BridaFen.Robocon.App.SceneController
         [SerializeField] private GameObject _mainPanel;
         [SerializeField] private GameObject _opponentSelect;
         [SerializeField] private GameObject _leadeboardButton;
+        [SerializeField] private ArenaRegistrationEventModel _registration;
         [SerializeField] private string _standByMessage;
         [SerializeField] private string _noEventHistory;
 
@@ -256,6 +257,7 @@ namespace BridaFen.Robocon.App.SceneController
             }
 
             ArenaService.instance.RenewStatus(_event.Event.Id);
+            _registration.SetModel(SuperNovaModelManager.Instance.Get<ArenaRegistration>().CurrentRegistrationEvent);
 
             _leagueSelect.SetActive(false);
             _mainPanel.SetActive(true);

@@ -14,6 +14,9 @@ namespace BridaFen.Robocon.Domain.Model
         {
         }
 
+        [JsonProperty("_id")]
+        public long Id { get; set; }
+
         [JsonProperty("events")]
         public Dictionary<string, ArenaRegistrationEvent> Events { get; set; }
 
