@@ -1,5 +1,7 @@
 using System.Linq;
 using BridaFen.MVP.Scenes;
+using BridaFen.Robocon.Domain.Model;
+using BridaFen.Robocon.Presentation.Common;
 using BridaFen.Robocon.Domain.Networking.Responses;
 using Xunit;
 
@@ -60,6 +62,77 @@ namespace Robocon.Tests
             Assert.Contains("show:   StageNumber \"1 / 3\"", printed);
             Assert.Equal("Popups/EnemyDetailPopup", TopPopup());
             Assert.Equal(_server.Player.Daily.Survival.CurrentEnemy.Deck.RobotFamilyIds.Count(id => id != 0), printed.Count(line => line.StartsWith("show:   RobotLevel")));
+        }
+
+        [Fact]
+        public void LostBattle_OfOneWeakRobot_ShowsTheFailure_ItsDamageDealt_AndCloseGoesBackToTheMap()
+        {
+            StartAtHome(player =>
+            {
+                foreach (var id in new[] { "1", "2" })
+                    player.Campaign.Stages[id] = new CampaignProgress.GamerStage { StageId = int.Parse(id), Status = CampaignProgress.StatusType.Cleared, Stars = 3 };
+            });
+            int turns, confirmed;
+            // stage 3's two waves against a squad of one robot
+            var battle = PlayBattle("Popups/StageResult", out turns, out confirmed, "back", "tap PlayButton", "tap StoryButton", "tap Stage3Button", "tap SquadButton",
+                "tap Slot1Button", "tap [Striker]", "tap [Aya]", "tap AcceptButton", "tap BattleButton");
+            Assert.Equal("Popups/StageResultFailurePopup", TopPopup());
+            Assert.All(battle.Battle.PlayerTeam.Participants, robot => Assert.True(robot.IsDead));
+            Assert.NotEqual(CampaignProgress.StatusType.Cleared, _server.Player.Campaign.Stages.ContainsKey("3") ? _server.Player.Campaign.Stages["3"].Status : CampaignProgress.StatusType.Locked);
+
+            var printed = Play("tap DamageDealtButton", "show", "tap CloseButton", "tap CloseButton", "list");
+            Assert.Contains("show:   RobotName \"STRIKER\"", printed);
+            Assert.Equal("StoryModeScene", SceneSystemController.instance.CurrentScene);
+            Assert.Contains(printed, line => line.StartsWith("list: scene StoryModeScene: Stage1Button, Stage2Button, Stage3Button"));
+        }
+
+        [Fact]
+        public void Arena_AnOpponentsRobots_AndWithNoArenaEnergyTheSquadsBattleOpensTheEnergyPopup()
+        {
+            StartAtHome(player =>
+            {
+                player.Gamer.Xp = _server.MasterData.PlayerLevel.Max(l => l.Xp);
+                player.RegisterArena(1, 1, 4);
+                player.SetArenaEnergy(0);
+            });
+            var printed = Play("back", "tap PlayButton", "tap ArenaButton", "tap OpponentsButton", "tap DetailsButton 2", "show");
+            Assert.Equal("Popups/EnemyDetailPopup", TopPopup());
+            var rival = _server.Player.EventProgress.Events["1"].NextOpponents.Opponents[1];
+            Assert.Equal(rival.DefDeck.RobotFamilyIds.Count(id => id != 0), printed.Count(line => line.StartsWith("show:   RobotLevel")));
+
+            Play("back", "tap AttackButton 2", "tap AutoButton", "tap ArenaBattleButton");
+            Assert.Equal("Popups/ArenaEnergyPopup", TopPopup());
+            Assert.Equal("EditDeckScene", SceneSystemController.instance.CurrentScene);
+            Assert.Null(_server.Player.EventProgress.Events["1"].CurrentOpponent);
+        }
+
+        [Fact]
+        public void Leaderboard_ListsTheLeagueTopOrAroundThePlayer_ItsRewards_AndTheHistoryListsTheBattles()
+        {
+            StartAtHome(player =>
+            {
+                player.Gamer.Xp = _server.MasterData.PlayerLevel.Max(l => l.Xp);
+                player.RegisterArena(1, 1, 4);
+                player.EventProgress.Events["1"].BattleHistory = new[] { 1, 2 }.Select(i => new BattleHistory { Opponent = new Opponent { Id = 800000 + i, Nickname = "Rival " + i }, Win = i == 1, BattleTime = GameServer.Player.Now - i }).ToArray();
+            });
+            Play("back", "tap PlayButton", "tap ArenaButton", "tap LeaderboardButton");
+            Assert.Equal("LeaderboardScene", SceneSystemController.instance.CurrentScene);
+            // the three rivals and the player
+            Assert.Equal(4, Rows<EntryModel>().Length);
+            var printed = Play("tap MeButton", "list", "tap RewardsButton", "show");
+            Assert.Contains(printed, line => line.StartsWith("list: scene LeaderboardScene: TopButton, RewardsButton"));
+            Assert.Contains("show:   Ranks \"RANK 1-1\"", printed);
+            Assert.Contains("show:   Amount \"X3\"", printed);
+
+            Play("back", "back", "tap HistoryButton");
+            Assert.Equal("BattleHistoryScene", SceneSystemController.instance.CurrentScene);
+            Assert.Equal(new[] { 800001L, 800002L }, Rows<BattleHistoryModel>().Select(row => row.History.Opponent.Id));
+        }
+
+        /// <summary>The models of the current scene's list rows, in their order.</summary>
+        static T[] Rows<T>() where T : UnityEngine.Component
+        {
+            return SceneSystemController.instance.CurrentController.Root.GetComponentsInChildren<T>();
         }
     }
 }

@@ -478,8 +478,12 @@ namespace Robocon.Tests
         [Fact]
         public void ArenaBattle_JoinedFromLeagueSelect_AgainstAMatchedOpponent_FromItsSquad_RunsInTheBattleScene_ToThePvpResultPopup()
         {
-            // a player of the arena's level, not registered yet
-            StartAtHome(player => player.Gamer.Xp = _server.MasterData.PlayerLevel.Max(l => l.Xp));
+            // a player of the arena's level, with robots of level 10, not registered yet
+            StartAtHome(player =>
+            {
+                player.Gamer.Xp = _server.MasterData.PlayerLevel.Max(l => l.Xp);
+                foreach (var robot in player.Gamer.RobotBodys.Values) robot.Xp = _server.MasterData.RobotLevel.Single(l => l.Level == 10).Xp;
+            });
             int energy = _server.Player.ArenaEnergy, turns, confirmed;
 
             // league select's YES registers; the server's answer carries the registration, so the main panel shows
@@ -500,6 +504,17 @@ namespace Robocon.Tests
             var history = _server.Player.EventProgress.Events["1"].BattleHistory;
             Assert.Single(history);
             Assert.Equal(opponent.Id, history[0].Opponent.Id);
+
+            // a win: the streak's, the points' and the first point reward's cut-ins over the result; Next goes back to the opponents
+            Assert.True(history[0].Win);
+            Assert.True(RunUntil(() => TopPopup() == "Popups/EpRewardCutIn", 5));
+            Assert.Contains("Popups/ArenaResultCutIn", _popups);
+            Assert.Contains("Popups/EventPointGetCutIn", _popups);
+            printed = Play("show", "tap CloseButton", "tap CloseButton", "tap CloseButton", "tap NextButton", "list");
+            Assert.Contains("show:   RewardQuantity \"300\"", printed);
+            Assert.Equal(_server.MasterData.EpRewards.Keys.Take(1), _server.Player.EventProgress.Events["1"].EpRewards);
+            Assert.Equal("ArenaModeScene", SceneSystemController.instance.CurrentScene);
+            Assert.Contains(printed, line => line.StartsWith("list: scene ArenaModeScene: AttackButton"));
         }
 
         [Fact]

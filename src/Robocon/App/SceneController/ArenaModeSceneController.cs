@@ -78,6 +78,8 @@ namespace BridaFen.Robocon.App.SceneController
             switch (_modelData)
             {
                 case ArenaModeSceneState.OPPONENT:
+                    // OnOpponents reads the event, which SelectPanel sets on the other path.
+                    _event.SetModel(SuperNovaModelManager.Instance.Get<MasterData>().GetCurrentEvent());
                     OnOpponents();
                     break;
                 default:
