@@ -345,15 +345,15 @@ namespace GameServer
             md.ArenaLeague[1] = new ArenaLeague { LeagueId = 1, EventId = 1, Name = "Bronze", Icon = "league_1", Battlefield = 1, MinPlayerLevel = 0, MaxPlayerLevel = 0, MaxWinStreak = 5, SkillGauge = 0, Music = "arena" };
             // Its event point rewards (a first win reaches the first), the leaderboard's rewards by
             // rank and a row for each win streak up to the league's most.
-            md.EpRewards[1] = new EpRewards { Id = 1, EventId = 1, LeagueId = 1, EpThreshold = 10, RewardId = 301 };
-            md.EpRewards[2] = new EpRewards { Id = 2, EventId = 1, LeagueId = 1, EpThreshold = 100, RewardId = 302 };
-            md.LeaderboardRewards[1] = new LeaderboardRewards { Id = 1, EventId = 1, LeagueId = 1, BucketUpper = 1, BucketLower = 1, RewardId = 303 };
-            md.LeaderboardRewards[2] = new LeaderboardRewards { Id = 2, EventId = 1, LeagueId = 1, BucketUpper = 2, BucketLower = 10, RewardId = 302 };
+            md.EpRewards[1] = new EpRewards { Id = 1, EventId = 1, LeagueId = 1, EpThreshold = 10, RewardId = 401 };
+            md.EpRewards[2] = new EpRewards { Id = 2, EventId = 1, LeagueId = 1, EpThreshold = 100, RewardId = 402 };
+            md.LeaderboardRewards[1] = new LeaderboardRewards { Id = 1, EventId = 1, LeagueId = 1, BucketUpper = 1, BucketLower = 1, RewardId = 403 };
+            md.LeaderboardRewards[2] = new LeaderboardRewards { Id = 2, EventId = 1, LeagueId = 1, BucketUpper = 2, BucketLower = 10, RewardId = 402 };
             for (int streak = 0; streak <= 5; streak++)
                 md.ArenaBattleRewards.Add(new ArenaBattleRewards { EventId = 1, LeagueId = 1, WinStreak = streak });
-            md.Reward.Add(new Reward { RewardId = 301, ProductType = (int)Const.ProductType.Item, ProductId = Ids.Cash, Quantity = 300, Repeat = true, ElementName = "Cash" });
-            md.Reward.Add(new Reward { RewardId = 302, ProductType = (int)Const.ProductType.Item, ProductId = Ids.GachaTicket, Quantity = 1, Repeat = true, ElementName = "Gacha ticket" });
-            md.Reward.Add(new Reward { RewardId = 303, ProductType = (int)Const.ProductType.Item, ProductId = Ids.GachaTicket, Quantity = 3, Repeat = true, ElementName = "Gacha ticket" });
+            md.Reward.Add(new Reward { RewardId = 401, ProductType = (int)Const.ProductType.Item, ProductId = Ids.Cash, Quantity = 300, Repeat = true, ElementName = "Cash" });
+            md.Reward.Add(new Reward { RewardId = 402, ProductType = (int)Const.ProductType.Item, ProductId = Ids.GachaTicket, Quantity = 1, Repeat = true, ElementName = "Gacha ticket" });
+            md.Reward.Add(new Reward { RewardId = 403, ProductType = (int)Const.ProductType.Item, ProductId = Ids.GachaTicket, Quantity = 3, Repeat = true, ElementName = "Gacha ticket" });
         }
 
         static void Levels(MasterData md)
