@@ -482,23 +482,26 @@ namespace Robocon.Tests
         }
 
         [Fact]
-        public void ArenaBattle_AgainstAMatchedOpponent_RunsInTheBattleScene_ToThePvpResultPopup()
+        public void ArenaBattle_JoinedFromLeagueSelect_AgainstAMatchedOpponent_FromItsSquad_RunsInTheBattleScene_ToThePvpResultPopup()
         {
-            // a player of the arena's level, registered for the running event
-            var gamer = StartAtHome(player =>
+            // a player of the arena's level, with robots of level 10, not registered yet
+            StartAtHome(player =>
             {
                 player.Gamer.Xp = _server.MasterData.PlayerLevel.Max(l => l.Xp);
-                player.RegisterArena(1, 1, 4);
+                foreach (var robot in player.Gamer.RobotBodys.Values) robot.Xp = _server.MasterData.RobotLevel.Single(l => l.Level == 10).Xp;
             });
-            bool matched = false;
-            ArenaService.instance.MatchMake(1, () => matched = true);
-            Assert.True(RunUntil(() => matched, 10));
-            var opponent = SuperNovaModelManager.Instance.Get<ArenaMatch>().Opponents[0];
             int energy = _server.Player.ArenaEnergy, turns, confirmed;
 
-            // The squad screen's battle button, as ArenaModeSceneController hands it the deck and the energy.
-            TapInNextFrame(() => BattleService.instance.StartArenaBattle("Arena1", 1, 1, gamer.Decks["default"], opponent));
-            var battle = PlayBattle("Popups/PVPResult", out turns, out confirmed);
+            // league select's YES registers; the server's answer carries the registration, so the main panel shows
+            var printed = Play("back", "tap PlayButton", "tap ArenaButton", "tap EnterButton", "show", "tap YES", "show", "tap OpponentsButton", "list");
+            Assert.Contains("show:   Message \"SELECT BRONZE LEAGUE?\\nNOTE: LEAGUE WILL BE LOCKED IN FOR THE EVENT.\"", printed);
+            Assert.Equal(1, _server.Player.Arena.Events["1"].LeagueId);
+            Assert.Contains("show:   WinStreak \"WIN STREAK 0\"", printed);
+            Assert.Contains(printed, line => line.StartsWith("list: scene ArenaModeScene: AttackButton, DetailsButton, AttackButton"));
+
+            // the first opponent, from the squad (the auto deck) to the battle
+            var opponent = _server.Player.EventProgress.Events["1"].NextOpponents.Opponents[0];
+            var battle = PlayBattle("Popups/PVPResult", out turns, out confirmed, "tap AttackButton", "tap AutoButton", "tap ArenaBattleButton");
 
             Assert.Contains("Popups/PVPResultVictoryPopup", _popups);
             // the opponent's deck was the enemy team, and the server played the battle against that opponent
@@ -506,6 +509,18 @@ namespace Robocon.Tests
             Assert.Equal(energy - 1, _server.Player.ArenaEnergy);
             var history = _server.Player.EventProgress.Events["1"].BattleHistory;
             Assert.Single(history);
+            Assert.Equal(opponent.Id, history[0].Opponent.Id);
+
+            // a win: the streak's, the points' and the first point reward's cut-ins over the result; Next goes back to the opponents
+            Assert.True(history[0].Win);
+            Assert.True(RunUntil(() => TopPopup() == "Popups/EpRewardCutIn", 5));
+            Assert.Contains("Popups/ArenaResultCutIn", _popups);
+            Assert.Contains("Popups/EventPointGetCutIn", _popups);
+            printed = Play("show", "tap CloseButton", "tap CloseButton", "tap CloseButton", "tap NextButton", "list");
+            Assert.Contains("show:   RewardQuantity \"300\"", printed);
+            Assert.Equal(_server.MasterData.EpRewards.Keys.Take(1), _server.Player.EventProgress.Events["1"].EpRewards);
+            Assert.Equal("ArenaModeScene", SceneSystemController.instance.CurrentScene);
+            Assert.Contains(printed, line => line.StartsWith("list: scene ArenaModeScene: AttackButton"));
         }
 
         [Fact]

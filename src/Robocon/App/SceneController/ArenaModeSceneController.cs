@@ -37,6 +37,7 @@ namespace BridaFen.Robocon.App.SceneController
         [SerializeField] private GameObject _mainPanel;
         [SerializeField] private GameObject _opponentSelect;
         [SerializeField] private GameObject _leadeboardButton;
+        [SerializeField] private ArenaRegistrationEventModel _registration;
         [SerializeField] private string _standByMessage;
         [SerializeField] private string _noEventHistory;
 
@@ -77,6 +78,8 @@ namespace BridaFen.Robocon.App.SceneController
             switch (_modelData)
             {
                 case ArenaModeSceneState.OPPONENT:
+                    // OnOpponents reads the event, which SelectPanel sets on the other path.
+                    _event.SetModel(SuperNovaModelManager.Instance.Get<MasterData>().GetCurrentEvent());
                     OnOpponents();
                     break;
                 default:
@@ -256,6 +259,7 @@ namespace BridaFen.Robocon.App.SceneController
             }
 
             ArenaService.instance.RenewStatus(_event.Event.Id);
+            _registration.SetModel(SuperNovaModelManager.Instance.Get<ArenaRegistration>().CurrentRegistrationEvent);
 
             _leagueSelect.SetActive(false);
             _mainPanel.SetActive(true);
