@@ -53,7 +53,38 @@ namespace Host
             TextView<GamerRobotAttackView>(robot.gameObject, "Attack", robot);
             TextView<GamerRobotDefenseView>(robot.gameObject, "Defense", robot);
             TextView<GamerRobotAgilityView>(robot.gameObject, "Agility", robot);
+            TextView<GamerRobotInitialSkillGaugeView>(robot.gameObject, "SkillGauge", robot);
+            TextView<GamerRobotOSView>(robot.gameObject, "Core", robot, "_format", "CORE {0}");
             Button(robot.gameObject, "BackButton", detail, "OnBack");
+            Button(robot.gameObject, "DetailsButton", On<GamerRobotDetailPopupTriggerController>(robot), "OpenDetailPopup");
+            Button(robot.gameObject, "DescriptionButton", On<GamerRobotDescriptionPopupController>(robot), "OpenDescriptionPopup");
+            // The upgrades: the grade (its button on while the robot's parts suffice) and the core version
+            // (on while the robot is ready for it), each shown again once its cut-in shows; the parts' sources.
+            var grade = On<GamerRobotUpgradeGradeController>(robot);
+            Registry.SetField(grade, "_event", Event(detail, "Reload"));
+            Switch<GamerRobotUpgradeGradeAvailableView>(Button(robot.gameObject, "UpgradeGradeButton", grade, "OnUpgradeGradeClicked"), robot);
+            var core = On<GamerRobotUpgradeCoreVersionController>(robot, robot.gameObject.AddComponent<GamerModel>());
+            Registry.SetField(core, "_event", Event(detail, "Reload"));
+            Switch<GamerRobotUpgradeCoreVersionView>(Button(robot.gameObject, "UpgradeCoreButton", core, "OnUpgradeCoreVersionClicked"), robot);
+            Button(robot.gameObject, "PartsButton", On<GamerRobotRobotModuleItemController>(robot), "OnPartsClicked");
+        }
+
+        /// <summary>The view of the model that switches the button on or off.</summary>
+        internal static void Switch<TView>(Button button, Component model) where TView : MonoBehaviour
+        {
+            var view = button.gameObject.AddComponent<TView>();
+            Registry.SetField(view, "_uiComponent", button);
+            Registry.SetField(view, "_model", model);
+        }
+
+        /// <summary>A controller beside the first model, on its models (_model, _model2, ...).</summary>
+        internal static T On<T>(Component model, params Component[] more) where T : Component
+        {
+            var controller = model.gameObject.AddComponent<T>();
+            Registry.SetField(controller, "_model", model);
+            for (int i = 0; i < more.Length; i++)
+                Registry.SetField(controller, "_model" + (i + 2), more[i]);
+            return controller;
         }
 
         /// <summary>

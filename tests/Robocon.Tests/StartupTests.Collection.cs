@@ -56,6 +56,40 @@ namespace Robocon.Tests
         }
 
         [Fact]
+        public void RobotDetail_ShowsItsPopups_UpgradesTheCoreAndTheGrade_AndShortOfCashOffersTheBank()
+        {
+            StartAtHome(player =>
+            {
+                SetCash(player, 3500);
+                player.Gamer.RobotModules["1001"] = 20;
+                player.Gamer.RobotModules["1002"] = 20;
+                player.Gamer.RobotBodys[1].CoreModuleIds = new[] { 501, 502, 503 };
+            });
+            var printed = Play("back", "tap RobotsButton", "tap [Striker]", "tap DetailsButton", "show", "tap CloseButton",
+                "tap DescriptionButton", "show", "back", "tap PartsButton", "back", "tap UpgradeCoreButton", "show", "tap OkButton", "show");
+            Assert.Contains("show:   CritRate \"5%\"", printed);
+            Assert.Contains("show:   Description \"STRIKER\"", printed);
+            // the core version's cut-in, then the skill it unlocked
+            Assert.Contains("show: popup Popups/OsVersionUpCutIn", printed);
+            Assert.Contains("show:   Core \"CORE 2.0\"", printed);
+            Assert.Contains("show: popup Popups/SkillUnlockedCutIn", printed);
+            Assert.Equal(2, _server.Player.Gamer.RobotBodys[1].OSVer);
+
+            printed = Play("tap OkButton", "tap UpgradeGradeButton", "show", "tap OkButton", "show");
+            Assert.Contains("show:   BeforeName \"STRIKER\"", printed);
+            Assert.Contains("show:   AfterName \"STRIKER II\"", printed);
+            Assert.Contains("show:   HP \"625\"", printed.Skip(printed.LastIndexOf("show: scene RobotDetailScene")));
+            Assert.Equal(102, _server.Player.Gamer.RobotBodys[1].RobotBodyId);
+            Assert.Equal(500, _server.Player.ItemCount(GameServer.Ids.Cash));
+
+            // Longshot's grade costs 1000: the popup names the cash lacking, and its OK opens the cash bank
+            printed = Play("tap BackButton", "tap [Longshot]", "tap UpgradeGradeButton", "show", "tap OkButton");
+            Assert.Contains("show:   Currency \"CASH\"", printed);
+            Assert.Equal("Popups/CashBankPopup", TopPopup());
+            Assert.Equal(201, _server.Player.Gamer.RobotBodys[2].RobotBodyId);
+        }
+
+        [Fact]
         public void PilotSkillUpgrade_TheServerAsksThePilotsGradeAsTheGameDoes()
         {
             var gamer = StartAtHome();
