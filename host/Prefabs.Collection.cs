@@ -47,6 +47,7 @@ namespace Host
                 return item.gameObject;
             });
             RegisterRobotPopups();
+            RegisterPilotPopups();
         }
 
         static void RegisterRobotPopups()
@@ -112,6 +113,79 @@ namespace Host
                 Registry.SetField(popup, "_model", popup.gameObject.AddComponent<RobotBodyModel>());
                 return Closed(popup, "CloseButton");
             });
+        }
+
+        static void RegisterPilotPopups()
+        {
+            // The pilot detail's popups: its details (name, grade, organization), its description
+            // (with its catch phrase) and its skill's detail (the skill's description, and its upgrade
+            // while the skill can be upgraded); Close closes each.
+            Registry.AddResource("Popups/PilotDetailsPopup", () =>
+            {
+                var popup = Popup<PilotDetailsPopupController>("PilotDetailsPopup");
+                var pilot = popup.gameObject.AddComponent<GamerPilotModel>();
+                Registry.SetField(popup, "_model", pilot);
+                var master = PilotViews(Pilot(pilot), "");
+                TextView<PilotOrganizationNameView>(popup.gameObject, "Organization", master);
+                return Closed(popup, "CloseButton");
+            });
+            Registry.AddResource("Popups/PilotDescriptionPopup", () =>
+            {
+                var popup = Popup<PilotDescriptionPopupController>("PilotDescriptionPopup");
+                var pilot = popup.gameObject.AddComponent<PilotModel>();
+                Registry.SetField(popup, "_model", pilot);
+                TextView<PilotNameView>(popup.gameObject, "Name", pilot);
+                TextView<PilotDescriptionView>(popup.gameObject, "Description", pilot);
+                TextView<PilotCatchPhraseView>(popup.gameObject, "CatchPhrase", pilot);
+                return Closed(popup, "CloseButton");
+            });
+            Registry.AddResource("Popups/PilotSkillDetailPopup", () =>
+            {
+                var popup = Popup<GamerPilotSkillDetailPopupController>("PilotSkillDetailPopup");
+                var pilot = popup.gameObject.AddComponent<GamerPilotModel>();
+                Registry.SetField(popup, "_pilotModel", pilot);
+                TextView<PilotNameView>(popup.gameObject, "Name", Pilot(pilot));
+                var skill = PilotSkill(pilot);
+                Registry.SetField(popup, "_skillModel", skill);
+                var panel = Child(popup.gameObject, "UpgradePanel");
+                Registry.SetField(popup, "_upgradePanel", panel);
+                var upgrade = panel.AddComponent<GamerPilotSkillUpgradeController>();
+                Registry.SetField(upgrade, "_model", skill);
+                Registry.SetField(upgrade, "_model2", pilot);
+                Registry.SetField(upgrade, "_onSuccess", Event(popup, "Close"));
+                Button(panel, "SkillUpgradeButton", upgrade, "OnUpgradeClicked");
+                return Closed(popup, "CloseButton");
+            });
+
+            // The upgrades' popups: the grade's cut-in (the pilot before and after); the skill points'
+            // refill, whose Refill buys them (short of its cost, the bank opens) and closes it.
+            Registry.AddResource("Popups/UpgradePilotCutIn", () =>
+            {
+                var popup = Popup<UpgradePilotCutInPopupController>("UpgradePilotCutIn");
+                Registry.SetField(popup, "_beforeModel", PilotViews(Child(popup.gameObject, "Before").AddComponent<PilotModel>(), "Before"));
+                Registry.SetField(popup, "_afterModel", PilotViews(Child(popup.gameObject, "After").AddComponent<PilotModel>(), "After"));
+                return Closed(popup, "OkButton");
+            });
+            Registry.AddResource("Popups/RefillSkillPointsPopup", () =>
+            {
+                var popup = Popup<RefillSkillPointsPopupController>("RefillSkillPointsPopup");
+                var gamer = popup.gameObject.AddComponent<GamerModel>();
+                var cost = popup.gameObject.AddComponent<CostPatternModel>();
+                Registry.SetField(popup, "_gamer", gamer);
+                Registry.SetField(popup, "_model", cost);
+                var refill = On<GamerStatsSkillPointsRefillController>(gamer, cost);
+                Registry.SetField(refill, "_onConfirmed", Event(popup, "Close"));
+                Button(popup.gameObject, "RefillButton", refill, "OnConfirmRefill");
+                return Closed(popup, "CloseButton");
+            });
+        }
+
+        /// <summary>The pilot's name and grade (their names after the prefix), beside the model.</summary>
+        static PilotModel PilotViews(PilotModel pilot, string prefix)
+        {
+            TextView<PilotNameView>(pilot.gameObject, prefix + "Name", pilot);
+            TextView<PilotGradeView>(pilot.gameObject, prefix + "Grade", pilot);
+            return pilot;
         }
 
         /// <summary>The popup's robot model (its field), with the robot's name, grade and HP (their names after the prefix).</summary>

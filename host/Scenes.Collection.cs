@@ -101,6 +101,33 @@ namespace Host
             TextView<PilotNameView>(pilot.gameObject, "Name", master);
             TextView<PilotGradeView>(pilot.gameObject, "Grade", master);
             Button(pilot.gameObject, "BackButton", detail, "OnBack");
+            Button(pilot.gameObject, "DetailsButton", On<GamerPilotShowDetailsPopupController>(pilot), "OnShowPilotDetailsPopup");
+            Button(pilot.gameObject, "DescriptionButton", On<PilotShowDescriptionPopupController>(master), "OnShowPilotDescription");
+            // The grade's upgrade (its button on while the pilot's dossiers suffice), shown again once done.
+            var grade = On<GamerPilotUpgradeGradeController>(pilot);
+            Registry.SetField(grade, "_onUpgrade", Event(detail, "Reload"));
+            Switch<GamerPilotUpgradeGradeAvailableView>(Button(pilot.gameObject, "UpgradeGradeButton", grade, "OnUpgradeClicked"), pilot);
+            // The first skill: its description, its detail popup and its upgrade (shown again once done);
+            // the player's skill points, and the refill of them.
+            var skill = PilotSkill(pilot);
+            var upgrade = On<GamerPilotSkillUpgradeController>(skill, pilot);
+            Registry.SetField(upgrade, "_onSuccess", Event(detail, "Reload"));
+            Button(pilot.gameObject, "SkillUpgradeButton", upgrade, "OnUpgradeClicked");
+            Button(pilot.gameObject, "SkillDetailButton", On<GamerPilotSkillDetailsController>(skill, pilot), "OnDetailsClicked");
+            var gamer = pilot.gameObject.AddComponent<GamerModel>();
+            TextView<GamerStatsSkillPointsView>(pilot.gameObject, "SkillPoints", gamer, "_format", "{0} SP");
+            Button(pilot.gameObject, "RefillButton", On<GamerStatsSkillPointsRefillController>(gamer), "OnRefillClicked");
+        }
+
+        /// <summary>The gamer pilot's first skill model, with its description.</summary>
+        internal static GamerPilotSkillModel PilotSkill(GamerPilotModel pilot)
+        {
+            var skill = Child(pilot.gameObject, "Skill1").AddComponent<GamerPilotSkillModel>();
+            Registry.SetField(pilot, "_skillModels", new[] { skill });
+            var master = skill.gameObject.AddComponent<PilotSkillModel>();
+            Registry.SetField(skill, "_skillModel", master);
+            TextView<PilotSkillDescriptionView>(pilot.gameObject, "SkillDescription", master);
+            return skill;
         }
 
         /// <summary>A section of the collection: its tab selects it, and its panel shows while it is selected.</summary>

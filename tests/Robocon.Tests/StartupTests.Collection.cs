@@ -90,6 +90,40 @@ namespace Robocon.Tests
         }
 
         [Fact]
+        public void PilotDetail_ShowsItsPopups_UpgradesASkill_RefillsThePoints_UpgradesTheGrade_AndShortOfCashOffersTheBanks()
+        {
+            StartAtHome(player =>
+            {
+                SetCash(player, 1400);
+                player.Gamer.PilotModules["2001"] = 20;
+                player.Gamer.PilotModules["2002"] = 20;
+            });
+            var printed = Play("back", "tap RobotsButton", "tap PilotsTab", "tap [Aya]", "tap DetailsButton", "show", "back",
+                "tap DescriptionButton", "show", "back", "tap SkillDetailButton", "show", "tap SkillUpgradeButton");
+            Assert.Contains("show:   Organization \"VANGUARD\"", printed);
+            Assert.Contains("show:   CatchPhrase \"\"READY.\"\"", printed);
+            Assert.Contains("show: popup Popups/PilotSkillDetailPopup", printed);
+            Assert.Equal(2, _server.Player.Gamer.Pilots[1].Skills["1"].Level);
+            Assert.Equal(9, _server.Player.SkillPoints);
+
+            // the refill takes its cost in cash and grants the points
+            printed = Play("tap RefillButton", "tap RefillButton", "tap UpgradeGradeButton", "show", "tap OkButton", "show");
+            Assert.Equal(19, _server.Player.SkillPoints);
+            Assert.Contains("show:   BeforeGrade \"1\"", printed);
+            Assert.Contains("show:   AfterGrade \"2\"", printed);
+            Assert.Equal("2", Shown(printed.Skip(printed.LastIndexOf("show: scene PilotDetailScene")), "Grade").Single());
+            Assert.Equal(12, _server.Player.Gamer.Pilots[1].PilotId);
+            Assert.Equal(0, _server.Player.ItemCount(GameServer.Ids.Cash));
+
+            // with no cash left, Bram's grade names the cash lacking, and the refill opens the credits' bank
+            printed = Play("tap BackButton", "tap PilotsTab", "tap [Bram]", "tap UpgradeGradeButton", "show", "tap CloseButton", "tap RefillButton", "tap RefillButton");
+            Assert.Contains("show:   Currency \"CASH\"", printed);
+            Assert.Equal("Popups/ASCBankPopup", TopPopup());
+            Assert.Equal(21, _server.Player.Gamer.Pilots[2].PilotId);
+            Assert.Equal(19, _server.Player.SkillPoints);
+        }
+
+        [Fact]
         public void PilotSkillUpgrade_TheServerAsksThePilotsGradeAsTheGameDoes()
         {
             var gamer = StartAtHome();
