@@ -14,8 +14,8 @@ namespace Host
     {
         /// <summary>
         /// CollectionScene: the robots' and pilots' sections, chosen by their tabs (the robots' at first); each
-        /// lists the player's own by name, sorted by name (its sort button turns the order around); the pilots
-        /// are filtered by race. An item's tap opens its detail scene.
+        /// lists the player's own by name, sorted by name (its sort button turns the order around); the robots
+        /// are filtered by class, the pilots by race. An item's tap opens its detail scene.
         /// </summary>
         static void Collection(CollectionSceneController collection)
         {
@@ -36,6 +36,15 @@ namespace Host
             Registry.SetField(races, "_model", race);
             foreach (var filter in new[] { "None", "Human", "Cyborg", "Psychic" })
                 Button(races.gameObject, "Race" + filter + "Button", races, "FilterBy" + filter);
+
+            // The robots' class filter: a button a class of the master data adds it to the filter, All
+            // clears it.
+            var md = BridaFen.Common.SuperNovaModelManager.Instance.Get<ThriftMasterData.MasterData>();
+            var classes = robotList.gameObject.AddComponent<RobotClassFilterModel>();
+            Registry.SetField(robotList, "_robotClassFilterModel", classes);
+            Button(robotList.transform.parent.gameObject, "ClassAllButton", classes, "Clear");
+            foreach (var robotClass in md.RobotClass.Values)
+                Button(robotList.transform.parent.gameObject, "Class" + robotClass.Name + "Button", classes, "Add", robotClass.Id);
         }
 
         /// <summary>

@@ -42,8 +42,10 @@ namespace Robocon.Tests
         public void Collection_ListsTheRobotsAndPilots_SortsAndFilters_AndAnItemOpensItsDetail()
         {
             var gamer = StartAtHome();
-            var printed = Play("back", "tap RobotsButton", "show", "tap RobotSortButton", "show", "tap [Longshot]", "show");
-            Assert.Equal(new[] { "BULWARK", "LONGSHOT", "STRIKER", "STRIKER", "LONGSHOT", "BULWARK" }, Shown(printed, "Name").Take(6));
+            // the class filter keeps the snipers and guardians, All shows every class again
+            var printed = Play("back", "tap RobotsButton", "show", "tap RobotSortButton", "show",
+                "tap ClassSniperButton", "tap ClassGuardianButton", "show", "tap ClassAllButton", "tap [Longshot]", "show");
+            Assert.Equal(new[] { "BULWARK", "LONGSHOT", "STRIKER", "STRIKER", "LONGSHOT", "BULWARK", "LONGSHOT", "BULWARK" }, Shown(printed, "Name").Take(8));
             Assert.Equal("RobotDetailScene", SceneSystemController.instance.CurrentScene);
             Assert.Contains("show:   HP \"500\"", printed);
             Assert.Contains("show:   Attack \"60\"", printed);
