@@ -48,6 +48,7 @@ namespace Host
             });
             RegisterRobotPopups();
             RegisterPilotPopups();
+            RegisterAIPopups();
         }
 
         static void RegisterRobotPopups()
@@ -178,6 +179,95 @@ namespace Host
                 Button(popup.gameObject, "RefillButton", refill, "OnConfirmRefill");
                 return Closed(popup, "CloseButton");
             });
+        }
+
+        static void RegisterAIPopups()
+        {
+            // The robot's AI chips: the robot's name and a slot for each chip of the master data (its
+            // name), whose tap fits a held chip, which closes the popup, or opens the chip's detail; a
+            // buff's kicker text.
+            Registry.AddResource("Popups/AIEquippedPopup", () =>
+            {
+                var popup = Popup<AIEquippedPopupController>("AIEquippedPopup");
+                var go = popup.gameObject;
+                var robot = go.AddComponent<GamerRobotModel>();
+                var body = go.AddComponent<RobotBodyModel>();
+                Registry.SetField(robot, "_bodyModel", body);
+                Registry.SetField(popup, "_robotModel", robot);
+                TextView<GamerRobotNameView>(go, "Name", robot);
+                var chips = new AIModel[2];
+                for (int i = 0; i < chips.Length; i++)
+                {
+                    var chip = chips[i] = Child(go, "Chip" + (i + 1)).AddComponent<AIModel>();
+                    TextView<GamerAINameView>(go, "Chip" + (i + 1) + "Name", chip);
+                    var craft = chip.gameObject.AddComponent<GamerAICraftModel>();
+                    Registry.SetField(craft, "_aiSource", chip);
+                    var fit = On<BridaFen.Robocon.Presentation.Scripts.CollectionScene.AIButtonController>(chip, craft, body);
+                    Registry.SetField(fit, "_onAIInstalled", Event(popup, "Close"));
+                    Button(go, "Chip" + (i + 1) + "Button", fit, "OnDetailClicked");
+                }
+                Registry.SetField(popup, "_chips", chips);
+                return Closed(popup, "CloseButton");
+            });
+            Registry.AddResource("KickerText/KickerText", () => new GameObject("Kicker", typeof(RectTransform), typeof(Text)));
+
+            // A chip's detail: its name, range and primary target, and its recipe (the chip modules it
+            // takes, each's tap shows where it is collected).
+            Registry.AddResource("Popups/AIDetailPopup", () =>
+            {
+                var popup = Popup<AIDetailPopupController>("AIDetailPopup");
+                var go = popup.gameObject;
+                var chip = go.AddComponent<AIModel>();
+                Registry.SetField(popup, "_model", chip);
+                TextView<GamerAINameView>(go, "Name", chip);
+                TextView<GamerAIRangeView>(go, "Range", chip);
+                TextView<GamerAIPrimaryTargetView>(go, "PrimaryTarget", chip);
+                var recipe = go.AddComponent<GamerAIRecipeView>();
+                Registry.SetField(recipe, "_model", chip);
+                Registry.SetField(recipe, "_actionButton", null);
+                for (int i = 1; i <= 4; i++)
+                {
+                    var material = Child(go, "Material" + i);
+                    var detail = material.AddComponent<BridaFen.Robocon.Presentation.Common.AIPopup.AIDetailController>();
+                    Registry.SetField(detail, i == 1 ? "_aiChipModuleModel" : "_aiModel", null);
+                    Registry.SetField(detail, i == 1 ? "_aiModel" : "_aiChipModuleModel", i == 1 ? (Component)material.AddComponent<AIModel>() : material.AddComponent<AIChipModuleModel>());
+                    Registry.SetField(recipe, "_material" + i, material);
+                    Registry.SetField(recipe, "_materialNeeded" + i, Child(material, "Material" + i + "Needed", typeof(RectTransform), typeof(Text)).GetComponent<Text>());
+                    Button(material, "Material" + i + "Button", detail, "OnAction");
+                }
+                return Closed(popup, "CloseButton");
+            });
+
+            // Where a chip (or chip module) is collected: a row for each stage, gacha or store that gives
+            // it, whose Go goes there.
+            Registry.AddResource("Popups/ItemCollectPopup", () =>
+            {
+                var popup = Popup<ItemCollectPopupController>("ItemCollectPopup");
+                var go = popup.gameObject;
+                Registry.SetField(popup, "_aiChipModule", Sources<BridaFen.Robocon.Presentation.Scripts.ItemCollectpopup.AIChipModuleCollectPopulator>(Child(go, "ModuleSources").AddComponent<AIChipModuleModel>()));
+                Registry.SetField(popup, "_aiChip", Sources<BridaFen.Robocon.Presentation.Scripts.ItemCollectpopup.AIChipCollectPopulator>(Child(go, "ChipSources").AddComponent<AIModel>()));
+                return Closed(popup, "CloseButton");
+            });
+            Registry.AddResource("ItemCollect/Source", () =>
+            {
+                var row = new GameObject("Source", typeof(RectTransform));
+                var source = row.AddComponent<BridaFen.Robocon.Presentation.Scripts.ItemCollectpopup.ItemCollectController>();
+                Registry.SetField(source, "_stageModel", row.AddComponent<StageModel>());
+                Registry.SetField(source, "_gachaModel", row.AddComponent<ServerGachaModel>());
+                Registry.SetField(source, "_storeModel", row.AddComponent<StoreModel>());
+                Button(row, "GoButton", source, "OnAction");
+                return row;
+            });
+        }
+
+        /// <summary>The model's list of where it is collected (the populator's rows), with its panels for none and some.</summary>
+        static Component Sources<T>(Component model) where T : MonoBehaviour
+        {
+            var populator = On<T>(model);
+            Registry.SetField(populator, "_loader", Rows(model.gameObject, "ItemCollect/Source"));
+            Registry.SetField(populator, "_noItemPanel", Child(model.gameObject, "NoSourcePanel"));
+            Registry.SetField(populator, "_yesItemPanel", Child(model.gameObject, "SourcePanel"));
+            return model;
         }
 
         /// <summary>The pilot's name and grade (their names after the prefix), beside the model.</summary>

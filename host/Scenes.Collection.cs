@@ -76,6 +76,12 @@ namespace Host
             Registry.SetField(core, "_event", Event(detail, "Reload"));
             Switch<GamerRobotUpgradeCoreVersionView>(Button(robot.gameObject, "UpgradeCoreButton", core, "OnUpgradeCoreVersionClicked"), robot);
             Button(robot.gameObject, "PartsButton", On<GamerRobotRobotModuleItemController>(robot), "OnPartsClicked");
+            // The AI chips' popup; once it closes on a chip fitted, the chip's buffs fly over the robot.
+            var ai = On<GamerRobotAIEquippedPopupTriggerController>(robot);
+            Registry.SetField(ai, "_onPopupClose", Event(detail, "Reload"));
+            Button(robot.gameObject, "AIButton", ai, "OpenRobotAIPopup");
+            var kicker = robot.gameObject.AddComponent<BridaFen.Robocon.Presentation.Common.Animation.KickerTextController>();
+            Registry.SetField(kicker, "_target", Child(robot.gameObject, "Kickers", typeof(RectTransform)).transform);
         }
 
         /// <summary>The view of the model that switches the button on or off.</summary>

@@ -43,7 +43,7 @@ namespace GameServer
     /// <summary>
     /// Three robot families (two grades each) and an enemy drone, four pilot families (the
     /// fourth not the starting player's), their skills, one campaign world of two regions with
-    /// three stages each (waves of enemies), a survival zone, player, robot, skill and VIP levels,
+    /// three stages each (waves of enemies), a survival zone, two AI chips, player, robot, skill and VIP levels,
     /// a gacha with its bucket and offers, a parts store, items, cost patterns, missions, a login bonus, news and loading tips, and the
     /// KeyValue rows the game reads. Every table is present, the ones the set doesn't use empty.
     /// </summary>
@@ -187,6 +187,11 @@ namespace GameServer
             md.CoreModule[501] = new CoreModule { Id = 501, Grade = 1, Icon = "core_servo", Amount = 1, Cost = 200, IsCraftable = false, MinRobotLevel = 1, SourceCoreModules = new List<int>(), SourceCoreSubmodule = 0 };
             md.CoreModule[502] = new CoreModule { Id = 502, Grade = 1, Icon = "core_capacitor", Amount = 1, Cost = 200, IsCraftable = false, MinRobotLevel = 1, SourceCoreModules = new List<int>(), SourceCoreSubmodule = 0 };
             md.CoreModule[503] = new CoreModule { Id = 503, Grade = 2, Icon = "core_reactor", Amount = 1, Cost = 500, IsCraftable = true, MinRobotLevel = 5, SourceCoreModules = new List<int> { 501, 502 }, SourceCoreSubmodule = 0 };
+            // AI chips, each made from chip modules (and the first's buff on defense, the second's on dash melee).
+            md.AIChipModule[601] = new AIChipModule { Id = 601 };
+            md.AIChipModule[602] = new AIChipModule { Id = 602 };
+            md.AIChip[701] = new AIChip { Id = 701, Name = "Guard Logic", Icon = "ai_guard", Prefab = "ai_guard", Range = "Short", PrimaryTarget = "Nearest", DefenseRate = 0, DefenseBuff = 10, DashMeleeBuff = 0, BulletSpeedBuff = 0, SourceAiChip = 0, SourceAiChipModules = new List<int> { 601 }, AiChipModuleAmounts = new List<int> { 2 } };
+            md.AIChip[702] = new AIChip { Id = 702, Name = "Rush Logic", Icon = "ai_rush", Prefab = "ai_rush", Range = "Long", PrimaryTarget = "Weakest", DefenseRate = 0, DefenseBuff = 0, DashMeleeBuff = 5, BulletSpeedBuff = 0, SourceAiChip = 0, SourceAiChipModules = new List<int> { 601, 602 }, AiChipModuleAmounts = new List<int> { 1, 2 } };
             md.GridPattern[1] = new GridPattern { Grids = "0,0" };
             md.GridPattern[2] = new GridPattern { Grids = "0,0;1,0;0,1;-1,0;0,-1;1,-1;-1,1" };
             md.Strategy[1] = new Strategy { Id = 1, Name = "Balanced", ForPlayer = true, CriteriaTypes = new List<int> { 1 }, MetricTypes = new List<int> { 1 } };
@@ -327,6 +332,8 @@ namespace GameServer
                 md.Reward.Add(new Reward { RewardId = 100 + id, ProductType = (int)Const.ProductType.RobotModule, ProductId = 1000 + ((id - 1) % 3) + 1, Quantity = 5, Repeat = false, ElementName = "" });
                 md.Reward.Add(new Reward { RewardId = 100 + id, ProductType = (int)Const.ProductType.PilotModule, ProductId = 2000 + ((id - 1) % 3) + 1, Quantity = 3, Repeat = false, ElementName = "" });
             }
+            // The third stage's every clear gives an AI chip module too.
+            md.Reward.Add(new Reward { RewardId = 103, ProductType = (int)Const.ProductType.AIChipModule, ProductId = 601, Quantity = 1, Repeat = true, ElementName = "" });
             md.StageSecretStore[1] = new StageSecretStore { Id = 1, StageId = 3, StoreId = 2, Rate = 0.2 };
         }
 

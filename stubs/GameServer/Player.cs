@@ -237,7 +237,7 @@ namespace GameServer
                 LastSkillPointRecoverTime = (int)now,
             };
 
-            // A starting squad: one robot and one pilot of each family, a deck of them, some cash.
+            // A starting squad: one robot and one pilot of each family, a deck of them, some cash, an AI chip.
             for (int family = 1; family <= 3; family++)
             {
                 AddRobot(_md.Robot[MasterDataFactory.RobotId(family, 1)]);
@@ -250,6 +250,7 @@ namespace GameServer
             AddItem(Ids.Cash, 5000);
             AddItem(Ids.GachaTicket, 1);
             AddItem(Ids.XpChip, 5);
+            Gamer.Ais["701"] = 1;
 
             Campaign = new CampaignProgress
             {

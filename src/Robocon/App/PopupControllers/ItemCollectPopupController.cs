@@ -20,6 +20,8 @@ namespace BridaFen.Robocon.App.PopupControllers
         [SerializeField] private CoreSubModuleModel _CoreSubModule;
         [SerializeField] private CoreModuleModel _CoreModule;
         [SerializeField] private PilotModuleModel _pilotModule;
+        [SerializeField] private AIChipModuleModel _aiChipModule;
+        [SerializeField] private AIModel _aiChip;
         [SerializeField] private GameObject[] _normalView;
         [SerializeField] private GameObject[] _CoreModuleView;
         [SerializeField] private ProductModel _productModel;
@@ -90,6 +92,20 @@ namespace BridaFen.Robocon.App.PopupControllers
                 this.ActivateNormalView(true);
                 this.UpdateProductModel(new Presentation.Common.Product(ProductType.CoreSubmodule, data.Id));
                 this._CoreSubModule.SetModel(data);
+            }
+            else if (_modelData is AIChipModule)
+            {
+                var data = _modelData as AIChipModule;
+                this.ActivateNormalView(true);
+                this.UpdateProductModel(new Presentation.Common.Product(ProductType.AIChipModule, data.Id));
+                this._aiChipModule.SetModel(data);
+            }
+            else if (_modelData is AIChip)
+            {
+                var data = _modelData as AIChip;
+                this.ActivateNormalView(true);
+                this.UpdateProductModel(new Presentation.Common.Product(ProductType.AI, data.Id));
+                this._aiChip.SetModel(data);
             }
 
         }

@@ -136,8 +136,7 @@ namespace BridaFen.Robocon.Presentation.Scripts.CollectionScene
 
         void OnUninstall()
         {
-            // Unequip also uses TriggerOnInstalled as its success callback.
-            AIService.instance.Unequip(_model3.Body.FamilyId, TriggerOnInstalled, null);
+            AIService.instance.Unequip(_model3.Body.FamilyId, TriggerOnRemoved, null);
         }
 
         void TriggerOnRequesting()
@@ -149,25 +148,22 @@ namespace BridaFen.Robocon.Presentation.Scripts.CollectionScene
             _onRequestingPopup.Invoke();
         }
 
-        /// <summary>
-        /// This invokes _onAIRemoved, and TriggerOnRemoved invokes _onAIInstalled.
-        /// </summary>
         void TriggerOnInstalled()
-        {
-            if (_onAIRemoved == null) {
-                return;
-            }
-
-            _onAIRemoved.Invoke();
-        }
-
-        void TriggerOnRemoved()
         {
             if (_onAIInstalled == null) {
                 return;
             }
 
             _onAIInstalled.Invoke();
+        }
+
+        void TriggerOnRemoved()
+        {
+            if (_onAIRemoved == null) {
+                return;
+            }
+
+            _onAIRemoved.Invoke();
         }
 
         void OnPopupResponseUpdate(PopupResponseModel  model)
