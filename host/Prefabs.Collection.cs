@@ -167,6 +167,15 @@ namespace Host
                 Registry.SetField(popup, "_afterModel", PilotViews(Child(popup.gameObject, "After").AddComponent<PilotModel>(), "After"));
                 return Closed(popup, "OkButton");
             });
+            // A pilot unlocked (PilotUnlockController): its name and grade.
+            Registry.AddResource("Popups/UnlockPilotCutIn", () =>
+            {
+                var popup = Popup<PilotUnlockCutInPopupController>("UnlockPilotCutIn");
+                var pilot = popup.gameObject.AddComponent<PilotModel>();
+                Registry.SetField(popup, "_model", pilot);
+                PilotViews(pilot, "");
+                return Closed(popup, "OkButton");
+            });
             Registry.AddResource("Popups/RefillSkillPointsPopup", () =>
             {
                 var popup = Popup<RefillSkillPointsPopupController>("RefillSkillPointsPopup");
@@ -235,6 +244,25 @@ namespace Host
                     Registry.SetField(recipe, "_materialNeeded" + i, Child(material, "Material" + i + "Needed", typeof(RectTransform), typeof(Text)).GetComponent<Text>());
                     Button(material, "Material" + i + "Button", detail, "OnAction");
                 }
+                return Closed(popup, "CloseButton");
+            });
+
+            // A chip being crafted (its time left), and a chip to change to (its name): what pushes them,
+            // no screen here shows (README).
+            Registry.AddResource("Popups/AIBuildDetailPopup", () =>
+            {
+                var popup = Popup<AIBuildDetailPopupController>("AIBuildDetailPopup");
+                var craft = popup.gameObject.AddComponent<GamerAICraftModel>();
+                Registry.SetField(popup, "_model", craft);
+                TextView<GamerAICraftingCountdownView>(popup.gameObject, "TimeLeft", craft, "_format", "{0}");
+                return Closed(popup, "CloseButton");
+            });
+            Registry.AddResource("Popups/ChangeAIPopup", () =>
+            {
+                var popup = Popup<AIDetailPopupController>("ChangeAIPopup");
+                var chip = popup.gameObject.AddComponent<AIModel>();
+                Registry.SetField(popup, "_model", chip);
+                TextView<GamerAINameView>(popup.gameObject, "Name", chip);
                 return Closed(popup, "CloseButton");
             });
 

@@ -9,7 +9,8 @@ namespace BridaFen.Robocon.App.PopupControllers
 {
 	/// <summary>
 	/// Shows the AI chip that AIButtonController (or LoadoutController, or AIDetailController) hands it,
-	/// with how many the gamer holds; its views show the chip and its recipe.
+	/// with how many the gamer holds; its views show the chip and its recipe. ChangeAIPopup, which
+	/// LoadoutController pushes with a chip the gamer lacks, is one too.
 	/// </summary>
 	public class AIDetailPopupController : BasePopupController<AIChip>
 	{
