@@ -1,5 +1,7 @@
 // The start: the Resources prefabs of the robots and pilots (list items, detail and upgrade popups), as the
 // engine stand-in's registry builds them. Only what their jobs' flows read and tap.
+using BridaFen.MVP.Popups.Base;
+using BridaFen.Robocon.App.PopupControllers;
 using BridaFen.Robocon.Presentation.Common;
 using BridaFen.Robocon.Presentation.Scripts.EditDeckScene;
 using UnityEngine;
@@ -44,6 +46,282 @@ namespace Host
                 Registry.SetField(item, "_model2", item.gameObject.AddComponent<GamerPilotListModel>());
                 return item.gameObject;
             });
+            RegisterRobotPopups();
+            RegisterPilotPopups();
+            RegisterAIPopups();
+        }
+
+        static void RegisterRobotPopups()
+        {
+            // The robot detail's popups: its details (name, grade and stats) and its description; Close
+            // closes each.
+            Registry.AddResource("Popups/RobotDetailsPopup", () =>
+            {
+                var popup = Popup<RobotDetailPopupController>("RobotDetailsPopup");
+                var robot = RobotViews(popup, "_model", "");
+                TextView<GamerRobotAttackView>(popup.gameObject, "Attack", robot);
+                TextView<GamerRobotDefenseView>(popup.gameObject, "Defense", robot);
+                TextView<GamerRobotCritRateView>(popup.gameObject, "CritRate", robot);
+                TextView<GamerRobotMobilityView>(popup.gameObject, "Mobility", robot);
+                return Closed(popup, "CloseButton");
+            });
+            Registry.AddResource("Popups/RobotDescriptionPopup", () =>
+            {
+                var popup = Popup<RobotDescriptionPopupController>("RobotDescriptionPopup");
+                var robot = popup.gameObject.AddComponent<GamerRobotModel>();
+                Registry.SetField(popup, "_model", robot);
+                TextView<GamerRobotNameView>(popup.gameObject, "Name", robot);
+                TextView<GamerRobotDescriptionView>(popup.gameObject, "Description", robot);
+                return Closed(popup, "CloseButton");
+            });
+
+            // The upgrades' popups: the grade's cut-in (the robot before and after), the core version's
+            // (its new version), then the skill that version unlocked; the currency the player lacks
+            // (its OK opens the bank of it); where the robot's parts come from.
+            Registry.AddResource("Popups/UpgradeRobotCutIn", () =>
+            {
+                var popup = Popup<UpgradeRobotCutInPopupController>("UpgradeRobotCutIn");
+                RobotViews(popup, "_beforeModel", "Before");
+                RobotViews(popup, "_afterModel", "After");
+                return Closed(popup, "OkButton");
+            });
+            Registry.AddResource("Popups/OsVersionUpCutIn", () =>
+            {
+                var popup = Popup<OSVersionUpCutInPopupController>("OsVersionUpCutIn");
+                TextView<GamerRobotOSView>(popup.gameObject, "Core", RobotViews(popup, "_model", ""), "_format", "CORE {0}");
+                return Closed(popup, "OkButton");
+            });
+            Registry.AddResource("Popups/SkillUnlockedCutIn", () =>
+            {
+                var popup = Popup<RobotSkillDetailPopupController>("SkillUnlockedCutIn");
+                RobotViews(popup, "_robotModel", "");
+                Registry.SetField(popup, "_skillModel", popup.gameObject.AddComponent<GamerRobotSkillModel>());
+                return Closed(popup, "OkButton");
+            });
+            Registry.AddResource("Popups/InsufficientCurrencyPopup", () =>
+            {
+                var popup = Popup<InsufficientCurrencyPopupController>("InsufficientCurrencyPopup");
+                var item = popup.gameObject.AddComponent<ItemModel>();
+                Registry.SetField(popup, "_itemModel", item);
+                Registry.SetField(popup, "_ascModel", popup.gameObject.AddComponent<ASCModel>());
+                TextView<ItemNameView>(popup.gameObject, "Currency", item);
+                Button(popup.gameObject, "OkButton", popup, "OnAction");
+                return Closed(popup, "CloseButton");
+            });
+            Registry.AddResource("Popups/GradePartsPopup", () =>
+            {
+                var popup = Popup<GradePopupController>("GradePartsPopup");
+                Registry.SetField(popup, "_model", popup.gameObject.AddComponent<RobotBodyModel>());
+                return Closed(popup, "CloseButton");
+            });
+        }
+
+        static void RegisterPilotPopups()
+        {
+            // The pilot detail's popups: its details (name, grade, organization), its description
+            // (with its catch phrase) and its skill's detail (the skill's description, and its upgrade
+            // while the skill can be upgraded); Close closes each.
+            Registry.AddResource("Popups/PilotDetailsPopup", () =>
+            {
+                var popup = Popup<PilotDetailsPopupController>("PilotDetailsPopup");
+                var pilot = popup.gameObject.AddComponent<GamerPilotModel>();
+                Registry.SetField(popup, "_model", pilot);
+                var master = PilotViews(Pilot(pilot), "");
+                TextView<PilotOrganizationNameView>(popup.gameObject, "Organization", master);
+                return Closed(popup, "CloseButton");
+            });
+            Registry.AddResource("Popups/PilotDescriptionPopup", () =>
+            {
+                var popup = Popup<PilotDescriptionPopupController>("PilotDescriptionPopup");
+                var pilot = popup.gameObject.AddComponent<PilotModel>();
+                Registry.SetField(popup, "_model", pilot);
+                TextView<PilotNameView>(popup.gameObject, "Name", pilot);
+                TextView<PilotDescriptionView>(popup.gameObject, "Description", pilot);
+                TextView<PilotCatchPhraseView>(popup.gameObject, "CatchPhrase", pilot);
+                return Closed(popup, "CloseButton");
+            });
+            Registry.AddResource("Popups/PilotSkillDetailPopup", () =>
+            {
+                var popup = Popup<GamerPilotSkillDetailPopupController>("PilotSkillDetailPopup");
+                var pilot = popup.gameObject.AddComponent<GamerPilotModel>();
+                Registry.SetField(popup, "_pilotModel", pilot);
+                TextView<PilotNameView>(popup.gameObject, "Name", Pilot(pilot));
+                var skill = PilotSkill(pilot);
+                Registry.SetField(popup, "_skillModel", skill);
+                var panel = Child(popup.gameObject, "UpgradePanel");
+                Registry.SetField(popup, "_upgradePanel", panel);
+                var upgrade = panel.AddComponent<GamerPilotSkillUpgradeController>();
+                Registry.SetField(upgrade, "_model", skill);
+                Registry.SetField(upgrade, "_model2", pilot);
+                Registry.SetField(upgrade, "_onSuccess", Event(popup, "Close"));
+                Button(panel, "SkillUpgradeButton", upgrade, "OnUpgradeClicked");
+                return Closed(popup, "CloseButton");
+            });
+
+            // The upgrades' popups: the grade's cut-in (the pilot before and after); the skill points'
+            // refill, whose Refill buys them (short of its cost, the bank opens) and closes it.
+            Registry.AddResource("Popups/UpgradePilotCutIn", () =>
+            {
+                var popup = Popup<UpgradePilotCutInPopupController>("UpgradePilotCutIn");
+                Registry.SetField(popup, "_beforeModel", PilotViews(Child(popup.gameObject, "Before").AddComponent<PilotModel>(), "Before"));
+                Registry.SetField(popup, "_afterModel", PilotViews(Child(popup.gameObject, "After").AddComponent<PilotModel>(), "After"));
+                return Closed(popup, "OkButton");
+            });
+            // A pilot unlocked (PilotUnlockController): its name and grade.
+            Registry.AddResource("Popups/UnlockPilotCutIn", () =>
+            {
+                var popup = Popup<PilotUnlockCutInPopupController>("UnlockPilotCutIn");
+                var pilot = popup.gameObject.AddComponent<PilotModel>();
+                Registry.SetField(popup, "_model", pilot);
+                PilotViews(pilot, "");
+                return Closed(popup, "OkButton");
+            });
+            Registry.AddResource("Popups/RefillSkillPointsPopup", () =>
+            {
+                var popup = Popup<RefillSkillPointsPopupController>("RefillSkillPointsPopup");
+                var gamer = popup.gameObject.AddComponent<GamerModel>();
+                var cost = popup.gameObject.AddComponent<CostPatternModel>();
+                Registry.SetField(popup, "_gamer", gamer);
+                Registry.SetField(popup, "_model", cost);
+                var refill = On<GamerStatsSkillPointsRefillController>(gamer, cost);
+                Registry.SetField(refill, "_onConfirmed", Event(popup, "Close"));
+                Button(popup.gameObject, "RefillButton", refill, "OnConfirmRefill");
+                return Closed(popup, "CloseButton");
+            });
+        }
+
+        static void RegisterAIPopups()
+        {
+            // The robot's AI chips: the robot's name and a slot for each chip of the master data (its
+            // name), whose tap fits a held chip, which closes the popup, or opens the chip's detail; a
+            // buff's kicker text.
+            Registry.AddResource("Popups/AIEquippedPopup", () =>
+            {
+                var popup = Popup<AIEquippedPopupController>("AIEquippedPopup");
+                var go = popup.gameObject;
+                var robot = go.AddComponent<GamerRobotModel>();
+                var body = go.AddComponent<RobotBodyModel>();
+                Registry.SetField(robot, "_bodyModel", body);
+                Registry.SetField(popup, "_robotModel", robot);
+                TextView<GamerRobotNameView>(go, "Name", robot);
+                var chips = new AIModel[2];
+                for (int i = 0; i < chips.Length; i++)
+                {
+                    var chip = chips[i] = Child(go, "Chip" + (i + 1)).AddComponent<AIModel>();
+                    TextView<GamerAINameView>(go, "Chip" + (i + 1) + "Name", chip);
+                    var craft = chip.gameObject.AddComponent<GamerAICraftModel>();
+                    Registry.SetField(craft, "_aiSource", chip);
+                    var fit = On<BridaFen.Robocon.Presentation.Scripts.CollectionScene.AIButtonController>(chip, craft, body);
+                    Registry.SetField(fit, "_onAIInstalled", Event(popup, "Close"));
+                    Button(go, "Chip" + (i + 1) + "Button", fit, "OnDetailClicked");
+                }
+                Registry.SetField(popup, "_chips", chips);
+                return Closed(popup, "CloseButton");
+            });
+            Registry.AddResource("KickerText/KickerText", () => new GameObject("Kicker", typeof(RectTransform), typeof(Text)));
+
+            // A chip's detail: its name, range and primary target, and its recipe (the chip modules it
+            // takes, each's tap shows where it is collected).
+            Registry.AddResource("Popups/AIDetailPopup", () =>
+            {
+                var popup = Popup<AIDetailPopupController>("AIDetailPopup");
+                var go = popup.gameObject;
+                var chip = go.AddComponent<AIModel>();
+                Registry.SetField(popup, "_model", chip);
+                TextView<GamerAINameView>(go, "Name", chip);
+                TextView<GamerAIRangeView>(go, "Range", chip);
+                TextView<GamerAIPrimaryTargetView>(go, "PrimaryTarget", chip);
+                var recipe = go.AddComponent<GamerAIRecipeView>();
+                Registry.SetField(recipe, "_model", chip);
+                Registry.SetField(recipe, "_actionButton", null);
+                for (int i = 1; i <= 4; i++)
+                {
+                    var material = Child(go, "Material" + i);
+                    var detail = material.AddComponent<BridaFen.Robocon.Presentation.Common.AIPopup.AIDetailController>();
+                    Registry.SetField(detail, i == 1 ? "_aiChipModuleModel" : "_aiModel", null);
+                    Registry.SetField(detail, i == 1 ? "_aiModel" : "_aiChipModuleModel", i == 1 ? (Component)material.AddComponent<AIModel>() : material.AddComponent<AIChipModuleModel>());
+                    Registry.SetField(recipe, "_material" + i, material);
+                    Registry.SetField(recipe, "_materialNeeded" + i, Child(material, "Material" + i + "Needed", typeof(RectTransform), typeof(Text)).GetComponent<Text>());
+                    Button(material, "Material" + i + "Button", detail, "OnAction");
+                }
+                return Closed(popup, "CloseButton");
+            });
+
+            // A chip being crafted (its time left), and a chip to change to (its name): what pushes them,
+            // no screen here shows (README).
+            Registry.AddResource("Popups/AIBuildDetailPopup", () =>
+            {
+                var popup = Popup<AIBuildDetailPopupController>("AIBuildDetailPopup");
+                var craft = popup.gameObject.AddComponent<GamerAICraftModel>();
+                Registry.SetField(popup, "_model", craft);
+                TextView<GamerAICraftingCountdownView>(popup.gameObject, "TimeLeft", craft, "_format", "{0}");
+                return Closed(popup, "CloseButton");
+            });
+            Registry.AddResource("Popups/ChangeAIPopup", () =>
+            {
+                var popup = Popup<AIDetailPopupController>("ChangeAIPopup");
+                var chip = popup.gameObject.AddComponent<AIModel>();
+                Registry.SetField(popup, "_model", chip);
+                TextView<GamerAINameView>(popup.gameObject, "Name", chip);
+                return Closed(popup, "CloseButton");
+            });
+
+            // Where a chip (or chip module) is collected: a row for each stage, gacha or store that gives
+            // it, whose Go goes there.
+            Registry.AddResource("Popups/ItemCollectPopup", () =>
+            {
+                var popup = Popup<ItemCollectPopupController>("ItemCollectPopup");
+                var go = popup.gameObject;
+                Registry.SetField(popup, "_aiChipModule", Sources<BridaFen.Robocon.Presentation.Scripts.ItemCollectpopup.AIChipModuleCollectPopulator>(Child(go, "ModuleSources").AddComponent<AIChipModuleModel>()));
+                Registry.SetField(popup, "_aiChip", Sources<BridaFen.Robocon.Presentation.Scripts.ItemCollectpopup.AIChipCollectPopulator>(Child(go, "ChipSources").AddComponent<AIModel>()));
+                return Closed(popup, "CloseButton");
+            });
+            Registry.AddResource("ItemCollect/Source", () =>
+            {
+                var row = new GameObject("Source", typeof(RectTransform));
+                var source = row.AddComponent<BridaFen.Robocon.Presentation.Scripts.ItemCollectpopup.ItemCollectController>();
+                Registry.SetField(source, "_stageModel", row.AddComponent<StageModel>());
+                Registry.SetField(source, "_gachaModel", row.AddComponent<ServerGachaModel>());
+                Registry.SetField(source, "_storeModel", row.AddComponent<StoreModel>());
+                Button(row, "GoButton", source, "OnAction");
+                return row;
+            });
+        }
+
+        /// <summary>The model's list of where it is collected (the populator's rows), with its panels for none and some.</summary>
+        static Component Sources<T>(Component model) where T : MonoBehaviour
+        {
+            var populator = On<T>(model);
+            Registry.SetField(populator, "_loader", Rows(model.gameObject, "ItemCollect/Source"));
+            Registry.SetField(populator, "_noItemPanel", Child(model.gameObject, "NoSourcePanel"));
+            Registry.SetField(populator, "_yesItemPanel", Child(model.gameObject, "SourcePanel"));
+            return model;
+        }
+
+        /// <summary>The pilot's name and grade (their names after the prefix), beside the model.</summary>
+        static PilotModel PilotViews(PilotModel pilot, string prefix)
+        {
+            TextView<PilotNameView>(pilot.gameObject, prefix + "Name", pilot);
+            TextView<PilotGradeView>(pilot.gameObject, prefix + "Grade", pilot);
+            return pilot;
+        }
+
+        /// <summary>The popup's robot model (its field), with the robot's name, grade and HP (their names after the prefix).</summary>
+        static GamerRobotModel RobotViews(Component popup, string field, string prefix)
+        {
+            var robot = Child(popup.gameObject, prefix + "Robot").AddComponent<GamerRobotModel>();
+            Registry.SetField(popup, field, robot);
+            TextView<GamerRobotNameView>(popup.gameObject, prefix + "Name", robot);
+            TextView<GamerRobotGradeView>(popup.gameObject, prefix + "Grade", robot);
+            TextView<GamerRobotHPView>(popup.gameObject, prefix + "HP", robot);
+            return robot;
+        }
+
+        /// <summary>The popup's object, with a button that closes it.</summary>
+        static GameObject Closed(BasePopupController popup, string button)
+        {
+            Button(popup.gameObject, button, popup, "Close");
+            return popup.gameObject;
         }
 
         /// <summary>A list item: a button whose tap runs the controller's method.</summary>

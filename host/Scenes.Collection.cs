@@ -14,8 +14,8 @@ namespace Host
     {
         /// <summary>
         /// CollectionScene: the robots' and pilots' sections, chosen by their tabs (the robots' at first); each
-        /// lists the player's own by name, sorted by name (its sort button turns the order around); the pilots
-        /// are filtered by race. An item's tap opens its detail scene.
+        /// lists the player's own by name, sorted by name (its sort button turns the order around); the robots
+        /// are filtered by class, the pilots by race. An item's tap opens its detail scene.
         /// </summary>
         static void Collection(CollectionSceneController collection)
         {
@@ -36,6 +36,15 @@ namespace Host
             Registry.SetField(races, "_model", race);
             foreach (var filter in new[] { "None", "Human", "Cyborg", "Psychic" })
                 Button(races.gameObject, "Race" + filter + "Button", races, "FilterBy" + filter);
+
+            // The robots' class filter: a button a class of the master data adds it to the filter, All
+            // clears it.
+            var md = BridaFen.Common.SuperNovaModelManager.Instance.Get<ThriftMasterData.MasterData>();
+            var classes = robotList.gameObject.AddComponent<RobotClassFilterModel>();
+            Registry.SetField(robotList, "_robotClassFilterModel", classes);
+            Button(robotList.transform.parent.gameObject, "ClassAllButton", classes, "Clear");
+            foreach (var robotClass in md.RobotClass.Values)
+                Button(robotList.transform.parent.gameObject, "Class" + robotClass.Name + "Button", classes, "Add", robotClass.Id);
         }
 
         /// <summary>
@@ -53,7 +62,44 @@ namespace Host
             TextView<GamerRobotAttackView>(robot.gameObject, "Attack", robot);
             TextView<GamerRobotDefenseView>(robot.gameObject, "Defense", robot);
             TextView<GamerRobotAgilityView>(robot.gameObject, "Agility", robot);
+            TextView<GamerRobotInitialSkillGaugeView>(robot.gameObject, "SkillGauge", robot);
+            TextView<GamerRobotOSView>(robot.gameObject, "Core", robot, "_format", "CORE {0}");
             Button(robot.gameObject, "BackButton", detail, "OnBack");
+            Button(robot.gameObject, "DetailsButton", On<GamerRobotDetailPopupTriggerController>(robot), "OpenDetailPopup");
+            Button(robot.gameObject, "DescriptionButton", On<GamerRobotDescriptionPopupController>(robot), "OpenDescriptionPopup");
+            // The upgrades: the grade (its button on while the robot's parts suffice) and the core version
+            // (on while the robot is ready for it), each shown again once its cut-in shows; the parts' sources.
+            var grade = On<GamerRobotUpgradeGradeController>(robot);
+            Registry.SetField(grade, "_event", Event(detail, "Reload"));
+            Switch<GamerRobotUpgradeGradeAvailableView>(Button(robot.gameObject, "UpgradeGradeButton", grade, "OnUpgradeGradeClicked"), robot);
+            var core = On<GamerRobotUpgradeCoreVersionController>(robot, robot.gameObject.AddComponent<GamerModel>());
+            Registry.SetField(core, "_event", Event(detail, "Reload"));
+            Switch<GamerRobotUpgradeCoreVersionView>(Button(robot.gameObject, "UpgradeCoreButton", core, "OnUpgradeCoreVersionClicked"), robot);
+            Button(robot.gameObject, "PartsButton", On<GamerRobotRobotModuleItemController>(robot), "OnPartsClicked");
+            // The AI chips' popup; once it closes on a chip fitted, the chip's buffs fly over the robot.
+            var ai = On<GamerRobotAIEquippedPopupTriggerController>(robot);
+            Registry.SetField(ai, "_onPopupClose", Event(detail, "Reload"));
+            Button(robot.gameObject, "AIButton", ai, "OpenRobotAIPopup");
+            var kicker = robot.gameObject.AddComponent<BridaFen.Robocon.Presentation.Common.Animation.KickerTextController>();
+            Registry.SetField(kicker, "_target", Child(robot.gameObject, "Kickers", typeof(RectTransform)).transform);
+        }
+
+        /// <summary>The view of the model that switches the button on or off.</summary>
+        internal static void Switch<TView>(Button button, Component model) where TView : MonoBehaviour
+        {
+            var view = button.gameObject.AddComponent<TView>();
+            Registry.SetField(view, "_uiComponent", button);
+            Registry.SetField(view, "_model", model);
+        }
+
+        /// <summary>A controller beside the first model, on its models (_model, _model2, ...).</summary>
+        internal static T On<T>(Component model, params Component[] more) where T : Component
+        {
+            var controller = model.gameObject.AddComponent<T>();
+            Registry.SetField(controller, "_model", model);
+            for (int i = 0; i < more.Length; i++)
+                Registry.SetField(controller, "_model" + (i + 2), more[i]);
+            return controller;
         }
 
         /// <summary>
@@ -70,6 +116,33 @@ namespace Host
             TextView<PilotNameView>(pilot.gameObject, "Name", master);
             TextView<PilotGradeView>(pilot.gameObject, "Grade", master);
             Button(pilot.gameObject, "BackButton", detail, "OnBack");
+            Button(pilot.gameObject, "DetailsButton", On<GamerPilotShowDetailsPopupController>(pilot), "OnShowPilotDetailsPopup");
+            Button(pilot.gameObject, "DescriptionButton", On<PilotShowDescriptionPopupController>(master), "OnShowPilotDescription");
+            // The grade's upgrade (its button on while the pilot's dossiers suffice), shown again once done.
+            var grade = On<GamerPilotUpgradeGradeController>(pilot);
+            Registry.SetField(grade, "_onUpgrade", Event(detail, "Reload"));
+            Switch<GamerPilotUpgradeGradeAvailableView>(Button(pilot.gameObject, "UpgradeGradeButton", grade, "OnUpgradeClicked"), pilot);
+            // The first skill: its description, its detail popup and its upgrade (shown again once done);
+            // the player's skill points, and the refill of them.
+            var skill = PilotSkill(pilot);
+            var upgrade = On<GamerPilotSkillUpgradeController>(skill, pilot);
+            Registry.SetField(upgrade, "_onSuccess", Event(detail, "Reload"));
+            Button(pilot.gameObject, "SkillUpgradeButton", upgrade, "OnUpgradeClicked");
+            Button(pilot.gameObject, "SkillDetailButton", On<GamerPilotSkillDetailsController>(skill, pilot), "OnDetailsClicked");
+            var gamer = pilot.gameObject.AddComponent<GamerModel>();
+            TextView<GamerStatsSkillPointsView>(pilot.gameObject, "SkillPoints", gamer, "_format", "{0} SP");
+            Button(pilot.gameObject, "RefillButton", On<GamerStatsSkillPointsRefillController>(gamer), "OnRefillClicked");
+        }
+
+        /// <summary>The gamer pilot's first skill model, with its description.</summary>
+        internal static GamerPilotSkillModel PilotSkill(GamerPilotModel pilot)
+        {
+            var skill = Child(pilot.gameObject, "Skill1").AddComponent<GamerPilotSkillModel>();
+            Registry.SetField(pilot, "_skillModels", new[] { skill });
+            var master = skill.gameObject.AddComponent<PilotSkillModel>();
+            Registry.SetField(skill, "_skillModel", master);
+            TextView<PilotSkillDescriptionView>(pilot.gameObject, "SkillDescription", master);
+            return skill;
         }
 
         /// <summary>A section of the collection: its tab selects it, and its panel shows while it is selected.</summary>

@@ -42,8 +42,10 @@ namespace Robocon.Tests
         public void Collection_ListsTheRobotsAndPilots_SortsAndFilters_AndAnItemOpensItsDetail()
         {
             var gamer = StartAtHome();
-            var printed = Play("back", "tap RobotsButton", "show", "tap RobotSortButton", "show", "tap [Longshot]", "show");
-            Assert.Equal(new[] { "BULWARK", "LONGSHOT", "STRIKER", "STRIKER", "LONGSHOT", "BULWARK" }, Shown(printed, "Name").Take(6));
+            // the class filter keeps the snipers and guardians, All shows every class again
+            var printed = Play("back", "tap RobotsButton", "show", "tap RobotSortButton", "show",
+                "tap ClassSniperButton", "tap ClassGuardianButton", "show", "tap ClassAllButton", "tap [Longshot]", "show");
+            Assert.Equal(new[] { "BULWARK", "LONGSHOT", "STRIKER", "STRIKER", "LONGSHOT", "BULWARK", "LONGSHOT", "BULWARK" }, Shown(printed, "Name").Take(8));
             Assert.Equal("RobotDetailScene", SceneSystemController.instance.CurrentScene);
             Assert.Contains("show:   HP \"500\"", printed);
             Assert.Contains("show:   Attack \"60\"", printed);
@@ -53,6 +55,91 @@ namespace Robocon.Tests
             printed = Play("tap BackButton", "tap PilotsTab", "tap RaceCyborgButton", "show", "tap [Bram]", "show", "tap BackButton", "tap RobotsTab", "show");
             Assert.Equal(new[] { "BRAM", "BRAM", "LONGSHOT" }, Shown(printed, "Name"));
             Assert.Contains("show: scene PilotDetailScene", printed);
+        }
+
+        [Fact]
+        public void RobotDetail_ShowsItsPopups_UpgradesTheCoreAndTheGrade_AndShortOfCashOffersTheBank()
+        {
+            StartAtHome(player =>
+            {
+                SetCash(player, 3500);
+                player.Gamer.RobotModules["1001"] = 20;
+                player.Gamer.RobotModules["1002"] = 20;
+                player.Gamer.RobotBodys[1].CoreModuleIds = new[] { 501, 502, 503 };
+            });
+            var printed = Play("back", "tap RobotsButton", "tap [Striker]", "tap DetailsButton", "show", "tap CloseButton",
+                "tap DescriptionButton", "show", "back", "tap PartsButton", "back", "tap UpgradeCoreButton", "show", "tap OkButton", "show");
+            Assert.Contains("show:   CritRate \"5%\"", printed);
+            Assert.Contains("show:   Description \"STRIKER\"", printed);
+            // the core version's cut-in, then the skill it unlocked
+            Assert.Contains("show: popup Popups/OsVersionUpCutIn", printed);
+            Assert.Contains("show:   Core \"CORE 2.0\"", printed);
+            Assert.Contains("show: popup Popups/SkillUnlockedCutIn", printed);
+            Assert.Equal(2, _server.Player.Gamer.RobotBodys[1].OSVer);
+
+            printed = Play("tap OkButton", "tap UpgradeGradeButton", "show", "tap OkButton", "show");
+            Assert.Contains("show:   BeforeName \"STRIKER\"", printed);
+            Assert.Contains("show:   AfterName \"STRIKER II\"", printed);
+            Assert.Contains("show:   HP \"625\"", printed.Skip(printed.LastIndexOf("show: scene RobotDetailScene")));
+            Assert.Equal(102, _server.Player.Gamer.RobotBodys[1].RobotBodyId);
+            Assert.Equal(500, _server.Player.ItemCount(GameServer.Ids.Cash));
+
+            // Longshot's grade costs 1000: the popup names the cash lacking, and its OK opens the cash bank
+            printed = Play("tap BackButton", "tap [Longshot]", "tap UpgradeGradeButton", "show", "tap OkButton");
+            Assert.Contains("show:   Currency \"CASH\"", printed);
+            Assert.Equal("Popups/CashBankPopup", TopPopup());
+            Assert.Equal(201, _server.Player.Gamer.RobotBodys[2].RobotBodyId);
+        }
+
+        [Fact]
+        public void PilotDetail_ShowsItsPopups_UpgradesASkill_RefillsThePoints_UpgradesTheGrade_AndShortOfCashOffersTheBanks()
+        {
+            StartAtHome(player =>
+            {
+                SetCash(player, 1400);
+                player.Gamer.PilotModules["2001"] = 20;
+                player.Gamer.PilotModules["2002"] = 20;
+            });
+            var printed = Play("back", "tap RobotsButton", "tap PilotsTab", "tap [Aya]", "tap DetailsButton", "show", "back",
+                "tap DescriptionButton", "show", "back", "tap SkillDetailButton", "show", "tap SkillUpgradeButton");
+            Assert.Contains("show:   Organization \"VANGUARD\"", printed);
+            Assert.Contains("show:   CatchPhrase \"\"READY.\"\"", printed);
+            Assert.Contains("show: popup Popups/PilotSkillDetailPopup", printed);
+            Assert.Equal(2, _server.Player.Gamer.Pilots[1].Skills["1"].Level);
+            Assert.Equal(9, _server.Player.SkillPoints);
+
+            // the refill takes its cost in cash and grants the points
+            printed = Play("tap RefillButton", "tap RefillButton", "tap UpgradeGradeButton", "show", "tap OkButton", "show");
+            Assert.Equal(19, _server.Player.SkillPoints);
+            Assert.Contains("show:   BeforeGrade \"1\"", printed);
+            Assert.Contains("show:   AfterGrade \"2\"", printed);
+            Assert.Equal("2", Shown(printed.Skip(printed.LastIndexOf("show: scene PilotDetailScene")), "Grade").Single());
+            Assert.Equal(12, _server.Player.Gamer.Pilots[1].PilotId);
+            Assert.Equal(0, _server.Player.ItemCount(GameServer.Ids.Cash));
+
+            // with no cash left, Bram's grade names the cash lacking, and the refill opens the credits' bank
+            printed = Play("tap BackButton", "tap PilotsTab", "tap [Bram]", "tap UpgradeGradeButton", "show", "tap CloseButton", "tap RefillButton", "tap RefillButton");
+            Assert.Contains("show:   Currency \"CASH\"", printed);
+            Assert.Equal("Popups/ASCBankPopup", TopPopup());
+            Assert.Equal(21, _server.Player.Gamer.Pilots[2].PilotId);
+            Assert.Equal(19, _server.Player.SkillPoints);
+        }
+
+        [Fact]
+        public void AIChips_AHeldChipIsFitted_ItsBuffShows_AndOneNotHeldShowsItsRecipeAndWhereItsModulesCome()
+        {
+            StartAtHome();
+            // a chip not held opens its detail (its recipe), and a module's tap where it is collected
+            var printed = Play("back", "tap RobotsButton", "tap [Longshot]", "tap AIButton", "show", "tap Chip2Button", "show",
+                "tap Material4Button", "list", "back", "back", "tap Chip1Button", "show");
+            Assert.Contains("show:   Chip1Name \"GUARD LOGIC\"", printed);
+            Assert.Contains("show:   Range \"LONG\"", printed);
+            Assert.Contains("show:   Material4Needed \"/1\"", printed);
+            Assert.Contains("list: popup Popups/ItemCollectPopup: GoButton, CloseButton", printed);
+            // the held chip is fitted: the popup closes and the chip's buff flies over the robot
+            Assert.Contains("show:   Kicker(Clone) \"DEFENSE +10\"", printed);
+            Assert.Equal(701, _server.Player.Gamer.RobotBodys[2].AiId);
+            Assert.Equal(0, GameServer.Player.Count(_server.Player.Gamer.Ais, 701));
         }
 
         [Fact]
