@@ -110,6 +110,7 @@ namespace UnityEngine
             SceneManagement.SceneManager.Reset();
             Time.Reset();
             Input.Reset();
+            LightmapSettings.Reset();
         }
 
         static List<MonoBehaviour> Snapshot() { return s_Behaviours.ToList(); }

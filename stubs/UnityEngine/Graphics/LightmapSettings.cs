@@ -40,5 +40,11 @@ namespace UnityEngine
 
         /// <summary>The scene's probe set; the stand-in's scene has one, with no probes until some are set.</summary>
         public static LightProbes lightProbes { get; set; } = new LightProbes();
+
+        /// <summary>A new run: no lightmaps.</summary>
+        internal static void Reset()
+        {
+            s_Lightmaps = new LightmapData[0];
+        }
     }
 }
