@@ -1,4 +1,6 @@
 // The start: the battle's prefabs, as the engine stand-in's registry builds them.
+using BridaFen.Robocon.App.Battle;
+using BridaFen.Robocon.Presentation.Battle;
 using UnityEngine;
 using static Host.Scenes;
 
@@ -17,6 +19,17 @@ namespace Host
                 var treads = Child(body, "Treads", typeof(MeshRenderer), typeof(TreadScroll));
                 treads.GetComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Standard")) { name = "Tread" };
                 return robot;
+            });
+            // The robots' attack impact preset (the server's bundle names it): its hit shakes the battle's camera.
+            Registry.AddResource("Bundles/fxpresets~fx_impact/fx_impact", () =>
+            {
+                var hit = ScriptableObject.CreateInstance<FXAsset>();
+                hit.name = "fx_impact_apply";
+                hit.cameraFXs = new[] { new FXAsset.CameraFXEntry { prefab = new GameObject("ShakeCamera", typeof(ShakeCameraFX)) } };
+                var preset = ScriptableObject.CreateInstance<SkillEffectFXPreset>();
+                preset.name = "fx_impact";
+                preset.applyFX = hit;
+                return preset;
             });
             // The debug battle's fire test: the projectile's mesh.
             Registry.AddResource("Battle/TestProjectile", () => new GameObject("TestProjectile", typeof(MeshRenderer)));

@@ -131,7 +131,8 @@ namespace Host
             Registry.SetField(battle, "_fxFactory", fx);
             Registry.SetField(battle, "_fxPresetRepo", presets);
             Registry.SetField(battle, "_projectileFactory", projectiles);
-            Registry.SetField(battle, "_battleSceneModel", Child(root, "BattleSceneModel").AddComponent<BattleSceneModel>());
+            var model = Child(root, "BattleSceneModel").AddComponent<BattleSceneModel>();
+            Registry.SetField(battle, "_battleSceneModel", model);
 
             var loader = Child(root, "Board").AddComponent<BoardLoader>();
             var board = Child(loader.gameObject, "BoardModel").AddComponent<BoardModel>();
@@ -149,9 +150,12 @@ namespace Host
             foreach (var prefab in new[] { "_defaultCellPrefab", "_highlightCellPrefab", "_highlightTargetCellPrefab", "_innerHexagonCellPrefab", "_pathGuidePrefab3D", "_boardActionIconsPrefab" })
                 Registry.SetField(loader, prefab, Resources.Load<GameObject>("Battle/" + prefab.Substring(1)));
             Registry.SetField(battle, "_board", loader);
-            // The main camera, the effects' world camera: a camera effect shakes it (CameraShake),
-            // and it renders a depth texture.
-            Child(root, "MainCamera", typeof(Camera), typeof(CameraShake), typeof(TurnOnDepthTexture)).tag = "MainCamera";
+            // The camera rig (UserControlCamera) that frames each phase and follows the acting robot, and
+            // its main camera, the effects' world camera: a camera effect shakes it (CameraShake), and it
+            // renders a depth texture.
+            var rig = Child(root, "CameraRig", typeof(UserControlCamera));
+            Registry.SetField(rig.GetComponent<UserControlCamera>(), "_model", model);
+            Child(rig, "MainCamera", typeof(Camera), typeof(CameraShake), typeof(TurnOnDepthTexture)).tag = "MainCamera";
             // The battle tutorial's conditions find the running battle's teams through it.
             root.AddComponent<BridaFen.Robocon.Domain.Tutorial.BattleModel>();
             Button(root, "PauseButton", battle, "Pause");

@@ -210,9 +210,10 @@ public partial class UserControlCamera : BaseBattleSceneView
 
         var turnController = model.Battle.TurnController;
 
-        turnController.PreTurnBegan += delegate
+        turnController.PreTurnBegan += (turn, callback) =>
         {
             CurrentCameraPerspective = CameraPerspective.DefaultViewPoint;
+            callback();
         };
 
         turnController.TurnActionExecutionBegan += delegate
@@ -220,9 +221,10 @@ public partial class UserControlCamera : BaseBattleSceneView
             CurrentCameraPerspective = CameraPerspective.FollowParticipant;
         };
 
-        turnController.PostTurnEnded += delegate
+        turnController.PostTurnEnded += (turn, callback) =>
         {
             CurrentCameraPerspective = CameraPerspective.DefaultViewPoint;
+            callback();
         };
     }
 

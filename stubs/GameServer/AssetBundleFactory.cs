@@ -48,7 +48,7 @@ namespace GameServer
                 Sprite("robotportraits~" + robot.FamilyId, "icon_g" + robot.Grade);
                 // Its attack's effect presets, blank as those of the skills below.
                 Preset<SkillFXPreset>(robot.AttackFXPreset);
-                Preset<SkillEffectFXPreset>(robot.AttackImpactFXPreset);
+                Preset<SkillEffectFXPreset>(robot.AttackImpactFXPreset, true);
                 Preset<ProjectileFXPreset>(robot.MeleeProjectileFXPreset);
                 Preset<ProjectileFXPreset>(robot.RangedProjectileFXPreset);
             }
@@ -189,10 +189,15 @@ namespace GameServer
             Add(bundleName, scene, ".unity", AssetBundleFile.SceneType, (bundle, path) => bundle.AddScene(path));
         }
 
-        /// <summary>A blank preset, the first time a name comes.</summary>
-        void Preset<T>(string name) where T : ScriptableObject
+        /// <summary>A blank preset, the first time a name comes; a registered one (the robots' attack impact, whose
+        /// hit has a camera effect) is the Resources path "Bundles/{bundle}/{name}" that the start registers.</summary>
+        void Preset<T>(string name, bool registered = false) where T : ScriptableObject
         {
-            Add("fxpresets~" + name, name, ".asset", typeof(T).FullName, (bundle, path) => bundle.Add(path, typeof(T).FullName));
+            Add("fxpresets~" + name, name, ".asset", typeof(T).FullName, (bundle, path) =>
+            {
+                if (registered) bundle.AddRegistryAsset(path, typeof(T), ResourcePrefix + bundle.name + "/" + name);
+                else bundle.Add(path, typeof(T).FullName);
+            });
         }
 
         static byte[] Gzip(Action<BinaryWriter> write)
@@ -216,12 +221,12 @@ namespace GameServer
             return (uint)crc.Value;
         }
 
-        /// <summary>The Resources paths the bundles' prefabs name, for the start to register.</summary>
+        /// <summary>The Resources paths the bundles' prefabs and registered presets name, for the start to register.</summary>
         public IEnumerable<string> RegistryPaths
         {
             get
             {
-                return _bundles.Values.SelectMany(b => b.assets).Where(a => a.type == typeof(GameObject).FullName)
+                return _bundles.Values.SelectMany(b => b.assets).Where(a => a.type == typeof(GameObject).FullName || a.path.EndsWith(".asset") && a.data.Length > 0)
                     .Select(a => System.Text.Encoding.UTF8.GetString(a.data)).Distinct().OrderBy(p => p);
             }
         }

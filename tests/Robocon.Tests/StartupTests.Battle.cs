@@ -74,6 +74,18 @@ namespace Robocon.Tests
             Assert.Single(Object.FindObjectsOfType<MeshRenderer>().Where(r => r.name.StartsWith("Rock") && r.enabled));
             Assert.True(RunUntil(() => Object.FindObjectsOfType<TreadScroll>().Any(t => t.GetComponent<Renderer>().material.GetTextureOffset("_MainTex").x != 0), 30),
                 "no tread scrolled");
+            // the camera rig eases the field of view to the phase's and glides to the acting robot; confirming the player's turns, the
+            // camera shakes on a hit and comes back to rest
+            var camera = Camera.main;
+            var rig = camera.GetComponentInParent<UserControlCamera>();
+            Assert.True(RunUntil(() => camera.fieldOfView == 40 && rig.transform.position != Vector3.zero, 10), "the rig did not frame the turn");
+            var battle = Object.FindObjectOfType<BattleSceneController>();
+            var board = battle.GetComponentInChildren<BridaFen.Robocon.App.Battle.ATB.BoardLoader>().BoardModel;
+            var robots = battle.Battle.Waves.Single().teams.SelectMany(team => team.Participants);
+            var rest = camera.transform.rotation;
+            Assert.True(RunUntil(() => { if (!board.IsEmpty && board.IsCurrentTurnInteractable) board.HandleConfirmAction(); return !camera.transform.rotation.Equals(rest); }, 30), "the camera did not shake");
+            Assert.Contains(robots, robot => robot.RemainingHealthPercentage < 1);
+            Assert.True(RunUntil(() => camera.transform.rotation.Equals(rest), 2), "the camera did not come back to rest");
         }
     }
 }

@@ -35,7 +35,7 @@ namespace UnityEngine
         {
             s_AssetDepth++;
             try { return build(); }
-            finally { s_AssetDepth--; }
+            finally { if (--s_AssetDepth == 0) ScriptableObject.AssetBuilt(); }
         }
 
         internal static void BuildSuspended(Action build)
