@@ -74,6 +74,8 @@ namespace Robocon.Tests
             Assert.Single(Object.FindObjectsOfType<MeshRenderer>().Where(r => r.name.StartsWith("Rock") && r.enabled));
             Assert.True(RunUntil(() => Object.FindObjectsOfType<TreadScroll>().Any(t => t.GetComponent<Renderer>().material.GetTextureOffset("_MainTex").x != 0), 30),
                 "no tread scrolled");
+            // the Beetle's idle state picks the next idle blend at a loop's end
+            Assert.True(RunUntil(() => Object.FindObjectsOfType<TreadPan>().Any(t => t.GetComponent<Animator>().parameters.Any(p => p.name == "IdleChooseAnim")), 5), "no idle blend picked");
             // the camera rig eases the field of view to the phase's and glides to the acting robot; confirming the player's turns, the
             // camera shakes on a hit and comes back to rest
             var camera = Camera.main;
@@ -83,9 +85,13 @@ namespace Robocon.Tests
             var board = battle.GetComponentInChildren<BridaFen.Robocon.App.Battle.ATB.BoardLoader>().BoardModel;
             var robots = battle.Battle.Waves.Single().teams.SelectMany(team => team.Participants);
             var rest = camera.transform.rotation;
-            Assert.True(RunUntil(() => { if (!board.IsEmpty && board.IsCurrentTurnInteractable) board.HandleConfirmAction(); return !camera.transform.rotation.Equals(rest); }, 30), "the camera did not shake");
+            bool Confirming(bool done) { if (!board.IsEmpty && board.IsCurrentTurnInteractable) board.HandleConfirmAction(); return done; }
+            Assert.True(RunUntil(() => Confirming(!camera.transform.rotation.Equals(rest)), 30), "the camera did not shake");
             Assert.Contains(robots, robot => robot.RemainingHealthPercentage < 1);
             Assert.True(RunUntil(() => camera.transform.rotation.Equals(rest), 2), "the camera did not come back to rest");
+            // the Beetle's wheels pan as its gait runs (a robot moving to attack)
+            Assert.True(RunUntil(() => Confirming(Object.FindObjectsOfType<MeshRenderer>().Any(r => r.name == "Beetle_Wheel_R_D" && r.material.GetTextureOffset("_MainTex").y != 0)), 30),
+                "no wheel panned");
         }
     }
 }

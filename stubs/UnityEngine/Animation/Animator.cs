@@ -1,5 +1,7 @@
 // Part of the engine stand-in: an Animator keeps its parameters and the states played on each layer; nothing moves.
+// With a controller's states, it enters the default one, runs the state's time on and calls its behaviours.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -43,7 +45,7 @@ namespace UnityEngine
         public T[] GetBehaviours<T>() where T : StateMachineBehaviour
         {
             var found = new List<T>();
-            if (m_Controller != null) foreach (var b in m_Controller.behaviours) if (b is T) found.Add((T)b);
+            if (m_Controller != null) foreach (var b in m_Controller.behaviours.Concat(m_Controller.states.SelectMany(s => s.behaviours))) if (b is T) found.Add((T)b);
             return found.ToArray();
         }
 
@@ -58,7 +60,36 @@ namespace UnityEngine
             AnimatorStateInfo current;
             float time = !float.IsNegativeInfinity(normalizedTime) ? normalizedTime
                 : m_States.TryGetValue(layer, out current) && current.IsName(fullPath) ? current.normalizedTime : 0f;
+            AnimatorStateInfo previous;
+            bool entered = !m_States.TryGetValue(layer, out previous) || !previous.IsName(fullPath);
             m_States[layer] = new AnimatorStateInfo(shortName, fullPath, time);
+            if (!entered || layer != 0) return;
+            foreach (var b in Behaviours(previous)) b.OnStateExit(this, previous, 0);
+            foreach (var b in Behaviours(m_States[0])) b.OnStateEnter(this, m_States[0], 0);
+        }
+
+        /// <summary>A frame of the base layer (the player loop calls it after Update): the default state is
+        /// entered, then the current state's time runs on by its length and its behaviours update.</summary>
+        internal void Step(float deltaTime)
+        {
+            if (m_Controller == null || m_Controller.states.Length == 0) return;
+            AnimatorStateInfo info;
+            if (!m_States.TryGetValue(0, out info)) { Play(m_Controller.states[0].name, 0, 0f); return; }
+            var state = State(info);
+            if (state == null) return;
+            m_States[0] = info = new AnimatorStateInfo(state.name, "Base Layer." + state.name, info.normalizedTime + deltaTime / state.length);
+            foreach (var b in state.behaviours) b.OnStateUpdate(this, info, 0);
+        }
+
+        AnimatorControllerState State(AnimatorStateInfo info)
+        {
+            return m_Controller == null ? null : m_Controller.states.FirstOrDefault(s => info.IsName("Base Layer." + s.name));
+        }
+
+        IEnumerable<StateMachineBehaviour> Behaviours(AnimatorStateInfo info)
+        {
+            var state = State(info);
+            return state == null ? new StateMachineBehaviour[0] : state.behaviours;
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)

@@ -16,6 +16,7 @@ namespace UnityEngine
 
         static readonly Dictionary<Component, Lifecycle> s_States = new Dictionary<Component, Lifecycle>();
         static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
+        static readonly List<Animator> s_Animators = new List<Animator>();
         static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
         static readonly List<PendingInvoke> s_Invokes = new List<PendingInvoke>();
         static readonly List<KeyValuePair<Object, float>> s_PendingDestroy = new List<KeyValuePair<Object, float>>();
@@ -86,6 +87,7 @@ namespace UnityEngine
             }
             foreach (var b in Snapshot()) if (Ready(b)) Call(b, "FixedUpdate", null);
             foreach (var b in Snapshot()) if (Ready(b)) Call(b, "Update", null);
+            foreach (var a in s_Animators.ToList()) if (a.isActiveAndEnabled) a.Step(Time.deltaTime);
             ResumeCoroutines(false);
             RunInvokes();
             foreach (var b in Snapshot()) if (Ready(b)) Call(b, "LateUpdate", null);
@@ -103,6 +105,7 @@ namespace UnityEngine
                 foreach (var go in GameObject.AllObjects().Where(g => g.transform.parent == null).ToList()) go.DestroyNow();
             s_States.Clear();
             s_Behaviours.Clear();
+            s_Animators.Clear();
             s_Coroutines.Clear();
             s_Invokes.Clear();
             s_PendingDestroy.Clear();
@@ -135,6 +138,7 @@ namespace UnityEngine
         {
             var b = c as MonoBehaviour;
             if (b != null && !c.gameObject.m_IsAsset) s_Behaviours.Add(b);
+            if (c is Animator && !c.gameObject.m_IsAsset) s_Animators.Add((Animator)c);
         }
 
         /// <summary>Awake (once), then OnEnable for an enabled behaviour, when its object is active.</summary>
@@ -202,6 +206,7 @@ namespace UnityEngine
                 if (state.awoken) Call(b, "OnDestroy", null);
                 s_Behaviours.Remove(b);
             }
+            if (c is Animator) s_Animators.Remove((Animator)c);
             s_States.Remove(c);
         }
 
