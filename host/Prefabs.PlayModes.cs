@@ -159,11 +159,7 @@ namespace Host
             {
                 var popup = Popup<EnemyDetailPopupController>("EnemyDetailPopup");
                 var go = popup.gameObject;
-                var content = Scenes.Child(go, "Content", typeof(RectTransform));
-                var rows = content.AddComponent<PrefabInstantiator>();
-                Registry.SetField(rows, "_prefab", Resources.Load<GameObject>("Battle/EnemyRobotRow"));
-                Registry.SetField(rows, "_targetContent", content);
-                Registry.SetField(popup, "_instantiator", rows);
+                Registry.SetField(popup, "_instantiator", List(go, "Content", "Battle/EnemyRobotRow"));
                 Button(go, "CloseButton", popup, "Close");
                 return go;
             });

@@ -322,9 +322,7 @@ namespace Host
             {
                 var row = new GameObject("NotificationRow", typeof(RectTransform));
                 var model = row.AddComponent<NotificationModel>();
-                var name = Child(row, "NotificationName", typeof(Text)).AddComponent<NotificationNameView>();
-                Registry.SetField(name, "_model", model);
-                Registry.SetField(name, "_uiComponent", name.GetComponent<Text>());
+                TextView<NotificationNameView>(row, "NotificationName", model);
                 var enable = row.AddComponent<NotificationActiveStateController>();
                 Registry.SetField(enable, "_model", model);
                 var toggle = Toggle(row, "NotificationToggle", enable, "EnableNotification");
@@ -387,10 +385,10 @@ namespace Host
             return cell;
         }
 
-        /// <summary>A list's content under the parent, whose rows the loader instantiates from the resource.</summary>
-        internal static PrefabAutomaticInstantiator Rows(GameObject parent, string resource)
+        /// <summary>A list's content under the parent (named as given), whose rows the loader instantiates from the resource.</summary>
+        internal static PrefabAutomaticInstantiator Rows(GameObject parent, string resource, string name = "Content")
         {
-            var content = Child(parent, "Content", typeof(RectTransform));
+            var content = Child(parent, name, typeof(RectTransform));
             var loader = content.AddComponent<PrefabAutomaticInstantiator>();
             Registry.SetField(loader, "_resourceName", resource);
             Registry.SetField(loader, "_targetContent", content);

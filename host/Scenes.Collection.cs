@@ -245,10 +245,7 @@ namespace Host
         {
             var list = Child(parent, name, typeof(RectTransform));
             list.SetActive(false);
-            var content = Child(parent, name + "Content", typeof(RectTransform));
-            var loader = content.AddComponent<PrefabAutomaticInstantiator>();
-            Registry.SetField(loader, "_resourceName", resource);
-            Registry.SetField(loader, "_targetContent", content);
+            var loader = Prefabs.Rows(parent, resource, name + "Content");
             Registry.SetField(loader, "_loadOnAwake", true);
             loader.Subscribe((Object prefab) => list.SetActive(true));
             var controller = list.AddComponent<T>();

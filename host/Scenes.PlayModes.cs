@@ -72,10 +72,7 @@ namespace Host
                 var model = raid.AddComponent<RaidButtonModel>();
                 var controller = raid.AddComponent<RaidButtonController>();
                 Registry.SetField(controller, "_raidButtonModel", model);
-                var label = Child(Button(raid, "Raid" + i + "Button", controller, "AttemptRaid").gameObject, "Raid" + i + "Count", typeof(Text)).AddComponent<RaidButtonView>();
-                Registry.SetField(label, "_model", model);
-                Registry.SetField(label, "_uiComponent", label.GetComponent<Text>());
-                Registry.SetField(label, "_format", "RAID x{0}");
+                TextView<RaidButtonView>(Button(raid, "Raid" + i + "Button", controller, "AttemptRaid").gameObject, "Raid" + i + "Count", model, "_format", "RAID x{0}");
                 Registry.SetField(detail, "raid" + i, model);
             }
             Button(details, "EnemyDetailButton", story, "OnEnemyDetailClicked");
@@ -112,10 +109,8 @@ namespace Host
             Button(root, "ResetButton", survival, "OnReset");
 
             var details = Child(root, "DetailsPanel", typeof(SurvivalStageModel));
-            var number = Child(details, "StageNumber", typeof(Text)).AddComponent<SurvivalStageNumView>();
-            Registry.SetField(number, "_model", progress);
+            var number = TextView<SurvivalStageNumView>(details, "StageNumber", progress);
             Registry.SetField(number, "_model2", details.GetComponent<SurvivalStageModel>());
-            Registry.SetField(number, "_uiComponent", number.GetComponent<Text>());
             Button(details, "EnemyDetailButton", survival, "OnEnemyDetailClicked");
             Button(details, "SquadButton", survival, "OnStageAccept");
             Button(details, "StageBackButton", survival, "OnStageBack");
