@@ -300,7 +300,24 @@ namespace Host
             });
             Registry.AddResource("Popups/CreditPurchaseCutIn", () => Popup<CreditPurchaseCutInPopupController>("CreditPurchaseCutIn").gameObject);
             Registry.AddResource("Popups/CashPurchaseCutIn", () => Popup<CashPurchaseCutInPopupController>("CashPurchaseCutIn").gameObject);
-            Registry.AddResource("Popups/ItemDetailPopup", () => Popup<ItemDetailPopupController>("ItemDetailPopup").gameObject);
+            // A product's detail; dossiers of a family not owned show its base-grade pilot, how many
+            // of them the player holds and needs, and, once enough, the Unlock that recruits it.
+            Registry.AddResource("Popups/ItemDetailPopup", () =>
+            {
+                var popup = Popup<ItemDetailPopupController>("ItemDetailPopup");
+                var dossier = popup.gameObject.AddComponent<PilotModuleModel>();
+                var pilot = PilotViews(Child(popup.gameObject, "Pilot").AddComponent<PilotModel>(), "Pilot");
+                Registry.SetField(popup, "_pilotModuleModel", dossier);
+                Registry.SetField(popup, "_pilotModel", pilot);
+                Registry.SetField(On<PilotModuleToPilotBaseGradeBridgeController>(dossier), "_pilotModel", pilot);
+                TextView<PilotGamerModuleCountView>(pilot.gameObject, "DossiersOwned", pilot);
+                TextView<PilotBuildModuleCountView>(pilot.gameObject, "DossiersNeeded", pilot);
+                var unlock = Child(pilot.gameObject, "Unlock");
+                unlock.SetActive(false);
+                Registry.SetField(On<PilotUnlockableView>(pilot), "_unlockableObjects", new[] { unlock });
+                Button(unlock, "UnlockButton", On<PilotUnlockController>(pilot), "OnUnlockClicked");
+                return popup.gameObject;
+            });
             Registry.AddResource("Popups/PlayerInfoPopup", () =>
             {
                 var popup = Popup<PlayerInfoPopupController>("PlayerInfoPopup");

@@ -15,7 +15,7 @@ namespace Host
         /// <summary>
         /// CollectionScene: the robots' and pilots' sections, chosen by their tabs (the robots' at first); each
         /// lists the player's own by name, sorted by name (its sort button turns the order around); the robots
-        /// are filtered by class, the pilots by race. An item's tap opens its detail scene.
+        /// are filtered by class and manufacturer, the pilots by race. An item's tap opens its detail scene.
         /// </summary>
         static void Collection(CollectionSceneController collection)
         {
@@ -45,6 +45,18 @@ namespace Host
             Button(robotList.transform.parent.gameObject, "ClassAllButton", classes, "Clear");
             foreach (var robotClass in md.RobotClass.Values)
                 Button(robotList.transform.parent.gameObject, "Class" + robotClass.Name + "Button", classes, "Add", robotClass.Id);
+
+            // The manufacturer filter: a row a manufacturer of the master data, whose buttons add its filter
+            // to the player's robot filters or take it off, and list the robots again.
+            foreach (var manufacturer in md.Manufacturer.Values)
+            {
+                string name = "Manufacturer" + manufacturer.Name.Replace(" ", "");
+                var row = Child(robotList.transform.parent.gameObject, name).AddComponent<ManufacturerModel>();
+                row.SetModel(manufacturer);
+                var filter = On<ManufacturerFilterController>(row);
+                Registry.Wire(Button(row.gameObject, name + "Button", filter, "AddFilter").onClick, robotList, "UpdateList");
+                Registry.Wire(Button(row.gameObject, name + "OffButton", filter, "RemoveFilter").onClick, robotList, "UpdateList");
+            }
         }
 
         /// <summary>

@@ -278,8 +278,9 @@ namespace GameServer
 
         static void Pilots(MasterData md)
         {
-            string[] names = { "", "Aya", "Bram", "Cole", "Dana" };
-            for (int family = 1; family <= 4; family++)
+            // Eve is recruited from her dossiers alone: no draw or reward gives her.
+            string[] names = { "", "Aya", "Bram", "Cole", "Dana", "Eve" };
+            for (int family = 1; family <= 5; family++)
             {
                 md.PilotModule[2000 + family] = new PilotModule { Id = 2000 + family, FamilyId = family, Name = names[family] + " Dossier", Description = "Records to recruit and promote " + names[family] };
                 for (int grade = 1; grade <= 2; grade++)
@@ -416,6 +417,7 @@ namespace GameServer
                 new KeyValuePair<Const.ProductType, int>(Const.ProductType.CoreModule, 501),
                 new KeyValuePair<Const.ProductType, int>(Const.ProductType.CoreModule, 502),
                 new KeyValuePair<Const.ProductType, int>(Const.ProductType.Item, Ids.XpChip),
+                new KeyValuePair<Const.ProductType, int>(Const.ProductType.PilotModule, 2005),
             };
             foreach (var product in bucket)
                 md.GachaBucket.Add(new GachaBucket { GachaBucketId = 1, Type = (int)product.Key, ProductId = product.Value });

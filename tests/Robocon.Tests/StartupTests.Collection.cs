@@ -41,7 +41,7 @@ namespace Robocon.Tests
         [Fact]
         public void Collection_ListsTheRobotsAndPilots_SortsAndFilters_AndAnItemOpensItsDetail()
         {
-            var gamer = StartAtHome();
+            StartAtHome();
             // the class filter keeps the snipers and guardians, All shows every class again
             var printed = Play("back", "tap RobotsButton", "show", "tap RobotSortButton", "show",
                 "tap ClassSniperButton", "tap ClassGuardianButton", "show", "tap ClassAllButton", "tap [Longshot]", "show");
@@ -50,10 +50,10 @@ namespace Robocon.Tests
             Assert.Contains("show:   HP \"500\"", printed);
             Assert.Contains("show:   Attack \"60\"", printed);
 
-            // the manufacturer filter (ManufacturerFilterController.AddFilter) keeps Fen Heavy Industries' robots
-            TapInNextFrame(() => gamer.AddRobotFilterFunction(_server.MasterData.Manufacturer[2].Filter));
-            printed = Play("tap BackButton", "tap PilotsTab", "tap RaceCyborgButton", "show", "tap [Bram]", "show", "tap BackButton", "tap RobotsTab", "show");
-            Assert.Equal(new[] { "BRAM", "BRAM", "LONGSHOT" }, Shown(printed, "Name"));
+            // the manufacturer filter keeps Fen Heavy Industries' robots, and its Off button all again
+            printed = Play("tap BackButton", "tap PilotsTab", "tap RaceCyborgButton", "show", "tap [Bram]", "show", "tap BackButton", "tap RobotsTab",
+                "tap ManufacturerFenHeavyIndustriesButton", "show", "tap ManufacturerFenHeavyIndustriesOffButton", "show");
+            Assert.Equal(new[] { "BRAM", "BRAM", "LONGSHOT", "STRIKER", "LONGSHOT", "BULWARK" }, Shown(printed, "Name"));
             Assert.Contains("show: scene PilotDetailScene", printed);
         }
 
@@ -162,6 +162,33 @@ namespace Robocon.Tests
             Assert.True(RunUntil(() => answered + refused > 1, 10));
             Assert.Equal(1, refused);
             Assert.Equal(2, _server.Player.Gamer.Pilots[1].Skills["1"].Level);
+        }
+
+        [Fact]
+        public void PilotUnlock_EvesDossiersShowHer_TooFewOfferNoUnlock_EnoughRecruitHer_AnOwnedPilotsShowNone()
+        {
+            StartAtHome(player => { SetCash(player, 4000); player.Credits = 100; });
+            string[] draw = { "tap SkipButton", "tap NextButton", "tap OkButton", "tap SingleDrawButton" };
+            // the seeded 4th draw gives 5 of Eve's dossiers, short of the 10 she needs
+            var printed = Play(new[] { "back", "tap StoreButton", "tap GachaButton", "tap DailyFreeDrawButton" }
+                .Concat(draw).Concat(draw).Concat(draw).Concat(new[] { "tap SkipButton", "tap NextButton", "tap InfoButton", "show", "list" }).ToArray());
+            Assert.Equal(new[] { "EVE", "5", "10" }, Shown(printed, "PilotName").Concat(Shown(printed, "DossiersOwned")).Concat(Shown(printed, "DossiersNeeded")));
+            Assert.Contains("list: popup Popups/ItemDetailPopup: nothing", printed);
+
+            // the ten draws give 5 more 6th: her Unlock takes the 10 and the cut-in shows her
+            printed = Play(new[] { "back", "tap OkButton", "tap TenDrawsButton", "tap SkipButton" }.Concat(Enumerable.Repeat("tap NextButton", 10))
+                .Concat(new[] { "tap InfoButton 6", "tap UnlockButton", "show" }).ToArray());
+            Assert.Equal("Popups/UnlockPilotCutIn", TopPopup());
+            Assert.Contains("show:   Name \"EVE\"", printed);
+            Assert.Equal(GameServer.MasterDataFactory.PilotId(5, 1), _server.Player.Gamer.Pilots[5].PilotId);
+            Assert.Equal(0, _server.Player.Gamer.PilotModules["2005"]);
+
+            // the next draw gives Aya's dossiers: she is owned, so their detail shows no pilot to unlock
+            int ayas = _server.Player.Gamer.PilotModules["2001"];
+            printed = Play("back", "back", "tap OkButton", "tap SingleDrawButton", "tap SkipButton", "tap NextButton", "tap InfoButton", "show");
+            Assert.Equal(ayas + 5, _server.Player.Gamer.PilotModules["2001"]);
+            Assert.Equal("Popups/ItemDetailPopup", TopPopup());
+            Assert.DoesNotContain(printed, line => line.StartsWith("show:   PilotName") || line.StartsWith("show:   Dossiers"));
         }
 
         /// <summary>The texts shown of the objects of that name, in order.</summary>
