@@ -1,10 +1,6 @@
 using System.Linq;
 using BridaFen.MVP.Scenes;
-using BridaFen.MVP.Scenes.Messages;
-using BridaFen.Robocon.App.SceneController;
 using BridaFen.Robocon.App.Services;
-using BridaFen.Robocon.Presentation.EditDeck;
-using UnityEngine;
 using Xunit;
 
 namespace Robocon.Tests
@@ -15,13 +11,11 @@ namespace Robocon.Tests
         public void EditDeck_TwoRobotsAndPilotsInTheSquad_OneSwapped_AndTheServerKeepsIt()
         {
             StartAtHome();
-            // The story's squad button pushes the scene with the deck of the stage's region.
             var region = _server.MasterData.Region[_server.MasterData.Stage[1].RegionId];
-            TapInNextFrame(() => SceneSystemController.instance.Push(new SceneRequestModel<EditDeckSceneModel>("EditDeckScene",
-                new EditDeckSceneModel(region.DeckId, deck => BattleService.instance.StartCampaignBattle(1, deck)))));
-            // a pilot needs a robot in the loadout first
-            var printed = Play("back", "tap Slot1Button", "tap [Aya]", "show", "tap [Striker]", "tap [Aya]", "tap AcceptButton",
-                "tap Slot2Button", "tap [Longshot]", "tap [Bram]", "tap AcceptButton", "tap Slot1Button", "tap [Bulwark]", "tap AcceptButton", "show");
+            // the story stage's squad; a pilot needs a robot in the loadout first
+            var printed = Play("back", "tap PlayButton", "tap StoryButton", "tap Stage1Button", "tap SquadButton", "tap Slot1Button", "tap [Aya]", "show",
+                "tap [Striker]", "tap [Aya]", "tap AcceptButton", "tap Slot2Button", "tap [Longshot]", "tap [Bram]", "tap AcceptButton",
+                "tap Slot1Button", "tap [Bulwark]", "tap AcceptButton", "show", "tap BattleButton");
             int shown = printed.FindLastIndex(line => line == "show: scene EditDeckScene");
             Assert.DoesNotContain(printed.Take(shown), line => line.StartsWith("show:   LoadoutPilotName"));
             Assert.Contains("show:   Robot1Name \"BULWARK\"", printed.Skip(shown));
@@ -29,10 +23,8 @@ namespace Robocon.Tests
             Assert.Contains("show:   Robot2Name \"LONGSHOT\"", printed.Skip(shown));
             Assert.Contains("show:   Pilot2Name \"BRAM\"", printed.Skip(shown));
 
-            // The squad's battle button: the server keeps the deck under the region's id, pilots by family.
-            var editDeck = Object.FindObjectOfType<EditDeckSceneController>();
-            TapInNextFrame(() => editDeck.OnBattle(-1));
-            Assert.True(RunUntil(() => _server.Player.Gamer.Decks.ContainsKey(region.DeckId.ToString()) || ErrorPopup() != null, 10));
+            // its battle button: the server keeps the deck under the region's id, pilots by family
+            Assert.Equal("Battle", SceneSystemController.instance.CurrentScene);
             var kept = _server.Player.Gamer.Decks[region.DeckId.ToString()];
             Assert.Equal(new[] { 3, 2, 0, 0, 0 }, kept.RobotFamilyIds);
             Assert.Equal(new[] { 1, 2, 0, 0, 0 }, kept.PilotIds);
