@@ -15,7 +15,7 @@ namespace Host
         /// <summary>
         /// CollectionScene: the robots' and pilots' sections, chosen by their tabs (the robots' at first); each
         /// lists the player's own by name, sorted by name (its sort button turns the order around); the robots
-        /// are filtered by class and manufacturer, the pilots by race. An item's tap opens its detail scene.
+        /// are filtered by class and manufacturer, the pilots by race and organization. An item's tap opens its detail scene.
         /// </summary>
         static void Collection(CollectionSceneController collection)
         {
@@ -37,9 +37,14 @@ namespace Host
             foreach (var filter in new[] { "None", "Human", "Cyborg", "Psychic" })
                 Button(races.gameObject, "Race" + filter + "Button", races, "FilterBy" + filter);
 
-            // The robots' class filter: a button a class of the master data adds it to the filter, All
-            // clears it.
+            // The pilots' organization filter and the robots' class filter: a button an organization or
+            // class of the master data adds it to the filter, All clears it.
             var md = BridaFen.Common.SuperNovaModelManager.Instance.Get<ThriftMasterData.MasterData>();
+            var organizations = pilotList.gameObject.AddComponent<OrganizationFilterModel>();
+            Registry.SetField(pilotList, "_orgFilterModel", organizations);
+            Button(races.gameObject, "OrganizationAllButton", organizations, "Clear");
+            foreach (var organization in md.Organization.Values)
+                Button(races.gameObject, "Organization" + organization.Name + "Button", organizations, "Add", organization.Id);
             var classes = robotList.gameObject.AddComponent<RobotClassFilterModel>();
             Registry.SetField(robotList, "_robotClassFilterModel", classes);
             Button(robotList.transform.parent.gameObject, "ClassAllButton", classes, "Clear");

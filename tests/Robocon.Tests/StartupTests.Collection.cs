@@ -43,9 +43,11 @@ namespace Robocon.Tests
             Assert.Contains("show:   Attack \"60\"", printed);
 
             // the manufacturer filter keeps Fen Heavy Industries' robots, and its Off button all again
-            printed = Play("tap BackButton", "tap PilotsTab", "tap RaceCyborgButton", "show", "tap [Bram]", "show", "tap BackButton", "tap RobotsTab",
+            // the pilots by organization (Vanguard's) and by race (the cyborgs)
+            printed = Play("tap BackButton", "tap PilotsTab", "tap OrganizationVanguardButton", "show", "tap OrganizationAllButton", "tap RaceCyborgButton", "show",
+                "tap [Bram]", "show", "tap BackButton", "tap RobotsTab",
                 "tap ManufacturerFenHeavyIndustriesButton", "show", "tap ManufacturerFenHeavyIndustriesOffButton", "show");
-            Assert.Equal(new[] { "BRAM", "BRAM", "LONGSHOT", "STRIKER", "LONGSHOT", "BULWARK" }, Shown(printed, "Name"));
+            Assert.Equal(new[] { "AYA", "COLE", "BRAM", "BRAM", "LONGSHOT", "STRIKER", "LONGSHOT", "BULWARK" }, Shown(printed, "Name"));
             Assert.Contains("show: scene PilotDetailScene", printed);
         }
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using BridaFen.Common;
 using BridaFen.MVP.Common;
 using ThriftMasterData;
 
@@ -46,16 +47,21 @@ namespace BridaFen.Robocon.Presentation.Common
             RaiseEvent(this);
         }
 
-        public void Add(Organization value)
+        /// <summary>
+        /// Chooses the organization of that id in the master data (a filter button's inspector value).
+        /// </summary>
+        public void Add(int organizationId)
         {
+            Organization value = Find(organizationId);
             if (value != null && _organizations.Add(value))
             {
                 RaiseEvent(this);
             }
         }
 
-        public void Remove(Organization value)
+        public void Remove(int organizationId)
         {
+            Organization value = Find(organizationId);
             if (value != null && _organizations.Remove(value))
             {
                 RaiseEvent(this);
@@ -65,16 +71,23 @@ namespace BridaFen.Robocon.Presentation.Common
         /// <summary>
         /// For a toggle of the filter panel.
         /// </summary>
-        public void Set(Organization value, bool chosen)
+        public void Set(int organizationId, bool chosen)
         {
             if (chosen)
             {
-                Add(value);
+                Add(organizationId);
             }
             else
             {
-                Remove(value);
+                Remove(organizationId);
             }
+        }
+
+        private static Organization Find(int organizationId)
+        {
+            Organization value;
+            SuperNovaModelManager.Instance.Get<MasterData>().Organization.TryGetValue(organizationId, out value);
+            return value;
         }
 
         public void Clear()
