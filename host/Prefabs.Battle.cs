@@ -40,5 +40,10 @@ namespace Host
             // The debug battle's fire test: the projectile's mesh.
             Registry.AddResource("Battle/TestProjectile", () => new GameObject("TestProjectile", typeof(MeshRenderer)));
         }
+
+        /// <summary>The Battle scene's effects: what its controller's inspector holds for them.</summary>
+        internal static void BattleFX(BridaFen.Robocon.App.SceneController.BattleSceneController battle)
+        {
+        }
     }
 }

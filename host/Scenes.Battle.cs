@@ -131,6 +131,7 @@ namespace Host
             Registry.SetField(battle, "_fxFactory", fx);
             Registry.SetField(battle, "_fxPresetRepo", presets);
             Registry.SetField(battle, "_projectileFactory", projectiles);
+            Prefabs.BattleFX(battle);
             var model = Child(root, "BattleSceneModel").AddComponent<BattleSceneModel>();
             Registry.SetField(battle, "_battleSceneModel", model);
 
