@@ -9,8 +9,14 @@ using BridaFen.Robocon.App.Battle.ATB;
 using BridaFen.Robocon.App.SceneController;
 using BridaFen.Robocon.App.Services;
 using BridaFen.Robocon.Presentation.Battle.ATB;
+using BridaFen.Common.ObjectPool.Sync;
+using BridaFen.Robocon.Domain.Battle;
+using BridaFen.Robocon.Domain.Battle.ATB;
+using BridaFen.Robocon.Presentation.Battle;
 using BridaFen.Robocon.Presentation.Common;
+using BridaFen.Robocon.Presentation.Scripts.Common;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Host
 {
@@ -19,6 +25,24 @@ namespace Host
         static void RegisterBattle()
         {
             SceneWith<BattleSceneController>("Battle", Battle);
+            Registry.AddResource("Battle/RobotHud", RobotHud);
+            // A turn to come on the HUD's turn order: its robot's name and icon; a tap picks that robot.
+            Registry.AddResource("Battle/TurnBarThumbnail", () =>
+            {
+                var thumbnail = new GameObject("TurnBarThumbnail", typeof(RectTransform)).AddComponent<BattleParticipantTurnBarThumbnail>();
+                var participant = thumbnail.gameObject.AddComponent<BattleParticipantModel>();
+                Registry.SetField(thumbnail, "_battleParticipantModel", participant);
+                Registry.SetField(thumbnail, "_participantBodyModel", thumbnail.gameObject.AddComponent<RobotBodyModel>());
+                Registry.SetField(thumbnail, "_participantPilotModel", thumbnail.gameObject.AddComponent<PilotModel>());
+                Registry.SetField(thumbnail, "_rectTransform", thumbnail.GetComponent<RectTransform>());
+                var icon = Button(thumbnail.gameObject, "ThumbnailButton", thumbnail, "OnIconClick");
+                Registry.SetField(thumbnail, "_iconButton", icon);
+                Registry.SetField(thumbnail, "_iconOverlay", icon.GetComponent<Image>());
+                UIView<BattleParticipantNameView, Text>(thumbnail.gameObject, "Name", participant);
+                return thumbnail.gameObject;
+            });
+            // A skill effect active on a robot (its robot's HUD lists them).
+            Registry.AddResource("Battle/SkillEffect", () => new GameObject("SkillEffect", typeof(RectTransform), typeof(BattleSkillEffectModel), typeof(SkillEffectModel)));
             // The plains: its light and baked lightmap (which the proxy adds to the active ones), one
             // of its two rocks shown at random, and the welding robot arm with its spark.
             Registry.AddScene("Plains_env", () =>
@@ -35,7 +59,7 @@ namespace Host
                 arm.VFX_Spark = Child(arm.gameObject, "Spark", typeof(ParticleSystem));
             });
             // The debug battle, a scene of its own that the start loads in place of scene 0 (Program's
-            // third argument): the scene and popup systems, the start-up service, and the runner with
+            // third argument): the scene and popup systems, the start-up service, the event system, and the runner with
             // its battle. The runner picks the "Development" server, fills each robot from master data
             // (the player's from the robots' and pilots' rows, the enemies' from the wave enemies'),
             // and runs the battle once the start presses Run (PressRun).
@@ -44,6 +68,8 @@ namespace Host
                 var startup = new GameObject("Startup");
                 startup.AddComponent<SystemInitializer>();
                 startup.AddComponent<StartupController>();
+                // The input guard's event system, which the battle's HUD takes taps through.
+                startup.AddComponent<BridaFen.Robocon.App.Common.EventSystem.EventSystemProvider>();
                 // The art test level: the character level, the fire test (its button fires a bullet
                 // from the gun to the strike point), the hex grid's viewer and the camera's fly-through.
                 var level = new GameObject("TestLevel");
@@ -160,6 +186,176 @@ namespace Host
             // The battle tutorial's conditions find the running battle's teams through it.
             root.AddComponent<BridaFen.Robocon.Domain.Tutorial.BattleModel>();
             Button(root, "PauseButton", battle, "Pause");
+
+            // The HUD (under the scene model, which the focus toggles find above them), shown while a wave
+            // is fought: the player's turn takes an action button a type that the turn offers, Confirm
+            // plays the chosen action, Auto hands the player's robots to their AI; a tap on the board
+            // (Board3DView.OnTap) picks a cell or a target.
+            var hud = Child(model.gameObject, "Hud", typeof(RectTransform), typeof(CanvasGroup));
+            Registry.SetField(battle, "_battleHUDCanvasGroup", hud.GetComponent<CanvasGroup>());
+            Registry.SetField(battle, "_uiRoot", hud.transform);
+            var controller = hud.AddComponent<BoardHudController>();
+            var board3D = loader.gameObject.AddComponent<Board3DView>();
+            Registry.SetField(board3D, "_model", board);
+            Registry.SetField(board3D, "_hudController", controller);
+            var current = Child(hud, "Current").AddComponent<BoardHudCurrentParticipantView>();
+            Registry.SetField(current, "_model", board);
+            var acting = ParticipantPanel(current, "currentParticipantModel", "currentParticipantBodyModel", board);
+            var target = Child(hud, "Target").AddComponent<BoardHudTargetParticipantView>();
+            Registry.SetField(target, "_model", board);
+            Registry.SetField(target, "_robotDetailsPanel", acting);
+            var targeted = ParticipantPanel(target, "targetParticipantModel", "targetParticipantBodyModel", board);
+            Registry.SetField(target, "_targetDetailsPanel", targeted);
+            var hitRate = UIView<BattleParticipantHitRateView, Text>(targeted, "HitRate", board);
+            Registry.SetField(hitRate, "_validTargetGO", hitRate.gameObject);
+            Registry.SetField(hitRate, "_unavailableTargetGO", Child(targeted, "NoHit"));
+            var affinity = targeted.AddComponent<BattleAffinityMatchupHelper>();
+            Registry.SetField(affinity, "_model", board);
+            Registry.SetField(affinity, "_robotParticipantModel", targeted.GetComponent<BattleParticipantModel>());
+            var controls = Child(target.gameObject, "Controls", typeof(RectTransform));
+            Registry.SetField(target, "_controlDetailsPanel", controls);
+            foreach (var type in new[] { TurnActionType.Attack, TurnActionType.Wait, TurnActionType.NormalSkill, TurnActionType.SuperSkill })
+            {
+                var button = Child(controls, type + "Button", typeof(RectTransform), typeof(Image), typeof(Button));
+                var action = type == TurnActionType.Attack || type == TurnActionType.Wait ? button.AddComponent<BoardHudActionView>() : button.AddComponent<BoardHudSkillActionView>();
+                Registry.SetField(action, "_model", board);
+                Registry.SetField(action, "actionButtonType", type);
+                Registry.SetField(action, "actionButton", button.GetComponent<Button>());
+                Registry.SetField(action, "actionButtonImage", button.GetComponent<Image>());
+                Registry.Wire(button.GetComponent<Button>().onClick, controller, "Select", action);
+            }
+            var confirm = Button(controls, "ConfirmButton", controller, "Confirm");
+            var confirmView = confirm.gameObject.AddComponent<BoardHudConfirmView>();
+            Registry.SetField(confirmView, "_model", board);
+            Registry.SetField(confirmView, "actionButton", confirm);
+            Registry.SetField(confirmView, "actionButtonImage", confirm.GetComponent<Image>());
+            var auto = Button(hud, "AutoButton", controller, "Auto");
+            var autoView = auto.gameObject.AddComponent<BoardHudAutoView>();
+            Registry.Wire(auto.onClick, autoView, "OnClick");
+            Registry.SetField(autoView, "_model", board);
+            Registry.SetField(autoView, "autoButton", auto);
+            Registry.SetField(autoView, "actionButtonImage", auto.GetComponent<Image>());
+            // The team panels: the player's and the enemy's robot in play (acting or targeted).
+            var teams = hud.AddComponent<BoardHudTeamParticipantView>();
+            Registry.SetField(teams, "_model", board);
+            Registry.SetField(teams, "playerParticipantModel", ParticipantTexts(Child(hud, "PlayerRobot"), board));
+            Registry.SetField(teams, "enemyParticipantModel", ParticipantTexts(Child(hud, "EnemyRobot"), board));
+            // The turn order: a thumbnail a turn to come (its robot's name), whose tap picks that robot.
+            var bar = Child(hud, "TurnOrder", typeof(RectTransform)).AddComponent<BoardHudTurnOrderBarView>();
+            Registry.SetField(bar, "_model", board);
+            var pool = Child(bar.gameObject, "Pool").AddComponent<GameObjectSyncPool>();
+            Registry.SetField(pool, "prefab", Resources.Load<GameObject>("Battle/TurnBarThumbnail"));
+            var thumbnails = bar.gameObject.AddComponent<PrefabInstanceProvider>();
+            Registry.SetField(thumbnails, "_pool", pool);
+            Registry.SetField(thumbnails, "_targetContent", Child(bar.gameObject, "Content", typeof(RectTransform)));
+            Registry.SetField(bar, "_loader", thumbnails);
+            Registry.SetField(bar, "_oPool", pool);
+            Registry.SetField(bar, "_entryPoint", bar.transform);
+            // Each robot's own HUD (from the teams' spawns) and the wave's transition ("WAVE 1/2") and texts.
+            var robotHuds = Child(hud, "RobotHuds", typeof(RectTransform)).transform;
+            foreach (var spawn in loader.GetComponentsInChildren<TeamSpawn>())
+            {
+                Registry.SetField(spawn, "_hudRoot", robotHuds);
+                Registry.SetField(spawn, "_hudPrefab", Resources.Load<GameObject>("Battle/RobotHud"));
+            }
+            foreach (var side in new[] { "_player", "_opponent" })
+            {
+                Registry.SetField(battle, side + "Robot2DHudRoot", robotHuds);
+                Registry.SetField(battle, side + "RobotHudPrefab", Resources.Load<GameObject>("Battle/RobotHud"));
+            }
+            var wave = Child(root, "WaveTransition", typeof(RectTransform), typeof(CanvasGroup)).AddComponent<WaveTransition>();
+            Registry.SetField(wave, "_canvasGroup", wave.GetComponent<CanvasGroup>());
+            Registry.SetField(wave, "_waveText", Child(wave.gameObject, "Wave", typeof(RectTransform), typeof(Text)).GetComponent<Text>());
+            wave.gameObject.SetActive(false);
+            Registry.SetField(battle, "_waveTransition", wave);
+            Registry.SetField(battle, "_waveText", Child(hud, "WaveText", typeof(RectTransform), typeof(Text)).GetComponent<Text>());
+        }
+
+        /// <summary>
+        /// A robot's own HUD, which its team's spawn binds to it and hides once it falls: its name, level,
+        /// health (bar and percent, the damage's shadow, the health the selected action would leave), skill
+        /// gauge, turn gauge, team colour, affinity to the acting robot, the skill effects on it, and the
+        /// button that focuses the camera on it.
+        /// </summary>
+        static GameObject RobotHud()
+        {
+            var hud = new GameObject("RobotHud", typeof(RectTransform));
+            var participant = hud.AddComponent<BattleParticipantModel>();
+            var view = hud.AddComponent<BattleParticipantHud>();
+            Registry.SetField(view, "_participantReference", participant);
+            Registry.SetField(view, "_participantBodyReference", hud.AddComponent<RobotBodyModel>());
+            UIView<BattleParticipantNameView, Text>(hud, "Name", participant);
+            UIView<BattleParticipantLevelView, Text>(hud, "Level", participant);
+            UIView<BattleParticipantRemainingHealthPercentView, Text>(hud, "HP", participant);
+            var bar = UIView<BattleParticipantRemainingHealthBarView, Slider>(hud, "HPBar", participant);
+            var damage = hud.AddComponent<BattleParticipantHPDamageView>();
+            Registry.SetField(damage, "_hpSlider", bar.GetComponent<Slider>());
+            Registry.SetField(damage, "_hpShadow", Child(hud, "HPShadow", typeof(RectTransform), typeof(Image)).GetComponent<Image>());
+            Registry.SetField(damage, "_animationController", null);
+            var meter = Child(hud, "HealthMeter", typeof(RectTransform)).AddComponent<BattleParticipantHealthMeter>();
+            Registry.SetField(meter, "_model", participant);
+            Registry.SetField(meter, "_model2", null);
+            UIView<BattleParticipantSkillGaugePointsView, Text>(hud, "SkillGauge", participant);
+            UIView<BattleParticipantSkillGaugeBarView, Slider>(hud, "SkillGaugeBar", participant);
+            UIView<BattleParticipantTurnMeter, Slider>(hud, "TurnMeter", participant);
+            UIView<BattleParticipantTeamColorView, Image>(hud, "TeamColor", participant);
+            Registry.SetField(UIView<BattleParticipantColorView, Image>(hud, "Frame", participant), "_playerColor", Color.cyan);
+            UIView<BattleParticipantHPSaturationView, Image>(hud, "Portrait", participant);
+            var dead = hud.AddComponent<BattleParticipantSkillDeadPanelView>();
+            Registry.SetField(dead, "_model", participant);
+            Registry.SetField(dead, "_aliveView", new[] { Child(hud, "Alive") });
+            Registry.SetField(dead, "_deadView", new[] { Child(hud, "Dead") });
+            var affinity = hud.AddComponent<BattleAffinityMatchupHelper>();
+            Registry.SetField(affinity, "_model", null);
+            Registry.SetField(affinity, "_robotParticipantModel", participant);
+            Registry.SetField(affinity, "_positiveAffinity", Child(hud, "StrongAgainst"));
+            Registry.SetField(affinity, "_negativeAffinity", Child(hud, "WeakAgainst"));
+            Registry.SetField(Child(hud, "Reticle", typeof(Animator)).AddComponent<BattleParticipantFocusedReticle>(), "_model", participant);
+            var effects = Child(hud, "SkillEffects", typeof(RectTransform)).AddComponent<BattleParticipantActiveSkillEffectsController>();
+            Registry.SetField(effects, "_model", participant);
+            var pool = Child(effects.gameObject, "Pool").AddComponent<GameObjectSyncPool>();
+            Registry.SetField(pool, "prefab", Resources.Load<GameObject>("Battle/SkillEffect"));
+            var loader = effects.gameObject.AddComponent<PrefabInstanceProvider>();
+            Registry.SetField(loader, "_pool", pool);
+            Registry.SetField(loader, "_targetContent", effects.gameObject);
+            Registry.SetField(effects, "_loader", loader);
+            var focus = UIView<BattleParticipantCameraFocusToggle, Button>(hud, "FocusButton", participant);
+            Registry.Wire(focus.GetComponent<Button>().onClick, focus, "ToggleFocus");
+            Registry.SetField(focus, "_section", hud.AddComponent<SectionModel>());
+            return hud;
+        }
+
+        /// <summary>
+        /// A robot's panel on the HUD (its name, level, health with the selected action's change, and skill
+        /// gauge), the models of which the view's fields name.
+        /// </summary>
+        static GameObject ParticipantPanel(MonoBehaviour view, string participantField, string bodyField, BoardModel board)
+        {
+            var panel = Child(view.gameObject, "Robot", typeof(RectTransform));
+            Registry.SetField(view, participantField, ParticipantTexts(panel, board));
+            Registry.SetField(view, bodyField, panel.AddComponent<RobotBodyModel>());
+            UIView<BattleParticipantSkillGaugePointsView, Text>(panel, "SkillGauge", panel.GetComponent<BattleParticipantModel>());
+            UIView<BattleParticipantSkillGaugeBarView, Slider>(panel, "SkillGaugeBar", panel.GetComponent<BattleParticipantModel>());
+            return panel;
+        }
+
+        /// <summary>A robot's name, level and health (with the change the selected action would make).</summary>
+        static BattleParticipantModel ParticipantTexts(GameObject panel, BoardModel board)
+        {
+            var participant = panel.AddComponent<BattleParticipantModel>();
+            UIView<BattleParticipantNameView, Text>(panel, "Name", participant);
+            UIView<BattleParticipantLevelView, Text>(panel, "Level", participant);
+            Registry.SetField(UIView<BattleParticipantHealthChangeView, Text>(panel, "HP", participant), "_model2", board);
+            return participant;
+        }
+
+        /// <summary>A view under the parent on the UI component that it draws (a Text, a Slider, an Image), of the model.</summary>
+        internal static T UIView<T, TUI>(GameObject parent, string name, Component model) where T : MonoBehaviour where TUI : Component
+        {
+            var view = Child(parent, name, typeof(RectTransform), typeof(TUI)).AddComponent<T>();
+            Registry.SetField(view, "_uiComponent", view.GetComponent<TUI>());
+            Registry.SetField(view, "_model", model);
+            return view;
         }
     }
 }

@@ -9,6 +9,7 @@ using System.Linq;
 using BridaFen.MVP.Popups;
 using BridaFen.MVP.Scenes;
 using BridaFen.Robocon.App.Common.Hud;
+using BridaFen.Robocon.Presentation.Battle.ATB;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -19,6 +20,7 @@ namespace Host
     /// <summary>
     /// tap NAME [N]    taps the active, interactable Button or Toggle named NAME (the Nth of that name in list order;
     ///                 waits a few seconds for it)
+    /// cell C R        taps the battle's board on the cell of column C and row R (a robot there is a target)
     /// back            Android's back key
     /// type NAME TEXT  types TEXT into the InputField named NAME and ends the edit
     /// list            the buttons and toggles (on or off) that can be tapped now, and where they are
@@ -124,6 +126,16 @@ namespace Host
                     return target != null;
                 });
             }
+            else if (verb == "cell" && words.Length == 3 && int.TryParse(words[1], out int column) && int.TryParse(words[2], out int row))
+            {
+                return Retry(command, () =>
+                {
+                    var board = UnityEngine.Object.FindObjectOfType<Board3DView>();
+                    if (board == null || board.Model == null || board.Model.IsEmpty) return false;
+                    TapBoard(board, column, row);
+                    return true;
+                });
+            }
             else if (verb == "type" && words.Length >= 2)
             {
                 string text = words.Length > 2 ? words[2] : "";
@@ -136,7 +148,7 @@ namespace Host
             }
             else if (verb.Length > 0)
             {
-                _print("unknown command \"" + command + "\" (tap NAME [N], back, type NAME TEXT, list, show)");
+                _print("unknown command \"" + command + "\" (tap NAME [N], cell COLUMN ROW, back, type NAME TEXT, list, show)");
             }
             _command = null;
             return null;
@@ -209,10 +221,10 @@ namespace Host
             return selectable.isActiveAndEnabled && selectable.IsInteractable() && Drawn(selectable);
         }
 
-        /// <summary>No canvas above it is switched off (a disabled Canvas draws nothing and takes no touch).</summary>
+        /// <summary>No canvas above it is switched off or faded out (a disabled Canvas, or a CanvasGroup at alpha 0, draws nothing for the player to touch).</summary>
         static bool Drawn(Component component)
         {
-            return component.GetComponentsInParent<Canvas>(true).All(c => c.enabled);
+            return component.GetComponentsInParent<Canvas>(true).All(c => c.enabled) && component.GetComponentsInParent<CanvasGroup>(true).All(g => g.alpha > 0);
         }
 
         static IEnumerable<Selectable> Tappables(GameObject root)
@@ -238,6 +250,14 @@ namespace Host
                 ExecuteEvents.Execute(target.gameObject, data, ExecuteEvents.pointerUpHandler);
                 ExecuteEvents.Execute(target.gameObject, data, ExecuteEvents.pointerClickHandler);
             });
+        }
+
+        /// <summary>In the next frame, as the event system hands a touch on the battle's board to it: the touch's world position is the cell's.</summary>
+        void TapBoard(Board3DView board, int column, int row)
+        {
+            var grid = board.Model.Grid;
+            var position = grid.GetCellPosition(grid.GetCell(column, row), board.Model.CellSize);
+            Deliver(() => board.OnTap(new PointerEventData(EventSystem.current) { pointerCurrentRaycast = new RaycastResult { worldPosition = position } }));
         }
 
         /// <summary>In the next frame, as the keyboard does: the field is focused, takes the text and ends the edit.</summary>

@@ -82,15 +82,14 @@ namespace Robocon.Tests
             var rig = camera.GetComponentInParent<UserControlCamera>();
             Assert.True(RunUntil(() => camera.fieldOfView == 40 && rig.transform.position != Vector3.zero, 10), "the rig did not frame the turn");
             var battle = Object.FindObjectOfType<BattleSceneController>();
-            var board = battle.GetComponentInChildren<BridaFen.Robocon.App.Battle.ATB.BoardLoader>().BoardModel;
             var robots = battle.Battle.Waves.Single().teams.SelectMany(team => team.Participants);
             var rest = camera.transform.rotation;
-            bool Confirming(bool done) { if (!board.IsEmpty && board.IsCurrentTurnInteractable) board.HandleConfirmAction(); return done; }
-            Assert.True(RunUntil(() => Confirming(!camera.transform.rotation.Equals(rest)), 30), "the camera did not shake");
+            int taps;
+            Assert.True(RunConfirming(() => !camera.transform.rotation.Equals(rest), 30, out taps), "the camera did not shake");
             Assert.Contains(robots, robot => robot.RemainingHealthPercentage < 1);
             Assert.True(RunUntil(() => camera.transform.rotation.Equals(rest), 2), "the camera did not come back to rest");
             // the Beetle's wheels pan as its gait runs (a robot moving to attack)
-            Assert.True(RunUntil(() => Confirming(Object.FindObjectsOfType<MeshRenderer>().Any(r => r.name == "Beetle_Wheel_R_D" && r.material.GetTextureOffset("_MainTex").y != 0)), 30),
+            Assert.True(RunConfirming(() => Object.FindObjectsOfType<MeshRenderer>().Any(r => r.name == "Beetle_Wheel_R_D" && r.material.GetTextureOffset("_MainTex").y != 0), 30, out taps),
                 "no wheel panned");
         }
     }

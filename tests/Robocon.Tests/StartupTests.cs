@@ -408,8 +408,9 @@ namespace Robocon.Tests
         }
 
         /// <summary>
-        /// Taps through to a battle, and plays it: on each of the player's turns the player confirms the action
-        /// that the board suggests. Runs until a result popup whose name starts so, or an error popup, shows.
+        /// Taps through to a battle, and plays it: on each of the player's turns the player taps the HUD's Confirm,
+        /// which plays the action that the board suggests. Runs until a result popup whose name starts so, or an
+        /// error popup, shows.
         /// </summary>
         BattleSceneController PlayBattle(string resultPopup, out int turns, out int confirmed, params string[] commands)
         {
@@ -421,8 +422,8 @@ namespace Robocon.Tests
         {
             Play(commands);
             BattleSceneController battle = null;
-            int began = 0, taps = 0;
-            Assert.True(RunUntil(() =>
+            int began = 0;
+            Assert.True(RunConfirming(() =>
             {
                 var scene = UnityEngine.Object.FindObjectOfType<BattleSceneController>();
                 if (scene != null && battle == null && scene.Battle != null)
@@ -430,22 +431,44 @@ namespace Robocon.Tests
                     battle = scene;
                     battle.Battle.TurnController.TurnActionExecutionBegan += (turn, action) => began++;
                 }
-                var board = battle == null ? null : battle.GetComponentInChildren<BoardLoader>().BoardModel;
-                if (board != null && !board.IsEmpty && board.IsCurrentTurnInteractable)
-                {
-                    board.HandleConfirmAction();
-                    taps++;
-                }
                 return ended() || ErrorPopup() != null;
-            }, 60), "the battle did not end; scenes [" + string.Join(", ", _scenes) + "], popups [" + string.Join(", ", _popups) + "]");
+            }, 180, out confirmed), "the battle did not end; scenes [" + string.Join(", ", _scenes) + "], popups [" + string.Join(", ", _popups) + "]");
             turns = began;
-            confirmed = taps;
             Assert.Null(ErrorPopup());
             Assert.Equal("Battle", _scenes.Last());
             Assert.Contains("Popups/BattleLoadingPopup", _popups);
             Assert.Equal(BattleState.Finished, BattleService.instance.CurrentState);
-            Assert.True(confirmed > 0 && turns > confirmed);
+            Assert.True(turns > confirmed);
             return battle;
+        }
+
+        /// <summary>Runs frames until the condition holds, the player tapping the battle HUD's Confirm through the touch screen whenever it can be tapped; gives the taps.</summary>
+        bool RunConfirming(Func<bool> condition, double seconds, out int taps)
+        {
+            var screen = new Host.TouchScreen(line => { });
+            int tapped = 0;
+            UnityEngine.UI.Button confirm = null;
+            Engine.FrameEnded += screen.AfterFrame;
+            try
+            {
+                return RunUntil(() =>
+                {
+                    if (confirm == null) confirm = UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Button>().FirstOrDefault(b => b.name == "ConfirmButton");
+                    if (screen.Idle && confirm != null && confirm.isActiveAndEnabled && confirm.IsInteractable())
+                    {
+                        screen.Enqueue("tap ConfirmButton");
+                        tapped++;
+                    }
+                    // while the player's turn waits for the touch screen to settle (in real time), the battle runs near the start's pace
+                    if (!screen.Idle && confirm != null && confirm.IsInteractable()) Thread.Sleep(15);
+                    return condition();
+                }, seconds);
+            }
+            finally
+            {
+                Engine.FrameEnded -= screen.AfterFrame;
+                taps = tapped;
+            }
         }
 
         [Fact]

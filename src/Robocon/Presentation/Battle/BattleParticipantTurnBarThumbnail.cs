@@ -62,7 +62,8 @@ namespace BridaFen.Robocon.Presentation.Battle
         {
             _battleParticipantModel.SetModel(participant);
             _participantBodyModel.SetModel(participant.Robot);
-            _participantPilotModel.SetModel(participant.Pilot.MasterPilot);
+            // A wave's enemies fly without a pilot (their portrait is the shadow one below).
+            _participantPilotModel.SetModel(participant.Pilot != null ? participant.Pilot.MasterPilot : null);
 
             // PvP, bosses and team 0 show the real pilot portrait; other fighters show the shadow
             // one, and the unused icon is switched off.

@@ -113,9 +113,12 @@ namespace BridaFen.Robocon.Presentation.Battle.ATB {
 		    {
 			    bool selectable = possibleTargets != null && possibleTargets.Contains(turn.Participant.GetRef()); 
 			    bool selected = (turn.Participant == currentTarget); 
-				// A thumbnail is added for every turn, including fighters already shown, so one
-				// fighter may end up with several entries.
-				this.InstantiateThumb(turn.Participant, selectable, selected, index++);
+				// A fighter already shown keeps its thumbnail, which slides to its new slot.
+				var pair = _participantList.FirstOrDefault(q => q.Key == turn.Participant);
+				if (pair.Key != null)
+					pair.Value.UpdateSelection(selectable, selected, index++);
+				else
+					this.InstantiateThumb(turn.Participant, selectable, selected, index++);
 		    }
 		}
         
