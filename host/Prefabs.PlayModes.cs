@@ -5,6 +5,7 @@ using BridaFen.MVP.Common;
 using BridaFen.MVP.Popups.Base;
 using BridaFen.MVP.ResourceLoader;
 using BridaFen.Robocon.App.PopupControllers;
+using BridaFen.Robocon.Presentation.Common.Animation;
 using BridaFen.Robocon.Presentation.Common;
 using BridaFen.Robocon.Presentation.Common.ServerResponse;
 using BridaFen.Robocon.Presentation.RatingPrompt;
@@ -13,6 +14,7 @@ using BridaFen.Robocon.Presentation.Scripts.PlayModeScene;
 using BridaFen.Robocon.Presentation.Scripts.StoryModeScene;
 using UnityEngine;
 using UnityEngine.UI;
+using static BridaFen.Robocon.Domain.Model.Const;
 using static Host.Scenes;
 
 namespace Host
@@ -46,14 +48,15 @@ namespace Host
                 return map;
             });
 
-            // The stage's results: the cash and XP earned and a row for each reward, drawn one
-            // section after another; the buttons show once they are drawn. A victory's Next goes
+            // The stage's results: (a victory's stars,) the cash and XP earned, a row for each reward
+            // and one for each robot of the squad (its XP), drawn one section after another; the
+            // buttons show once they are drawn. A lost stage shows a tip. A victory's Next goes
             // back to the map (or the survival zone), Play Again to the map; clearing a stage
             // that master data lists asks for a rating, once. Raids show the same results.
             Registry.AddResource("Popups/StageResultVictoryPopup", () =>
             {
                 var popup = Popup<StageResultVictoryPopupController>("StageResultVictoryPopup");
-                var buttons = StageResult(popup, "_model", "_sections");
+                var buttons = StageResult(popup, "_model", "_sections", true);
                 Registry.SetField(popup, "_playAgainButton", Button(buttons, "PlayAgainButton", popup, "PlayAgain").gameObject);
                 Button(buttons, "NextButton", popup, "OnNextClicked");
                 Button(buttons, "DamageDealtButton", popup, "OnDamageDealtClicked");
@@ -64,6 +67,11 @@ namespace Host
             {
                 var popup = Popup<StageResultFailurePopupController>("StageResultFailurePopup");
                 var buttons = StageResult(popup, "_model", "_sections");
+                var tip = Scenes.Child(popup.gameObject, "Tip").AddComponent<LoadingTipsModel>();
+                Registry.SetField(popup, "_tipsModel", tip);
+                TextView<LoadingTipsTitleView>(tip.gameObject, "TipTitle", tip, "_format", "Tip {0}");
+                TextView<LoadingTipsIDView>(tip.gameObject, "TipId", tip, "_format", "#{0}");
+                TextView<LoadingTipsMessageView>(tip.gameObject, "TipMessage", tip);
                 Button(buttons, "CloseButton", popup, "Close");
                 Button(buttons, "DamageDealtButton", popup, "OnDamageDealtClicked");
                 return popup.gameObject;
@@ -83,7 +91,34 @@ namespace Host
             {
                 var row = new GameObject("StageReward", typeof(RectTransform));
                 var model = row.AddComponent<StageRewardModel>();
-                TextView<StageRewardQuantityView>(row, "RewardQuantity", model);
+                TextView<StageRewardQuantityView>(row, "RewardQuantity", model, "_format", "x{0}");
+                On<StageRewardAnimationView>(model);
+                // the reward's kind, an icon each (its name here), the reward's own shown
+                var types = new System.Collections.Generic.List<StageRewardTypeView.TypeGameObjectPair>();
+                foreach (ProductType type in System.Enum.GetValues(typeof(ProductType)))
+                {
+                    var icon = Scenes.Child(row, "RewardType", typeof(RectTransform), typeof(Text));
+                    icon.GetComponent<Text>().text = type.ToString();
+                    icon.SetActive(false);
+                    types.Add(new StageRewardTypeView.TypeGameObjectPair { Type = type, GameObjects = new System.Collections.Generic.List<GameObject> { icon } });
+                }
+                Registry.SetField(On<StageRewardTypeView>(model), "_types", types);
+                return row;
+            });
+            // A robot of the squad: its name, the XP it gained and, on a level-up, LEVEL UP with
+            // its stats' gains flying as kicker texts.
+            Registry.AddResource("Battle/ResultRobot", () =>
+            {
+                var row = new GameObject("ResultRobot", typeof(RectTransform));
+                var model = row.AddComponent<ResultRobotModel>();
+                var robot = row.AddComponent<GamerRobotModel>();
+                Registry.SetField(model, "_robot", robot);
+                TextView<GamerRobotNameView>(row, "RobotName", robot);
+                Registry.SetField(TextView<ResultRobotXPView>(row, "RobotXP", model, "_format", "+{0} XP"), "_zeroFormat", "+{0} XP");
+                TextView<ResultRobotLevelUpView>(row, "LevelUp", model, "_format", "LEVEL UP!");
+                var kicker = row.AddComponent<KickerTextController>();
+                Registry.SetField(kicker, "_target", Scenes.Child(row, "Kickers", typeof(RectTransform)).transform);
+                Registry.SetField(On<ResultRobotKickerView>(model), "_kickerController", kicker);
                 return row;
             });
             // Each robot's damage in the battle, the most first.
@@ -246,9 +281,10 @@ namespace Host
 
         /// <summary>
         /// A stage result popup's model, its cash, XP and rewards sections drawn one after another
-        /// (when the sections field is given), and its button panel, closed until they are drawn.
+        /// (when the sections field is given, with the squad's robots after the rewards, and the
+        /// stars first if asked), and its button panel, closed until they are drawn.
         /// </summary>
-        static GameObject StageResult(BasePopupController popup, string modelField, string sectionsField)
+        static GameObject StageResult(BasePopupController popup, string modelField, string sectionsField, bool stars = false)
         {
             var go = popup.gameObject;
             var model = go.AddComponent<StageResultModel>();
@@ -263,9 +299,37 @@ namespace Host
             var buttons = Scenes.Child(go, "Buttons", typeof(RectTransform));
             if (sectionsField == null) return buttons;
             buttons.SetActive(false);
+            var units = Scenes.Child(go, "Units", typeof(RectTransform)).AddComponent<StageResultUnitsView>();
+            Registry.SetField(units, "_model", model);
+            Registry.SetField(units, "_loader", Rows(units.gameObject, "Battle/ResultRobot"));
+            var drawn = new System.Collections.Generic.List<GameObject> { gold.gameObject, xp.gameObject, rewards.gameObject, units.gameObject };
+            if (stars)
+            {
+                // a star (a Text here) shown for each one earned; the new ones light their 3D star
+                // too, whose holder the view finds beside it
+                var view = Scenes.Child(go, "Stars", typeof(RectTransform)).AddComponent<StageResultStarsView>();
+                view.transform.SetAsFirstSibling();
+                Registry.SetField(view, "_model", model);
+                Registry.SetField(view, "_3dPrefab", null);
+                var holder = Scenes.Child(view.gameObject, "Stars3D").AddComponent<StageResult3DHolder>();
+                var earned = new Graphic[3];
+                var lit = new GameObject[3];
+                for (int i = 0; i < earned.Length; i++)
+                {
+                    var star = Scenes.Child(view.gameObject, "Star", typeof(RectTransform), typeof(Text)).GetComponent<Text>();
+                    star.text = "*";
+                    star.gameObject.SetActive(false);
+                    earned[i] = star;
+                    lit[i] = Scenes.Child(holder.gameObject, "Star3D");
+                    lit[i].SetActive(false);
+                }
+                Registry.SetField(view, "_stars", earned);
+                Registry.SetField(holder, "_stars", lit);
+                drawn.Insert(0, view.gameObject);
+            }
             var sections = go.AddComponent<StageResultGlitterController>();
             Registry.SetField(sections, "_model", model);
-            Registry.SetField(sections, "_sections", new[] { gold.gameObject, xp.gameObject, rewards.gameObject });
+            Registry.SetField(sections, "_sections", drawn.ToArray());
             Registry.SetField(sections, "_buttonPanel", buttons);
             Registry.SetField(popup, sectionsField, sections);
             return buttons;
