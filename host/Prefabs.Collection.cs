@@ -342,6 +342,15 @@ namespace Host
             foreach (var field in new[] { "_pilotModel", "_statsModel", "_bodyModel" })
                 Registry.SetField(complete, field, null);
             TextView<GamerRobotNameView>(item, "Name", robot);
+            // A survival squad's robot: the health and skill gauge it kept from the last battle (a bar and
+            // the points), or that it fell; shown only where the list has the robots' status.
+            var status = Child(item, "Status", typeof(RectTransform), typeof(LayoutElement));
+            Registry.SetField(On<CompleteRobotHasStatusView>(complete), "_statusViewPanel", status);
+            Registry.SetField(On<CompleteRobotStatusActiveView>(complete), "_uiComponent", status.GetComponent<LayoutElement>());
+            UIView<CompleteRobotHPView, Slider>(status, "HP", complete);
+            UIView<CompleteRobotDeadView, Image>(status, "Fallen", complete);
+            UIView<CompleteRobotSkillGaugeView, Slider>(status, "SkillGaugeBar", complete);
+            TextView<CompleteRobotSkillCountView>(status, "SkillGauge", complete);
             return robot;
         }
 

@@ -201,8 +201,9 @@ namespace Host
             Registry.AddResource("Battle/EnemyRobotRow", () =>
             {
                 var row = new GameObject("EnemyRobotRow", typeof(RectTransform));
-                var level = TextView<CompleteRobotLevelView>(row, "RobotLevel", row.AddComponent<CompleteRobotModel>());
-                Registry.SetField(level, "_format", "LV {0}");
+                var robot = row.AddComponent<CompleteRobotModel>();
+                TextView<CompleteRobotSlotView>(row, "RobotSlot", robot, "_format", "#{0}");
+                TextView<CompleteRobotLevelView>(row, "RobotLevel", robot, "_format", "LV {0}");
                 return row;
             });
 

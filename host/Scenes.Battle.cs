@@ -38,7 +38,7 @@ namespace Host
                 var icon = Button(thumbnail.gameObject, "ThumbnailButton", thumbnail, "OnIconClick");
                 Registry.SetField(thumbnail, "_iconButton", icon);
                 Registry.SetField(thumbnail, "_iconOverlay", icon.GetComponent<Image>());
-                UIView<BattleParticipantNameView, Text>(thumbnail.gameObject, "Name", participant);
+                UIView<BattleParticipantNameView, Text>(thumbnail.gameObject, "TurnOrderName", participant);
                 return thumbnail.gameObject;
             });
             // A skill effect active on a robot (its robot's HUD lists them).
@@ -200,13 +200,13 @@ namespace Host
             Registry.SetField(board3D, "_hudController", controller);
             var current = Child(hud, "Current").AddComponent<BoardHudCurrentParticipantView>();
             Registry.SetField(current, "_model", board);
-            var acting = ParticipantPanel(current, "currentParticipantModel", "currentParticipantBodyModel", board);
+            var acting = ParticipantPanel(current, "Acting", "currentParticipantModel", "currentParticipantBodyModel", board);
             var target = Child(hud, "Target").AddComponent<BoardHudTargetParticipantView>();
             Registry.SetField(target, "_model", board);
             Registry.SetField(target, "_robotDetailsPanel", acting);
-            var targeted = ParticipantPanel(target, "targetParticipantModel", "targetParticipantBodyModel", board);
+            var targeted = ParticipantPanel(target, "Target", "targetParticipantModel", "targetParticipantBodyModel", board);
             Registry.SetField(target, "_targetDetailsPanel", targeted);
-            var hitRate = UIView<BattleParticipantHitRateView, Text>(targeted, "HitRate", board);
+            var hitRate = UIView<BattleParticipantHitRateView, Text>(targeted, "TargetHitRate", board);
             Registry.SetField(hitRate, "_validTargetGO", hitRate.gameObject);
             Registry.SetField(hitRate, "_unavailableTargetGO", Child(targeted, "NoHit"));
             var affinity = targeted.AddComponent<BattleAffinityMatchupHelper>();
@@ -238,8 +238,8 @@ namespace Host
             // The team panels: the player's and the enemy's robot in play (acting or targeted).
             var teams = hud.AddComponent<BoardHudTeamParticipantView>();
             Registry.SetField(teams, "_model", board);
-            Registry.SetField(teams, "playerParticipantModel", ParticipantTexts(Child(hud, "PlayerRobot"), board));
-            Registry.SetField(teams, "enemyParticipantModel", ParticipantTexts(Child(hud, "EnemyRobot"), board));
+            Registry.SetField(teams, "playerParticipantModel", ParticipantTexts(Child(hud, "PlayerRobot"), "Player", board));
+            Registry.SetField(teams, "enemyParticipantModel", ParticipantTexts(Child(hud, "EnemyRobot"), "Enemy", board));
             // The turn order: a thumbnail a turn to come (its robot's name), whose tap picks that robot.
             var bar = Child(hud, "TurnOrder", typeof(RectTransform)).AddComponent<BoardHudTurnOrderBarView>();
             Registry.SetField(bar, "_model", board);
@@ -284,9 +284,9 @@ namespace Host
             var view = hud.AddComponent<BattleParticipantHud>();
             Registry.SetField(view, "_participantReference", participant);
             Registry.SetField(view, "_participantBodyReference", hud.AddComponent<RobotBodyModel>());
-            UIView<BattleParticipantNameView, Text>(hud, "Name", participant);
-            UIView<BattleParticipantLevelView, Text>(hud, "Level", participant);
-            UIView<BattleParticipantRemainingHealthPercentView, Text>(hud, "HP", participant);
+            UIView<BattleParticipantNameView, Text>(hud, "RobotName", participant);
+            UIView<BattleParticipantLevelView, Text>(hud, "RobotLevel", participant);
+            UIView<BattleParticipantRemainingHealthPercentView, Text>(hud, "RobotHP", participant);
             var bar = UIView<BattleParticipantRemainingHealthBarView, Slider>(hud, "HPBar", participant);
             var damage = hud.AddComponent<BattleParticipantHPDamageView>();
             Registry.SetField(damage, "_hpSlider", bar.GetComponent<Slider>());
@@ -295,7 +295,7 @@ namespace Host
             var meter = Child(hud, "HealthMeter", typeof(RectTransform)).AddComponent<BattleParticipantHealthMeter>();
             Registry.SetField(meter, "_model", participant);
             Registry.SetField(meter, "_model2", null);
-            UIView<BattleParticipantSkillGaugePointsView, Text>(hud, "SkillGauge", participant);
+            UIView<BattleParticipantSkillGaugePointsView, Text>(hud, "RobotSkillGauge", participant);
             UIView<BattleParticipantSkillGaugeBarView, Slider>(hud, "SkillGaugeBar", participant);
             UIView<BattleParticipantTurnMeter, Slider>(hud, "TurnMeter", participant);
             UIView<BattleParticipantTeamColorView, Image>(hud, "TeamColor", participant);
@@ -329,23 +329,23 @@ namespace Host
         /// A robot's panel on the HUD (its name, level, health with the selected action's change, and skill
         /// gauge), the models of which the view's fields name.
         /// </summary>
-        static GameObject ParticipantPanel(MonoBehaviour view, string participantField, string bodyField, BoardModel board)
+        static GameObject ParticipantPanel(MonoBehaviour view, string name, string participantField, string bodyField, BoardModel board)
         {
-            var panel = Child(view.gameObject, "Robot", typeof(RectTransform));
-            Registry.SetField(view, participantField, ParticipantTexts(panel, board));
+            var panel = Child(view.gameObject, name + "Robot", typeof(RectTransform));
+            Registry.SetField(view, participantField, ParticipantTexts(panel, name, board));
             Registry.SetField(view, bodyField, panel.AddComponent<RobotBodyModel>());
-            UIView<BattleParticipantSkillGaugePointsView, Text>(panel, "SkillGauge", panel.GetComponent<BattleParticipantModel>());
-            UIView<BattleParticipantSkillGaugeBarView, Slider>(panel, "SkillGaugeBar", panel.GetComponent<BattleParticipantModel>());
+            UIView<BattleParticipantSkillGaugePointsView, Text>(panel, name + "SkillGauge", panel.GetComponent<BattleParticipantModel>());
+            UIView<BattleParticipantSkillGaugeBarView, Slider>(panel, name + "SkillGaugeBar", panel.GetComponent<BattleParticipantModel>());
             return panel;
         }
 
         /// <summary>A robot's name, level and health (with the change the selected action would make).</summary>
-        static BattleParticipantModel ParticipantTexts(GameObject panel, BoardModel board)
+        static BattleParticipantModel ParticipantTexts(GameObject panel, string name, BoardModel board)
         {
             var participant = panel.AddComponent<BattleParticipantModel>();
-            UIView<BattleParticipantNameView, Text>(panel, "Name", participant);
-            UIView<BattleParticipantLevelView, Text>(panel, "Level", participant);
-            Registry.SetField(UIView<BattleParticipantHealthChangeView, Text>(panel, "HP", participant), "_model2", board);
+            UIView<BattleParticipantNameView, Text>(panel, name + "Name", participant);
+            UIView<BattleParticipantLevelView, Text>(panel, name + "Level", participant);
+            Registry.SetField(UIView<BattleParticipantHealthChangeView, Text>(panel, name + "HP", participant), "_model2", board);
             return participant;
         }
 

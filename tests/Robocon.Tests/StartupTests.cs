@@ -13,6 +13,8 @@ using BridaFen.MVP.Popups.Messages;
 using BridaFen.MVP.Scenes;
 using BridaFen.Robocon.App.Battle.ATB;
 using BridaFen.Robocon.Domain.Battle;
+using BridaFen.Robocon.Domain.Battle.ATB;
+using BridaFen.Robocon.Presentation.Battle.ATB;
 using BridaFen.Robocon.App.PopupControllers;
 using BridaFen.Robocon.App.SceneController;
 using BridaFen.Robocon.App.Scenes;
@@ -281,13 +283,20 @@ namespace Robocon.Tests
             try
             {
                 foreach (var line in commands) screen.Enqueue(line);
-                Assert.True(RunUntil(() => screen.Idle, 40), "the commands did not end: " + string.Join(" | ", printed));
+                // frames run near the start's pace (30 a second) while the commands wait on the screen, as a player's do
+                Assert.True(RunUntil(() => screen.Idle || Paced(), 40), "the commands did not end: " + string.Join(" | ", printed));
             }
             finally
             {
                 Engine.FrameEnded -= screen.AfterFrame;
             }
             return printed;
+        }
+
+        static bool Paced()
+        {
+            Thread.Sleep(15);
+            return false;
         }
 
         static string TopPopup()
@@ -460,8 +469,7 @@ namespace Robocon.Tests
                         tapped++;
                     }
                     // while the player's turn waits for the touch screen to settle (in real time), the battle runs near the start's pace
-                    if (!screen.Idle && confirm != null && confirm.IsInteractable()) Thread.Sleep(15);
-                    return condition();
+                    return condition() || !screen.Idle && confirm != null && confirm.IsInteractable() && Paced();
                 }, seconds);
             }
             finally
@@ -472,16 +480,29 @@ namespace Robocon.Tests
         }
 
         [Fact]
-        public void CampaignBattle_OfStages1And2_StartedFromTheMapAndSquad_RunsInTheBattleScene_ToTheStageResultPopup()
+        public void CampaignBattle_OfStage1ByTheHudsTaps_AndStage2ByAuto_ShowTheResultsStarsAndXp_AndOpenTheRaid()
         {
             StartAtHome();
             int energy = _server.Player.CampaignEnergy, turns, confirmed;
+            var xp = _server.Player.Gamer.RobotBodys.ToDictionary(robot => robot.Key, robot => robot.Value.Xp);
 
             // a squad with no robot gets the game's warning; the auto deck fills it
             Play("back", "tap PlayButton", "tap StoryButton", "tap Stage1Button", "tap SquadButton", "tap BattleButton");
             Assert.Equal("At least 1 (one) Robot must be assigned to your deck.", ((MessagePopupRequestData)ErrorPopup().Request.Data).Message);
-            var battle = PlayBattle("Popups/StageResult", out turns, out confirmed, "back", "tap AutoButton", "tap BattleButton");
+            Play("back", "tap AutoButton", "tap BattleButton");
 
+            // the player's first turn: the HUD names the acting robot; a skill the turn doesn't offer can't be tapped; a tap on
+            // a cell that the robot can reach picks that move, and Confirm makes it
+            BoardModel board = null;
+            Assert.True(RunUntil(() => (board = BoardOf(UnityEngine.Object.FindObjectOfType<BattleSceneController>())) != null && !board.IsEmpty && board.IsCurrentTurnInteractable, 30));
+            var turn = board.CurrentTurn;
+            var moveTo = turn.actions[TurnActionType.Wait].Select(a => a.GetActionCell()).First(cell => !cell.Equals(turn.currentAction.GetActionCell()));
+            var printed = Play("show", "tap SuperSkillButton", "cell " + moveTo.Column + " " + moveTo.Row, "tap ConfirmButton");
+            Assert.Contains("show:   ActingName \"" + turn.currentParticipant.Stats.Name.ToUpper() + "\"", printed);
+            Assert.Contains("tap SuperSkillButton: nothing of that name can be tapped now", printed);
+            Assert.True(RunUntil(() => board.Grid.GetCell(turn.currentParticipant.GetRef()).Equals(moveTo), 10), "the robot did not move to the tapped cell");
+
+            var battle = PlayBattle("Popups/StageResult", out turns, out confirmed);
             Assert.Contains("Popups/StageResultVictoryPopup", _popups);
             // every enemy of the server's stage fell, in turns of both teams
             var enemies = battle.Battle.Waves.SelectMany(w => w.teams[1].Participants).ToArray();
@@ -496,12 +517,28 @@ namespace Robocon.Tests
             Assert.Equal(1, PlayerPrefs.GetInt("RATING_PROMPT:1"));
             Assert.Equal(1, PlayerPrefs.GetInt("RATING_PROMPT_MASTER_KEY"));
 
-            // Next goes back to the map, where stage 2 is open now, and its squad fights with the same deck
-            Play("tap NextButton");
+            // the result: a star each one earned, and each robot of the squad with the XP the server gave it (a level up)
+            printed = Play("show");
+            Assert.Equal(_server.Player.Campaign.Stages["1"].Stars, printed.Count(line => line == "show:   Star \"*\""));
+            var squad = battle.Battle.PlayerTeam.Participants.Select(robot => ((RobotParticipant)robot).Summary.ID).ToArray();
+            foreach (var family in squad)
+                Assert.Contains("show:   RobotXP \"+" + (_server.Player.Gamer.RobotBodys[family].Xp - xp[family]) + " XP\"", printed);
+            Assert.Equal(squad.Length, printed.Count(line => line == "show:   LevelUp \"LEVEL UP!\""));
+
+            // Next goes back to the map, where the three stars open stage 1's raid, and stage 2 is open: Auto plays it
+            printed = Play("tap NextButton", "tap Stage1Button", "list", "back");
+            Assert.Equal(3, _server.Player.Campaign.Stages["1"].Stars);
+            Assert.Contains(printed, line => line.StartsWith("list: scene StoryModeScene: ") && line.Contains("Raid1Button"));
             _popups.Clear();
-            PlayBattle("Popups/StageResult", out turns, out confirmed, "tap Stage2Button", "tap SquadButton", "tap BattleButton");
+            PlayBattle("Popups/StageResult", out turns, out confirmed, "tap Stage2Button", "tap SquadButton", "tap BattleButton", "tap AutoButton");
             Assert.Contains("Popups/StageResultVictoryPopup", _popups);
+            Assert.Equal(0, confirmed);
             Assert.Equal(CampaignProgress.StatusType.Cleared, _server.Player.Campaign.Stages["2"].Status);
+        }
+
+        static BoardModel BoardOf(BattleSceneController battle)
+        {
+            return battle == null ? null : battle.GetComponentInChildren<BoardLoader>().BoardModel;
         }
 
         [Fact]
