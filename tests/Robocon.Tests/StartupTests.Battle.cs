@@ -5,6 +5,7 @@ using BridaFen.Robocon.App.Battle;
 using BridaFen.Robocon.App.SceneController;
 using BridaFen.Robocon.App.Services;
 using BridaFen.Robocon.Domain.Battle;
+using BridaFen.Robocon.Presentation.Battle;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -87,6 +88,8 @@ namespace Robocon.Tests
             int taps;
             Assert.True(RunConfirming(() => !camera.transform.rotation.Equals(rest), 30, out taps), "the camera did not shake");
             Assert.Contains(robots, robot => robot.RemainingHealthPercentage < 1);
+            // the hit's number floats over the robot that took it
+            Assert.True(RunUntil(() => Object.FindObjectsOfType<DamageTextVFX>().Any(t => int.TryParse(t.GetComponent<UnityEngine.UI.Text>().text, out int n) && n > 0), 5), "no damage text");
             Assert.True(RunUntil(() => camera.transform.rotation.Equals(rest), 2), "the camera did not come back to rest");
             // the Beetle's wheels pan as its gait runs (a robot moving to attack)
             Assert.True(RunConfirming(() => Object.FindObjectsOfType<MeshRenderer>().Any(r => r.name == "Beetle_Wheel_R_D" && r.material.GetTextureOffset("_MainTex").y != 0), 30, out taps),

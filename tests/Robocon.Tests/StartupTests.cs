@@ -284,7 +284,7 @@ namespace Robocon.Tests
             {
                 foreach (var line in commands) screen.Enqueue(line);
                 // frames run near the start's pace (30 a second) while the commands wait on the screen, as a player's do
-                Assert.True(RunUntil(() => screen.Idle || Paced(), 40), "the commands did not end: " + string.Join(" | ", printed));
+                Assert.True(RunUntil(() => screen.Idle || Paced(), 40), "the commands did not end: " + string.Join(" | ", printed) + "; scene " + SceneSystemController.instance.CurrentScene + ", popups [" + string.Join(", ", PopupSystemController.instance.Model.GetAsList().Select(p => p.Request.PopupName)) + "]");
             }
             finally
             {
@@ -526,7 +526,7 @@ namespace Robocon.Tests
             Assert.Equal(squad.Length, printed.Count(line => line == "show:   LevelUp \"LEVEL UP!\""));
 
             // Next goes back to the map, where the three stars open stage 1's raid, and stage 2 is open: Auto plays it
-            printed = Play("tap NextButton", "tap Stage1Button", "list", "back");
+            printed = Play("tap NextButton", "tap Stage1Button", "list", "tap BackButton");
             Assert.Equal(3, _server.Player.Campaign.Stages["1"].Stars);
             Assert.Contains(printed, line => line.StartsWith("list: scene StoryModeScene: ") && line.Contains("Raid1Button"));
             _popups.Clear();
@@ -584,18 +584,28 @@ namespace Robocon.Tests
         }
 
         [Fact]
-        public void SurvivalBattle_OfTheChosenZone_StartedFromItsSquad_RunsInTheBattleScene_AndTheRobotsKeepTheirState()
+        public void SurvivalBattle_OfTheChosenZone_StartedFromItsSquad_IsWonByTaps_AndTheNextStagesSquadShowsTheHealthKept()
         {
-            StartAtHome(player => player.Gamer.Xp = _server.MasterData.PlayerLevel.Max(l => l.Xp));
+            // a player of survival's level, with robots of level 10
+            StartAtHome(player =>
+            {
+                player.Gamer.Xp = _server.MasterData.PlayerLevel.Max(l => l.Xp);
+                foreach (var robot in player.Gamer.RobotBodys.Values) robot.Xp = _server.MasterData.RobotLevel.Single(l => l.Level == 10).Xp;
+            });
             int turns, confirmed;
 
             var battle = PlayBattle("Popups/StageResult", out turns, out confirmed, "back", "tap PlayButton", "tap SurvivalButton", "tap Zone1Button",
                 "tap SurvivalButton", "tap Stage1Button", "tap SquadButton", "tap AutoButton", "tap BattleButton");
+            Assert.Contains("Popups/StageResultVictoryPopup", _popups);
 
             // the server keeps the health each robot of the deck ended with
             var survival = _server.Player.Daily.Survival;
             foreach (var robot in battle.Battle.PlayerTeam.Participants)
                 Assert.Equal(robot.RemainingHealth, survival.RobotsStatus[((RobotParticipant)robot).Summary.ID].HP);
+            // and the next stage's squad shows each robot with that health (its bar)
+            Play("tap NextButton", "tap Stage2Button", "tap SquadButton", "tap Slot1Button");
+            var bars = UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Slider>().Where(bar => bar.name == "HP" && bar.isActiveAndEnabled);
+            Assert.Equal(survival.RobotsStatus.Values.Select(status => (float)status.HP).OrderBy(hp => hp), bars.Select(bar => bar.value).OrderBy(hp => hp));
         }
     }
 }
