@@ -135,6 +135,7 @@ namespace Host
                 var model = row.AddComponent<BattleParticipantModel>();
                 TextView<BattleParticipantNameView>(row, "RobotName", model);
                 TextView<BattleParticipantDamageView>(row, "Damage", model);
+                UIView<BattleParticipantDamageDealtBarView, Slider>(row, "DamageBar", model);
                 return row;
             });
             // The stores a clear unlocks, one after another; the player level reached.

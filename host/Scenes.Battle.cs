@@ -240,6 +240,13 @@ namespace Host
             Registry.SetField(teams, "_model", board);
             Registry.SetField(teams, "playerParticipantModel", ParticipantTexts(Child(hud, "PlayerRobot"), "Player", board));
             Registry.SetField(teams, "enemyParticipantModel", ParticipantTexts(Child(hud, "EnemyRobot"), "Enemy", board));
+            // Each team's health in all (a bar, and the health the selected action would leave).
+            foreach (var side in new[] { BattleTeamHealthMeter.TeamType.Player, BattleTeamHealthMeter.TeamType.Enemy })
+            {
+                var meter = Child(hud, side + "TeamHealth", typeof(RectTransform)).AddComponent<BattleTeamHealthMeter>();
+                Registry.SetField(meter, "_model", board);
+                Registry.SetField(meter, "TeamID", side);
+            }
             // The turn order: a thumbnail a turn to come (its robot's name), whose tap picks that robot.
             var bar = Child(hud, "TurnOrder", typeof(RectTransform)).AddComponent<BoardHudTurnOrderBarView>();
             Registry.SetField(bar, "_model", board);
