@@ -284,7 +284,7 @@ namespace Robocon.Tests
             {
                 foreach (var line in commands) screen.Enqueue(line);
                 // frames run near the start's pace (30 a second) while the commands wait on the screen, as a player's do
-                Assert.True(RunUntil(() => screen.Idle || Paced(), 40), "the commands did not end: " + string.Join(" | ", printed) + "; scene " + SceneSystemController.instance.CurrentScene + ", popups [" + string.Join(", ", PopupSystemController.instance.Model.GetAsList().Select(p => p.Request.PopupName)) + "]");
+                Assert.True(RunUntil(() => screen.Idle || Paced(), 40), "the commands did not end: " + string.Join(" | ", printed));
             }
             finally
             {
