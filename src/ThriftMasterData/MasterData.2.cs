@@ -323,15 +323,6 @@ namespace ThriftMasterData
       return RobotModule[productID];
     }
 
-    public AIChip GetAIChip(int productID)
-    {
-      if (!AIChip.ContainsKey(productID))
-      {
-        return null;
-      }
-      return AIChip[productID];
-    }
-
     public CoreModule GetCoreModule(int productID)
     {
       if (!CoreModule.ContainsKey(productID))

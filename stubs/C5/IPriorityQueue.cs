@@ -1,3 +1,5 @@
+// Stand-in for the C5 collections library (not served here): the priority queue interface that IntervalHeap implements,
+// with only the members the game calls.
 using System.Collections.Generic;
 
 namespace C5

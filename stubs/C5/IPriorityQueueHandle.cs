@@ -1,3 +1,4 @@
+// Stand-in for the C5 collections library (not served here): the handle to an entry of a priority queue.
 namespace C5
 {
     /// <summary>

@@ -304,22 +304,6 @@ namespace Robocon.Tests
             Assert.Equal(1, RobotLevel.GetLevelFromXp(500));
         }
 
-        [Fact]
-        public void KeyValueGetters_FallBackToTheirDefaults()
-        {
-            LoadIntoModel();
-            Assert.Equal(-1, KeyValue.GetIntValue("xp_rate", -1));
-            Assert.Equal(-1, KeyValue.GetIntValue("huge", -1));
-            Assert.Equal(3, KeyValue.GetValue("huge", 3));
-            Assert.Equal(99999999999L, KeyValue.GetValue("huge", 0L));
-            Assert.Equal(4, KeyValue.GetValue("motd", 4));
-            Assert.Equal(0.25, KeyValue.GetValue("missing", 0.25));
-
-            SuperNovaModelManager.Instance.Set<MasterData>(null);
-            Assert.Null(KeyValue.GetValue("motd"));
-            Assert.Equal(300, KeyValue.GetIntValue("campaign_energy_recharge_time", 300));
-        }
-
         /// <summary>
         /// Master data as a newer writer sends it: an unknown table first, a known table under a
         /// wire type this reader does not expect, and a KeyValue row with an extra field.

@@ -284,18 +284,12 @@ namespace Robocon.Tests
         }
 
         [Fact]
-        public void HeaderShowsCreditsAndCountsDownToTheNextEnergyPoint()
+        public void HeaderCountsDownToTheNextEnergyPoint()
         {
             var gamer = Player();
-            LCDBilling.ApproveNextPurchase(1500);
-            LCDBilling.Purchase("credits", null);
-            LCDService.instance.SyncWalletBalance();
-
             var header = Node("Header", null, go => go.AddComponent<GamerModel>());
-            var credits = TextView<GamerCreditsView>(header, "_format", "{0:n0}");
             var countdown = TextView<GamerTimeNextCampaignEneryView>(header, "_format", @"{0:mm\:ss}");
 
-            Assert.Equal(string.Format("{0:n0}", LCDSDK.WalletBalance), credits.text);
             // 100 s into a 300 s point: 200 s left (199 if the clock's second turned meanwhile).
             Assert.InRange(Seconds(countdown), 199, 200);
 

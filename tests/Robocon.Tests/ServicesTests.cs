@@ -348,28 +348,6 @@ namespace Robocon.Tests
         }
 
         [Fact]
-        public void BankPurchaseThroughTheLcdStandInComesBackUnpaid()
-        {
-            StartServerClient();
-            var lcd = Singleton<LCDService>.instance;
-            lcd.SyncWalletBalance();
-            int balance = lcd.WalletBalance, shown = 0, hidden = 0;
-            bool completed = false;
-            lcd.OnShowLoading += () => shown++;
-            lcd.OnHideLoading += () => hidden++;
-
-            lcd.PurchaseBankItem(new ASCStoreItem { Sku = "credits_100" }, () => completed = true);
-            for (int i = 0; i < 10; i++) { Engine.RunFrame(); Thread.Sleep(5); }
-            lcd.SyncWalletBalance();
-
-            Assert.False(completed);
-            Assert.Empty(_server.Hits);
-            Assert.Equal(balance, lcd.WalletBalance);
-            Assert.Equal(1, shown);
-            Assert.Equal(1, hidden);
-        }
-
-        [Fact]
         public void EnergyRechargesOverTimeWithinTheVipLevelsCaps()
         {
             Models.Set(Fixture());

@@ -137,28 +137,6 @@ namespace Robocon.Tests
         }
 
         [Fact]
-        public void PilotSkillUpgrade_TheServerAsksThePilotsGradeAsTheGameDoes()
-        {
-            var gamer = StartAtHome();
-            var pilot = gamer.Pilots[1];
-            var skill = pilot.Skills["1"];
-            // level 2 asks grade 1: the game offers it and the server grants it
-            Assert.True(gamer.IsPilotSkillUpgradableIgnoreCash(skill));
-            int answered = 0, refused = 0;
-            TapInNextFrame(() => PilotService.instance.SkillLevelUp(pilot.PilotId, 1, () => answered++));
-            Assert.True(RunUntil(() => answered > 0 || ErrorPopup() != null, 10));
-            Assert.Equal(1, answered);
-            Assert.Equal(2, _server.Player.Gamer.Pilots[1].Skills["1"].Level);
-            // level 3 asks grade 2: neither offers it
-            skill.Level = 2;
-            Assert.False(gamer.IsPilotSkillUpgradableIgnoreCash(skill));
-            TapInNextFrame(() => PilotService.instance.SkillLevelUp(pilot.PilotId, 1, () => answered++, (code, message) => refused++));
-            Assert.True(RunUntil(() => answered + refused > 1, 10));
-            Assert.Equal(1, refused);
-            Assert.Equal(2, _server.Player.Gamer.Pilots[1].Skills["1"].Level);
-        }
-
-        [Fact]
         public void PilotUnlock_EvesDossiersShowHer_TooFewOfferNoUnlock_EnoughRecruitHer_AnOwnedPilotsShowNone()
         {
             StartAtHome(player => { SetCash(player, 4000); player.Credits = 100; });

@@ -95,7 +95,7 @@ namespace BridaFen.Robocon.App.SceneController
                 _myClock.SubscribeToSeconds(UpdatePanel);
             }
 
-            var audioManager = (InstanceService.instance.AudioManager.GetComponent<AudioManager>());
+            var audioManager = (InstanceService.instance!.AudioManager.GetComponent<AudioManager>());
             audioManager.EnqueueCampainBGM((AudioClip)null);
             audioManager.PushState(AudioStateType.FrontendCampain, false);
         }
@@ -134,7 +134,7 @@ namespace BridaFen.Robocon.App.SceneController
             // before a queued clock or service callback fires.
             if (this == null)
                 return;
-            var masterData = (SuperNovaModelManager.Instance.Get<MasterData>());
+            var masterData = (SuperNovaModelManager.Instance!.Get<MasterData>());
             var mEvent = masterData.GetCurrentEvent();
             // This also fires on every clock tick while the event stays closed, so the popup may
             // be pushed repeatedly.
@@ -155,7 +155,7 @@ namespace BridaFen.Robocon.App.SceneController
             // The model must be set before the state checks below and before the handlers that
             // read _event.Event.
             _event.SetModel(mEvent);
-            var gamer = (SuperNovaModelManager.Instance.Get<Gamer>());
+            var gamer = (SuperNovaModelManager.Instance!.Get<Gamer>());
             var myArenaLeague = gamer.GetCurrentLeague();
             if (myArenaLeague == null || _event.Event.State == EventState.PRE_START)
             {
@@ -188,7 +188,7 @@ namespace BridaFen.Robocon.App.SceneController
 
         public void OnPreviousLeaderBoard()
         {
-            var gamer = (SuperNovaModelManager.Instance.Get<ArenaRegistration>());
+            var gamer = (SuperNovaModelManager.Instance!.Get<ArenaRegistration>());
             ThriftMasterData.Event previousEvent = gamer.PreviousEvent;
             if (previousEvent != null)
             {
@@ -198,7 +198,7 @@ namespace BridaFen.Robocon.App.SceneController
 
         public void OnHistory()
         {
-            ArenaService.instance.History(_event.Event.Id, OnHistorySuccess);
+            ArenaService.instance!.History(_event.Event.Id, OnHistorySuccess);
         }
 
         private void OnHistorySuccess(History battleHistory)
@@ -208,7 +208,7 @@ namespace BridaFen.Robocon.App.SceneController
 
         public void OnLeagueReward()
         {
-            var gamer = (SuperNovaModelManager.Instance.Get<Gamer>());
+            var gamer = (SuperNovaModelManager.Instance!.Get<Gamer>());
             ArenaLeague myArenaLeague = gamer.GetCurrentLeague();
             PopupSystemController.instance.Push(
                     new PopupRequestModel<ArenaLeague>("Popups/LeaderBoardRewardPopup", myArenaLeague));
@@ -216,7 +216,7 @@ namespace BridaFen.Robocon.App.SceneController
 
         public void OnDailyEPReward()
         {
-            var gamer = (SuperNovaModelManager.Instance.Get<Gamer>());
+            var gamer = (SuperNovaModelManager.Instance!.Get<Gamer>());
             ArenaLeague myArenaLeague = gamer.GetCurrentLeague();
             PopupSystemController.instance.Push(new PopupRequestModel<ArenaLeague>("Popups/EPRewardPopup", myArenaLeague));
         }
@@ -258,7 +258,7 @@ namespace BridaFen.Robocon.App.SceneController
                 return;
             }
 
-            ArenaService.instance.RenewStatus(_event.Event.Id);
+            ArenaService.instance!.RenewStatus(_event.Event.Id);
             _registration.SetModel(SuperNovaModelManager.Instance.Get<ArenaRegistration>().CurrentRegistrationEvent);
 
             _leagueSelect.SetActive(false);
@@ -275,7 +275,7 @@ namespace BridaFen.Robocon.App.SceneController
             ControlFooter(false);
             ArenaSceneState.instance.Clear();
 
-            var arenaData = (SuperNovaModelManager.Instance.Get<ArenaRegistration>());
+            var arenaData = (SuperNovaModelManager.Instance!.Get<ArenaRegistration>());
 
             if (arenaData.PreviousEvent == null)
             {
@@ -315,7 +315,7 @@ namespace BridaFen.Robocon.App.SceneController
 
         public void OnInfo()
         {
-            var masterData = (SuperNovaModelManager.Instance.Get<MasterData>());
+            var masterData = (SuperNovaModelManager.Instance!.Get<MasterData>());
             if (masterData.EventDetail.ContainsKey(_event.Event.Id))
             {
                 PopupSystemController.instance.Push(
@@ -331,7 +331,7 @@ namespace BridaFen.Robocon.App.SceneController
         {
             if (_event.Event.State == EventState.IN_PROGRESS)
             {
-                var gamer = (SuperNovaModelManager.Instance.Get<Gamer>());
+                var gamer = (SuperNovaModelManager.Instance!.Get<Gamer>());
 
                 // EPが足りているか確認する
                 if (gamer.Stats.CalculatedArenaEnergy < energy)
@@ -356,7 +356,7 @@ namespace BridaFen.Robocon.App.SceneController
         /// </summary>
         private void ControlFooter(bool activate)
         {
-            var opponentFooter = InstanceService.instance.GetBotHud() as MainFooterImpl;
+            var opponentFooter = InstanceService.instance!.GetBotHud() as MainFooterImpl;
             if (opponentFooter == null)
             {
                 return;

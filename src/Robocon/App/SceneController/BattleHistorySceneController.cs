@@ -29,7 +29,7 @@ namespace BridaFen.Robocon.App.SceneController
         public override void Initialize()
         {
             base.Initialize();
-            var masterData = (SuperNovaModelManager.Instance.Get<ThriftMasterData.MasterData>());
+            var masterData = (SuperNovaModelManager.Instance!.Get<ThriftMasterData.MasterData>());
             var mEvent = masterData.GetCurrentEvent();
             if (mEvent == null || mEvent.State == EventState.CLOSING)
             {

@@ -1,4 +1,3 @@
-using BehaviorDesigner.Runtime;
 using ThriftMasterData;
 using UnityEngine;
 using System.Collections.Generic;
