@@ -25,7 +25,7 @@ namespace Host
     ///   frames      how many frames to run, 3000 by default (30 a second, so 100 s); the run also
     ///               ends when the game quits
     ///   scene       the scene to load in place of scene 0: DebugBattle runs the debug battle
-    /// Standard input: the player's commands, one a line (TouchScreen), from Home on.
+    /// Standard input: the player's commands, one a line (TouchScreen), from the first screen that waits for the player.
     /// Exits with 0 once the game has reached HomeScene (or the debug battle has ended), else 1.
     /// </summary>
     public static class Program
@@ -37,7 +37,6 @@ namespace Host
         static readonly Dictionary<int, string> s_EngineScenes = new Dictionary<int, string>();
         static string s_Popups = "";
         static readonly HashSet<object> s_ShownPopups = new HashSet<object>();
-        static Button s_TappedSkipLogin;
         static bool s_ReachedHome;
         static bool s_RanDebugBattle;
         static readonly TouchScreen s_Screen = new TouchScreen(Print);
@@ -153,15 +152,6 @@ namespace Host
                 Print("the debug battle's runner has filled its robots: the developer presses Run");
             }
 
-            // A player without a gamer yet is shown the login panel: the host taps "skip login",
-            // which makes a new gamer, as the player would.
-            var skip = Scenes.SkipLoginButton;
-            if (skip != null && skip != s_TappedSkipLogin && skip.gameObject.activeInHierarchy && skip.interactable)
-            {
-                s_TappedSkipLogin = skip;
-                Print("the login panel is shown: the player taps \"skip login\"");
-                skip.OnSubmit(null);
-            }
         }
 
         static void Print(string text)

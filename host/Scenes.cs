@@ -78,6 +78,14 @@ namespace Host
                 var loginStuff = Child(root, "LoginPanel");
                 Registry.SetField(login, "loginStuff", loginStuff);
                 SkipLoginButton = Button(loginStuff, "SkipLoginButton", login, "OnSkipLoginButtonClick");
+                // The server picker's panel (sandbox builds only), which the controller hides: its fields are in it.
+                var servers = Child(root, "ServerSelectionPanel");
+                Registry.SetField(login, "serverSelectionStuff", servers);
+                foreach (var field in new[] { "debugToggle", "determinismToggle" })
+                    Registry.SetField(login, field, Child(servers, field, typeof(RectTransform), typeof(Toggle)).GetComponent<Toggle>());
+                foreach (var field in new[] { "localInput", "seedInput" })
+                    Registry.SetField(login, field, Child(servers, field, typeof(RectTransform), typeof(InputField)).GetComponent<InputField>());
+                Registry.SetField(login, "envSelector", Child(servers, "envSelector", typeof(RectTransform), typeof(Dropdown)).GetComponent<Dropdown>());
 
                 // The shared HUD and audio are made here, so that the audio manager has read the
                 // saved mute settings before Home shows them.

@@ -1,6 +1,6 @@
 // The start: stands in for the touch screen. It reads the player's commands, one a line, and carries them
 // out between frames on what the screen holds: the top popup, the current scene, the header and the
-// footer. The commands begin once start-up has reached HomeScene and the screen has settled; each tap,
+// footer. The commands begin at the first screen that waits for the player, once it has settled; each tap,
 // back or typing waits for the screen to settle again before the next command.
 using System;
 using System.Collections.Generic;
@@ -18,8 +18,8 @@ using UnityEngine.UI;
 namespace Host
 {
     /// <summary>
-    /// tap NAME [N]    taps the active, interactable Button or Toggle named NAME (the Nth of that name in list order;
-    ///                 waits a few seconds for it)
+    /// tap NAME [N]    taps the active, interactable Button or Toggle named NAME, spaces and all (the Nth of that name
+    ///                 in list order; waits a few seconds for it)
     /// cell C R        taps the battle's board on the cell of column C and row R (a robot there is a target)
     /// back            Android's back key
     /// type NAME TEXT  types TEXT into the InputField named NAME and ends the edit
@@ -61,9 +61,10 @@ namespace Host
             bool settled = Settled();
             if (!_started)
             {
-                // Start-up ends at Home: past LoginScene (a touch screen made later starts where the game is).
+                // The first screen that waits for the player: past LoginScene, or one that shows something to tap
+                // there (the login panel, an error's popup); a touch screen made later starts where the game is.
                 var scene = settled ? SceneSystemController.instance.CurrentScene : null;
-                _started = !string.IsNullOrEmpty(scene) && scene != "LoginScene";
+                _started = !string.IsNullOrEmpty(scene) && (scene != "LoginScene" || Places().Any(p => Tappables(p.Value).Any()));
                 return;
             }
             if (_command == null)
@@ -95,6 +96,11 @@ namespace Host
             var words = command.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
             string verb = words.Length > 0 ? words[0] : "";
             int nth = 1;
+            // A name may hold spaces (a message popup's button is named after its label); a trailing number is the Nth.
+            string name = words.Length > 1 ? command.Substring(command.IndexOf(' ') + 1).Trim() : "";
+            int last = name.LastIndexOf(' ');
+            if (last > 0 && int.TryParse(name.Substring(last + 1), out nth) && nth > 0) name = name.Substring(0, last);
+            else nth = 1;
             if (verb == "list")
             {
                 foreach (var place in Places())
@@ -117,11 +123,11 @@ namespace Host
                 _print("back");
                 return () => true;
             }
-            else if (verb == "tap" && (words.Length == 2 || int.TryParse(words[2], out nth) && nth > 0))
+            else if (verb == "tap" && name.Length > 0)
             {
                 return Retry(command, () =>
                 {
-                    var target = Places().SelectMany(p => Tappables(p.Value)).Where(s => s.gameObject.name == words[1]).Skip(nth - 1).FirstOrDefault();
+                    var target = Places().SelectMany(p => Tappables(p.Value)).Where(s => s.gameObject.name == name).Skip(nth - 1).FirstOrDefault();
                     if (target != null) Tap(target);
                     return target != null;
                 });

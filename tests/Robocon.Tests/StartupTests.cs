@@ -217,7 +217,8 @@ namespace Robocon.Tests
             Assert.Null(SuperNovaModelManager.Instance.Get<Gamer>());
             Assert.False(_server.LoggedIn);
 
-            TapInNextFrame(() => Host.Scenes.SkipLoginButton.OnSubmit(null));
+            // the touch screen begins at the login panel, the first screen that waits for the player
+            Assert.Contains("list: scene LoginScene: SkipLoginButton", Play("list", "tap SkipLoginButton"));
 
             Assert.True(RunUntil(AtHome, 20), "start-up did not reach HomeScene; scenes [" + string.Join(", ", _scenes) + "]");
             AssertReachedHomeLoggedIn();
@@ -241,7 +242,8 @@ namespace Robocon.Tests
 
             StartServer(false);
             _scenes.Clear();
-            TapInNextFrame(() => ((MessagePopupController)popup.Controller).OnButtonPressed("Restart"));
+            // a name with spaces is tapped whole; the error popup's Restart, once the server runs
+            Assert.Contains("tap GO TO STORE: nothing of that name can be tapped now", Play("tap GO TO STORE", "tap Restart"));
 
             Assert.True(RunUntil(AtHome, 20), "the restart did not reach HomeScene; scenes [" + string.Join(", ", _scenes) + "]");
             AssertReachedHomeLoggedIn();
