@@ -64,7 +64,7 @@ namespace Host
                 // The first screen that waits for the player: past LoginScene, or one that shows something to tap
                 // there (the login panel, an error's popup); a touch screen made later starts where the game is.
                 var scene = settled ? SceneSystemController.instance.CurrentScene : null;
-                _started = !string.IsNullOrEmpty(scene) && (scene != "LoginScene" || Places().Any(p => Tappables(p.Value).Any()));
+                _started = !string.IsNullOrEmpty(scene) && (scene != "LoginScene" || TapPlaces().Any(p => Tappables(p.Value).Any()));
                 return;
             }
             if (_command == null)
@@ -103,7 +103,7 @@ namespace Host
             else nth = 1;
             if (verb == "list")
             {
-                foreach (var place in Places())
+                foreach (var place in TapPlaces())
                 {
                     var names = Tappables(place.Value).Select(s => s.gameObject.name + (s is Toggle ? ((Toggle)s).isOn ? " (on)" : " (off)" : "")).ToList();
                     _print("list: " + place.Key + ": " + (names.Count > 0 ? string.Join(", ", names) : "nothing"));
@@ -127,7 +127,7 @@ namespace Host
             {
                 return Retry(command, () =>
                 {
-                    var target = Places().SelectMany(p => Tappables(p.Value)).Where(s => s.gameObject.name == name).Skip(nth - 1).FirstOrDefault();
+                    var target = TapPlaces().SelectMany(p => Tappables(p.Value)).Where(s => s.gameObject.name == name).Skip(nth - 1).FirstOrDefault();
                     if (target != null) Tap(target);
                     return target != null;
                 });
@@ -137,7 +137,7 @@ namespace Host
                 return Retry(command, () =>
                 {
                     var board = UnityEngine.Object.FindObjectOfType<Board3DView>();
-                    if (board == null || board.Model == null || board.Model.IsEmpty) return false;
+                    if (TapPlaces().Any(p => p.Key.StartsWith("popup ")) || board == null || board.Model == null || board.Model.IsEmpty) return false;
                     TapBoard(board, column, row);
                     return true;
                 });
@@ -147,7 +147,7 @@ namespace Host
                 string text = words.Length > 2 ? words[2] : "";
                 return Retry(command, () =>
                 {
-                    var field = Places().SelectMany(p => p.Value.GetComponentsInChildren<InputField>()).FirstOrDefault(f => f.gameObject.name == words[1] && CanTap(f));
+                    var field = TapPlaces().SelectMany(p => p.Value.GetComponentsInChildren<InputField>()).FirstOrDefault(f => f.gameObject.name == words[1] && CanTap(f));
                     if (field != null) Type(field, text);
                     return field != null;
                 });
@@ -220,6 +220,13 @@ namespace Host
             var footer = UnityEngine.Object.FindObjectOfType<MainFooterImpl>();
             if (footer != null) places.Add(new KeyValuePair<string, GameObject>("footer", footer.gameObject));
             return places.Where(p => p.Value != null).ToList();
+        }
+
+        /// <summary>What takes taps: an open popup alone (its backdrop covers the screen), else the scene, header and footer.</summary>
+        static List<KeyValuePair<string, GameObject>> TapPlaces()
+        {
+            var places = Places();
+            return places.Count > 0 && places[0].Key.StartsWith("popup ") ? places.Take(1).ToList() : places;
         }
 
         static bool CanTap(Selectable selectable)

@@ -157,7 +157,8 @@ namespace Robocon.Tests
 
             // the next draw gives Aya's dossiers: she is owned, so their detail shows no pilot to unlock
             int ayas = _server.Player.Gamer.PilotModules["2001"];
-            printed = Play("back", "back", "tap OkButton", "tap SingleDrawButton", "tap SkipButton", "tap NextButton", "tap InfoButton", "show");
+            // (the rating prompt that the credits draws queued shows over the offers first)
+            printed = Play("back", "back", "tap OkButton", "tap NeverButton", "tap SingleDrawButton", "tap SkipButton", "tap NextButton", "tap InfoButton", "show");
             Assert.Equal(ayas + 5, _server.Player.Gamer.PilotModules["2001"]);
             Assert.Equal("Popups/ItemDetailPopup", TopPopup());
             Assert.DoesNotContain(printed, line => line.StartsWith("show:   PilotName") || line.StartsWith("show:   Dossiers"));

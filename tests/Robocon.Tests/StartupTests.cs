@@ -189,8 +189,9 @@ namespace Robocon.Tests
             PopupSystemController.instance.Events.SubscribeOnPush(pushed.Add);
             bool answered = false;
             GiftService.instance.GetGiftList(gifts => answered = true);
-            Assert.True(RunUntil(() => answered && Shown("Popups/NetworkSpinnerPopup") == null, 5), "the spinner stays");
-            Assert.Contains(pushed, c => c is NetworkSpinnerPopupController);
+            // (a spinner of start-up's still loading is the one shown)
+            Assert.True(RunUntil(() => answered && pushed.Any(c => c is NetworkSpinnerPopupController) && Shown("Popups/NetworkSpinnerPopup") == null, 5),
+                "no spinner showed until the answer");
         }
 
         [Fact]
