@@ -12,6 +12,7 @@ using BridaFen.Robocon.Presentation.RatingPrompt;
 using BridaFen.Robocon.Presentation.Scripts.ArenaModeScene;
 using BridaFen.Robocon.Presentation.Scripts.PlayModeScene;
 using BridaFen.Robocon.Presentation.Scripts.StoryModeScene;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using static BridaFen.Robocon.Domain.Model.Const;
@@ -23,29 +24,42 @@ namespace Host
     {
         static void RegisterPlayModes()
         {
-            // The story map of the first world (a prefab in its asset bundle): a UI root holding the
-            // map's controller and its difficulties' panels; the normal one holds a button for each
-            // of the world's stages (its model reads the stage's progress, its view forwards the tap
-            // to the map).
-            Registry.AddResource("Bundles/worlds~1/Map", () =>
+            // The story maps (prefabs in their worlds' asset bundles): the first world's two
+            // regions of three stages, and Scrap Run's world, its one region of one stage.
+            Registry.AddResource("Bundles/worlds~1/Map", () => WorldMap(new[] { 1, 1, 2, 3 }, new[] { 2, 4, 5, 6 }));
+            Registry.AddResource("Bundles/worlds~2/Map", () => WorldMap(new[] { 3, 7 }));
+
+            // A daily mode's tile: its name and banner, the chances left of its daily clear limit,
+            // the time left of its cooldown, its info (the mode's page) and badge; its button
+            // (named after the mode) opens the mode's stages, and is off while the lock panel shows
+            // the level its world opens at.
+            Registry.AddResource("PlayMode/DailyMode", () =>
             {
-                var map = new GameObject("Map", typeof(RectTransform));
-                var controller = map.AddComponent<Map>();
-                var normal = Child(map, "NormalPanel", typeof(RectTransform));
-                Registry.SetField(controller, "_normal", normal);
-                Registry.SetField(controller, "_hard", Child(map, "HardPanel", typeof(RectTransform)));
-                Registry.SetField(controller, "_hell", Child(map, "HellPanel", typeof(RectTransform)));
-                for (int stage = 1; stage <= 6; stage++)
-                {
-                    var button = Child(normal, "Stage" + stage + "Button", typeof(RectTransform), typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button));
-                    var model = button.AddComponent<StageButtonModel>();
-                    Registry.SetField(model, "_stageId", stage);
-                    var view = button.AddComponent<StageButtonView>();
-                    Registry.SetField(view, "_model", model);
-                    Registry.SetField(view, "_StageButton", button);
-                    Registry.SetField(view, "_starPanel", null);
-                }
-                return map;
+                var tile = new GameObject("DailyMode", typeof(RectTransform));
+                var mode = tile.AddComponent<DailyModeModel>();
+                var view = On<DailyModeView>(mode);
+                Registry.SetField(view, "_me", tile);
+                var button = Scenes.Child(tile, "DailyModeButton", typeof(RectTransform), typeof(Image), typeof(Button)).GetComponent<Button>();
+                Registry.SetField(view, "_button", button);
+                ButtonName<DailyModeButtonName>(tile, mode, button);
+                Registry.SetField(view, "_text", Scenes.Child(tile, "ModeName", typeof(RectTransform), typeof(Text)).GetComponent<Text>());
+                var banner = Scenes.Child(tile, "Banner", typeof(RectTransform), typeof(Image)).AddComponent<AssetBundleAutomaticLoader>();
+                Registry.SetField(banner, "_target", banner.GetComponent<Image>());
+                Registry.SetField(view, "_imageLoader", banner);
+                var locked = Scenes.Child(tile, "Locked");
+                TextView<DailyModeUnlockLevelView>(locked, "UnlockLevel", mode, "_format", "UNLOCKED AT LVL {0}");
+                Registry.SetField(view, "_lockPanel", locked);
+                TextView<DailyModeChancesLeftView>(tile, "ChancesLeft", mode);
+                TextView<DailyModeClearLimitView>(tile, "ClearLimit", mode);
+                var timeLeft = TextView<DailyModeTimeLeftView>(tile, "TimeLeft", mode, "_format", "{0:00}:{1:00}:{2:00}");
+                Registry.SetField(timeLeft, "_parentView", timeLeft.gameObject);
+                var info = tile.AddComponent<DailyModeInfoBtnView>();
+                Registry.SetField(info, "_model", mode);
+                Registry.SetField(info, "_button", Button(tile, "InfoButton", info, "onInfoPress").gameObject);
+                var badge = tile.AddComponent<BadgeModel>();
+                Registry.SetField(badge, "_badge", BridaFen.Robocon.Domain.Services.BadgeService.Badge.DAILYMODE);
+                Registry.SetField(On<DailyModeBadgeController>(badge, mode), "_enableOnTrue", new[] { Scenes.Child(tile, "Badge") });
+                return tile;
             });
 
             // The stage's results: (a victory's stars,) the cash and XP earned, a row for each reward
@@ -179,14 +193,17 @@ namespace Host
                 Registry.SetField(popup, "_panels", new[] { zone });
                 return go;
             });
-            // A world's (or a survival zone's) last stage cleared: its name.
+            // A region of the story (its world's name, the region's) or a survival zone cleared: its name.
             Registry.AddResource("Popups/StageResultWorldClearVictoryPopup", () =>
             {
                 var popup = Popup<StageResultWorldClearVictoryPopupController>("StageResultWorldClearVictoryPopup");
                 var zone = popup.gameObject.AddComponent<SurvivalRegionModel>();
                 TextView<SurvivalRegionNameView>(popup.gameObject, "ZoneName", zone);
                 Registry.SetField(popup, "_survivalRegionModel", zone);
-                Registry.SetField(popup, "_regionModel", popup.gameObject.AddComponent<BridaFen.Robocon.Presentation.Common.RegionModel>());
+                var region = popup.gameObject.AddComponent<BridaFen.Robocon.Presentation.Common.RegionModel>();
+                Registry.SetField(popup, "_regionModel", region);
+                var regionName = TextView<RegionNameDificultyView>(popup.gameObject, "RegionName", region, "_formatName", "{0} CLEARED");
+                Registry.SetField(regionName, "_formatDificulty", ": {0}");
                 Button(popup.gameObject, "CloseButton", popup, "Close");
                 return popup.gameObject;
             });
@@ -282,6 +299,46 @@ namespace Host
         }
 
         /// <summary>
+        /// A story map: a UI root holding the map's controller and its difficulties' panels; the
+        /// normal one holds each region given (its id, then its stages' ids): the region's locked
+        /// panel and, below its level, the level it unlocks at, its cut-ins (shown once it is
+        /// unlocked or cleared), and a button for each of its stages (its model reads the stage's
+        /// progress, its view forwards the tap to the map).
+        /// </summary>
+        static GameObject WorldMap(params int[][] regions)
+        {
+            var map = new GameObject("Map", typeof(RectTransform));
+            var controller = map.AddComponent<Map>();
+            var normal = Scenes.Child(map, "NormalPanel", typeof(RectTransform));
+            Registry.SetField(controller, "_normal", normal);
+            Registry.SetField(controller, "_hard", Scenes.Child(map, "HardPanel", typeof(RectTransform)));
+            Registry.SetField(controller, "_hell", Scenes.Child(map, "HellPanel", typeof(RectTransform)));
+            foreach (var ids in regions)
+            {
+                var region = Scenes.Child(normal, "Region" + ids[0], typeof(RectTransform)).AddComponent<BridaFen.Robocon.Presentation.Scripts.StoryModeScene.RegionModel>();
+                Registry.SetField(region, "_regionId", ids[0]);
+                var view = On<RegionView>(region);
+                Registry.SetField(view, "_lockedPanel", Scenes.Child(region.gameObject, "RegionLocked"));
+                var level = Scenes.Child(region.gameObject, "RegionLevel");
+                Registry.SetField(view, "_levelPanel", level);
+                Registry.SetField(view, "_levelText", Scenes.Child(level, "UnlockLevel", typeof(RectTransform), typeof(Text)).GetComponent<Text>());
+                Registry.SetField(view, "_levelFormat", "Unlocked at lvl {0}");
+                On<RegionCutinView>(region);
+                foreach (var stage in ids.Skip(1))
+                {
+                    var button = Scenes.Child(region.gameObject, "Stage" + stage + "Button", typeof(RectTransform), typeof(Image), typeof(Button));
+                    var model = button.AddComponent<StageButtonModel>();
+                    Registry.SetField(model, "_stageId", stage);
+                    var stageView = button.AddComponent<StageButtonView>();
+                    Registry.SetField(stageView, "_model", model);
+                    Registry.SetField(stageView, "_StageButton", button);
+                    Registry.SetField(stageView, "_starPanel", null);
+                }
+            }
+            return map;
+        }
+
+        /// <summary>
         /// A stage result popup's model, its cash, XP and rewards sections drawn one after another
         /// (when the sections field is given, with the squad's robots after the rewards, and the
         /// stars first if asked), and its button panel, closed until they are drawn.
@@ -352,6 +409,15 @@ namespace Host
             Registry.SetField(popup, "_arenaLeague", league);
             Registry.SetField(Populator<TRows>(popup.gameObject, "Rewards", rowResource, "_rewardPrefab"), "_arenaLeague", league);
             return WithClose(popup);
+        }
+
+        /// <summary>A daily mode's button: "Scrap Run" gives ScrapRunButton.</summary>
+        public class DailyModeButtonName : RowButtonName<DailyModeModel>
+        {
+            protected override string Label(DailyModeModel model)
+            {
+                return model.Mode == null ? null : model.Mode.Mode.Name.Replace(" ", "");
+            }
         }
     }
 }

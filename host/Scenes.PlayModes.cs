@@ -6,6 +6,7 @@ using BridaFen.Robocon.Presentation.Common;
 using BridaFen.Robocon.Presentation.Common.Animation;
 using BridaFen.Robocon.Presentation.Scripts.ArenaModeScene;
 using BridaFen.Robocon.Presentation.Scripts.Common;
+using BridaFen.Robocon.Presentation.Scripts.PlayModeScene;
 using BridaFen.Robocon.Presentation.Scripts.StoryModeScene;
 using UnityEngine;
 using UnityEngine.UI;
@@ -14,12 +15,43 @@ namespace Host
 {
     public static partial class Scenes
     {
-        /// <summary>The play-mode menu: a button for each mode.</summary>
+        /// <summary>
+        /// The play-mode menu: a tile a mode, each locked (its button off, its lock panel showing
+        /// the unlock level) while the player is below the mode's level: the campaign (its
+        /// completion), the arena, survival (its first zone); and the daily modes' tiles, one for
+        /// each active daily mode of master data.
+        /// </summary>
         static void PlayMode(PlayModeSceneController play)
         {
-            Button(play.gameObject, "StoryButton", play, "OnStoryModeTap");
-            Button(play.gameObject, "ArenaButton", play, "OnArenaModeTap");
-            Button(play.gameObject, "SurvivalButton", play, "OnSurvivalModeTap");
+            var root = play.gameObject;
+            var campaign = Child(root, "Campaign", typeof(RectTransform)).AddComponent<CampaignModel>();
+            Registry.SetField(play, "_campaign", campaign);
+            var campaignView = On<CampaignView>(campaign);
+            Registry.SetField(campaignView, "_lockPanel", Child(campaign.gameObject, "CampaignLocked"));
+            Registry.SetField(campaignView, "_button", Button(campaign.gameObject, "StoryButton", play, "OnStoryModeTap"));
+            Registry.SetField(campaignView, "_completion", Child(campaign.gameObject, "Completion", typeof(RectTransform), typeof(Text)).GetComponent<Text>());
+            Registry.SetField(campaignView, "_format", "{0:0}% COMPLETE");
+
+            var arena = Child(root, "Arena", typeof(RectTransform)).AddComponent<ArenaModel>();
+            Registry.SetField(play, "_arena", arena);
+            var arenaView = On<ArenaView>(arena);
+            var arenaLocked = Child(arena.gameObject, "ArenaLocked");
+            TextView<ArenaLevelView>(arenaLocked, "UnlockLevel", arena, "Format", "UNLOCKED AT LVL {0}");
+            Registry.SetField(arenaView, "_lockPanel", arenaLocked);
+            Registry.SetField(arenaView, "_button", Button(arena.gameObject, "ArenaButton", play, "OnArenaModeTap"));
+
+            // a locked survival tile goes last among the tiles
+            var survival = Child(root, "Survival", typeof(RectTransform)).AddComponent<SurvivalRegionModel>();
+            Registry.SetField(play, "_survival", survival);
+            var survivalView = On<SurvivalView>(survival, root.AddComponent<GamerModel>());
+            var survivalLocked = Child(survival.gameObject, "SurvivalLocked");
+            TextView<SurvivalLevelView>(survivalLocked, "UnlockLevel", survival, "Format", "UNLOCKED AT LVL {0}");
+            Registry.SetField(survivalView, "_lockPanel", survivalLocked);
+            Registry.SetField(survivalView, "_button", Button(survival.gameObject, "SurvivalButton", play, "OnSurvivalModeTap"));
+            Registry.SetField(survivalView, "_survivalPanel", survival.gameObject);
+            Registry.SetField(survivalView, "_survivalParent", root.transform);
+
+            Registry.SetField(play, "_instantiator", List(root, "DailyModes", "PlayMode/DailyMode"));
         }
 
         /// <summary>
@@ -50,6 +82,13 @@ namespace Host
                 Registry.SetField(populator, "_" + tab.name.Replace("Section", "").ToLowerInvariant() + "View", view);
             }
             Registry.SetField(story, "_worldPopulator", populator);
+            // a daily mode's map: its description and chances left
+            var daily = Child(root, "DailyMode", typeof(RectTransform)).AddComponent<DailyModeModel>();
+            Registry.SetField(populator, "_dailyModel", daily);
+            TextView<DailyModeChancesLeftView>(daily.gameObject, "ChancesLeft", daily);
+            var description = Child(daily.gameObject, "Description", typeof(RectTransform), typeof(Text));
+            description.SetActive(false);
+            Registry.SetField(populator, "_subText", description.GetComponent<Text>());
             var arrows = Child(root, "NextPrevPanel");
             Button(arrows, "PrevButton", story, "OnPrevArrow");
             Button(arrows, "NextButton", story, "OnNextArrow");

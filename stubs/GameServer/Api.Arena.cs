@@ -12,6 +12,8 @@ namespace GameServer
     public partial class Api
     {
         const int ArenaRivals = 3;
+        /// <summary>The players on a league's board: the player and six rivals, each ahead of a new player.</summary>
+        const int LeagueBoard = 7;
 
         void RegisterArena()
         {
@@ -23,7 +25,7 @@ namespace GameServer
             r.Route("arena/battleStart", Shape.Sync, ArenaBattleStart);
             r.Route("arena/battleEnd", Shape.Sync, ArenaBattleEnd);
             r.Route("arena/leaderboard/getLeaderboardTop", Shape.Sync, req => ArenaLeaderboard(req, req.IntOr("count", 10)));
-            r.Route("arena/leaderboard/getNeighbors", Shape.Sync, req => ArenaLeaderboard(req, req.IntOr("count", 10)));
+            r.Route("arena/leaderboard/getNeighbors", Shape.Sync, req => ArenaLeaderboard(req, req.IntOr("count", 10), true));
             r.Route("arena/leaderboard/getall", Shape.Sync, req => ArenaLeaderboard(req, int.MaxValue));
             r.Route("arena/history", Shape.Sync, ArenaHistory);
             r.Route("arena/renewStatus", Shape.Sync, ArenaRenewStatus);
@@ -63,7 +65,7 @@ namespace GameServer
                 throw ApiException.NotFound(string.Format("No league {0} in event {1}", leagueId, eventId));
             if ((league.MinPlayerLevel != 0 && P.Level < league.MinPlayerLevel) || (league.MaxPlayerLevel != 0 && P.Level > league.MaxPlayerLevel))
                 throw ApiException.NotAllowed("The player's level is outside league " + leagueId);
-            P.RegisterArena(eventId, leagueId, ArenaRivals + 1);
+            P.RegisterArena(eventId, leagueId, LeagueBoard);
             return new JObject();
         }
 
@@ -179,7 +181,7 @@ namespace GameServer
             };
             progress.BattleHistory = new[] { history }.Concat(progress.BattleHistory ?? new BattleHistory[0]).Take(20).ToArray();
             progress.CurrentOpponent = null;
-            progress.CurrentRank = Math.Max(1, ArenaRivals + 1 - (int)(progress.EventPoints / 50));
+            progress.CurrentRank = 1 + BoardRivals().Count(o => o.EventPoints > progress.EventPoints);
             return new JObject
             {
                 { "gold", CashContents(cashBefore) }, { "xp", xp }, { "is_levelup", levelUp },
@@ -188,26 +190,42 @@ namespace GameServer
             };
         }
 
-        /// <summary>The event's board: the player among the rivals, by event points.</summary>
-        JToken ArenaLeaderboard(Request req, int count)
+        /// <summary>The rivals on a league's board.</summary>
+        IEnumerable<Opponent> BoardRivals()
+        {
+            return Enumerable.Range(0, LeagueBoard - 1).Select(i => Rival(i, 50 * (i + 1)));
+        }
+
+        /// <summary>
+        /// The event's boards, one a league: its rivals, and the player in the player's league, by
+        /// event points; the top count of each, or (around the player) the count of entries
+        /// centred on the player's.
+        /// </summary>
+        JToken ArenaLeaderboard(Request req, int count, bool aroundPlayer = false)
         {
             int eventId = req.Int("eventId");
             var progress = ArenaProgress(eventId);
-            var entries = Enumerable.Range(0, ArenaRivals).Select(i => Rival(i, 50 * i))
-                .Select(o => new { id = o.Id, name = o.Nickname, level = (int)o.Level, ep = o.EventPoints })
-                .Concat(new[] { new { id = Player.GamerId, name = G.Nickname, level = P.Level, ep = progress.EventPoints } })
-                .OrderByDescending(e => e.ep).ThenBy(e => e.id).ToList();
-            var list = new JArray();
-            for (int i = 0; i < entries.Count && i < count; i++)
+            var boards = new JObject();
+            foreach (var league in Md.ArenaLeague.Values.Where(l => l.EventId == eventId))
             {
-                var e = entries[i];
-                list.Add(new JObject
+                var entries = BoardRivals().Select(o => new { id = o.Id, name = o.Nickname, level = (int)o.Level, ep = o.EventPoints }).ToList();
+                if (league.LeagueId == progress.LeagueId)
+                    entries.Add(new { id = Player.GamerId, name = G.Nickname, level = P.Level, ep = progress.EventPoints });
+                entries = entries.OrderByDescending(e => e.ep).ThenBy(e => e.id).ToList();
+                int first = aroundPlayer ? Math.Max(0, entries.FindIndex(e => e.id == Player.GamerId) - count / 2) : 0;
+                var list = new JArray();
+                for (int i = first; i < entries.Count && i < first + count; i++)
                 {
-                    { "name", e.id }, { "score", (int)e.ep }, { "rank", i + 1 },
-                    { "data", new JObject { { "playerName", e.name }, { "playerLevel", e.level }, { "playerIcon", 0 }, { "playerEp", (int)e.ep } } },
-                });
+                    var e = entries[i];
+                    list.Add(new JObject
+                    {
+                        { "name", e.id }, { "score", (int)e.ep }, { "rank", i + 1 },
+                        { "data", new JObject { { "playerName", e.name }, { "playerLevel", e.level }, { "playerIcon", 0 }, { "playerEp", (int)e.ep } } },
+                    });
+                }
+                boards[league.LeagueId.ToString()] = list;
             }
-            return new JObject { { "leaderboard", new JObject { { progress.LeagueId.ToString(), list } } } };
+            return new JObject { { "leaderboard", boards } };
         }
 
         JToken ArenaHistory(Request req)

@@ -107,6 +107,8 @@ namespace GameServer
                 Sprite("event~" + arenaEvent.TopImage, "banner");
             foreach (var league in md.ArenaLeague.Values)
                 Sprite("assetbundle~arenaleague", league.Icon);
+            foreach (var mode in md.DailyMode.Values)
+                Sprite("banner~dailymode", mode.ImagePath);
             foreach (var pattern in md.CostPattern.Select(p => p.PatternId).Distinct())
                 Sprite("costpattern~" + pattern, "icon_ab");
 

@@ -72,6 +72,7 @@ namespace GameServer
             Robots(md);
             Pilots(md);
             Campaign(md);
+            DailyModes(md);
             Survival(md);
             Arena(md);
             Levels(md);
@@ -338,6 +339,28 @@ namespace GameServer
             md.StageSecretStore[1] = new StageSecretStore { Id = 1, StageId = 3, StoreId = 2, Rate = 0.2 };
         }
 
+        /// <summary>
+        /// Two daily modes, each a world of its own (its stages' mode): Scrap Run, open to every
+        /// level, three clears a day of its one stage (a wave of one drone); Titan Hunt, whose world
+        /// opens at level 15, one clear a day.
+        /// </summary>
+        static void DailyModes(MasterData md)
+        {
+            md.DailyMode[1] = new DailyMode { Id = 1, Name = "Scrap Run", Description = "Salvage parts from the scrapyard.", Affinity = "", ClearLimit = 3, CoolDownTime = 0, CostPatternId = Ids.StageClearResetPattern, WorldId = 2, IsActive = true, ImagePath = "scrap_run", InfoUrl = "https://support.example/robocon/scrap-run" };
+            md.DailyMode[2] = new DailyMode { Id = 2, Name = "Titan Hunt", Description = "One titan, one chance a day.", Affinity = "", ClearLimit = 1, CoolDownTime = 0, CostPatternId = Ids.StageClearResetPattern, WorldId = 3, IsActive = true, ImagePath = "titan_hunt", InfoUrl = "https://support.example/robocon/titan-hunt" };
+            md.World[2] = new World { Id = 2, Name = "Scrapyard", ModeId = 1, Realm = 1, UnlockLevel = 1, UnlockedBy = new List<int>() };
+            md.World[3] = new World { Id = 3, Name = "Titan Lair", ModeId = 2, Realm = 1, UnlockLevel = 15, UnlockedBy = new List<int>() };
+            md.Region[3] = new Region { Id = 3, WorldId = 2, Name = "Scrapyard", RegionName = "-", Title = "NORMAL", UnlockLevel = 1, DeckId = 0, BegCutin = 0, EndCutin = 0, IsCoreModuleIgnored = false };
+            md.Stage[7] = new Stage
+            {
+                Id = 7, WorldId = 2, RegionId = 3, ModeId = 1, Name = "Scrap Run", Desc = "", EnergyCost = 6, EnvironmentId = 1, MapIcon = "stage_7",
+                RequiredProgress = false, RewardId = 107, UnlockLevel = 1, UnlockedBy = new List<int>(), ClearLimit = 0,
+            };
+            md.Wave[71] = new Wave { Id = 71, StageId = 7, RegionId = 3, WorldId = 2, Battlefield = 1, BattleBgImageId = 1, TimeLimit = 180, HasHQ = false, IsGoal = true, Music = "battle", BegCutin = 0, EndCutin = 0 };
+            md.WaveEnemy[711] = new WaveEnemy { Id = 711, WaveId = 71, RobotId = RobotId(9, 1), RobotBodyLevel = 1, OsVer = 1, IsBoss = false, AiChipId = 0, SkillLevels = new List<int> { 1 } };
+            md.Reward.Add(new Reward { RewardId = 107, ProductType = (int)Const.ProductType.RobotModule, ProductId = 1001, Quantity = 2, Repeat = true, ElementName = "" });
+        }
+
         static void Survival(MasterData md)
         {
             md.SurvivalRegion[1] = new SurvivalRegion { Id = 1, Name = "Proving Grounds", MinPlayerLevel = 3, DeckLimitId = 1, StageIds = new List<int> { 1, 2, 3 } };
@@ -345,12 +368,14 @@ namespace GameServer
                 md.SurvivalStage[id] = new SurvivalStage { Id = id, Name = "Round " + id, BattlefieldId = 1, EnvironmentId = 1 };
         }
 
-        /// <summary>One arena event, running from a day before the server started for 30 days, with one league open to every level.</summary>
+        /// <summary>One arena event, running from a day before the server started for 30 days, with a league open to every level and one from level 15.</summary>
         static void Arena(MasterData md)
         {
             long now = Player.Now;
             md.Event[1] = new Event { Id = 1, IsActive = true, StartAt = (int)(now - 86400), EndAt = (int)(now + 30 * 86400), TopImage = "arena_1" };
             md.ArenaLeague[1] = new ArenaLeague { LeagueId = 1, EventId = 1, Name = "Bronze", Icon = "league_1", Battlefield = 1, MinPlayerLevel = 0, MaxPlayerLevel = 0, MaxWinStreak = 5, SkillGauge = 0, Music = "arena" };
+            // A league for the higher levels, whose board holds the rivals only.
+            md.ArenaLeague[2] = new ArenaLeague { LeagueId = 2, EventId = 1, Name = "Silver", Icon = "league_2", Battlefield = 1, MinPlayerLevel = 15, MaxPlayerLevel = 0, MaxWinStreak = 5, SkillGauge = 0, Music = "arena" };
             // Its event point rewards (a first win reaches the first), the leaderboard's rewards by
             // rank and a row for each win streak up to the league's most.
             md.EpRewards[1] = new EpRewards { Id = 1, EventId = 1, LeagueId = 1, EpThreshold = 10, RewardId = 401 };

@@ -16,13 +16,41 @@ namespace Robocon.Tests
             StartAtHome();
             var printed = Play("back", "tap PlayButton", "list", "tap StoryButton", "tap Stage2Button", "tap Stage1Button", "show", "tap BackButton", "list");
 
-            Assert.Contains("list: scene PlayModeScene: StoryButton, ArenaButton, SurvivalButton", printed);
+            Assert.Contains("list: scene PlayModeScene: StoryButton, ScrapRunButton, InfoButton, InfoButton", printed);
             // stage 2 stays locked until stage 1 is cleared
             Assert.Contains("tap Stage2Button: nothing of that name can be tapped now", printed);
             Assert.Contains("show:   StageName \"Stage 1-1\"", printed);
             Assert.Contains("show:   StageCost \"6\"", printed);
             Assert.Equal("list: scene StoryModeScene: Stage1Button, PrevButton, NextButton, BackButton", printed.Last(line => line.StartsWith("list: scene")));
             Assert.Equal("StoryModeScene", SceneSystemController.instance.CurrentScene);
+        }
+
+        [Fact]
+        public void DailyMode_ItsTileOpensItsStages_OnePlayed_TakesAChance_OnBothSides_AndALockedTileShowsItsLevel()
+        {
+            StartAtHome();
+            // a new player: the arena (level 10) and Titan Hunt (its world, level 15) are locked
+            var printed = Play("back", "tap PlayButton", "show", "tap ArenaButton", "tap TitanHuntButton", "tap ScrapRunButton", "show");
+            Assert.Contains("tap ArenaButton: nothing of that name can be tapped now", printed);
+            Assert.Contains("tap TitanHuntButton: nothing of that name can be tapped now", printed);
+            Assert.Contains("show:   UnlockLevel \"UNLOCKED AT LVL 10\"", printed);
+            Assert.Contains("show:   UnlockLevel \"UNLOCKED AT LVL 15\"", printed);
+            Assert.Contains("show:   ModeName \"SCRAP RUN\"", printed);
+            Assert.Equal("show:   ChancesLeft \"3\"", printed.First(line => line.Contains("ChancesLeft")));
+            Assert.Empty(_server.Player.Arena.Events);
+            // Scrap Run's map: its description, its one stage
+            Assert.Equal("StoryModeScene", SceneSystemController.instance.CurrentScene);
+            Assert.Contains("show:   Description \"Salvage parts from the scrapyard.\"", printed);
+
+            int turns, confirmed;
+            PlayBattle("Popups/StageResult", out turns, out confirmed, "tap Stage7Button", "tap SquadButton", "tap AutoButton", "tap BattleButton");
+            Assert.Contains("Popups/StageResultVictoryPopup", _popups);
+            Assert.Equal(1, _server.Player.Daily.Modes[1].Count);
+            // the map shows the region's clear (its one stage) once
+            printed = Play("tap NextButton", "show", "tap CloseButton", "tap PlayButton", "show");
+            Assert.Contains("show:   RegionName \"Scrapyard CLEARED\"", printed);
+            Assert.Equal("PlayModeScene", SceneSystemController.instance.CurrentScene);
+            Assert.Equal("show:   ChancesLeft \"2\"", printed.Last(line => line.Contains("ChancesLeft \"") && !line.EndsWith("\"1\"")));
         }
 
         [Fact]
@@ -117,8 +145,8 @@ namespace Robocon.Tests
             });
             Play("back", "tap PlayButton", "tap ArenaButton", "tap LeaderboardButton");
             Assert.Equal("LeaderboardScene", SceneSystemController.instance.CurrentScene);
-            // the three rivals and the player
-            Assert.Equal(4, Rows<EntryModel>().Length);
+            // the league's six rivals and the player
+            Assert.Equal(7, Rows<EntryModel>().Length);
             var printed = Play("tap MeButton", "list", "tap RewardsButton", "show");
             Assert.Contains(printed, line => line.StartsWith("list: scene LeaderboardScene: TopButton, RewardsButton"));
             Assert.Contains("show:   Ranks \"RANK 1-1\"", printed);
