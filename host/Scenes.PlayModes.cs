@@ -67,6 +67,13 @@ namespace Host
             var world = Child(root, "World").AddComponent<WorldModel>();
             Registry.SetField(world, "_worldId", 1);
             Registry.SetField(story, "_worldModel", world);
+            // the world shown: locked, and below its level the level it opens at
+            var worldView = On<WorldView>(world);
+            Registry.SetField(worldView, "_lockedPanel", Child(world.gameObject, "WorldLocked"));
+            var worldLevel = Child(world.gameObject, "WorldLevel");
+            Registry.SetField(worldView, "_levelPanel", worldLevel);
+            Registry.SetField(worldView, "_levelText", Child(worldLevel, "UnlockLevel", typeof(RectTransform), typeof(Text)).GetComponent<Text>());
+            Registry.SetField(worldView, "_levelFormat", "Unlocked at lvl {0}");
 
             var sections = Child(root, "Sections").AddComponent<SectionGroupController>();
             var tabs = new[] { "Normal", "Hard", "Hell" }.Select(name => Child(sections.gameObject, name + "Section").AddComponent<SectionModel>()).ToList();
@@ -114,6 +121,10 @@ namespace Host
                 TextView<RaidButtonView>(Button(raid, "Raid" + i + "Button", controller, "AttemptRaid").gameObject, "Raid" + i + "Count", model, "_format", "RAID x{0}");
                 Registry.SetField(detail, "raid" + i, model);
             }
+            // its rewards (a cleared stage's one-time rewards left out), their quantities
+            var loot = Enumerable.Range(1, 3).Select(i => Child(details, "Loot" + i).AddComponent<RewardModel>()).ToArray();
+            foreach (var reward in loot) TextView<RewardQuantityView>(reward.gameObject, "LootQuantity", reward, "_itemsFormat", "x{0}");
+            Registry.SetField(On<StageDetailLootView>(details.GetComponent<StageDetailModel>()), "lootItems", loot.Select(reward => reward.gameObject).ToArray());
             Button(details, "EnemyDetailButton", story, "OnEnemyDetailClicked");
             Button(details, "SquadButton", story, "OnSquadEdit");
             Registry.SetField(story, "detailsPanel", details);
@@ -146,6 +157,11 @@ namespace Host
             Registry.SetField(map, "_miniMapItems", stages.Select(stage => Child(stage.gameObject, "MiniMap").AddComponent<SurvivalStageModel>()).ToList());
             Button(root, "BackButton", survival, "OnBack");
             Button(root, "ResetButton", survival, "OnReset");
+            // the day's zone, its resets left and the time to the day's end, and the current rival
+            TextView<SurvivalDifficultyView>(root, "Zone", progress);
+            TextView<SurvivalChancesView>(root, "Chances", progress, "_format", "RESETS LEFT {0}");
+            TextView<SurvivalCountdownView>(root, "Countdown", progress, "_format", "RESETS IN {0:00}:{1:00}:{2:00}");
+            Registry.SetField(TextView<SurvivalEnemyDetailView>(root, "Enemy", progress), "format", "Enemy lvl {0}: {1}");
 
             var details = Child(root, "DetailsPanel", typeof(SurvivalStageModel));
             var number = TextView<SurvivalStageNumView>(details, "StageNumber", progress);

@@ -305,7 +305,7 @@ namespace GameServer
         {
             md.World[1] = new World { Id = 1, Name = "Sector One", ModeId = 0, Realm = 1, UnlockLevel = 1, UnlockedBy = new List<int>() };
             md.Region[1] = new Region { Id = 1, WorldId = 1, Name = "Outskirts", RegionName = "Outskirts", Title = "NORMAL", UnlockLevel = 1, DeckId = 0, BegCutin = 0, EndCutin = 0, IsCoreModuleIgnored = false };
-            md.Region[2] = new Region { Id = 2, WorldId = 1, Name = "Foundry", RegionName = "Foundry", Title = "NORMAL", UnlockLevel = 1, DeckId = 0, BegCutin = 0, EndCutin = 0, IsCoreModuleIgnored = false };
+            md.Region[2] = new Region { Id = 2, WorldId = 1, Name = "Foundry", RegionName = "Foundry", Title = "NORMAL", UnlockLevel = 2, DeckId = 0, BegCutin = 0, EndCutin = 0, IsCoreModuleIgnored = false };
             for (int id = 1; id <= 6; id++)
             {
                 int region = id <= 3 ? 1 : 2;

@@ -11,16 +11,19 @@ namespace Robocon.Tests
     public partial class StartupTests
     {
         [Fact]
-        public void PlayModes_TheMenuOpensTheStoryMap_WhoseUnlockedStageOpensItsDetail_AndBackClosesIt()
+        public void PlayModes_TheMenuOpensTheStoryMap_ALockedRegionShowsItsLevel_AnUnlockedStageOpensItsDetail_AndBackClosesIt()
         {
             StartAtHome();
-            var printed = Play("back", "tap PlayButton", "list", "tap StoryButton", "tap Stage2Button", "tap Stage1Button", "show", "tap BackButton", "list");
+            var printed = Play("back", "tap PlayButton", "list", "tap StoryButton", "show", "tap Stage2Button", "tap Stage1Button", "show", "tap BackButton", "list");
 
             Assert.Contains("list: scene PlayModeScene: StoryButton, ScrapRunButton, InfoButton, InfoButton", printed);
-            // stage 2 stays locked until stage 1 is cleared
+            // the second region (Foundry) opens at level 2; stage 2 stays locked until stage 1 is cleared
+            Assert.Contains("show:   UnlockLevel \"UNLOCKED AT LVL 2\"", printed);
             Assert.Contains("tap Stage2Button: nothing of that name can be tapped now", printed);
             Assert.Contains("show:   StageName \"Stage 1-1\"", printed);
             Assert.Contains("show:   StageCost \"6\"", printed);
+            // its rewards: cash on every clear, modules on the first
+            Assert.Equal(new[] { "x100", "x5", "x3" }, printed.Where(line => line.StartsWith("show:   LootQuantity")).Select(line => line.Split('"')[1]));
             Assert.Equal("list: scene StoryModeScene: Stage1Button, PrevButton, NextButton, BackButton", printed.Last(line => line.StartsWith("list: scene")));
             Assert.Equal("StoryModeScene", SceneSystemController.instance.CurrentScene);
         }
@@ -77,7 +80,7 @@ namespace Robocon.Tests
         }
 
         [Fact]
-        public void Survival_TheZoneIsChosenFirst_ThenItsCurrentStageShowsTheRivalsRobots()
+        public void Survival_TheZoneIsChosenFirst_ThenItsCurrentStageShowsTheRivalsRobots_AndTheDaysResetsCountdownAndRival()
         {
             StartAtHome(player => player.Gamer.Xp = _server.MasterData.PlayerLevel.Max(l => l.Xp));
             var printed = Play("back", "tap PlayButton", "tap SurvivalButton", "show", "tap Zone1Button");
@@ -88,6 +91,12 @@ namespace Robocon.Tests
             printed = Play("tap SurvivalButton", "tap Stage2Button", "tap Stage1Button", "show", "tap EnemyDetailButton", "show");
             Assert.Contains("tap Stage2Button: nothing of that name can be tapped now", printed);
             Assert.Contains("show:   StageNumber \"1 / 3\"", printed);
+            // the day's zone, its resets left, the time to the day's end and the current rival, as the server keeps them
+            var day = _server.Player.Daily.Survival;
+            Assert.Contains("show:   Zone \"Proving Grounds\"", printed);
+            Assert.Contains("show:   Chances \"RESETS LEFT " + day.ResetChances + "\"", printed);
+            Assert.Contains(printed, line => line.StartsWith("show:   Countdown \"RESETS IN "));
+            Assert.Contains("show:   Enemy \"Enemy lvl " + day.CurrentEnemy.Level + ": " + day.CurrentEnemy.Nickname + "\"", printed);
             Assert.Equal("Popups/EnemyDetailPopup", TopPopup());
             Assert.Equal(_server.Player.Daily.Survival.CurrentEnemy.Deck.RobotFamilyIds.Count(id => id != 0), printed.Count(line => line.StartsWith("show:   RobotLevel")));
         }
