@@ -247,6 +247,18 @@ namespace Host
                 Button(row, "DetailsButton", opponent, "OnDetails");
                 return row;
             });
+            // A league of the leaderboard: its button (named after the league) shows its board,
+            // tinted while it is the one shown.
+            Registry.AddResource("Leaderboard/League", () =>
+            {
+                var row = new GameObject("League", typeof(RectTransform));
+                var league = row.AddComponent<ArenaLeagueModel>();
+                var select = On<BridaFen.Robocon.Presentation.Scripts.LeaderboardScene.LeaderboardLeagueSelectController>(league);
+                var button = Button(row, "LeagueButton", select, "OnSelect");
+                ButtonName<LeagueButtonName>(row, league, button);
+                UIView<ArenaLeagueSelectedTintView, Image>(row, "Tint", league);
+                return row;
+            });
             Registry.AddResource("Arena/LeaderboardEntry", () => new GameObject("LeaderboardEntry", typeof(RectTransform), typeof(EntryModel)));
             Registry.AddResource("Arena/BattleHistoryRow", () =>
             {
@@ -256,7 +268,7 @@ namespace Host
             });
 
             // A league's leaderboard rewards, a row for each band of ranks (the ranks, the first
-            // reward's amount).
+            // reward's amount, the others' names and amounts).
             Registry.AddResource("Popups/LeaderBoardRewardPopup", () => LeagueRewards<LeaderBoardRewardPopupController, LeaderboardRewardPopulator>("LeaderBoardRewardPopup", "Arena/LeaderboardReward"));
             Registry.AddResource("Arena/LeaderboardReward", () =>
             {
@@ -264,6 +276,10 @@ namespace Host
                 var model = row.AddComponent<LeaderboardRewardsModel>();
                 TextView<LeaderboardRewardsRangeView>(row, "Ranks", model, "_format", "RANK {0}-{1}");
                 TextView<LeaderboardRewardsFeatureAmountView>(row, "Amount", model, "_format", "x{0}");
+                // the band's other rewards, a line each
+                var others = On<LeaderboardRewardsListGroupView>(model);
+                Registry.SetField(others, "_format", "{0} x{1}");
+                Registry.SetField(others, "_listGroup", new[] { 1, 2 }.Select(i => Scenes.Child(row, "Reward" + i, typeof(RectTransform), typeof(Text)).GetComponent<Text>()).ToArray());
                 return row;
             });
             // A league's event point rewards, a row for each.
@@ -409,6 +425,15 @@ namespace Host
             Registry.SetField(popup, "_arenaLeague", league);
             Registry.SetField(Populator<TRows>(popup.gameObject, "Rewards", rowResource, "_rewardPrefab"), "_arenaLeague", league);
             return WithClose(popup);
+        }
+
+        /// <summary>A league's button: Silver gives SilverButton.</summary>
+        public class LeagueButtonName : RowButtonName<ArenaLeagueModel>
+        {
+            protected override string Label(ArenaLeagueModel model)
+            {
+                return model.ArenaLeague.Name;
+            }
         }
 
         /// <summary>A daily mode's button: "Scrap Run" gives ScrapRunButton.</summary>

@@ -199,6 +199,18 @@ namespace Host
             TextView<ArenaRegistrationEventWinStreakView>(main, "WinStreak", registration, "_format", "WIN STREAK {0}");
             TextView<ArenaRegistrationEventWeeklyEPView>(main, "EventPoints", registration, "_format", "{0} EP");
             TextView<ArenaRegistrationEventRankView>(main, "Rank", registration, "_format", "RANK {0} / {1}");
+            // the day's points and those to the next reward of the day's and of the event's, and
+            // the time the win streak ends at
+            TextView<ArenaRegistrationEventDailyEPView>(main, "DailyEP", registration, "_format", "TODAY {0} EP");
+            TextView<ArenaRegistrationEventNextDailyEPView>(main, "NextDailyEP", registration, "_format", "{0} EP TO TODAY'S NEXT REWARD");
+            var nextEP = TextView<ArenaRegistrationEventNextEPView>(main, "NextEP", registration, "_format", "{0} EP TO THE NEXT REWARD");
+            Registry.SetField(nextEP, "_nextReward", main.AddComponent<RewardModel>());
+            Registry.SetField(nextEP, "_amount", Child(nextEP.gameObject, "NextRewardAmount", typeof(RectTransform), typeof(Text)).GetComponent<Text>());
+            Registry.SetField(nextEP, "_amountFormat", "x{0}");
+            Registry.SetField(nextEP, "_maxOutLabel", Child(main, "MaxedOut", typeof(RectTransform), typeof(Text)).GetComponent<Text>());
+            Registry.SetField(nextEP, "_maxedOutString", "All rewards reached");
+            Registry.SetField(nextEP, "_hideObjects", new[] { nextEP.gameObject });
+            TextView<ArenaRegistrationEventTimeToResetView>(main, "StreakEnds", registration, "_format", "STREAK ENDS IN {0}");
             var nextReward = main.AddComponent<ArenaRegistrationEventNextWinStreakRewardView>();
             Registry.SetField(nextReward, "_model", registration);
             Registry.SetField(nextReward, "_battleRewardmodel", main.AddComponent<ArenaBattleRewardsModel>());
@@ -219,15 +231,22 @@ namespace Host
         }
 
         /// <summary>
-        /// An event's leaderboard: the league shown (its list, the top or the entries around the
-        /// player, switched by the Top and Me buttons) and its rewards.
+        /// An event's leaderboard: its leagues, the league shown (its list, the top or, in the
+        /// player's league, the entries around the player, switched by the Top and Me buttons) and
+        /// its rewards.
         /// </summary>
         static void Leaderboard(LeaderboardSceneController leaderboard)
         {
             var root = leaderboard.gameObject;
-            Registry.SetField(leaderboard, "_event", root.AddComponent<EventModel>());
+            var shown = root.AddComponent<EventModel>();
+            Registry.SetField(leaderboard, "_event", shown);
             var league = root.AddComponent<ArenaLeagueModel>();
             Registry.SetField(leaderboard, "_league", league);
+            // the event's leagues, a row each (the one shown tinted), whose tap shows its board
+            var leagues = Populator<BridaFen.Robocon.Presentation.Scripts.LeaderboardScene.LeaguePopulator>(root, "Leagues", "Leaderboard/League", "_leaguePrefab");
+            Registry.SetField(leagues, "_event", shown);
+            Registry.SetField(leagues, "_league", league);
+            Registry.SetField(leagues, "_controller", leaderboard);
             var list = Populator<BridaFen.Robocon.Presentation.Scripts.LeaderboardScene.ArenaLeagueLeaderBoardList>(root, "LeaderBoardList", "Arena/LeaderboardEntry", "_rankPrefab");
             Registry.SetField(list, "_model", league);
             Registry.SetField(list, "_topButton", Button(root, "TopButton", leaderboard, "OnTop").gameObject);

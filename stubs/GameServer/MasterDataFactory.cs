@@ -387,6 +387,7 @@ namespace GameServer
             md.Reward.Add(new Reward { RewardId = 401, ProductType = (int)Const.ProductType.Item, ProductId = Ids.Cash, Quantity = 300, Repeat = true, ElementName = "Cash" });
             md.Reward.Add(new Reward { RewardId = 402, ProductType = (int)Const.ProductType.Item, ProductId = Ids.GachaTicket, Quantity = 1, Repeat = true, ElementName = "Gacha ticket" });
             md.Reward.Add(new Reward { RewardId = 403, ProductType = (int)Const.ProductType.Item, ProductId = Ids.GachaTicket, Quantity = 3, Repeat = true, ElementName = "Gacha ticket" });
+            md.Reward.Add(new Reward { RewardId = 403, ProductType = (int)Const.ProductType.Item, ProductId = Ids.Cash, Quantity = 1000, Repeat = true, ElementName = "Cash" });
         }
 
         static void Levels(MasterData md)

@@ -3,6 +3,7 @@ using BridaFen.MVP.Scenes;
 using BridaFen.Robocon.Domain.Model;
 using BridaFen.Robocon.Presentation.Common;
 using BridaFen.Robocon.Domain.Networking.Responses;
+using UnityEngine;
 using Xunit;
 
 namespace Robocon.Tests
@@ -144,22 +145,37 @@ namespace Robocon.Tests
         }
 
         [Fact]
-        public void Leaderboard_ListsTheLeagueTopOrAroundThePlayer_ItsRewards_AndTheHistoryListsTheBattles()
+        public void Leaderboard_ShowsTheLeagueTopOrAroundThePlayer_AnotherLeaguesBoardByItsTap_ItsRewards_AndTheHistoryListsTheBattles()
         {
             StartAtHome(player =>
             {
                 player.Gamer.Xp = _server.MasterData.PlayerLevel.Max(l => l.Xp);
-                player.RegisterArena(1, 1, 4);
+                player.RegisterArena(1, 1, 7);
                 player.EventProgress.Events["1"].BattleHistory = new[] { 1, 2 }.Select(i => new BattleHistory { Opponent = new Opponent { Id = 800000 + i, Nickname = "Rival " + i }, Win = i == 1, BattleTime = GameServer.Player.Now - i }).ToArray();
             });
-            Play("back", "tap PlayButton", "tap ArenaButton", "tap LeaderboardButton");
-            Assert.Equal("LeaderboardScene", SceneSystemController.instance.CurrentScene);
-            // the league's six rivals and the player
-            Assert.Equal(7, Rows<EntryModel>().Length);
-            var printed = Play("tap MeButton", "list", "tap RewardsButton", "show");
-            Assert.Contains(printed, line => line.StartsWith("list: scene LeaderboardScene: TopButton, RewardsButton"));
+            // the main panel: the day's points, and those to the next reward (its amount)
+            var printed = Play("back", "tap PlayButton", "tap ArenaButton", "show", "tap LeaderboardButton", "list");
+            Assert.Contains("show:   DailyEP \"TODAY 0 EP\"", printed);
+            Assert.Contains("show:   NextEP \"10 EP TO THE NEXT REWARD\"", printed);
+            Assert.Contains("show:   NextRewardAmount \"x300\"", printed);
+            // the event's leagues, and the player's league's top: the six rivals and the player, last
+            Assert.Contains("list: scene LeaderboardScene: BronzeButton, SilverButton, MeButton, RewardsButton", printed);
+            Assert.Equal(Enumerable.Range(1, 7), Rows<EntryModel>().Select(row => row.Entry.Rank));
+            Assert.Equal(GameServer.Player.GamerId, Rows<EntryModel>().Last().Entry.Name);
+
+            // Me: the five around the player (the ranks above it); another league's board holds its rivals only, and no Me or Top
+            printed = Play("tap MeButton", "list", "tap SilverButton", "list");
+            Assert.Contains("list: scene LeaderboardScene: BronzeButton, SilverButton, TopButton, RewardsButton", printed);
+            Assert.Equal("list: scene LeaderboardScene: BronzeButton, SilverButton, RewardsButton", printed.Last(line => line.StartsWith("list: scene")));
+            Assert.Equal(6, Rows<EntryModel>().Length);
+            Assert.DoesNotContain(Rows<EntryModel>(), row => row.Entry.Name == GameServer.Player.GamerId);
+            Assert.Equal(new[] { Color.gray, Color.white }, Rows<ArenaLeagueSelectedTintView>().Select(tint => tint.GetComponent<UnityEngine.UI.Image>().color));
+
+            printed = Play("tap BronzeButton", "tap MeButton", "tap RewardsButton", "show");
+            Assert.Equal(new[] { 5, 6, 7 }, Rows<EntryModel>().Select(row => row.Entry.Rank));
             Assert.Contains("show:   Ranks \"RANK 1-1\"", printed);
             Assert.Contains("show:   Amount \"X3\"", printed);
+            Assert.Contains("show:   Reward1 \"Cash x1000\"", printed);
 
             Play("back", "back", "tap HistoryButton");
             Assert.Equal("BattleHistoryScene", SceneSystemController.instance.CurrentScene);

@@ -43,7 +43,8 @@ namespace BridaFen.Robocon.Presentation.Scripts.LeaderboardScene {
 
 
         /// <summary>
-        /// Nothing is built when the prefab, the event model or its event is missing.
+        /// Nothing is built when the prefab or the event model is missing; an event set later (the
+        /// scene's controller sets it in Initialize, after Start) builds the rows then.
         /// </summary>
         void Start() {
             if (_leaguePrefab == null) {
@@ -53,6 +54,8 @@ namespace BridaFen.Robocon.Presentation.Scripts.LeaderboardScene {
             if (_event == null) {
                 return;
             }
+
+            _event.Subscribe(model => { if (model.Event != null) LoadAll(); });
 
             if(_event.Event == null) {
                 return;
