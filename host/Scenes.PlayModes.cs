@@ -6,6 +6,7 @@ using BridaFen.Robocon.Presentation.Common;
 using BridaFen.Robocon.Presentation.Common.Animation;
 using BridaFen.Robocon.Presentation.Scripts.ArenaModeScene;
 using BridaFen.Robocon.Presentation.Scripts.Common;
+using BridaFen.Robocon.Presentation.Scripts.PlayModeScene;
 using BridaFen.Robocon.Presentation.Scripts.StoryModeScene;
 using UnityEngine;
 using UnityEngine.UI;
@@ -14,12 +15,43 @@ namespace Host
 {
     public static partial class Scenes
     {
-        /// <summary>The play-mode menu: a button for each mode.</summary>
+        /// <summary>
+        /// The play-mode menu: a tile a mode, each locked (its button off, its lock panel showing
+        /// the unlock level) while the player is below the mode's level: the campaign (its
+        /// completion), the arena, survival (its first zone); and the daily modes' tiles, one for
+        /// each active daily mode of master data.
+        /// </summary>
         static void PlayMode(PlayModeSceneController play)
         {
-            Button(play.gameObject, "StoryButton", play, "OnStoryModeTap");
-            Button(play.gameObject, "ArenaButton", play, "OnArenaModeTap");
-            Button(play.gameObject, "SurvivalButton", play, "OnSurvivalModeTap");
+            var root = play.gameObject;
+            var campaign = Child(root, "Campaign", typeof(RectTransform)).AddComponent<CampaignModel>();
+            Registry.SetField(play, "_campaign", campaign);
+            var campaignView = On<CampaignView>(campaign);
+            Registry.SetField(campaignView, "_lockPanel", Child(campaign.gameObject, "CampaignLocked"));
+            Registry.SetField(campaignView, "_button", Button(campaign.gameObject, "StoryButton", play, "OnStoryModeTap"));
+            Registry.SetField(campaignView, "_completion", Child(campaign.gameObject, "Completion", typeof(RectTransform), typeof(Text)).GetComponent<Text>());
+            Registry.SetField(campaignView, "_format", "{0:0}% COMPLETE");
+
+            var arena = Child(root, "Arena", typeof(RectTransform)).AddComponent<ArenaModel>();
+            Registry.SetField(play, "_arena", arena);
+            var arenaView = On<ArenaView>(arena);
+            var arenaLocked = Child(arena.gameObject, "ArenaLocked");
+            TextView<ArenaLevelView>(arenaLocked, "UnlockLevel", arena, "Format", "UNLOCKED AT LVL {0}");
+            Registry.SetField(arenaView, "_lockPanel", arenaLocked);
+            Registry.SetField(arenaView, "_button", Button(arena.gameObject, "ArenaButton", play, "OnArenaModeTap"));
+
+            // a locked survival tile goes last among the tiles
+            var survival = Child(root, "Survival", typeof(RectTransform)).AddComponent<SurvivalRegionModel>();
+            Registry.SetField(play, "_survival", survival);
+            var survivalView = On<SurvivalView>(survival, root.AddComponent<GamerModel>());
+            var survivalLocked = Child(survival.gameObject, "SurvivalLocked");
+            TextView<SurvivalLevelView>(survivalLocked, "UnlockLevel", survival, "Format", "UNLOCKED AT LVL {0}");
+            Registry.SetField(survivalView, "_lockPanel", survivalLocked);
+            Registry.SetField(survivalView, "_button", Button(survival.gameObject, "SurvivalButton", play, "OnSurvivalModeTap"));
+            Registry.SetField(survivalView, "_survivalPanel", survival.gameObject);
+            Registry.SetField(survivalView, "_survivalParent", root.transform);
+
+            Registry.SetField(play, "_instantiator", List(root, "DailyModes", "PlayMode/DailyMode"));
         }
 
         /// <summary>
@@ -35,6 +67,13 @@ namespace Host
             var world = Child(root, "World").AddComponent<WorldModel>();
             Registry.SetField(world, "_worldId", 1);
             Registry.SetField(story, "_worldModel", world);
+            // the world shown: locked, and below its level the level it opens at
+            var worldView = On<WorldView>(world);
+            Registry.SetField(worldView, "_lockedPanel", Child(world.gameObject, "WorldLocked"));
+            var worldLevel = Child(world.gameObject, "WorldLevel");
+            Registry.SetField(worldView, "_levelPanel", worldLevel);
+            Registry.SetField(worldView, "_levelText", Child(worldLevel, "UnlockLevel", typeof(RectTransform), typeof(Text)).GetComponent<Text>());
+            Registry.SetField(worldView, "_levelFormat", "Unlocked at lvl {0}");
 
             var sections = Child(root, "Sections").AddComponent<SectionGroupController>();
             var tabs = new[] { "Normal", "Hard", "Hell" }.Select(name => Child(sections.gameObject, name + "Section").AddComponent<SectionModel>()).ToList();
@@ -50,6 +89,13 @@ namespace Host
                 Registry.SetField(populator, "_" + tab.name.Replace("Section", "").ToLowerInvariant() + "View", view);
             }
             Registry.SetField(story, "_worldPopulator", populator);
+            // a daily mode's map: its description and chances left
+            var daily = Child(root, "DailyMode", typeof(RectTransform)).AddComponent<DailyModeModel>();
+            Registry.SetField(populator, "_dailyModel", daily);
+            TextView<DailyModeChancesLeftView>(daily.gameObject, "ChancesLeft", daily);
+            var description = Child(daily.gameObject, "Description", typeof(RectTransform), typeof(Text));
+            description.SetActive(false);
+            Registry.SetField(populator, "_subText", description.GetComponent<Text>());
             var arrows = Child(root, "NextPrevPanel");
             Button(arrows, "PrevButton", story, "OnPrevArrow");
             Button(arrows, "NextButton", story, "OnNextArrow");
@@ -75,6 +121,10 @@ namespace Host
                 TextView<RaidButtonView>(Button(raid, "Raid" + i + "Button", controller, "AttemptRaid").gameObject, "Raid" + i + "Count", model, "_format", "RAID x{0}");
                 Registry.SetField(detail, "raid" + i, model);
             }
+            // its rewards (a cleared stage's one-time rewards left out), their quantities
+            var loot = Enumerable.Range(1, 3).Select(i => Child(details, "Loot" + i).AddComponent<RewardModel>()).ToArray();
+            foreach (var reward in loot) TextView<RewardQuantityView>(reward.gameObject, "LootQuantity", reward, "_itemsFormat", "x{0}");
+            Registry.SetField(On<StageDetailLootView>(details.GetComponent<StageDetailModel>()), "lootItems", loot.Select(reward => reward.gameObject).ToArray());
             Button(details, "EnemyDetailButton", story, "OnEnemyDetailClicked");
             Button(details, "SquadButton", story, "OnSquadEdit");
             Registry.SetField(story, "detailsPanel", details);
@@ -107,6 +157,11 @@ namespace Host
             Registry.SetField(map, "_miniMapItems", stages.Select(stage => Child(stage.gameObject, "MiniMap").AddComponent<SurvivalStageModel>()).ToList());
             Button(root, "BackButton", survival, "OnBack");
             Button(root, "ResetButton", survival, "OnReset");
+            // the day's zone, its resets left and the time to the day's end, and the current rival
+            TextView<SurvivalDifficultyView>(root, "Zone", progress);
+            TextView<SurvivalChancesView>(root, "Chances", progress, "_format", "RESETS LEFT {0}");
+            TextView<SurvivalCountdownView>(root, "Countdown", progress, "_format", "RESETS IN {0:00}:{1:00}:{2:00}");
+            Registry.SetField(TextView<SurvivalEnemyDetailView>(root, "Enemy", progress), "format", "Enemy lvl {0}: {1}");
 
             var details = Child(root, "DetailsPanel", typeof(SurvivalStageModel));
             var number = TextView<SurvivalStageNumView>(details, "StageNumber", progress);
@@ -144,6 +199,18 @@ namespace Host
             TextView<ArenaRegistrationEventWinStreakView>(main, "WinStreak", registration, "_format", "WIN STREAK {0}");
             TextView<ArenaRegistrationEventWeeklyEPView>(main, "EventPoints", registration, "_format", "{0} EP");
             TextView<ArenaRegistrationEventRankView>(main, "Rank", registration, "_format", "RANK {0} / {1}");
+            // the day's points and those to the next reward of the day's and of the event's, and
+            // the time the win streak ends at
+            TextView<ArenaRegistrationEventDailyEPView>(main, "DailyEP", registration, "_format", "TODAY {0} EP");
+            TextView<ArenaRegistrationEventNextDailyEPView>(main, "NextDailyEP", registration, "_format", "{0} EP TO TODAY'S NEXT REWARD");
+            var nextEP = TextView<ArenaRegistrationEventNextEPView>(main, "NextEP", registration, "_format", "{0} EP TO THE NEXT REWARD");
+            Registry.SetField(nextEP, "_nextReward", main.AddComponent<RewardModel>());
+            Registry.SetField(nextEP, "_amount", Child(nextEP.gameObject, "NextRewardAmount", typeof(RectTransform), typeof(Text)).GetComponent<Text>());
+            Registry.SetField(nextEP, "_amountFormat", "x{0}");
+            Registry.SetField(nextEP, "_maxOutLabel", Child(main, "MaxedOut", typeof(RectTransform), typeof(Text)).GetComponent<Text>());
+            Registry.SetField(nextEP, "_maxedOutString", "All rewards reached");
+            Registry.SetField(nextEP, "_hideObjects", new[] { nextEP.gameObject });
+            TextView<ArenaRegistrationEventTimeToResetView>(main, "StreakEnds", registration, "_format", "STREAK ENDS IN {0}");
             var nextReward = main.AddComponent<ArenaRegistrationEventNextWinStreakRewardView>();
             Registry.SetField(nextReward, "_model", registration);
             Registry.SetField(nextReward, "_battleRewardmodel", main.AddComponent<ArenaBattleRewardsModel>());
@@ -164,15 +231,22 @@ namespace Host
         }
 
         /// <summary>
-        /// An event's leaderboard: the league shown (its list, the top or the entries around the
-        /// player, switched by the Top and Me buttons) and its rewards.
+        /// An event's leaderboard: its leagues, the league shown (its list, the top or, in the
+        /// player's league, the entries around the player, switched by the Top and Me buttons) and
+        /// its rewards.
         /// </summary>
         static void Leaderboard(LeaderboardSceneController leaderboard)
         {
             var root = leaderboard.gameObject;
-            Registry.SetField(leaderboard, "_event", root.AddComponent<EventModel>());
+            var shown = root.AddComponent<EventModel>();
+            Registry.SetField(leaderboard, "_event", shown);
             var league = root.AddComponent<ArenaLeagueModel>();
             Registry.SetField(leaderboard, "_league", league);
+            // the event's leagues, a row each (the one shown tinted), whose tap shows its board
+            var leagues = Populator<BridaFen.Robocon.Presentation.Scripts.LeaderboardScene.LeaguePopulator>(root, "Leagues", "Leaderboard/League", "_leaguePrefab");
+            Registry.SetField(leagues, "_event", shown);
+            Registry.SetField(leagues, "_league", league);
+            Registry.SetField(leagues, "_controller", leaderboard);
             var list = Populator<BridaFen.Robocon.Presentation.Scripts.LeaderboardScene.ArenaLeagueLeaderBoardList>(root, "LeaderBoardList", "Arena/LeaderboardEntry", "_rankPrefab");
             Registry.SetField(list, "_model", league);
             Registry.SetField(list, "_topButton", Button(root, "TopButton", leaderboard, "OnTop").gameObject);

@@ -3,6 +3,7 @@ using BridaFen.MVP.Scenes;
 using BridaFen.Robocon.Domain.Model;
 using BridaFen.Robocon.Presentation.Common;
 using BridaFen.Robocon.Domain.Networking.Responses;
+using UnityEngine;
 using Xunit;
 
 namespace Robocon.Tests
@@ -11,18 +12,49 @@ namespace Robocon.Tests
     public partial class StartupTests
     {
         [Fact]
-        public void PlayModes_TheMenuOpensTheStoryMap_WhoseUnlockedStageOpensItsDetail_AndBackClosesIt()
+        public void PlayModes_TheMenuOpensTheStoryMap_ALockedRegionShowsItsLevel_AnUnlockedStageOpensItsDetail_AndBackClosesIt()
         {
             StartAtHome();
-            var printed = Play("back", "tap PlayButton", "list", "tap StoryButton", "tap Stage2Button", "tap Stage1Button", "show", "tap BackButton", "list");
+            var printed = Play("back", "tap PlayButton", "list", "tap StoryButton", "show", "tap Stage2Button", "tap Stage1Button", "show", "tap BackButton", "list");
 
-            Assert.Contains("list: scene PlayModeScene: StoryButton, ArenaButton, SurvivalButton", printed);
-            // stage 2 stays locked until stage 1 is cleared
+            Assert.Contains("list: scene PlayModeScene: StoryButton, ScrapRunButton, InfoButton, InfoButton", printed);
+            // the second region (Foundry) opens at level 2; stage 2 stays locked until stage 1 is cleared
+            Assert.Contains("show:   UnlockLevel \"UNLOCKED AT LVL 2\"", printed);
             Assert.Contains("tap Stage2Button: nothing of that name can be tapped now", printed);
             Assert.Contains("show:   StageName \"Stage 1-1\"", printed);
             Assert.Contains("show:   StageCost \"6\"", printed);
+            // its rewards: cash on every clear, modules on the first
+            Assert.Equal(new[] { "x100", "x5", "x3" }, printed.Where(line => line.StartsWith("show:   LootQuantity")).Select(line => line.Split('"')[1]));
             Assert.Equal("list: scene StoryModeScene: Stage1Button, PrevButton, NextButton, BackButton", printed.Last(line => line.StartsWith("list: scene")));
             Assert.Equal("StoryModeScene", SceneSystemController.instance.CurrentScene);
+        }
+
+        [Fact]
+        public void DailyMode_ItsTileOpensItsStages_OnePlayed_TakesAChance_OnBothSides_AndALockedTileShowsItsLevel()
+        {
+            StartAtHome();
+            // a new player: the arena (level 10) and Titan Hunt (its world, level 15) are locked
+            var printed = Play("back", "tap PlayButton", "show", "tap ArenaButton", "tap TitanHuntButton", "tap ScrapRunButton", "show");
+            Assert.Contains("tap ArenaButton: nothing of that name can be tapped now", printed);
+            Assert.Contains("tap TitanHuntButton: nothing of that name can be tapped now", printed);
+            Assert.Contains("show:   UnlockLevel \"UNLOCKED AT LVL 10\"", printed);
+            Assert.Contains("show:   UnlockLevel \"UNLOCKED AT LVL 15\"", printed);
+            Assert.Contains("show:   ModeName \"SCRAP RUN\"", printed);
+            Assert.Equal("show:   ChancesLeft \"3\"", printed.First(line => line.Contains("ChancesLeft")));
+            Assert.Empty(_server.Player.Arena.Events);
+            // Scrap Run's map: its description, its one stage
+            Assert.Equal("StoryModeScene", SceneSystemController.instance.CurrentScene);
+            Assert.Contains("show:   Description \"Salvage parts from the scrapyard.\"", printed);
+
+            int turns, confirmed;
+            PlayBattle("Popups/StageResult", out turns, out confirmed, "tap Stage7Button", "tap SquadButton", "tap AutoButton", "tap BattleButton");
+            Assert.Contains("Popups/StageResultVictoryPopup", _popups);
+            Assert.Equal(1, _server.Player.Daily.Modes[1].Count);
+            // the map shows the region's clear (its one stage) once
+            printed = Play("tap NextButton", "show", "tap CloseButton", "tap PlayButton", "show");
+            Assert.Contains("show:   RegionName \"Scrapyard CLEARED\"", printed);
+            Assert.Equal("PlayModeScene", SceneSystemController.instance.CurrentScene);
+            Assert.Equal("show:   ChancesLeft \"2\"", printed.Last(line => line.Contains("ChancesLeft \"") && !line.EndsWith("\"1\"")));
         }
 
         [Fact]
@@ -49,7 +81,7 @@ namespace Robocon.Tests
         }
 
         [Fact]
-        public void Survival_TheZoneIsChosenFirst_ThenItsCurrentStageShowsTheRivalsRobots()
+        public void Survival_TheZoneIsChosenFirst_ThenItsCurrentStageShowsTheRivalsRobots_AndTheDaysResetsCountdownAndRival()
         {
             StartAtHome(player => player.Gamer.Xp = _server.MasterData.PlayerLevel.Max(l => l.Xp));
             var printed = Play("back", "tap PlayButton", "tap SurvivalButton", "show", "tap Zone1Button");
@@ -60,6 +92,12 @@ namespace Robocon.Tests
             printed = Play("tap SurvivalButton", "tap Stage2Button", "tap Stage1Button", "show", "tap EnemyDetailButton", "show");
             Assert.Contains("tap Stage2Button: nothing of that name can be tapped now", printed);
             Assert.Contains("show:   StageNumber \"1 / 3\"", printed);
+            // the day's zone, its resets left, the time to the day's end and the current rival, as the server keeps them
+            var day = _server.Player.Daily.Survival;
+            Assert.Contains("show:   Zone \"Proving Grounds\"", printed);
+            Assert.Contains("show:   Chances \"RESETS LEFT " + day.ResetChances + "\"", printed);
+            Assert.Contains(printed, line => line.StartsWith("show:   Countdown \"RESETS IN "));
+            Assert.Contains("show:   Enemy \"Enemy lvl " + day.CurrentEnemy.Level + ": " + day.CurrentEnemy.Nickname + "\"", printed);
             Assert.Equal("Popups/EnemyDetailPopup", TopPopup());
             Assert.Equal(_server.Player.Daily.Survival.CurrentEnemy.Deck.RobotFamilyIds.Count(id => id != 0), printed.Count(line => line.StartsWith("show:   RobotLevel")));
         }
@@ -107,22 +145,37 @@ namespace Robocon.Tests
         }
 
         [Fact]
-        public void Leaderboard_ListsTheLeagueTopOrAroundThePlayer_ItsRewards_AndTheHistoryListsTheBattles()
+        public void Leaderboard_ShowsTheLeagueTopOrAroundThePlayer_AnotherLeaguesBoardByItsTap_ItsRewards_AndTheHistoryListsTheBattles()
         {
             StartAtHome(player =>
             {
                 player.Gamer.Xp = _server.MasterData.PlayerLevel.Max(l => l.Xp);
-                player.RegisterArena(1, 1, 4);
+                player.RegisterArena(1, 1, 7);
                 player.EventProgress.Events["1"].BattleHistory = new[] { 1, 2 }.Select(i => new BattleHistory { Opponent = new Opponent { Id = 800000 + i, Nickname = "Rival " + i }, Win = i == 1, BattleTime = GameServer.Player.Now - i }).ToArray();
             });
-            Play("back", "tap PlayButton", "tap ArenaButton", "tap LeaderboardButton");
-            Assert.Equal("LeaderboardScene", SceneSystemController.instance.CurrentScene);
-            // the three rivals and the player
-            Assert.Equal(4, Rows<EntryModel>().Length);
-            var printed = Play("tap MeButton", "list", "tap RewardsButton", "show");
-            Assert.Contains(printed, line => line.StartsWith("list: scene LeaderboardScene: TopButton, RewardsButton"));
+            // the main panel: the day's points, and those to the next reward (its amount)
+            var printed = Play("back", "tap PlayButton", "tap ArenaButton", "show", "tap LeaderboardButton", "list");
+            Assert.Contains("show:   DailyEP \"TODAY 0 EP\"", printed);
+            Assert.Contains("show:   NextEP \"10 EP TO THE NEXT REWARD\"", printed);
+            Assert.Contains("show:   NextRewardAmount \"x300\"", printed);
+            // the event's leagues, and the player's league's top: the six rivals and the player, last
+            Assert.Contains("list: scene LeaderboardScene: BronzeButton, SilverButton, MeButton, RewardsButton", printed);
+            Assert.Equal(Enumerable.Range(1, 7), Rows<EntryModel>().Select(row => row.Entry.Rank));
+            Assert.Equal(GameServer.Player.GamerId, Rows<EntryModel>().Last().Entry.Name);
+
+            // Me: the five around the player (the ranks above it); another league's board holds its rivals only, and no Me or Top
+            printed = Play("tap MeButton", "list", "tap SilverButton", "list");
+            Assert.Contains("list: scene LeaderboardScene: BronzeButton, SilverButton, TopButton, RewardsButton", printed);
+            Assert.Equal("list: scene LeaderboardScene: BronzeButton, SilverButton, RewardsButton", printed.Last(line => line.StartsWith("list: scene")));
+            Assert.Equal(6, Rows<EntryModel>().Length);
+            Assert.DoesNotContain(Rows<EntryModel>(), row => row.Entry.Name == GameServer.Player.GamerId);
+            Assert.Equal(new[] { Color.gray, Color.white }, Rows<ArenaLeagueSelectedTintView>().Select(tint => tint.GetComponent<UnityEngine.UI.Image>().color));
+
+            printed = Play("tap BronzeButton", "tap MeButton", "tap RewardsButton", "show");
+            Assert.Equal(new[] { 5, 6, 7 }, Rows<EntryModel>().Select(row => row.Entry.Rank));
             Assert.Contains("show:   Ranks \"RANK 1-1\"", printed);
             Assert.Contains("show:   Amount \"X3\"", printed);
+            Assert.Contains("show:   Reward1 \"Cash x1000\"", printed);
 
             Play("back", "back", "tap HistoryButton");
             Assert.Equal("BattleHistoryScene", SceneSystemController.instance.CurrentScene);
