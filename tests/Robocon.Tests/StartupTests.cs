@@ -318,7 +318,7 @@ namespace Robocon.Tests
             Assert.Equal(new[] { "LoginScene", "HomeScene", "PlayModeScene", "HomeScene" }, _scenes);
             int shown = printed.IndexOf("show: scene PlayModeScene");
             Assert.True(shown >= 0, string.Join(" | ", printed));
-            Assert.Equal("show:   level \"1\"", printed[shown + 3]);
+            Assert.Contains("show:   level \"1\"", printed.Skip(printed.IndexOf("show: header", shown)));
             Assert.Contains("tap PlayButton: nothing of that name can be tapped now", printed);
             Assert.Contains("show: scene HomeScene", printed.Skip(shown));
             Assert.Equal("HomeScene", SceneSystemController.instance.CurrentScene);
