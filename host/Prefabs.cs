@@ -50,6 +50,7 @@ namespace Host
                 Button(pivot, "CashButton", impl, "OpenCashBank");
                 Button(pivot, "EnergyButton", impl, "OnCampaignEnergy");
                 Button(pivot, "ArenaEnergyButton", impl, "OnArenaEnergy");
+                EnergyTimers(pivot, header.AddComponent<GamerModel>());
                 return header;
             });
             Registry.AddResource("Common/Footer", () =>
@@ -318,11 +319,45 @@ namespace Host
                 Button(unlock, "UnlockButton", On<PilotUnlockController>(pilot), "OnUnlockClicked");
                 return popup.gameObject;
             });
+            // The player: name, level, ID and tag, the level's XP, credits and both energies with their
+            // timers; the VIP level, its bar, the next level and the points to it (or the top level),
+            // and the level's daily purchase limits.
             Registry.AddResource("Popups/PlayerInfoPopup", () =>
             {
                 var popup = Popup<PlayerInfoPopupController>("PlayerInfoPopup");
-                Button(popup.gameObject, "VipButton", popup, "OnVipPoints");
-                return popup.gameObject;
+                var go = popup.gameObject;
+                var gamer = go.AddComponent<GamerModel>();
+                TextView<GamerNickNameView>(go, "Nickname", gamer, "_format", "{0}");
+                TextView<GamerLevelView>(go, "Level", gamer, "_format", "LV {0}");
+                TextView<GamerIDView>(go, "ID", gamer, "_format", "ID {0}");
+                TextView<GamerTagView>(go, "Tag", gamer, "_format", "{0}");
+                var xp = UIView<GamerXPBarView, Slider>(go, "XPBar", gamer);
+                Registry.SetField(xp, "_format", "XP {0}/{1}");
+                Registry.SetField(xp, "_xpText", Child(xp.gameObject, "XP", typeof(Text)).GetComponent<Text>());
+                TextView<GamerCreditsView>(go, "Credits", gamer, "_format", "{0}");
+                TextView<GamerCampaignEneryView>(go, "Energy", gamer, "_altFormat", "{0}/{1}");
+                TextView<GamerArenaEnergyView>(go, "ArenaEnergy", gamer, "_altFormat", "{0}/{1}");
+                EnergyTimers(go, gamer);
+
+                var vip = Child(go, "VIP").AddComponent<VIPLevelModel>();
+                Registry.SetField(gamer, "_vipLevel", vip);
+                var panel = vip.gameObject;
+                TextView<GamerVIPLevelView>(panel, "VipLevel", gamer, "_format", "VIP {0} of {1}");
+                var bar = UIView<GamerVIPBarView, Slider>(panel, "VipBar", gamer);
+                Registry.SetField(bar, "_format", "{0}/{1}");
+                Registry.SetField(bar, "_vipText", Child(bar.gameObject, "VipPoints", typeof(Text)).GetComponent<Text>());
+                var next = TextView<GamerVIPNextLevelView>(panel, "VipNextLevel", gamer, "_format", "VIP {0}");
+                var toNext = TextView<GamerVIPPointForNextLevelView>(panel, "VipPointsToNext", gamer, "_format", "{0} points");
+                var max = TextView<GamerVIPMaxLevelView>(panel, "VipMaxLevel", gamer, "_format", "MAX");
+                var reached = On<GamerVIPPointMaxView>(gamer);
+                Registry.SetField(reached, "_normalView", new[] { next.gameObject, toNext.gameObject });
+                Registry.SetField(reached, "_maxView", new[] { max.gameObject });
+                TextView<VIPLevelMaxEnergyPurchasePerDayView>(panel, "EnergyPurchasesPerDay", vip, "_format", "{0}");
+                TextView<VIPLevelMaxArenaEnergyPurchasePerDayView>(panel, "ArenaEnergyPurchasesPerDay", vip, "_format", "{0}");
+                TextView<VIPLevelMaxSkillPointsPerDayView>(panel, "SkillPointPurchasesPerDay", vip, "_format", "{0}");
+                TextView<VIPLevelMaxStoreRestockPurchasePerDayView>(panel, "StoreRestocksPerDay", vip, "_format", "{0}");
+                Button(go, "VipButton", popup, "OnVipPoints");
+                return go;
             });
 
             // The notifications popup lists a row for each notification the center registers: its
@@ -384,6 +419,15 @@ namespace Host
             RegisterMarket();
             RegisterCollection();
             RegisterPlayModes();
+        }
+
+        /// <summary>The time to the next campaign and arena energy point and to full, of the gamer, under the parent.</summary>
+        static void EnergyTimers(GameObject parent, GamerModel gamer)
+        {
+            TextView<GamerTimeNextCampaignEneryView>(parent, "EnergyNext", gamer, "_format", "{0:c}");
+            TextView<GamerTimeTotalCampaignEneryView>(parent, "EnergyFull", gamer, "_format", "{0:c}");
+            TextView<GamerTimeNextArenaEneryView>(parent, "ArenaEnergyNext", gamer, "_format", "{0:c}");
+            TextView<GamerTimeTotalArenaEneryView>(parent, "ArenaEnergyFull", gamer, "_format", "{0:c}");
         }
 
         /// <summary>A view that the board loader binds to the scene's board model (none in the prefab).</summary>

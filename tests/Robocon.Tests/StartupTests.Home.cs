@@ -174,5 +174,24 @@ namespace Robocon.Tests
             Play("tap ChatButton");
             Assert.Equal(0f, HeaderOffset());
         }
+
+        [Fact]
+        public void PlayerInfo_ShowsTheGamerAndVip_AndTheEnergyTimersCountOnlyWhileShort()
+        {
+            // 150 VIP points (VIP 1 of 3, 350 to VIP 2, arena energy up to 6); five campaign energy spent, arena energy full
+            StartAtHome(player => { player.Gamer.VipPoints = 150; player.SpendCampaignEnergy(5); player.SetArenaEnergy(6); });
+            var printed = Play("back", "show", "tap PlayerInfoButton", "show");
+            int shown = printed.IndexOf("show: popup Popups/PlayerInfoPopup");
+            Assert.True(shown >= 0, string.Join(" | ", printed));
+            var popup = printed.Skip(shown).TakeWhile(line => !line.StartsWith("show: scene")).ToList();
+            foreach (var line in new[] { "Nickname \"Pilot\"", "Level \"LV 1\"", "Tag \"P" + GameServer.Player.GamerId + "\"", "XP \"XP 0/100\"",
+                "Energy \"26/31\"", "ArenaEnergy \"6/6\"", "ArenaEnergyNext \"00:00:00\"", "VipLevel \"VIP 1 of 3\"", "VipPoints \"150/500\"",
+                "VipNextLevel \"VIP 2\"", "VipPointsToNext \"350 points\"", "EnergyPurchasesPerDay \"4\"", "StoreRestocksPerDay \"4\"" })
+                Assert.Contains("show:   " + line, popup);
+            // the next point in under 5 minutes, all five in under 25, on the popup and the header
+            Assert.Contains(popup, line => line.StartsWith("show:   EnergyNext \"00:04:5"));
+            Assert.Contains(printed.Take(shown), line => line.StartsWith("show:   EnergyFull \"00:24:5"));
+            Assert.Equal(26, _server.Player.CampaignEnergy);
+        }
     }
 }
