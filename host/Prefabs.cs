@@ -47,10 +47,13 @@ namespace Host
                 Registry.SetField(impl, "ASCValue", credits);
                 Button(pivot, "PlayerInfoButton", impl, "OnPlayerInfo");
                 Button(pivot, "CreditsButton", impl, "OpenASCBank");
-                Button(pivot, "CashButton", impl, "OpenCashBank");
+                var cash = Button(pivot, "CashButton", impl, "OpenCashBank");
                 Button(pivot, "EnergyButton", impl, "OnCampaignEnergy");
                 Button(pivot, "ArenaEnergyButton", impl, "OnArenaEnergy");
-                EnergyTimers(pivot, header.AddComponent<GamerModel>());
+                // the cash bank's button is off once the day's cash purchases are spent
+                var gamer = header.AddComponent<GamerModel>();
+                Switch<GamerCashButtonView>(cash, gamer);
+                EnergyTimers(pivot, gamer);
                 return header;
             });
             Registry.AddResource("Common/Footer", () =>
@@ -280,7 +283,7 @@ namespace Host
             {
                 var row = new GameObject("ASCStoreItem", typeof(RectTransform));
                 var controller = row.AddComponent<ASCBankItemController>();
-                Registry.SetField(controller, "_model", row.AddComponent<ASCStoreItemModel>());
+                Registry.SetField(controller, "_model", BankBanners(row.AddComponent<ASCStoreItemModel>()));
                 Button(row, "BuyButton", controller, "OnBuy");
                 Button(row, "DetailsButton", controller, "OnDetails");
                 return row;
@@ -288,6 +291,7 @@ namespace Host
             Registry.AddResource("Popups/CashBankPopup", () =>
             {
                 var popup = Popup<CashBankPopupController>("CashBankPopup").gameObject;
+                TextView<GamerCashChanceView>(popup, "CashChance", popup.AddComponent<GamerModel>(), "_format", "{0}/{1} left today");
                 Registry.SetField(popup.AddComponent<CashBankPopulator>(), "_loader", Rows(popup, "Bank/CashStoreItem"));
                 return popup;
             });
@@ -295,12 +299,27 @@ namespace Host
             {
                 var row = new GameObject("CashStoreItem", typeof(RectTransform));
                 var controller = row.AddComponent<CashBankItemController>();
-                Registry.SetField(controller, "_model", row.AddComponent<CashStoreItemModel>());
+                var model = row.AddComponent<CashStoreItemModel>();
+                Registry.SetField(controller, "_model", model);
+                Registry.SetField(On<CashSBankItemTopWidgetView.CashBankItemTopWidgetView>(model), "_banner", Child(row, "Banner"));
                 Button(row, "BuyButton", controller, "OnBuy");
                 return row;
             });
-            Registry.AddResource("Popups/CreditPurchaseCutIn", () => Popup<CreditPurchaseCutInPopupController>("CreditPurchaseCutIn").gameObject);
-            Registry.AddResource("Popups/CashPurchaseCutIn", () => Popup<CashPurchaseCutInPopupController>("CashPurchaseCutIn").gameObject);
+            // The cut-ins show what was bought (the bank item's banners; the cash) and close by OK.
+            Registry.AddResource("Popups/CreditPurchaseCutIn", () =>
+            {
+                var popup = Popup<CreditPurchaseCutInPopupController>("CreditPurchaseCutIn");
+                Registry.SetField(popup, "_ASCStoreModel", BankBanners(Child(popup.gameObject, "BankItem").AddComponent<ASCStoreItemModel>()));
+                return Closed(popup, "OkButton");
+            });
+            Registry.AddResource("Popups/CashPurchaseCutIn", () =>
+            {
+                var popup = Popup<CashPurchaseCutInPopupController>("CashPurchaseCutIn");
+                var cash = popup.gameObject.AddComponent<ItemModel>();
+                Registry.SetField(popup, "_currentModel", cash);
+                TextView<ItemNameView>(popup.gameObject, "ItemName", cash);
+                return Closed(popup, "OkButton");
+            });
             // A product's detail; dossiers of a family not owned show its base-grade pilot, how many
             // of them the player holds and needs, and, once enough, the Unlock that recruits it.
             Registry.AddResource("Popups/ItemDetailPopup", () =>
@@ -309,6 +328,7 @@ namespace Host
                 var dossier = popup.gameObject.AddComponent<PilotModuleModel>();
                 var pilot = PilotViews(Child(popup.gameObject, "Pilot").AddComponent<PilotModel>(), "Pilot");
                 Registry.SetField(popup, "_pilotModuleModel", dossier);
+                Registry.SetField(popup, "_ASCStoreItemModel", BankBanners(Child(popup.gameObject, "BankItem").AddComponent<ASCStoreItemModel>()));
                 Registry.SetField(popup, "_pilotModel", pilot);
                 Registry.SetField(On<PilotModuleToPilotBaseGradeBridgeController>(dossier), "_pilotModel", pilot);
                 TextView<PilotGamerModuleCountView>(pilot.gameObject, "DossiersOwned", pilot);
@@ -419,6 +439,23 @@ namespace Host
             RegisterMarket();
             RegisterCollection();
             RegisterPlayModes();
+        }
+
+        /// <summary>A bank item's banners, beside its model: "HOT" or "ONE TIME" (none for the others), and the VIP level's bonus (none below VIP 1).</summary>
+        static ASCStoreItemModel BankBanners(ASCStoreItemModel item)
+        {
+            var top = Child(item.gameObject, "TopBanner");
+            var hot = On<ASCSBankItemTopWidgetView>(item);
+            Registry.SetField(hot, "_panel", top);
+            Registry.SetField(hot, "_hotString", "HOT");
+            Registry.SetField(hot, "_oneTimeString", "ONE TIME");
+            Registry.SetField(hot, "_topBannerText", Child(top, "TopBannerText", typeof(Text)).GetComponent<Text>());
+            var vipBanner = Child(item.gameObject, "VipBanner");
+            var vip = On<ASCSBankItemVIPWidgetView>(item);
+            Registry.SetField(vip, "_panel", vipBanner);
+            Registry.SetField(vip, "_vipFormat", "VIP {0}: +{1}%");
+            Registry.SetField(vip, "_topBannerText", Child(vipBanner, "VipBannerText", typeof(Text)).GetComponent<Text>());
+            return item;
         }
 
         /// <summary>The time to the next campaign and arena energy point and to full, of the gamer, under the parent.</summary>

@@ -122,5 +122,28 @@ namespace Robocon.Tests
             Assert.Contains("show:   goldValue \"5000\"", printed);
             Assert.Contains("list: footer: HomeButton, RobotsButton, StoreButton, PlayButton", printed);
         }
+
+        [Fact]
+        public void BankRows_ShowTheirBanners_TheDetailTheItem_AndCashPurchasesLeft_UntilTheHeadersCashButtonGoesOff()
+        {
+            StartAtHome(player => player.Credits = 60);
+            var printed = Play("back", "tap CreditsButton", "show", "tap DetailsButton 2", "show", "back", "back",
+                "tap CashButton", "show", "tap BuyButton", "show", "tap OkButton", "show");
+            // the Starter Crate, featured, is the hot one (and so is its detail); below VIP 1 no bonus shows
+            Assert.Equal(new[] { "show:   TopBannerText \"HOT\"", "show:   TopBannerText \"HOT\"" }, printed.Where(line => line.StartsWith("show:   TopBannerText")));
+            Assert.Equal("show: popup Popups/ItemDetailPopup", printed[printed.IndexOf("show:   TopBannerText \"HOT\"", printed.IndexOf("tap DetailsButton 2")) - 1]);
+            Assert.DoesNotContain(printed, line => line.StartsWith("show:   VipBannerText"));
+            // a purchase's cut-in shows the cash and OK closes it; a purchase fewer is left
+            Assert.Contains("show:   CashChance \"3/3 left today\"", printed);
+            Assert.Contains("show:   ItemName \"CASH\"", printed);
+            Assert.Equal("show: popup Popups/CashBankPopup", printed[printed.IndexOf("show:   CashChance \"2/3 left today\"") - 1]);
+
+            // the other two of the day (20 and 30 credits): the header's cash button is off then
+            printed = Play("tap BuyButton", "tap OkButton", "tap BuyButton", "tap OkButton", "show", "back", "tap CashButton");
+            Assert.Contains("show:   CashChance \"0/3 left today\"", printed);
+            Assert.Contains("tap CashButton: nothing of that name can be tapped now", printed);
+            Assert.Equal(0, _server.Player.Credits);
+            Assert.Equal(5000 + 3000, _server.Player.ItemCount(Ids.Cash));
+        }
     }
 }
