@@ -20,12 +20,15 @@ namespace Host
     {
         static void RegisterMarket()
         {
-            // The market's banners: a gacha's opens its GachaScene, a store's its StoreScene.
+            // The market's banners: a gacha's opens its GachaScene (its badge lit while an offer is
+            // free to claim), a store's its StoreScene (marked while locked, or new until seen).
             Registry.AddResource("Market/GachaBanner", () =>
             {
                 var banner = new GameObject("GachaBanner", typeof(RectTransform));
                 var detail = banner.AddComponent<GachaDetailController>();
-                Registry.SetField(detail, "_model", banner.AddComponent<ServerGachaModel>());
+                var gacha = banner.AddComponent<ServerGachaModel>();
+                Registry.SetField(detail, "_model", gacha);
+                Registry.SetField(On<ServerGachaNotificationView>(gacha), "_notificationBadge", Child(banner, "NotificationBadge"));
                 Button(banner, "GachaButton", detail, "OnDetailClicked");
                 return banner;
             });
@@ -34,11 +37,14 @@ namespace Host
                 var banner = new GameObject("StoreBanner", typeof(RectTransform));
                 var model = banner.AddComponent<ServerStoreModel>();
                 Registry.SetField(model, "_store", banner.AddComponent<StoreModel>());
+                Registry.SetField(On<ServerStoreLockedView>(model), "_target", new[] { Child(banner, "Locked") });
+                Registry.SetField(On<ServerStoreNewView>(model), "_target", new[] { Child(banner, "New") });
                 Button(banner, "StoreButton", model, "OpenStore");
                 return banner;
             });
 
-            // A gacha's offer: its price and spin count, and its draw button, named after the offer.
+            // A gacha's offer: its price (and the old one, where it has one) and spin count, and its
+            // draw button, named after the offer; short of the price, the draw opens the bank.
             // A draw paid in credits queues the rating prompt, which shows when the offers show
             // again after the draw's results.
             Registry.AddResource("Gacha/Offer", () =>
@@ -47,6 +53,8 @@ namespace Host
                 var model = row.AddComponent<ServerGachaOfferModel>();
                 var price = TextView<ServerGachaOfferPriceView>(row, "Price", model, "_format", "{0}");
                 Registry.SetField(price, "_altformat", "{1} ({0} held)");
+                var oldPrice = TextView<ServerGachaOfferOldPriceView>(row, "OldPrice", model, "_format", "{0}");
+                Registry.SetField(On<ServerGachaOfferOldPriceTargetView>(model), "_oldPriceTargets", new[] { oldPrice.gameObject });
                 TextView<ServerGachaOfferSpinCountView>(row, "SpinCount", model, "_format", "x{0}");
                 var trigger = row.AddComponent<RatingPromptGachaTrigger>();
                 Registry.SetField(trigger, "_model", model);
@@ -82,7 +90,8 @@ namespace Host
             });
 
             // A store's item: its button opens the confirmation, whose buy button buys it (off when
-            // sold); the refresh confirmation shows the next refresh's cost and pays it.
+            // sold); the refresh confirmation shows the next refresh's cost and pays it. Short of
+            // the price or cost, each opens the bank.
             Registry.AddResource("Store/Item", () =>
             {
                 var row = new GameObject("Item", typeof(RectTransform));

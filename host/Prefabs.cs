@@ -45,6 +45,9 @@ namespace Host
                 var credits = Child(pivot, "ASCValue", typeof(Text)).GetComponent<Text>();
                 Registry.SetField(credits.gameObject.AddComponent<WalletBalanceComponent>(), "balanceText", credits);
                 Registry.SetField(impl, "ASCValue", credits);
+                // the level, VIP level, cash and energies, which the header writes itself
+                foreach (var text in new[] { "level", "vipLevel", "goldValue", "energy", "arenaEnergy" })
+                    Registry.SetField(impl, text, Child(pivot, text, typeof(Text)).GetComponent<Text>());
                 Button(pivot, "PlayerInfoButton", impl, "OnPlayerInfo");
                 Button(pivot, "CreditsButton", impl, "OpenASCBank");
                 var cash = Button(pivot, "CashButton", impl, "OpenCashBank");

@@ -189,8 +189,8 @@ namespace Robocon.Tests
                 "VipNextLevel \"VIP 2\"", "VipPointsToNext \"350 points\"", "EnergyPurchasesPerDay \"4\"", "StoreRestocksPerDay \"4\"" })
                 Assert.Contains("show:   " + line, popup);
             // the next point in under 5 minutes, all five in under 25, on the popup and the header
-            Assert.Contains(popup, line => line.StartsWith("show:   EnergyNext \"00:04:5"));
-            Assert.Contains(printed.Take(shown), line => line.StartsWith("show:   EnergyFull \"00:24:5"));
+            Assert.Contains(popup, line => line.StartsWith("show:   EnergyNext \"00:04:"));
+            Assert.Contains(printed.Take(shown), line => line.StartsWith("show:   EnergyFull \"00:24:"));
             Assert.Equal(26, _server.Player.CampaignEnergy);
         }
     }

@@ -1,6 +1,7 @@
 using System.Linq;
 using BridaFen.MVP.Popups;
 using BridaFen.MVP.Scenes;
+using BridaFen.Robocon.Presentation.Common;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -16,11 +17,15 @@ namespace Robocon.Tests
         }
 
         [Fact]
-        public void Gacha_DrawsOnceInCashAndTenTimesInCredits_ThroughTheCutInAndResults_ThenTooLittleCashIsRefused()
+        public void Gacha_DrawsOnceInCashAndTenTimesInCredits_ThroughTheCutInAndResults_ThenTooLittleCashOpensTheBank()
         {
             StartAtHome(player => { SetCash(player, 1500); player.Credits = 100; });
-            var printed = Play("back", "tap StoreButton", "tap GachaButton", "show", "tap HelpButton");
+            Play("back", "tap StoreButton");
+            Assert.True(Object.FindObjectOfType<ServerGachaNotificationView>().transform.Find("NotificationBadge").gameObject.activeSelf);
+            var printed = Play("tap GachaButton", "show", "tap HelpButton");
+            // the banner's badge was lit by the free draw; the ten draws' old price shows, no other
             Assert.Contains("show:   Price \"1000\"", printed);
+            Assert.Equal(new[] { "show:   OldPrice \"100\"" }, printed.Where(line => line.StartsWith("show:   OldPrice")));
             Assert.Contains("show:   SpinCount \"x10\"", printed);
             Assert.Equal("Popups/UrlPopup", TopPopup());
             Assert.Equal(_server.MasterData.Gacha[1].HelpURL, PopupSystemController.instance.Model.GetAsList().Last().Request.Data);
@@ -41,19 +46,25 @@ namespace Robocon.Tests
             Assert.Equal("GachaScene", SceneSystemController.instance.CurrentScene);
             Assert.True(RunUntil(() => TopPopup() == "Popups/RatingPromptPopup", 5));
 
-            // 500 cash is short of a draw: refused, nothing taken, and no draw plays when the offers come again
+            // 500 cash is short of a draw: the bank opens, nothing is taken, and no draw plays
             int cutIns = _scenes.Count(scene => scene == "CutInGachaScene");
-            Play("tap LaterButton", "tap SingleDrawButton", "back", "tap GachaButton");
+            Play("tap LaterButton", "tap SingleDrawButton");
+            Assert.Equal("Popups/ASCBankPopup", TopPopup());
+            Play("back");
             Assert.Equal("GachaScene", SceneSystemController.instance.CurrentScene);
             Assert.Equal(cutIns, _scenes.Count(scene => scene == "CutInGachaScene"));
             Assert.Equal(500, _server.Player.ItemCount(Ids.Cash));
         }
 
         [Fact]
-        public void Store_ListsItsItems_BuysTwo_Refreshes_ThenTooLittleCashIsRefused()
+        public void Store_ListsItsItems_BuysTwo_Refreshes_ThenTooLittleCashOpensTheBank()
         {
             StartAtHome(player => SetCash(player, 1000));
-            var printed = Play("back", "tap StoreButton", "tap StoreButton", "list");
+            Play("back", "tap StoreButton");
+            // the open stores, not yet seen: marked new, not locked
+            var banners = Object.FindObjectsOfType<ServerStoreNewView>().Select(view => view.transform);
+            Assert.Equal(new[] { "True False" }, banners.Select(b => b.Find("New").gameObject.activeSelf + " " + b.Find("Locked").gameObject.activeSelf));
+            var printed = Play("tap StoreButton", "list");
             var stock = _server.Player.Gamer.stores["1"].Items;
             Assert.Contains("list: scene StoreScene: " + string.Join(", ", stock.Select(i => "Item" + i.ItemId + "Button")) + ", RefreshButton", printed);
 
@@ -75,9 +86,9 @@ namespace Robocon.Tests
             stock = _server.Player.Gamer.stores["1"].Items;
             Assert.All(stock, item => Assert.False(item.Sold));
 
-            // the second slot's items cost 500, more than is left
+            // the second slot's items cost 500, more than is left: the bank opens over the confirmation
             Play("tap Item" + stock[1].ItemId + "Button", "tap BuyButton");
-            Assert.Equal("Popups/StoreItemConfirmationPopup", TopPopup());
+            Assert.Equal(new[] { "Popups/StoreItemConfirmationPopup", "Popups/ASCBankPopup" }, PopupSystemController.instance.Model.GetAsList().Select(p => p.Request.PopupName));
             Assert.False(stock[1].Sold);
             Assert.Equal(cash - 100, _server.Player.ItemCount(Ids.Cash));
         }

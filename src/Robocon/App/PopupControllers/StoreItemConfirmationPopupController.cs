@@ -48,10 +48,16 @@ namespace BridaFen.Robocon.App.PopupControllers
 		}
 
 		/// <summary>
-		/// The buy button: buys the item, then closes.
+		/// The buy button: buys the item, then closes; short of its price, the bank opens, as the
+		/// energy and skill-point purchases do.
 		/// </summary>
 		public void OnBuy()
 		{
+			if (!BridaFen.Common.SuperNovaModelManager.Instance.Get<Domain.Model.Gamer>().IsAffordable(_modelData.Item))
+			{
+				BridaFen.MVP.Popups.PopupSystemController.instance.Push(new BridaFen.MVP.Popups.Messages.PopupRequestModel("Popups/ASCBankPopup", BridaFen.MVP.Popups.Messages.BlockerType.None));
+				return;
+			}
 			Singleton<PurchaseService>.instance.StoreBucketItemPurchase(_modelData.Item.Id, response => Close());
 		}
 	}

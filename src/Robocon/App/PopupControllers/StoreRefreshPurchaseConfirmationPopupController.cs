@@ -66,10 +66,16 @@ namespace BridaFen.Robocon.App.PopupControllers
 		}
 
 		/// <summary>
-		/// The refresh button: pays for the store's new stock, then closes.
+		/// The refresh button: pays for the store's new stock, then closes; short of its cost, the
+		/// bank opens, as the energy and skill-point purchases do.
 		/// </summary>
 		public void OnRefresh()
 		{
+			if (!_gamer.Gamer.IsAffordable(_model.Cost))
+			{
+				BridaFen.MVP.Popups.PopupSystemController.instance.Push(new BridaFen.MVP.Popups.Messages.PopupRequestModel("Popups/ASCBankPopup", BridaFen.MVP.Popups.Messages.BlockerType.None));
+				return;
+			}
 			Singleton<PurchaseService>.instance.StoreRefreshPurchase(_modelData.Id, _modelData.CostPatternId, response => Close());
 		}
 	}

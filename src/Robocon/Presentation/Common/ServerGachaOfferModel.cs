@@ -41,11 +41,17 @@ namespace BridaFen.Robocon.Presentation.Common
         }
 
         /// <summary>
-        /// The offer's draw button: spins the offer and plays the draw's cut-in with its results.
+        /// The offer's draw button: spins the offer and plays the draw's cut-in with its results;
+        /// short of its price, the bank opens, as the energy and skill-point purchases do.
         /// </summary>
         public void Spin()
         {
             var offer = _gachaOffer;
+            if (BridaFen.Common.SuperNovaModelManager.Instance.Get<Gamer>().ItemBalance(offer.CurrencyId) < offer.Price)
+            {
+                BridaFen.MVP.Popups.PopupSystemController.instance.Push(new BridaFen.MVP.Popups.Messages.PopupRequestModel("Popups/ASCBankPopup", BridaFen.MVP.Popups.Messages.BlockerType.None));
+                return;
+            }
             Singleton<GachaService>.instance.SpinGacha(offer.Id, response =>
                 SingletonUnit<SceneSystemController>.instance.Push(new SceneRequestModel<GachaResultRequestData>("CutInGachaScene",
                     new GachaResultRequestData { Results = response.FullResult, FromOffer = offer })));

@@ -29,7 +29,7 @@ namespace BridaFen.Robocon.Presentation.Common
         /// </summary>
         public override bool IsEmpty
         {
-            get { return !(_model == null); }
+            get { return _model == null; }
         }
 
         /// <summary>
