@@ -103,7 +103,8 @@ namespace Host
 
             // Popups on the start-up path: errors, loading, the spinner shown during server calls,
             // maintenance and the database update the server may ask for.
-            // A message: its title, its text and a button for each of its actions (named as its key).
+            // A message: its type's icon, its title, its text, a button for each of its actions (named
+            // as its key) and its close button (hidden where the message asks).
             Registry.AddResource("Popups/MessagePopup", () =>
             {
                 var popup = Popup<MessagePopupController>("MessagePopup");
@@ -111,6 +112,8 @@ namespace Host
                 Registry.SetField(popup, "_model", model);
                 TextView<MessagePopupTitleView>(popup.gameObject, "Title", model);
                 TextView<MessagePopupMessageView>(popup.gameObject, "Message", model);
+                UIView<MessagePopupTypeView, Image>(popup.gameObject, "TypeIcon", model);
+                Switch<MessagePopupCloseButtonView>(Button(popup.gameObject, "CloseButton", popup, "Close"), model);
                 var buttons = popup.gameObject.AddComponent<MessagePopupButtonsView>();
                 Registry.SetField(buttons, "_model", model);
                 Registry.SetField(buttons, "_controller", popup);
@@ -417,6 +420,17 @@ namespace Host
                     Registry.Wire(Button(go, answer, tracker, "DisableRating").onClick, popup, "Close");
                 Button(go, "LaterButton", popup, "Close");
                 return go;
+            });
+
+            // A daily mode cooling down (GamerProgress pushes it when a stage of the mode is tried too
+            // soon): the time left until the next run, closed by OK.
+            Registry.AddResource("Popups/CountdownPopup", () =>
+            {
+                var popup = Popup<CountdownPopupController>("CountdownPopup");
+                var time = popup.gameObject.AddComponent<TimeSpanModel>();
+                Registry.SetField(popup, "_time", time);
+                TextView<BridaFen.Robocon.Presentation.Scripts.Popups.CountdownPopupView>(popup.gameObject, "TimeLeft", time, "_format", "{0:00}:{1:00}:{2:00}");
+                return Closed(popup, "OkButton");
             });
 
             // The battle's loading screen and the arena's result (the stage's in Prefabs.PlayModes.cs).

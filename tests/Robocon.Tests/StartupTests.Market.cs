@@ -149,9 +149,13 @@ namespace Robocon.Tests
             Assert.Contains("show:   ItemName \"CASH\"", printed);
             Assert.Equal("show: popup Popups/CashBankPopup", printed[printed.IndexOf("show:   CashChance \"2/3 left today\"") - 1]);
 
-            // the other two of the day (20 and 30 credits): the header's cash button is off then
-            printed = Play("tap BuyButton", "tap OkButton", "tap BuyButton", "tap OkButton", "show", "back", "tap CashButton");
+            // the other two of the day (20 and 30 credits); a fourth shows the VIP warning, whose close
+            // button closes it; the header's cash button is off then
+            printed = Play("tap BuyButton", "tap OkButton", "tap BuyButton", "tap OkButton", "show", "tap BuyButton", "list", "tap CloseButton", "back", "tap CashButton");
             Assert.Contains("show:   CashChance \"0/3 left today\"", printed);
+            Assert.Contains("list: popup Popups/MessagePopup: CloseButton, GO TO STORE", printed);
+            Assert.Contains("Popups/MessagePopup", _popups);
+            Assert.Null(TopPopup());
             Assert.Contains("tap CashButton: nothing of that name can be tapped now", printed);
             Assert.Equal(0, _server.Player.Credits);
             Assert.Equal(5000 + 3000, _server.Player.ItemCount(Ids.Cash));
