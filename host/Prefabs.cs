@@ -265,12 +265,15 @@ namespace Host
                 Button(go, "OkButton", popup, "Close");
                 return go;
             });
-            // A chat message: who sent it and what it says.
+            // A chat message: its background (grey for a regular message, white for the others), who
+            // sent it, when (how long ago) and what it says.
             Registry.AddResource("Chat/ChatMessage", () =>
             {
                 var row = new GameObject("ChatMessage", typeof(RectTransform));
                 var model = row.AddComponent<BridaFen.Chat.App.ChatMessageModel>();
+                UIView<BridaFen.Chat.Presentation.ChatMessageBackgroundColorView, Image>(row, "Background", model);
                 TextView<BridaFen.Chat.Presentation.ChatMessageSenderView>(row, "Sender", model);
+                TextView<BridaFen.Chat.Presentation.ChatMessageTimestampView>(row, "Timestamp", model);
                 TextView<BridaFen.Chat.Presentation.ChatMessageMessageView>(row, "Message", model);
                 return row;
             });

@@ -169,6 +169,10 @@ namespace Robocon.Tests
             var printed = Play("back", "tap ChatButton", "type ChatInput hello there", "tap SendButton", "type ChatInput second", "tap SendButton",
                 "tap SendButton", "show");
             Assert.Equal(new[] { "show:   Message \"hello there\"", "show:   Message \"second\"" }, printed.Where(line => line.StartsWith("show:   Message")));
+            // each sent just now; the background white (the chat model takes no message for a regular one)
+            Assert.Equal(2, printed.Count(line => line == "show:   Timestamp \"Just now\""));
+            Assert.All(GameObject.Find("ChatPanel").GetComponentsInChildren<BridaFen.Chat.Presentation.ChatMessageBackgroundColorView>(),
+                view => Assert.Equal(Color.white, view.GetComponent<UnityEngine.UI.Image>().color));
             Assert.Equal(2, GameObject.Find("ChatPanel").GetComponentsInChildren<BridaFen.Chat.App.ChatMessageModel>().Length);
             Assert.Equal(500f, HeaderOffset());
             Play("tap ChatButton");
