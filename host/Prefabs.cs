@@ -192,7 +192,16 @@ namespace Host
                 Button(card, "BonusCardButton", card.AddComponent<BonusRewardController>(), "OnTap");
                 return card;
             });
-            Registry.AddResource("Popups/ForceUpdatePopup", () => Popup<ForceUpdatePopupController>("ForceUpdatePopup").gameObject);
+            // The client too old for the server: Update opens the store page (the server's error's, or
+            // else the master data's android_appstore_url).
+            Registry.AddResource("Popups/ForceUpdatePopup", () =>
+            {
+                var popup = Popup<ForceUpdatePopupController>("ForceUpdatePopup");
+                var linker = popup.gameObject.AddComponent<BridaFen.Robocon.Presentation.ForceUpdateLinkController>();
+                Registry.SetField(popup, "_linker", linker);
+                Button(popup.gameObject, "UpdateButton", linker, "GoToStore");
+                return popup.gameObject;
+            });
             Registry.AddResource("Popups/NewsArticlePopup", () =>
             {
                 var popup = Popup<NewsPopupController>("NewsArticlePopup");

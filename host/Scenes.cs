@@ -118,6 +118,12 @@ namespace Host
                 Registry.SetField(settings, "versionText", Child(menu, "VersionText", typeof(Text)).GetComponent<Text>());
                 Button(menu, "NotificationsButton", menu.AddComponent<NotificationPopupTrigger>(), "OpenPopup");
                 Button(menu, "SupportButton", menu.AddComponent<HelpAndSupportController>(), "GoToHelpAndSupport");
+                // The legal pages, and the platform account: link this device, or load a linked game.
+                Button(menu, "PrivacyPolicyButton", menu.AddComponent<PrivacyPolicyController>(), "GoToPrivacyPolicy");
+                Button(menu, "TermsOfUseButton", menu.AddComponent<TermsOfUseController>(), "GoToTermsOfUse");
+                var account = menu.AddComponent<LCDLinkDevice>();
+                Button(menu, "LinkDeviceButton", account, "LinkDevice");
+                Button(menu, "LoadGameButton", account, "LoadGame");
                 root.AddComponent<NotificationCenterStarter>();
                 Registry.SetField(home, "pivotPoint", Child(root, "PivotPoint", typeof(RectTransform)));
                 Registry.SetField(home, "canvas", Child(root, "Canvas", typeof(RectTransform)).AddComponent<Canvas>());
@@ -146,6 +152,7 @@ namespace Host
                 Registry.SetField(missionList, "_loader", Prefabs.Rows(missions, "Home/MissionItem"));
                 Registry.SetField(missionList, "_daily", true);
                 Badge(missions, "MissionsBadge", BadgeService.Badge.DAILYMISSION);
+                Registry.SetField(On<GamerUnclaimedMissionView>(missions.AddComponent<GamerModel>()), "_objects", new[] { Child(missions, "Unclaimed") });
                 var news = Child(menu, "News");
                 Registry.SetField(news.AddComponent<HomeNewsView>(), "_loader", Prefabs.Rows(news, "Home/NewsItem"));
 

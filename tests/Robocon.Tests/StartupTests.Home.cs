@@ -197,5 +197,31 @@ namespace Robocon.Tests
             Assert.Contains(printed.Take(shown), line => line.StartsWith("show:   EnergyFull \"00:24:"));
             Assert.Equal(26, _server.Player.CampaignEnergy);
         }
+
+        [Fact]
+        public void Links_TheMenuOpensTheLegalPages_LinksTheDevice_AndLoadingAGameWithNoneLinkedStaysHome_WhileAMissionWaitsUnclaimed()
+        {
+            // three stages cleared today: the daily mission of three waits to be claimed
+            StartAtHome(player => player.CountMission(GameServer.Ids.MissionStageClear, 0, 3));
+            var logged = new System.Collections.Generic.List<string>();
+            Application.LogCallback log = (text, stack, type) => { if (text.StartsWith("OpenURL ") || text.StartsWith("[LCD] ") || text.StartsWith("Link code")) logged.Add(text); };
+            Application.logMessageReceived += log;
+            try
+            {
+                Play("back", "tap PrivacyPolicyButton", "tap TermsOfUseButton", "tap LinkDeviceButton", "tap LoadGameButton");
+            }
+            finally
+            {
+                Application.logMessageReceived -= log;
+            }
+            Assert.True(Lit("MenuPanel/Missions/Unclaimed"));
+            Assert.Equal(new[] { "OpenURL http://legal.example/privacy", "OpenURL http://legal.example/terms" }, logged.Where(line => line.StartsWith("OpenURL")));
+            // the platform's link code, for the other device
+            Assert.Contains(logged, line => line.StartsWith("Link code: ") && line.Length > "Link code: ".Length);
+            // no linked game to load: no restart, Home stays
+            Assert.Contains("[LCD] no linked account to load", logged);
+            Assert.Equal(new[] { "LoginScene", "HomeScene" }, _scenes);
+            Assert.Equal("HomeScene", SceneSystemController.instance.CurrentScene);
+        }
     }
 }
