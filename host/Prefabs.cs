@@ -45,11 +45,18 @@ namespace Host
                 var credits = Child(pivot, "ASCValue", typeof(Text)).GetComponent<Text>();
                 Registry.SetField(credits.gameObject.AddComponent<WalletBalanceComponent>(), "balanceText", credits);
                 Registry.SetField(impl, "ASCValue", credits);
+                // the level, VIP level, cash and energies, which the header writes itself
+                foreach (var text in new[] { "level", "vipLevel", "goldValue", "energy", "arenaEnergy" })
+                    Registry.SetField(impl, text, Child(pivot, text, typeof(Text)).GetComponent<Text>());
                 Button(pivot, "PlayerInfoButton", impl, "OnPlayerInfo");
                 Button(pivot, "CreditsButton", impl, "OpenASCBank");
-                Button(pivot, "CashButton", impl, "OpenCashBank");
+                var cash = Button(pivot, "CashButton", impl, "OpenCashBank");
                 Button(pivot, "EnergyButton", impl, "OnCampaignEnergy");
                 Button(pivot, "ArenaEnergyButton", impl, "OnArenaEnergy");
+                // the cash bank's button is off once the day's cash purchases are spent
+                var gamer = header.AddComponent<GamerModel>();
+                Switch<GamerCashButtonView>(cash, gamer);
+                EnergyTimers(pivot, gamer);
                 return header;
             });
             Registry.AddResource("Common/Footer", () =>
@@ -96,7 +103,8 @@ namespace Host
 
             // Popups on the start-up path: errors, loading, the spinner shown during server calls,
             // maintenance and the database update the server may ask for.
-            // A message: its title, its text and a button for each of its actions (named as its key).
+            // A message: its type's icon, its title, its text, a button for each of its actions (named
+            // as its key) and its close button (hidden where the message asks).
             Registry.AddResource("Popups/MessagePopup", () =>
             {
                 var popup = Popup<MessagePopupController>("MessagePopup");
@@ -104,6 +112,8 @@ namespace Host
                 Registry.SetField(popup, "_model", model);
                 TextView<MessagePopupTitleView>(popup.gameObject, "Title", model);
                 TextView<MessagePopupMessageView>(popup.gameObject, "Message", model);
+                UIView<MessagePopupTypeView, Image>(popup.gameObject, "TypeIcon", model);
+                Switch<MessagePopupCloseButtonView>(Button(popup.gameObject, "CloseButton", popup, "Close"), model);
                 var buttons = popup.gameObject.AddComponent<MessagePopupButtonsView>();
                 Registry.SetField(buttons, "_model", model);
                 Registry.SetField(buttons, "_controller", popup);
@@ -182,7 +192,16 @@ namespace Host
                 Button(card, "BonusCardButton", card.AddComponent<BonusRewardController>(), "OnTap");
                 return card;
             });
-            Registry.AddResource("Popups/ForceUpdatePopup", () => Popup<ForceUpdatePopupController>("ForceUpdatePopup").gameObject);
+            // The client too old for the server: Update opens the store page (the server's error's, or
+            // else the master data's android_appstore_url).
+            Registry.AddResource("Popups/ForceUpdatePopup", () =>
+            {
+                var popup = Popup<ForceUpdatePopupController>("ForceUpdatePopup");
+                var linker = popup.gameObject.AddComponent<BridaFen.Robocon.Presentation.ForceUpdateLinkController>();
+                Registry.SetField(popup, "_linker", linker);
+                Button(popup.gameObject, "UpdateButton", linker, "GoToStore");
+                return popup.gameObject;
+            });
             Registry.AddResource("Popups/NewsArticlePopup", () =>
             {
                 var popup = Popup<NewsPopupController>("NewsArticlePopup");
@@ -255,12 +274,15 @@ namespace Host
                 Button(go, "OkButton", popup, "Close");
                 return go;
             });
-            // A chat message: who sent it and what it says.
+            // A chat message: its background (grey for a regular message, white for the others), who
+            // sent it, when (how long ago) and what it says.
             Registry.AddResource("Chat/ChatMessage", () =>
             {
                 var row = new GameObject("ChatMessage", typeof(RectTransform));
                 var model = row.AddComponent<BridaFen.Chat.App.ChatMessageModel>();
+                UIView<BridaFen.Chat.Presentation.ChatMessageBackgroundColorView, Image>(row, "Background", model);
                 TextView<BridaFen.Chat.Presentation.ChatMessageSenderView>(row, "Sender", model);
+                TextView<BridaFen.Chat.Presentation.ChatMessageTimestampView>(row, "Timestamp", model);
                 TextView<BridaFen.Chat.Presentation.ChatMessageMessageView>(row, "Message", model);
                 return row;
             });
@@ -279,7 +301,7 @@ namespace Host
             {
                 var row = new GameObject("ASCStoreItem", typeof(RectTransform));
                 var controller = row.AddComponent<ASCBankItemController>();
-                Registry.SetField(controller, "_model", row.AddComponent<ASCStoreItemModel>());
+                Registry.SetField(controller, "_model", BankBanners(row.AddComponent<ASCStoreItemModel>()));
                 Button(row, "BuyButton", controller, "OnBuy");
                 Button(row, "DetailsButton", controller, "OnDetails");
                 return row;
@@ -287,6 +309,7 @@ namespace Host
             Registry.AddResource("Popups/CashBankPopup", () =>
             {
                 var popup = Popup<CashBankPopupController>("CashBankPopup").gameObject;
+                TextView<GamerCashChanceView>(popup, "CashChance", popup.AddComponent<GamerModel>(), "_format", "{0}/{1} left today");
                 Registry.SetField(popup.AddComponent<CashBankPopulator>(), "_loader", Rows(popup, "Bank/CashStoreItem"));
                 return popup;
             });
@@ -294,12 +317,27 @@ namespace Host
             {
                 var row = new GameObject("CashStoreItem", typeof(RectTransform));
                 var controller = row.AddComponent<CashBankItemController>();
-                Registry.SetField(controller, "_model", row.AddComponent<CashStoreItemModel>());
+                var model = row.AddComponent<CashStoreItemModel>();
+                Registry.SetField(controller, "_model", model);
+                Registry.SetField(On<CashSBankItemTopWidgetView.CashBankItemTopWidgetView>(model), "_banner", Child(row, "Banner"));
                 Button(row, "BuyButton", controller, "OnBuy");
                 return row;
             });
-            Registry.AddResource("Popups/CreditPurchaseCutIn", () => Popup<CreditPurchaseCutInPopupController>("CreditPurchaseCutIn").gameObject);
-            Registry.AddResource("Popups/CashPurchaseCutIn", () => Popup<CashPurchaseCutInPopupController>("CashPurchaseCutIn").gameObject);
+            // The cut-ins show what was bought (the bank item's banners; the cash) and close by OK.
+            Registry.AddResource("Popups/CreditPurchaseCutIn", () =>
+            {
+                var popup = Popup<CreditPurchaseCutInPopupController>("CreditPurchaseCutIn");
+                Registry.SetField(popup, "_ASCStoreModel", BankBanners(Child(popup.gameObject, "BankItem").AddComponent<ASCStoreItemModel>()));
+                return Closed(popup, "OkButton");
+            });
+            Registry.AddResource("Popups/CashPurchaseCutIn", () =>
+            {
+                var popup = Popup<CashPurchaseCutInPopupController>("CashPurchaseCutIn");
+                var cash = popup.gameObject.AddComponent<ItemModel>();
+                Registry.SetField(popup, "_currentModel", cash);
+                TextView<ItemNameView>(popup.gameObject, "ItemName", cash);
+                return Closed(popup, "OkButton");
+            });
             // A product's detail; dossiers of a family not owned show its base-grade pilot, how many
             // of them the player holds and needs, and, once enough, the Unlock that recruits it.
             Registry.AddResource("Popups/ItemDetailPopup", () =>
@@ -308,6 +346,7 @@ namespace Host
                 var dossier = popup.gameObject.AddComponent<PilotModuleModel>();
                 var pilot = PilotViews(Child(popup.gameObject, "Pilot").AddComponent<PilotModel>(), "Pilot");
                 Registry.SetField(popup, "_pilotModuleModel", dossier);
+                Registry.SetField(popup, "_ASCStoreItemModel", BankBanners(Child(popup.gameObject, "BankItem").AddComponent<ASCStoreItemModel>()));
                 Registry.SetField(popup, "_pilotModel", pilot);
                 Registry.SetField(On<PilotModuleToPilotBaseGradeBridgeController>(dossier), "_pilotModel", pilot);
                 TextView<PilotGamerModuleCountView>(pilot.gameObject, "DossiersOwned", pilot);
@@ -318,11 +357,45 @@ namespace Host
                 Button(unlock, "UnlockButton", On<PilotUnlockController>(pilot), "OnUnlockClicked");
                 return popup.gameObject;
             });
+            // The player: name, level, ID and tag, the level's XP, credits and both energies with their
+            // timers; the VIP level, its bar, the next level and the points to it (or the top level),
+            // and the level's daily purchase limits.
             Registry.AddResource("Popups/PlayerInfoPopup", () =>
             {
                 var popup = Popup<PlayerInfoPopupController>("PlayerInfoPopup");
-                Button(popup.gameObject, "VipButton", popup, "OnVipPoints");
-                return popup.gameObject;
+                var go = popup.gameObject;
+                var gamer = go.AddComponent<GamerModel>();
+                TextView<GamerNickNameView>(go, "Nickname", gamer, "_format", "{0}");
+                TextView<GamerLevelView>(go, "Level", gamer, "_format", "LV {0}");
+                TextView<GamerIDView>(go, "ID", gamer, "_format", "ID {0}");
+                TextView<GamerTagView>(go, "Tag", gamer, "_format", "{0}");
+                var xp = UIView<GamerXPBarView, Slider>(go, "XPBar", gamer);
+                Registry.SetField(xp, "_format", "XP {0}/{1}");
+                Registry.SetField(xp, "_xpText", Child(xp.gameObject, "XP", typeof(Text)).GetComponent<Text>());
+                TextView<GamerCreditsView>(go, "Credits", gamer, "_format", "{0}");
+                TextView<GamerCampaignEneryView>(go, "Energy", gamer, "_altFormat", "{0}/{1}");
+                TextView<GamerArenaEnergyView>(go, "ArenaEnergy", gamer, "_altFormat", "{0}/{1}");
+                EnergyTimers(go, gamer);
+
+                var vip = Child(go, "VIP").AddComponent<VIPLevelModel>();
+                Registry.SetField(gamer, "_vipLevel", vip);
+                var panel = vip.gameObject;
+                TextView<GamerVIPLevelView>(panel, "VipLevel", gamer, "_format", "VIP {0} of {1}");
+                var bar = UIView<GamerVIPBarView, Slider>(panel, "VipBar", gamer);
+                Registry.SetField(bar, "_format", "{0}/{1}");
+                Registry.SetField(bar, "_vipText", Child(bar.gameObject, "VipPoints", typeof(Text)).GetComponent<Text>());
+                var next = TextView<GamerVIPNextLevelView>(panel, "VipNextLevel", gamer, "_format", "VIP {0}");
+                var toNext = TextView<GamerVIPPointForNextLevelView>(panel, "VipPointsToNext", gamer, "_format", "{0} points");
+                var max = TextView<GamerVIPMaxLevelView>(panel, "VipMaxLevel", gamer, "_format", "MAX");
+                var reached = On<GamerVIPPointMaxView>(gamer);
+                Registry.SetField(reached, "_normalView", new[] { next.gameObject, toNext.gameObject });
+                Registry.SetField(reached, "_maxView", new[] { max.gameObject });
+                TextView<VIPLevelMaxEnergyPurchasePerDayView>(panel, "EnergyPurchasesPerDay", vip, "_format", "{0}");
+                TextView<VIPLevelMaxArenaEnergyPurchasePerDayView>(panel, "ArenaEnergyPurchasesPerDay", vip, "_format", "{0}");
+                TextView<VIPLevelMaxSkillPointsPerDayView>(panel, "SkillPointPurchasesPerDay", vip, "_format", "{0}");
+                TextView<VIPLevelMaxStoreRestockPurchasePerDayView>(panel, "StoreRestocksPerDay", vip, "_format", "{0}");
+                Button(go, "VipButton", popup, "OnVipPoints");
+                return go;
             });
 
             // The notifications popup lists a row for each notification the center registers: its
@@ -361,6 +434,17 @@ namespace Host
                 return go;
             });
 
+            // A daily mode cooling down (GamerProgress pushes it when a stage of the mode is tried too
+            // soon): the time left until the next run, closed by OK.
+            Registry.AddResource("Popups/CountdownPopup", () =>
+            {
+                var popup = Popup<CountdownPopupController>("CountdownPopup");
+                var time = popup.gameObject.AddComponent<TimeSpanModel>();
+                Registry.SetField(popup, "_time", time);
+                TextView<BridaFen.Robocon.Presentation.Scripts.Popups.CountdownPopupView>(popup.gameObject, "TimeLeft", time, "_format", "{0:00}:{1:00}:{2:00}");
+                return Closed(popup, "OkButton");
+            });
+
             // The battle's loading screen and the arena's result (the stage's in Prefabs.PlayModes.cs).
             Registry.AddResource("Popups/BattleLoadingPopup", () => Popup<BattleLoadingPopupController>("BattleLoadingPopup").gameObject);
             Registry.AddResource("Popups/PVPResultVictoryPopup", () => Popup<PVPResultVictoryPopupController>("PVPResultVictoryPopup").gameObject);
@@ -384,6 +468,32 @@ namespace Host
             RegisterMarket();
             RegisterCollection();
             RegisterPlayModes();
+        }
+
+        /// <summary>A bank item's banners, beside its model: "HOT" or "ONE TIME" (none for the others), and the VIP level's bonus (none below VIP 1).</summary>
+        static ASCStoreItemModel BankBanners(ASCStoreItemModel item)
+        {
+            var top = Child(item.gameObject, "TopBanner");
+            var hot = On<ASCSBankItemTopWidgetView>(item);
+            Registry.SetField(hot, "_panel", top);
+            Registry.SetField(hot, "_hotString", "HOT");
+            Registry.SetField(hot, "_oneTimeString", "ONE TIME");
+            Registry.SetField(hot, "_topBannerText", Child(top, "TopBannerText", typeof(Text)).GetComponent<Text>());
+            var vipBanner = Child(item.gameObject, "VipBanner");
+            var vip = On<ASCSBankItemVIPWidgetView>(item);
+            Registry.SetField(vip, "_panel", vipBanner);
+            Registry.SetField(vip, "_vipFormat", "VIP {0}: +{1}%");
+            Registry.SetField(vip, "_topBannerText", Child(vipBanner, "VipBannerText", typeof(Text)).GetComponent<Text>());
+            return item;
+        }
+
+        /// <summary>The time to the next campaign and arena energy point and to full, of the gamer, under the parent.</summary>
+        static void EnergyTimers(GameObject parent, GamerModel gamer)
+        {
+            TextView<GamerTimeNextCampaignEneryView>(parent, "EnergyNext", gamer, "_format", "{0:c}");
+            TextView<GamerTimeTotalCampaignEneryView>(parent, "EnergyFull", gamer, "_format", "{0:c}");
+            TextView<GamerTimeNextArenaEneryView>(parent, "ArenaEnergyNext", gamer, "_format", "{0:c}");
+            TextView<GamerTimeTotalArenaEneryView>(parent, "ArenaEnergyFull", gamer, "_format", "{0:c}");
         }
 
         /// <summary>A view that the board loader binds to the scene's board model (none in the prefab).</summary>

@@ -169,10 +169,59 @@ namespace Robocon.Tests
             var printed = Play("back", "tap ChatButton", "type ChatInput hello there", "tap SendButton", "type ChatInput second", "tap SendButton",
                 "tap SendButton", "show");
             Assert.Equal(new[] { "show:   Message \"hello there\"", "show:   Message \"second\"" }, printed.Where(line => line.StartsWith("show:   Message")));
+            // each sent just now; the background white (the chat model takes no message for a regular one)
+            Assert.Equal(2, printed.Count(line => line == "show:   Timestamp \"Just now\""));
+            Assert.All(GameObject.Find("ChatPanel").GetComponentsInChildren<BridaFen.Chat.Presentation.ChatMessageBackgroundColorView>(),
+                view => Assert.Equal(Color.white, view.GetComponent<UnityEngine.UI.Image>().color));
             Assert.Equal(2, GameObject.Find("ChatPanel").GetComponentsInChildren<BridaFen.Chat.App.ChatMessageModel>().Length);
             Assert.Equal(500f, HeaderOffset());
             Play("tap ChatButton");
             Assert.Equal(0f, HeaderOffset());
+        }
+
+        [Fact]
+        public void PlayerInfo_ShowsTheGamerAndVip_AndTheEnergyTimersCountOnlyWhileShort()
+        {
+            // 150 VIP points (VIP 1 of 3, 350 to VIP 2, arena energy up to 6); five campaign energy spent, arena energy full
+            StartAtHome(player => { player.Gamer.VipPoints = 150; player.SpendCampaignEnergy(5); player.SetArenaEnergy(6); });
+            var printed = Play("back", "show", "tap PlayerInfoButton", "show");
+            int shown = printed.IndexOf("show: popup Popups/PlayerInfoPopup");
+            Assert.True(shown >= 0, string.Join(" | ", printed));
+            var popup = printed.Skip(shown).TakeWhile(line => !line.StartsWith("show: scene")).ToList();
+            foreach (var line in new[] { "Nickname \"Pilot\"", "Level \"LV 1\"", "Tag \"P" + GameServer.Player.GamerId + "\"", "XP \"XP 0/100\"",
+                "Energy \"26/31\"", "ArenaEnergy \"6/6\"", "ArenaEnergyNext \"00:00:00\"", "VipLevel \"VIP 1 of 3\"", "VipPoints \"150/500\"",
+                "VipNextLevel \"VIP 2\"", "VipPointsToNext \"350 points\"", "EnergyPurchasesPerDay \"4\"", "StoreRestocksPerDay \"4\"" })
+                Assert.Contains("show:   " + line, popup);
+            // the next point in under 5 minutes, all five in under 25, on the popup and the header
+            Assert.Contains(popup, line => line.StartsWith("show:   EnergyNext \"00:04:"));
+            Assert.Contains(printed.Take(shown), line => line.StartsWith("show:   EnergyFull \"00:24:"));
+            Assert.Equal(26, _server.Player.CampaignEnergy);
+        }
+
+        [Fact]
+        public void Links_TheMenuOpensTheLegalPages_LinksTheDevice_AndLoadingAGameWithNoneLinkedStaysHome_WhileAMissionWaitsUnclaimed()
+        {
+            // three stages cleared today: the daily mission of three waits to be claimed
+            StartAtHome(player => player.CountMission(GameServer.Ids.MissionStageClear, 0, 3));
+            var logged = new System.Collections.Generic.List<string>();
+            Application.LogCallback log = (text, stack, type) => { if (text.StartsWith("OpenURL ") || text.StartsWith("[LCD] ") || text.StartsWith("Link code")) logged.Add(text); };
+            Application.logMessageReceived += log;
+            try
+            {
+                Play("back", "tap PrivacyPolicyButton", "tap TermsOfUseButton", "tap LinkDeviceButton", "tap LoadGameButton");
+            }
+            finally
+            {
+                Application.logMessageReceived -= log;
+            }
+            Assert.True(Lit("MenuPanel/Missions/Unclaimed"));
+            Assert.Equal(new[] { "OpenURL http://legal.example/privacy", "OpenURL http://legal.example/terms" }, logged.Where(line => line.StartsWith("OpenURL")));
+            // the platform's link code, for the other device
+            Assert.Contains(logged, line => line.StartsWith("Link code: ") && line.Length > "Link code: ".Length);
+            // no linked game to load: no restart, Home stays
+            Assert.Contains("[LCD] no linked account to load", logged);
+            Assert.Equal(new[] { "LoginScene", "HomeScene" }, _scenes);
+            Assert.Equal("HomeScene", SceneSystemController.instance.CurrentScene);
         }
     }
 }
