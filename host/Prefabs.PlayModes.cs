@@ -11,6 +11,7 @@ using BridaFen.Robocon.Presentation.Common.ServerResponse;
 using BridaFen.Robocon.Presentation.RatingPrompt;
 using BridaFen.Robocon.Presentation.Scripts.ArenaModeScene;
 using BridaFen.Robocon.Presentation.Scripts.PlayModeScene;
+using BridaFen.Robocon.Presentation.Scripts.Popups.NoChancesLeftPopup;
 using BridaFen.Robocon.Presentation.Scripts.StoryModeScene;
 using System.Linq;
 using UnityEngine;
@@ -164,9 +165,18 @@ namespace Host
             Registry.AddResource("Popups/NoChancesLeftPopup", () =>
             {
                 var popup = Popup<NoChancesLeftPopupController>("NoChancesLeftPopup");
-                Registry.SetField(popup, "_costModel", popup.gameObject.AddComponent<CostPatternModel>());
+                var cost = popup.gameObject.AddComponent<CostPatternModel>();
+                Registry.SetField(popup, "_costModel", cost);
                 Registry.SetField(popup, "_gamer", popup.gameObject.AddComponent<GamerModel>());
-                Button(popup.gameObject, "ResetButton", popup, "OnAction");
+                // the reset's price and what its button does (reset, or the bank when it is too dear), or that no reset is left
+                var view = On<NoChancesLeftView>(cost);
+                Registry.SetField(view, "_button", Button(popup.gameObject, "ResetButton", popup, "OnAction").gameObject);
+                foreach (var text in new[] { "_text", "_buttonText", "_costText" })
+                    Registry.SetField(view, text, Child(popup.gameObject, char.ToUpperInvariant(text[1]) + text.Substring(2), typeof(RectTransform), typeof(Text)).GetComponent<Text>());
+                Registry.SetField(view, "_affordableFormat", "RESET");
+                Registry.SetField(view, "_storeFormat", "GET CREDITS");
+                Registry.SetField(view, "_noResetText", "No resets left today.");
+                Registry.SetField(view, "_costFormat", "{0}");
                 Button(popup.gameObject, "CloseButton", popup, "Close");
                 return popup.gameObject;
             });

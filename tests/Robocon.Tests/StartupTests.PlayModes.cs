@@ -74,9 +74,12 @@ namespace Robocon.Tests
             Assert.Equal(cash + 500, _server.Player.ItemCount(GameServer.Ids.Cash));
             Assert.Equal(5, _server.Player.Daily.Stages["1"].Count);
 
-            printed = Play("tap CloseButton", "tap CloseButton", "show", "tap Raid1Button");
+            printed = Play("tap CloseButton", "tap CloseButton", "show", "tap Raid1Button", "show");
             Assert.Contains("show:   Chances \"CHANCES LEFT 0/5\"", printed);
             Assert.Equal("Popups/NoChancesLeftPopup", TopPopup());
+            // the reset's price, which the player's cash pays
+            Assert.Contains(printed, line => line.StartsWith("show:   CostText \""));
+            Assert.Contains("show:   ButtonText \"RESET\"", printed);
             Assert.Equal(5, _server.Player.Daily.Stages["1"].Count);
         }
 
