@@ -108,6 +108,20 @@ namespace Host
                 Button(popup.gameObject, "OkButton", popup, "OnAction");
                 return Closed(popup, "CloseButton");
             });
+            // A core module's detail (a slot's: its module, how many are held), whose Install fits it in the
+            // slot and closes, and whose Build crafts it.
+            Registry.AddResource("Popups/CoreModuleDetailPopup", () =>
+            {
+                var popup = Popup<CoreModuleDetailPopupController>("CoreModuleDetailPopup");
+                var module = popup.gameObject.AddComponent<CoreModuleModel>();
+                Registry.SetField(popup, "_coreModuleModel", module);
+                var count = popup.gameObject.AddComponent<GamerObjectCountModel>();
+                Registry.SetField(On<GamerCoreModuleCountController>(popup.gameObject.AddComponent<GamerModel>(), module), "_countModel", count);
+                TextView<GamerObjectCountView>(popup.gameObject, "Held", count, "_format", "HELD {0}");
+                Button(popup.gameObject, "InstallButton", popup, "OnInstall");
+                Button(popup.gameObject, "BuildButton", popup, "OnBuild");
+                return Closed(popup, "CloseButton");
+            });
             Registry.AddResource("Popups/GradePartsPopup", () =>
             {
                 var popup = Popup<GradePopupController>("GradePartsPopup");

@@ -93,12 +93,35 @@ namespace Host
             Registry.SetField(core, "_event", Event(detail, "Reload"));
             Switch<GamerRobotUpgradeCoreVersionView>(Button(robot.gameObject, "UpgradeCoreButton", core, "OnUpgradeCoreVersionClicked"), robot);
             Button(robot.gameObject, "PartsButton", On<GamerRobotRobotModuleItemController>(robot), "OnPartsClicked");
+            // The core-module slots: each opens its module's detail (fitted or crafted there), shown again once
+            // it closes; a cue lit while the module is held and fits, one while it can be crafted, one while held but capped.
+            var slots = new System.Collections.Generic.List<CoreModuleAssignmentModel>();
+            for (int i = 1; i <= 3; i++)
+            {
+                var slot = Child(robot.gameObject, "CoreSlot" + i).AddComponent<CoreModuleAssignmentModel>();
+                slots.Add(slot);
+                var open = On<CoreModuleAssignmentDetailController>(slot);
+                Registry.SetField(open, "_onPopupClose", Event(detail, "Reload"));
+                Button(slot.gameObject, "CoreSlot" + i + "Button", open, "OpenDetailPopup");
+                Cue<CoreModuleInstallReadyIndicationView>(slot, "CoreSlot" + i + "Install", "INSTALL");
+                Cue<CoreModuleCraftReadyIndicationView>(slot, "CoreSlot" + i + "Craft", "CRAFT");
+                Cue<CoreModuleReadyButCappedIndicationView>(slot, "CoreSlot" + i + "Capped", "LEVEL TOO LOW");
+            }
+            Registry.SetField(robot, "_coreAssignments", slots);
             // The AI chips' popup; once it closes on a chip fitted, the chip's buffs fly over the robot.
             var ai = On<GamerRobotAIEquippedPopupTriggerController>(robot);
             Registry.SetField(ai, "_onPopupClose", Event(detail, "Reload"));
             Button(robot.gameObject, "AIButton", ai, "OpenRobotAIPopup");
             var kicker = robot.gameObject.AddComponent<BridaFen.Robocon.Presentation.Common.Animation.KickerTextController>();
             Registry.SetField(kicker, "_target", Child(robot.gameObject, "Kickers", typeof(RectTransform)).transform);
+        }
+
+        /// <summary>A text (its label) that the view of the model lights or hides.</summary>
+        static void Cue<TView>(Component model, string name, string label) where TView : MonoBehaviour
+        {
+            var cue = Child(model.gameObject, name, typeof(RectTransform), typeof(Text));
+            cue.GetComponent<Text>().text = label;
+            Registry.SetField(On<TView>(model), "_target", cue);
         }
 
         /// <summary>The view of the model that switches the button on or off.</summary>

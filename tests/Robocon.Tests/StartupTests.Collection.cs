@@ -59,10 +59,16 @@ namespace Robocon.Tests
                 SetCash(player, 3500);
                 player.Gamer.RobotModules["1001"] = 20;
                 player.Gamer.RobotModules["1002"] = 20;
-                player.Gamer.RobotBodys[1].CoreModuleIds = new[] { 501, 502, 503 };
+                player.Gamer.RobotBodys[1].CoreModuleIds = new[] { 0, 502, 503 };
+                player.Gamer.CoreModules["501"] = 1;
             });
-            var printed = Play("back", "tap RobotsButton", "tap [Striker]", "tap DetailsButton", "show", "tap CloseButton",
+            // the empty core slot's module is held: its detail's Install fits it, and the core upgrade opens
+            var printed = Play("back", "tap RobotsButton", "tap [Striker]", "show", "tap CoreSlot1Button", "show", "tap InstallButton",
+                "tap DetailsButton", "show", "tap CloseButton",
                 "tap DescriptionButton", "show", "back", "tap PartsButton", "back", "tap UpgradeCoreButton", "show", "tap OkButton", "show");
+            Assert.Contains("show:   CoreSlot1Install \"INSTALL\"", printed);
+            Assert.Contains("show:   Held \"HELD 1\"", printed);
+            Assert.Equal(0, GameServer.Player.Count(_server.Player.Gamer.CoreModules, 501));
             Assert.Contains("show:   CritRate \"5%\"", printed);
             Assert.Contains("show:   Description \"STRIKER\"", printed);
             // the core version's cut-in, then the skill it unlocked
@@ -79,7 +85,12 @@ namespace Robocon.Tests
             Assert.Equal(500, _server.Player.ItemCount(GameServer.Ids.Cash));
 
             // Longshot's grade costs 1000: the popup names the cash lacking, and its OK opens the cash bank
-            printed = Play("tap BackButton", "tap [Longshot]", "tap UpgradeGradeButton", "show", "tap OkButton");
+            // Longshot's slot 1 asks the same module, no longer held: Install leaves it empty and the popup open
+            printed = Play("tap BackButton", "tap [Longshot]", "tap CoreSlot1Button", "tap InstallButton", "show", "tap CloseButton",
+                "tap UpgradeGradeButton", "show", "tap OkButton");
+            Assert.Contains("show:   Held \"HELD 0\"", printed);
+            Assert.DoesNotContain("show:   CoreSlot1Install \"INSTALL\"", printed);
+            Assert.Equal(0, _server.Player.Gamer.RobotBodys[2].CoreModuleIds[0]);
             Assert.Contains("show:   Currency \"CASH\"", printed);
             Assert.Equal("Popups/CashBankPopup", TopPopup());
             Assert.Equal(201, _server.Player.Gamer.RobotBodys[2].RobotBodyId);
