@@ -28,6 +28,7 @@ namespace Host
 
             var robotList = List<GamerRobotListController, GamerRobotSortModel>(robots.GetComponent<SectionView>().MainPanel, "RobotList", "Collection/RobotItem");
             SortButton<GamerRobotSortOptionController, GamerRobotSortOptionModel>(robotList, "RobotSortButton");
+            Registry.SetField(robotList, "_deckLimitModel", null); // no squad's limit: the player's robot filters apply
             var pilotList = List<GamerPilotListController, GamerPilotSortModel>(pilots.GetComponent<SectionView>().MainPanel, "PilotList", "Collection/PilotItem");
             SortButton<GamerPilotSortOptionController, GamerPilotSortOptionModel>(pilotList, "PilotSortButton");
             var race = pilotList.gameObject.AddComponent<RaceFilterModel>();

@@ -12,22 +12,26 @@ namespace Robocon.Tests
         {
             StartAtHome();
             var region = _server.MasterData.Region[_server.MasterData.Stage[1].RegionId];
-            // the story stage's squad; a pilot needs a robot in the loadout first
-            var printed = Play("back", "tap PlayButton", "tap StoryButton", "tap Stage1Button", "tap SquadButton", "tap Slot1Button", "tap [Aya]", "show",
+            // the collection's manufacturer filter (Fen's: Longshot) stays the collection's: the squad's lists and
+            // Auto see every robot; the story stage's squad, where a pilot needs a robot in the loadout first
+            var printed = Play("back", "tap RobotsButton", "tap ManufacturerFenHeavyIndustriesButton", "tap PlayButton", "tap StoryButton", "tap Stage1Button", "tap SquadButton",
+                "tap Slot1Button", "tap [Aya]", "show",
                 "tap [Striker]", "tap [Aya]", "tap AcceptButton", "tap Slot2Button", "tap [Longshot]", "tap [Bram]", "tap AcceptButton",
-                "tap Slot1Button", "tap [Bulwark]", "tap AcceptButton", "show", "tap BattleButton");
+                "tap Slot1Button", "tap [Bulwark]", "tap AcceptButton", "show", "tap AutoButton", "show", "tap BattleButton");
             int shown = printed.FindLastIndex(line => line == "show: scene EditDeckScene");
-            Assert.DoesNotContain(printed.Take(shown), line => line.StartsWith("show:   LoadoutPilotName"));
-            Assert.Contains("show:   Robot1Name \"BULWARK\"", printed.Skip(shown));
-            Assert.Contains("show:   Pilot1Name \"AYA\"", printed.Skip(shown));
-            Assert.Contains("show:   Robot2Name \"LONGSHOT\"", printed.Skip(shown));
-            Assert.Contains("show:   Pilot2Name \"BRAM\"", printed.Skip(shown));
+            int edited = printed.FindLastIndex(shown - 1, line => line == "show: scene EditDeckScene");
+            System.Func<System.Collections.Generic.IEnumerable<string>, string[]> squad = lines =>
+                lines.Where(line => line.StartsWith("show:   Robot") || line.StartsWith("show:   Pilot")).Select(line => line.Split('"')[1]).ToArray();
+            Assert.DoesNotContain(printed.Take(edited), line => line.StartsWith("show:   LoadoutPilotName"));
+            Assert.Equal(new[] { "BULWARK", "AYA", "LONGSHOT", "BRAM" }, squad(printed.Take(shown).Skip(edited)));
+            // Auto: each robot with a pilot
+            Assert.Equal(new[] { "BULWARK", "AYA", "STRIKER", "BRAM", "LONGSHOT", "COLE" }, squad(printed.Skip(shown)));
 
             // its battle button: the server keeps the deck under the region's id, pilots by family
             Assert.Equal("Battle", SceneSystemController.instance.CurrentScene);
             var kept = _server.Player.Gamer.Decks[region.DeckId.ToString()];
-            Assert.Equal(new[] { 3, 2, 0, 0, 0 }, kept.RobotFamilyIds);
-            Assert.Equal(new[] { 1, 2, 0, 0, 0 }, kept.PilotIds);
+            Assert.Equal(new[] { 3, 1, 0, 2, 0 }, kept.RobotFamilyIds);
+            Assert.Equal(new[] { 1, 2, 0, 3, 0 }, kept.PilotIds);
         }
 
         [Fact]

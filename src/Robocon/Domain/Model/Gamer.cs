@@ -1341,6 +1341,8 @@ namespace BridaFen.Robocon.Domain.Model
             _robotFilterFunctions.Remove(filter);
         }
 
+        public IEnumerable<Func<GamerRobot, bool>> RobotFilterFunctions { get { return _robotFilterFunctions; } }
+
         /// <summary>
         /// True when some robot can be unlocked, upgraded, have its OS upgraded, or get a core
         /// module fitted or crafted.
@@ -1370,11 +1372,6 @@ namespace BridaFen.Robocon.Domain.Model
         }
         
         bool FilterGamerRobot(HashSet<Func<GamerRobot, bool>> filters, GamerRobot gamerRobot) {
-            foreach (Func<GamerRobot, bool> filter in _robotFilterFunctions) {
-                if(!filter(gamerRobot)) {
-                    return false;
-                }
-            }
             if( filters == null ) {
                 return true;
             }

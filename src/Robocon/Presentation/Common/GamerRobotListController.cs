@@ -63,6 +63,10 @@ namespace BridaFen.Robocon.Presentation.Common
             if (_robotClassQuickFilterModel != null) {
                 _robotFilters.Add(FilterByRobotClassQuick);
             }
+            if (_deckLimitModel == null) {
+                // The player's robot filters (the collection's manufacturer choice) are the collection's; a squad's list sees every robot.
+                _robotFilters.UnionWith(_gamer.RobotFilterFunctions);
+            }
             if (_deckLimitModel != null && !_deckLimitModel.IsEmpty) {
                 // The deck limit filter is added only when a limit is actually set.
                 _robotFilters.Add(_deckLimitModel.DeckLimit.Filter);
