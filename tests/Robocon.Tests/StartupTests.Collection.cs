@@ -140,13 +140,15 @@ namespace Robocon.Tests
             StartAtHome();
             // a chip not held opens its detail (its recipe), and a module's tap where it is collected
             var printed = Play("back", "tap RobotsButton", "tap [Longshot]", "tap AIButton", "show", "tap Chip2Button", "show",
-                "tap Material4Button", "list", "back", "back", "tap Chip1Button", "show");
+                "tap Material4Button", "list", "back", "back", "tap Chip1Button", "show", "tap BackButton", "tap [Striker]", "show");
             Assert.Contains("show:   Chip1Name \"GUARD LOGIC\"", printed);
             Assert.Contains("show:   Range \"LONG\"", printed);
             Assert.Contains("show:   Material4Needed \"/1\"", printed);
             Assert.Contains("list: popup Popups/ItemCollectPopup: GoButton, CloseButton", printed);
             // the held chip is fitted: the popup closes and the chip's buff flies over the robot
             Assert.Contains("show:   Kicker(Clone) \"DEFENSE +10\"", printed);
+            // and is gone when the next robot opens
+            Assert.DoesNotContain(printed.Skip(printed.LastIndexOf("show: scene RobotDetailScene")), line => line.StartsWith("show:   Kicker"));
             Assert.Equal(701, _server.Player.Gamer.RobotBodys[2].AiId);
             Assert.Equal(0, GameServer.Player.Count(_server.Player.Gamer.Ais, 701));
         }

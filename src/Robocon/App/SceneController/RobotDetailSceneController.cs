@@ -107,6 +107,7 @@ namespace BridaFen.Robocon.App.SceneController
         public override void Deinitialize() {
             this._animationController.SetBoolParameter (false);
             this._3DModel.SetActive (false);
+            foreach (KickerTextController kicker in this.GetComponentsInChildren<KickerTextController> (true)) kicker.Clear ();
             GameObjectUtility.SetActive (this._canvases, false);
         }
 

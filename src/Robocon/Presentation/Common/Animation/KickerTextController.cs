@@ -46,6 +46,16 @@ namespace BridaFen.Robocon.Presentation.Common.Animation
 			_currentCoroutine=StartCoroutine(LaunchCoroutine());
 		}
 
+		/// <summary>
+		/// Drops the texts queued and flown (the screen that closes calls it), so the next screen starts clean.
+		/// </summary>
+		public void Clear()
+		{
+			_stringQueue.Clear();
+			foreach (Transform kicker in _target)
+				Destroy(kicker.gameObject);
+		}
+
 		private IEnumerator LaunchCoroutine()
 		{
 			while(_stringQueue.Count>0)
