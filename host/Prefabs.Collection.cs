@@ -125,7 +125,10 @@ namespace Host
             Registry.AddResource("Popups/GradePartsPopup", () =>
             {
                 var popup = Popup<GradePopupController>("GradePartsPopup");
-                Registry.SetField(popup, "_model", popup.gameObject.AddComponent<RobotBodyModel>());
+                var body = popup.gameObject.AddComponent<RobotBodyModel>();
+                Registry.SetField(popup, "_model", body);
+                // the parts' sources: a row a gacha, store and stage that gives them (its Go goes there)
+                Registry.SetField(On<RobotBodyRobotModuleStageListController>(body), "_loader", Rows(popup.gameObject, "ItemCollect/Source"));
                 return Closed(popup, "CloseButton");
             });
         }

@@ -69,10 +69,12 @@ namespace Robocon.Tests
             // the empty core slot's module is held: its detail's Install fits it, and the core upgrade opens
             var printed = Play("back", "tap RobotsButton", "tap [Striker]", "show", "tap CoreSlot1Button", "show", "tap InstallButton",
                 "tap DetailsButton", "show", "tap CloseButton",
-                "tap DescriptionButton", "show", "back", "tap PartsButton", "back", "tap UpgradeCoreButton", "show", "tap OkButton", "show");
+                "tap DescriptionButton", "show", "back", "tap PartsButton", "list", "back", "tap UpgradeCoreButton", "show", "tap OkButton", "show");
             Assert.Contains("show:   CoreSlot1Install \"INSTALL\"", printed);
             Assert.Contains("show:   Held \"HELD 1\"", printed);
             Assert.Equal(0, GameServer.Player.Count(_server.Player.Gamer.CoreModules, 501));
+            // the parts' sources: the gacha, the store and the stage that give them
+            Assert.Contains("list: popup Popups/GradePartsPopup: GoButton, GoButton, GoButton, CloseButton", printed);
             Assert.Contains("show:   CritRate \"5%\"", printed);
             Assert.Contains("show:   Description \"STRIKER\"", printed);
             // the core version's cut-in, then the skill it unlocked
