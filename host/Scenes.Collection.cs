@@ -82,6 +82,37 @@ namespace Host
             TextView<GamerRobotAgilityView>(robot.gameObject, "Agility", robot);
             TextView<GamerRobotInitialSkillGaugeView>(robot.gameObject, "SkillGauge", robot);
             TextView<GamerRobotOSView>(robot.gameObject, "Core", robot, "_format", "CORE {0}");
+            // Its XP (points and bar), portrait and fitted chip's icon, ranges, and each stat's base value and
+            // boost (its grade's, core modules' and chip's) and the next grade's gain.
+            TextView<GamerRobotXPView>(robot.gameObject, "XP", robot);
+            UIView<GamerRobotXPBarView, Slider>(robot.gameObject, "XPBar", robot);
+            UIView<GamerRobotFaceView, Image>(robot.gameObject, "Portrait", robot);
+            UIView<GamerRobotAIIconView, Image>(robot.gameObject, "AIIcon", robot);
+            TextView<GamerRobotAttackRangeView>(robot.gameObject, "AttackRange", robot);
+            TextView<GamerRobotViewRangeView>(robot.gameObject, "ViewRange", robot);
+            TextView<GamerRobotBaseHPView>(robot.gameObject, "BaseHP", robot);
+            TextView<GamerRobotBaseAttackView>(robot.gameObject, "BaseAttack", robot);
+            TextView<GamerRobotBaseDefenseView>(robot.gameObject, "BaseDefense", robot);
+            TextView<GamerRobotBaseAgilityView>(robot.gameObject, "BaseAgility", robot);
+            TextView<GamerRobotBaseCritRateView>(robot.gameObject, "BaseCritRate", robot);
+            TextView<GamerRobotBaseCritMultView>(robot.gameObject, "BaseCritMult", robot);
+            TextView<GamerRobotBaseMobilityView>(robot.gameObject, "BaseMobility", robot);
+            TextView<GamerRobotBaseInitialSkillGaugeView>(robot.gameObject, "BaseInitialSkillGauge", robot);
+            TextView<GamerRobotBaseAttackRangeView>(robot.gameObject, "BaseAttackRange", robot);
+            TextView<GamerRobotHPBoostView>(robot.gameObject, "HPBoost", robot);
+            TextView<GamerRobotAttackBoostView>(robot.gameObject, "AttackBoost", robot);
+            TextView<GamerRobotDefenseBoostView>(robot.gameObject, "DefenseBoost", robot);
+            TextView<GamerRobotAgilityBoostView>(robot.gameObject, "AgilityBoost", robot);
+            TextView<GamerRobotCritRateBoostView>(robot.gameObject, "CritRateBoost", robot);
+            TextView<GamerRobotCritMultBoostView>(robot.gameObject, "CritMultBoost", robot);
+            TextView<GamerRobotMobilityBoostView>(robot.gameObject, "MobilityBoost", robot);
+            TextView<GamerRobotInitialSkillGaugeBoostView>(robot.gameObject, "InitialSkillGaugeBoost", robot);
+            TextView<GamerRobotAttackRangeBoostView>(robot.gameObject, "AttackRangeBoost", robot);
+            TextView<GamerRobotNextAttackView>(robot.gameObject, "NextAttack", robot);
+            TextView<GamerRobotNextDefenseView>(robot.gameObject, "NextDefense", robot);
+            TextView<GamerRobotNextAgilityView>(robot.gameObject, "NextAgility", robot);
+            TextView<GamerRobotNextAttackRangeView>(robot.gameObject, "NextAttackRange", robot);
+            TextView<GamerRobotNextViewView>(robot.gameObject, "NextViewRange", robot);
             Button(robot.gameObject, "BackButton", detail, "OnBack");
             Button(robot.gameObject, "DetailsButton", On<GamerRobotDetailPopupTriggerController>(robot), "OpenDetailPopup");
             Button(robot.gameObject, "DescriptionButton", On<GamerRobotDescriptionPopupController>(robot), "OpenDescriptionPopup");

@@ -70,6 +70,8 @@ namespace Robocon.Tests
             var printed = Play("back", "tap RobotsButton", "tap [Striker]", "show", "tap CoreSlot1Button", "show", "tap InstallButton",
                 "tap DetailsButton", "show", "tap CloseButton",
                 "tap DescriptionButton", "show", "back", "tap PartsButton", "list", "back", "tap UpgradeCoreButton", "show", "tap OkButton", "show");
+            // its XP, base stats and the next grade's gains
+            Assert.Equal(new[] { "0/50", "150%", "+15" }, Shown(printed, "XP").Concat(Shown(printed, "BaseCritMult")).Concat(Shown(printed, "NextAttack")).Distinct());
             Assert.Contains("show:   CoreSlot1Install \"INSTALL\"", printed);
             Assert.Contains("show:   Held \"HELD 1\"", printed);
             Assert.Equal(0, GameServer.Player.Count(_server.Player.Gamer.CoreModules, 501));
