@@ -233,6 +233,11 @@ namespace Host
                     Button(go, "Chip" + (i + 1) + "Button", fit, "OnDetailClicked");
                 }
                 Registry.SetField(popup, "_chips", chips);
+                // the fitted chip's removal (back to those held)
+                var remove = go.AddComponent<BridaFen.Robocon.Presentation.Common.AIPopup.RemoveAIController>();
+                Registry.SetField(remove, "robotModel", robot);
+                Registry.SetField(remove, "successModel", go.AddComponent<ActionModel>());
+                Button(go, "RemoveButton", remove, "OnAction");
                 return Closed(popup, "CloseButton");
             });
             Registry.AddResource("KickerText/KickerText", () => new GameObject("Kicker", typeof(RectTransform), typeof(Text)));

@@ -151,10 +151,16 @@ namespace Robocon.Tests
             Assert.Contains("list: popup Popups/ItemCollectPopup: GoButton, CloseButton", printed);
             // the held chip is fitted: the popup closes and the chip's buff flies over the robot
             Assert.Contains("show:   Kicker(Clone) \"DEFENSE +10\"", printed);
-            // and is gone when the next robot opens
-            Assert.DoesNotContain(printed.Skip(printed.LastIndexOf("show: scene RobotDetailScene")), line => line.StartsWith("show:   Kicker"));
             Assert.Equal(701, _server.Player.Gamer.RobotBodys[2].AiId);
             Assert.Equal(0, GameServer.Player.Count(_server.Player.Gamer.Ais, 701));
+            // and is gone when the next robot opens
+            Assert.DoesNotContain(printed.Skip(printed.LastIndexOf("show: scene RobotDetailScene")), line => line.StartsWith("show:   Kicker"));
+
+            // Remove takes the chip off (it is held again); a second Remove, with no chip fitted, changes nothing
+            printed = Play("tap BackButton", "tap [Longshot]", "tap AIButton", "tap RemoveButton", "tap RemoveButton", "tap CloseButton", "show");
+            Assert.Equal(0, _server.Player.Gamer.RobotBodys[2].AiId);
+            Assert.Equal(1, GameServer.Player.Count(_server.Player.Gamer.Ais, 701));
+            Assert.Contains("show: scene RobotDetailScene", printed);
         }
 
         [Fact]
