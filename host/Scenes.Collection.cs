@@ -269,12 +269,24 @@ namespace Host
                 TextView<PilotNameView>(pilot.gameObject, "Pilot" + i + "Name", Pilot(pilot));
                 Registry.SetField(slots, "_robot" + i, robot);
                 Registry.SetField(slots, "_pilot" + i, pilot);
+                // The slot's robot and pilot together: health, mobility, range and skill gauge.
+                var stats = Child(slots.gameObject, "Stats" + i).AddComponent<FilteredStatsModel>();
+                Registry.SetField(slots, "_stats" + i, stats);
+                TextView<FilteredStatsRobotPilotHPView>(stats.gameObject, "Slot" + i + "HP", stats);
+                TextView<FilteredStatsRobotPilotMobilityView>(stats.gameObject, "Slot" + i + "Mobility", stats);
+                TextView<FilteredStatsRobotPilotRangeView>(stats.gameObject, "Slot" + i + "Range", stats);
+                TextView<FilteredStatsRobotPilotSkillGaugeView>(stats.gameObject, "Slot" + i + "SkillGauge", stats);
                 Registry.SetField(slots, "_position" + i, Child(slots.gameObject, "Position" + i, typeof(RectTransform), typeof(Text)).GetComponent<Text>());
                 // The slot, its robot and its pilot open the same loadout (the view wires them).
                 var button = Child(slots.gameObject, "Slot" + i + "Button", typeof(RectTransform), typeof(Image), typeof(Button)).GetComponent<Button>();
                 foreach (var field in new[] { "_button", "_robotButton", "_pilotButton" })
                     Registry.SetField(slots, field + i, button);
             }
+
+            // The squad's totals: attack, health and strength.
+            TextView<AttackDeckView>(formation, "DeckAttack", deck);
+            TextView<HPDeckView>(formation, "DeckHP", deck);
+            TextView<TotalStrengthDeckView>(formation, "DeckStrength", deck);
 
             var loadoutRobot = Child(loadout, "LoadoutRobot").AddComponent<GamerRobotModel>();
             TextView<GamerRobotNameView>(loadoutRobot.gameObject, "LoadoutRobotName", loadoutRobot);
@@ -284,6 +296,7 @@ namespace Host
             Registry.SetField(editDeck, "_loadoutPilot", loadoutPilot);
             var limit = Child(root, "DeckLimit").AddComponent<DeckLimitModel>();
             Registry.SetField(editDeck, "_deckLimitModel", limit);
+            TextView<DeckLimitNoRobotsView>(loadout, "DeckLimit", limit); // the stage's limit on the squad's robots
             var robots = List<GamerRobotListController, GamerRobotSortModel>(loadout, "RobotList", "EditDeck/RobotItem");
             Registry.SetField(robots, "_deckLimitModel", limit);
             Registry.SetField(editDeck, "_robotList", robots);

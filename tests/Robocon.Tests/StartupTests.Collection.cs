@@ -24,6 +24,8 @@ namespace Robocon.Tests
                 lines.Where(line => line.StartsWith("show:   Robot") || line.StartsWith("show:   Pilot")).Select(line => line.Split('"')[1]).ToArray();
             Assert.DoesNotContain(printed.Take(edited), line => line.StartsWith("show:   LoadoutPilotName"));
             Assert.Equal(new[] { "BULWARK", "AYA", "LONGSHOT", "BRAM" }, squad(printed.Take(shown).Skip(edited)));
+            // each slot's robot and pilot together, and the squad's totals
+            Assert.Equal(new[] { "4", "1,100" }, Shown(printed.Take(shown).Skip(edited), "Slot2Range").Concat(Shown(printed.Take(shown).Skip(edited), "DeckHP")));
             // Auto: each robot with a pilot
             Assert.Equal(new[] { "BULWARK", "AYA", "STRIKER", "BRAM", "LONGSHOT", "COLE" }, squad(printed.Skip(shown)));
 
