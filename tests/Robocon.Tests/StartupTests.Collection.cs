@@ -71,12 +71,15 @@ namespace Robocon.Tests
             // the empty core slot's module is held: its detail's Install fits it, and the core upgrade opens
             var printed = Play("back", "tap RobotsButton", "tap [Striker]", "show", "tap CoreSlot1Button", "show", "tap InstallButton",
                 "tap DetailsButton", "show", "tap CloseButton",
-                "tap DescriptionButton", "show", "back", "tap PartsButton", "list", "back", "tap UpgradeCoreButton", "show", "tap OkButton", "show");
+                "tap DescriptionButton", "show", "back", "tap PartsButton", "list", "back", "tap OverviewButton", "show", "tap OverviewButton", "tap UpgradeCoreButton", "show", "tap OkButton", "show");
             // its XP, base stats and the next grade's gains
             Assert.Equal(new[] { "0/50", "150%", "+15" }, Shown(printed, "XP").Concat(Shown(printed, "BaseCritMult")).Concat(Shown(printed, "NextAttack")).Distinct());
             Assert.Contains("show:   CoreSlot1Install \"INSTALL\"", printed);
             Assert.Contains("show:   Held \"HELD 1\"", printed);
             Assert.Equal(0, GameServer.Player.Count(_server.Player.Gamer.CoreModules, 501));
+            // the overview button hides the stats' breakdown
+            int hidden = printed.IndexOf("tap OverviewButton");
+            Assert.DoesNotContain(printed.Skip(hidden).Take(printed.LastIndexOf("tap OverviewButton") - hidden), line => line.StartsWith("show:   BaseCritMult"));
             // the parts' sources: the gacha, the store and the stage that give them
             Assert.Contains("list: popup Popups/GradePartsPopup: GoButton, GoButton, GoButton, CloseButton", printed);
             Assert.Contains("show:   CritRate \"5%\"", printed);
