@@ -46,6 +46,23 @@ namespace Host
                 Registry.SetField(item, "_model2", item.gameObject.AddComponent<GamerPilotListModel>());
                 return item.gameObject;
             });
+            // The robot detail's XP items: a row an XP item of the master data (its name and how many are
+            // held), whose Use (on while one is held and the robot can gain XP) gives the robot its XP.
+            Registry.AddResource("RobotDetail/XPBoost", () =>
+            {
+                var row = new GameObject("XPBoost", typeof(RectTransform));
+                var item = row.AddComponent<ItemModel>();
+                var held = row.AddComponent<GamerItemModel>();
+                Registry.SetField(held, "_itemModel", item);
+                TextView<ItemNameView>(row, "XPItemName", item);
+                TextView<GamerItemQuantityView>(row, "XPItemHeld", held, "_format", "x{0}");
+                var use = Button(row, "UseXPButton", On<ItemRobotUseController>(item), "OnTap");
+                Registry.SetField(On<GamerXPBoostButtonController>(row.AddComponent<GamerRobotModel>(), held), "_button", use);
+                var times = row.AddComponent<ItemTimesPerSecondView>();
+                Registry.SetField(times, "_item", item);
+                Registry.SetField(times, "_gamerItem", held);
+                return row;
+            });
             RegisterRobotPopups();
             RegisterPilotPopups();
             RegisterAIPopups();

@@ -130,6 +130,7 @@ namespace Host
             Registry.SetField(core, "_event", Event(detail, "Reload"));
             Switch<GamerRobotUpgradeCoreVersionView>(Button(robot.gameObject, "UpgradeCoreButton", core, "OnUpgradeCoreVersionClicked"), robot);
             Button(robot.gameObject, "PartsButton", On<GamerRobotRobotModuleItemController>(robot), "OnPartsClicked");
+            Registry.SetField(On<XPBoostListController>(robot.GetComponent<GamerModel>(), robot), "_instantiator", List(robot.gameObject, "XPBoosts", "RobotDetail/XPBoost"));
             // The core-module slots: each opens its module's detail (fitted or crafted there), shown again once
             // it closes; a cue lit while the module is held and fits, one while it can be crafted, one while held but capped.
             var slots = new System.Collections.Generic.List<CoreModuleAssignmentModel>();
