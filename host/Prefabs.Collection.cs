@@ -37,7 +37,13 @@ namespace Host
             Registry.AddResource("Collection/RobotItem", () =>
             {
                 var item = Item<GamerRobotEditButtonController>("RobotItem", "OnEditClicked");
-                Registry.SetField(item, "_model", Robot(item.gameObject));
+                var robot = Robot(item.gameObject);
+                Registry.SetField(item, "_model", robot);
+                // its badge: how many of its upgrades (a core module to fit or craft, the core, the grade) are ready
+                var badge = Child(item.gameObject, "Badge", typeof(RectTransform), typeof(Text));
+                var ready = On<GamerRobotNotificationBadgeView>(robot);
+                Registry.SetField(ready, "_badge", badge);
+                Registry.SetField(ready, "_text", badge.GetComponent<Text>());
                 Registry.SetField(item, "_model2", item.gameObject.AddComponent<GamerRobotListModel>());
                 return item.gameObject;
             });

@@ -69,11 +69,13 @@ namespace Robocon.Tests
                 player.Gamer.CoreModules["501"] = 1;
             });
             // the empty core slot's module is held: its detail's Install fits it, and the core upgrade opens
-            var printed = Play("back", "tap RobotsButton", "tap [Striker]", "show", "tap CoreSlot1Button", "show", "tap InstallButton",
+            var printed = Play("back", "tap RobotsButton", "show", "tap [Striker]", "show", "tap CoreSlot1Button", "show", "tap InstallButton",
                 "tap DetailsButton", "show", "tap CloseButton",
                 "tap DescriptionButton", "show", "back", "tap PartsButton", "list", "back", "tap OverviewButton", "show", "tap OverviewButton", "tap UpgradeCoreButton", "show", "tap OkButton", "show");
             // its XP, base stats and the next grade's gains
             Assert.Equal(new[] { "0/50", "150%", "+15" }, Shown(printed, "XP").Concat(Shown(printed, "BaseCritMult")).Concat(Shown(printed, "NextAttack")).Distinct());
+            // the list's badges: Striker's module to fit and its grade's upgrade
+            Assert.Equal(new[] { "1", "2", "2" }, Shown(printed, "Badge").Take(3));
             Assert.Contains("show:   CoreSlot1Install \"INSTALL\"", printed);
             Assert.Contains("show:   Held \"HELD 1\"", printed);
             Assert.Equal(0, GameServer.Player.Count(_server.Player.Gamer.CoreModules, 501));
