@@ -90,6 +90,7 @@ namespace Host
             UIView<GamerRobotAIIconView, Image>(robot.gameObject, "AIIcon", robot);
             TextView<GamerRobotAttackRangeView>(robot.gameObject, "AttackRange", robot);
             TextView<GamerRobotViewRangeView>(robot.gameObject, "ViewRange", robot);
+            TextView<GamerRobotCritMultView>(robot.gameObject, "CritMult", robot);
             // the breakdown, which the overview button hides and shows again
             var breakdown = Child(robot.gameObject, "Breakdown", typeof(RectTransform));
             var overview = robot.gameObject.AddComponent<BridaFen.Robocon.Presentation.Scripts.RobotDetailScene.RobotDetailOverviewView>();

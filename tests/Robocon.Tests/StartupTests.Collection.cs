@@ -73,7 +73,7 @@ namespace Robocon.Tests
                 "tap DetailsButton", "show", "tap CloseButton",
                 "tap DescriptionButton", "show", "back", "tap PartsButton", "list", "back", "tap OverviewButton", "show", "tap OverviewButton", "tap UpgradeCoreButton", "show", "tap OkButton", "show");
             // its XP, base stats and the next grade's gains
-            Assert.Equal(new[] { "0/50", "150%", "+15" }, Shown(printed, "XP").Concat(Shown(printed, "BaseCritMult")).Concat(Shown(printed, "NextAttack")).Distinct());
+            Assert.Equal(new[] { "0/50", "150%", "+15" }, Shown(printed, "XP").Concat(Shown(printed, "CritMult")).Concat(Shown(printed, "NextAttack")).Distinct());
             // the list's badges: Striker's module to fit and its grade's upgrade
             Assert.Equal(new[] { "1", "2", "2" }, Shown(printed, "Badge").Take(3));
             Assert.Contains("show:   CoreSlot1Install \"INSTALL\"", printed);
