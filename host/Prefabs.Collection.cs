@@ -21,12 +21,14 @@ namespace Host
                 var item = Item<EditDeckRobotButtonController>("RobotItem");
                 var robot = Robot(item.gameObject);
                 Registry.SetField(item, "_buttonGamerRobot", robot);
+                item.gameObject.AddComponent<RobotDragHandler>(); // dragged onto a slot (the touch screen taps only)
                 return item.gameObject;
             });
             Registry.AddResource("EditDeck/PilotItem", () =>
             {
                 var item = Item<EditDeckPilotButtonController>("PilotItem");
                 Registry.SetField(item, "_buttonGamerPilot", GamerPilot(item.gameObject));
+                item.gameObject.AddComponent<PilotDragHandler>();
                 return item.gameObject;
             });
 
@@ -35,7 +37,13 @@ namespace Host
             Registry.AddResource("Collection/RobotItem", () =>
             {
                 var item = Item<GamerRobotEditButtonController>("RobotItem", "OnEditClicked");
-                Registry.SetField(item, "_model", Robot(item.gameObject));
+                var robot = Robot(item.gameObject);
+                Registry.SetField(item, "_model", robot);
+                // its badge: how many of its upgrades (a core module to fit or craft, the core, the grade) are ready
+                var badge = Child(item.gameObject, "Badge", typeof(RectTransform), typeof(Text));
+                var ready = On<GamerRobotNotificationBadgeView>(robot);
+                Registry.SetField(ready, "_badge", badge);
+                Registry.SetField(ready, "_text", badge.GetComponent<Text>());
                 Registry.SetField(item, "_model2", item.gameObject.AddComponent<GamerRobotListModel>());
                 return item.gameObject;
             });
@@ -45,6 +53,23 @@ namespace Host
                 Registry.SetField(item, "_model", GamerPilot(item.gameObject));
                 Registry.SetField(item, "_model2", item.gameObject.AddComponent<GamerPilotListModel>());
                 return item.gameObject;
+            });
+            // The robot detail's XP items: a row an XP item of the master data (its name and how many are
+            // held), whose Use (on while one is held and the robot can gain XP) gives the robot its XP.
+            Registry.AddResource("RobotDetail/XPBoost", () =>
+            {
+                var row = new GameObject("XPBoost", typeof(RectTransform));
+                var item = row.AddComponent<ItemModel>();
+                var held = row.AddComponent<GamerItemModel>();
+                Registry.SetField(held, "_itemModel", item);
+                TextView<ItemNameView>(row, "XPItemName", item);
+                TextView<GamerItemQuantityView>(row, "XPItemHeld", held, "_format", "x{0}");
+                var use = Button(row, "UseXPButton", On<ItemRobotUseController>(item), "OnTap");
+                Registry.SetField(On<GamerXPBoostButtonController>(row.AddComponent<GamerRobotModel>(), held), "_button", use);
+                var times = row.AddComponent<ItemTimesPerSecondView>();
+                Registry.SetField(times, "_item", item);
+                Registry.SetField(times, "_gamerItem", held);
+                return row;
             });
             RegisterRobotPopups();
             RegisterPilotPopups();
@@ -108,10 +133,27 @@ namespace Host
                 Button(popup.gameObject, "OkButton", popup, "OnAction");
                 return Closed(popup, "CloseButton");
             });
+            // A core module's detail (a slot's: its module, how many are held), whose Install fits it in the
+            // slot and closes, and whose Build crafts it.
+            Registry.AddResource("Popups/CoreModuleDetailPopup", () =>
+            {
+                var popup = Popup<CoreModuleDetailPopupController>("CoreModuleDetailPopup");
+                var module = popup.gameObject.AddComponent<CoreModuleModel>();
+                Registry.SetField(popup, "_coreModuleModel", module);
+                var count = popup.gameObject.AddComponent<GamerObjectCountModel>();
+                Registry.SetField(On<GamerCoreModuleCountController>(popup.gameObject.AddComponent<GamerModel>(), module), "_countModel", count);
+                TextView<GamerObjectCountView>(popup.gameObject, "Held", count, "_format", "HELD {0}");
+                Button(popup.gameObject, "InstallButton", popup, "OnInstall");
+                Button(popup.gameObject, "BuildButton", popup, "OnBuild");
+                return Closed(popup, "CloseButton");
+            });
             Registry.AddResource("Popups/GradePartsPopup", () =>
             {
                 var popup = Popup<GradePopupController>("GradePartsPopup");
-                Registry.SetField(popup, "_model", popup.gameObject.AddComponent<RobotBodyModel>());
+                var body = popup.gameObject.AddComponent<RobotBodyModel>();
+                Registry.SetField(popup, "_model", body);
+                // the parts' sources: a row a gacha, store and stage that gives them (its Go goes there)
+                Registry.SetField(On<RobotBodyRobotModuleStageListController>(body), "_loader", Rows(popup.gameObject, "ItemCollect/Source"));
                 return Closed(popup, "CloseButton");
             });
         }
@@ -216,6 +258,11 @@ namespace Host
                     Button(go, "Chip" + (i + 1) + "Button", fit, "OnDetailClicked");
                 }
                 Registry.SetField(popup, "_chips", chips);
+                // the fitted chip's removal (back to those held)
+                var remove = go.AddComponent<BridaFen.Robocon.Presentation.Common.AIPopup.RemoveAIController>();
+                Registry.SetField(remove, "robotModel", robot);
+                Registry.SetField(remove, "successModel", go.AddComponent<ActionModel>());
+                Button(go, "RemoveButton", remove, "OnAction");
                 return Closed(popup, "CloseButton");
             });
             Registry.AddResource("KickerText/KickerText", () => new GameObject("Kicker", typeof(RectTransform), typeof(Text)));

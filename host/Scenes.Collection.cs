@@ -28,6 +28,7 @@ namespace Host
 
             var robotList = List<GamerRobotListController, GamerRobotSortModel>(robots.GetComponent<SectionView>().MainPanel, "RobotList", "Collection/RobotItem");
             SortButton<GamerRobotSortOptionController, GamerRobotSortOptionModel>(robotList, "RobotSortButton");
+            Registry.SetField(robotList, "_deckLimitModel", null); // no squad's limit: the player's robot filters apply
             var pilotList = List<GamerPilotListController, GamerPilotSortModel>(pilots.GetComponent<SectionView>().MainPanel, "PilotList", "Collection/PilotItem");
             SortButton<GamerPilotSortOptionController, GamerPilotSortOptionModel>(pilotList, "PilotSortButton");
             var race = pilotList.gameObject.AddComponent<RaceFilterModel>();
@@ -81,6 +82,43 @@ namespace Host
             TextView<GamerRobotAgilityView>(robot.gameObject, "Agility", robot);
             TextView<GamerRobotInitialSkillGaugeView>(robot.gameObject, "SkillGauge", robot);
             TextView<GamerRobotOSView>(robot.gameObject, "Core", robot, "_format", "CORE {0}");
+            // Its XP (points and bar), portrait and fitted chip's icon, ranges, and each stat's base value and
+            // boost (its grade's, core modules' and chip's) and the next grade's gain.
+            TextView<GamerRobotXPView>(robot.gameObject, "XP", robot);
+            UIView<GamerRobotXPBarView, Slider>(robot.gameObject, "XPBar", robot);
+            UIView<GamerRobotFaceView, Image>(robot.gameObject, "Portrait", robot);
+            UIView<GamerRobotAIIconView, Image>(robot.gameObject, "AIIcon", robot);
+            TextView<GamerRobotAttackRangeView>(robot.gameObject, "AttackRange", robot);
+            TextView<GamerRobotViewRangeView>(robot.gameObject, "ViewRange", robot);
+            TextView<GamerRobotCritMultView>(robot.gameObject, "CritMult", robot);
+            // the breakdown, which the overview button hides and shows again
+            var breakdown = Child(robot.gameObject, "Breakdown", typeof(RectTransform));
+            var overview = robot.gameObject.AddComponent<BridaFen.Robocon.Presentation.Scripts.RobotDetailScene.RobotDetailOverviewView>();
+            Registry.SetField(overview, "_detailVewList", new System.Collections.Generic.List<GameObject> { breakdown });
+            Button(robot.gameObject, "OverviewButton", overview, "OnToggleView");
+            TextView<GamerRobotBaseHPView>(breakdown, "BaseHP", robot);
+            TextView<GamerRobotBaseAttackView>(breakdown, "BaseAttack", robot);
+            TextView<GamerRobotBaseDefenseView>(breakdown, "BaseDefense", robot);
+            TextView<GamerRobotBaseAgilityView>(breakdown, "BaseAgility", robot);
+            TextView<GamerRobotBaseCritRateView>(breakdown, "BaseCritRate", robot);
+            TextView<GamerRobotBaseCritMultView>(breakdown, "BaseCritMult", robot);
+            TextView<GamerRobotBaseMobilityView>(breakdown, "BaseMobility", robot);
+            TextView<GamerRobotBaseInitialSkillGaugeView>(breakdown, "BaseInitialSkillGauge", robot);
+            TextView<GamerRobotBaseAttackRangeView>(breakdown, "BaseAttackRange", robot);
+            TextView<GamerRobotHPBoostView>(breakdown, "HPBoost", robot);
+            TextView<GamerRobotAttackBoostView>(breakdown, "AttackBoost", robot);
+            TextView<GamerRobotDefenseBoostView>(breakdown, "DefenseBoost", robot);
+            TextView<GamerRobotAgilityBoostView>(breakdown, "AgilityBoost", robot);
+            TextView<GamerRobotCritRateBoostView>(breakdown, "CritRateBoost", robot);
+            TextView<GamerRobotCritMultBoostView>(breakdown, "CritMultBoost", robot);
+            TextView<GamerRobotMobilityBoostView>(breakdown, "MobilityBoost", robot);
+            TextView<GamerRobotInitialSkillGaugeBoostView>(breakdown, "InitialSkillGaugeBoost", robot);
+            TextView<GamerRobotAttackRangeBoostView>(breakdown, "AttackRangeBoost", robot);
+            TextView<GamerRobotNextAttackView>(breakdown, "NextAttack", robot);
+            TextView<GamerRobotNextDefenseView>(breakdown, "NextDefense", robot);
+            TextView<GamerRobotNextAgilityView>(breakdown, "NextAgility", robot);
+            TextView<GamerRobotNextAttackRangeView>(breakdown, "NextAttackRange", robot);
+            TextView<GamerRobotNextViewView>(breakdown, "NextViewRange", robot);
             Button(robot.gameObject, "BackButton", detail, "OnBack");
             Button(robot.gameObject, "DetailsButton", On<GamerRobotDetailPopupTriggerController>(robot), "OpenDetailPopup");
             Button(robot.gameObject, "DescriptionButton", On<GamerRobotDescriptionPopupController>(robot), "OpenDescriptionPopup");
@@ -93,12 +131,36 @@ namespace Host
             Registry.SetField(core, "_event", Event(detail, "Reload"));
             Switch<GamerRobotUpgradeCoreVersionView>(Button(robot.gameObject, "UpgradeCoreButton", core, "OnUpgradeCoreVersionClicked"), robot);
             Button(robot.gameObject, "PartsButton", On<GamerRobotRobotModuleItemController>(robot), "OnPartsClicked");
+            Registry.SetField(On<XPBoostListController>(robot.GetComponent<GamerModel>(), robot), "_instantiator", List(robot.gameObject, "XPBoosts", "RobotDetail/XPBoost"));
+            // The core-module slots: each opens its module's detail (fitted or crafted there), shown again once
+            // it closes; a cue lit while the module is held and fits, one while it can be crafted, one while held but capped.
+            var slots = new System.Collections.Generic.List<CoreModuleAssignmentModel>();
+            for (int i = 1; i <= 3; i++)
+            {
+                var slot = Child(robot.gameObject, "CoreSlot" + i).AddComponent<CoreModuleAssignmentModel>();
+                slots.Add(slot);
+                var open = On<CoreModuleAssignmentDetailController>(slot);
+                Registry.SetField(open, "_onPopupClose", Event(detail, "Reload"));
+                Button(slot.gameObject, "CoreSlot" + i + "Button", open, "OpenDetailPopup");
+                Cue<CoreModuleInstallReadyIndicationView>(slot, "CoreSlot" + i + "Install", "INSTALL");
+                Cue<CoreModuleCraftReadyIndicationView>(slot, "CoreSlot" + i + "Craft", "CRAFT");
+                Cue<CoreModuleReadyButCappedIndicationView>(slot, "CoreSlot" + i + "Capped", "LEVEL TOO LOW");
+            }
+            Registry.SetField(robot, "_coreAssignments", slots);
             // The AI chips' popup; once it closes on a chip fitted, the chip's buffs fly over the robot.
             var ai = On<GamerRobotAIEquippedPopupTriggerController>(robot);
             Registry.SetField(ai, "_onPopupClose", Event(detail, "Reload"));
             Button(robot.gameObject, "AIButton", ai, "OpenRobotAIPopup");
             var kicker = robot.gameObject.AddComponent<BridaFen.Robocon.Presentation.Common.Animation.KickerTextController>();
             Registry.SetField(kicker, "_target", Child(robot.gameObject, "Kickers", typeof(RectTransform)).transform);
+        }
+
+        /// <summary>A text (its label) that the view of the model lights or hides.</summary>
+        static void Cue<TView>(Component model, string name, string label) where TView : MonoBehaviour
+        {
+            var cue = Child(model.gameObject, name, typeof(RectTransform), typeof(Text));
+            cue.GetComponent<Text>().text = label;
+            Registry.SetField(On<TView>(model), "_target", cue);
         }
 
         /// <summary>The view of the model that switches the button on or off.</summary>
@@ -214,12 +276,24 @@ namespace Host
                 TextView<PilotNameView>(pilot.gameObject, "Pilot" + i + "Name", Pilot(pilot));
                 Registry.SetField(slots, "_robot" + i, robot);
                 Registry.SetField(slots, "_pilot" + i, pilot);
+                // The slot's robot and pilot together: health, mobility, range and skill gauge.
+                var stats = Child(slots.gameObject, "Stats" + i).AddComponent<FilteredStatsModel>();
+                Registry.SetField(slots, "_stats" + i, stats);
+                TextView<FilteredStatsRobotPilotHPView>(stats.gameObject, "Slot" + i + "HP", stats);
+                TextView<FilteredStatsRobotPilotMobilityView>(stats.gameObject, "Slot" + i + "Mobility", stats);
+                TextView<FilteredStatsRobotPilotRangeView>(stats.gameObject, "Slot" + i + "Range", stats);
+                TextView<FilteredStatsRobotPilotSkillGaugeView>(stats.gameObject, "Slot" + i + "SkillGauge", stats);
                 Registry.SetField(slots, "_position" + i, Child(slots.gameObject, "Position" + i, typeof(RectTransform), typeof(Text)).GetComponent<Text>());
                 // The slot, its robot and its pilot open the same loadout (the view wires them).
                 var button = Child(slots.gameObject, "Slot" + i + "Button", typeof(RectTransform), typeof(Image), typeof(Button)).GetComponent<Button>();
                 foreach (var field in new[] { "_button", "_robotButton", "_pilotButton" })
                     Registry.SetField(slots, field + i, button);
             }
+
+            // The squad's totals: attack, health and strength.
+            TextView<AttackDeckView>(formation, "DeckAttack", deck);
+            TextView<HPDeckView>(formation, "DeckHP", deck);
+            TextView<TotalStrengthDeckView>(formation, "DeckStrength", deck);
 
             var loadoutRobot = Child(loadout, "LoadoutRobot").AddComponent<GamerRobotModel>();
             TextView<GamerRobotNameView>(loadoutRobot.gameObject, "LoadoutRobotName", loadoutRobot);
@@ -229,6 +303,7 @@ namespace Host
             Registry.SetField(editDeck, "_loadoutPilot", loadoutPilot);
             var limit = Child(root, "DeckLimit").AddComponent<DeckLimitModel>();
             Registry.SetField(editDeck, "_deckLimitModel", limit);
+            TextView<DeckLimitNoRobotsView>(loadout, "DeckLimit", limit); // the stage's limit on the squad's robots
             var robots = List<GamerRobotListController, GamerRobotSortModel>(loadout, "RobotList", "EditDeck/RobotItem");
             Registry.SetField(robots, "_deckLimitModel", limit);
             Registry.SetField(editDeck, "_robotList", robots);

@@ -12,22 +12,28 @@ namespace Robocon.Tests
         {
             StartAtHome();
             var region = _server.MasterData.Region[_server.MasterData.Stage[1].RegionId];
-            // the story stage's squad; a pilot needs a robot in the loadout first
-            var printed = Play("back", "tap PlayButton", "tap StoryButton", "tap Stage1Button", "tap SquadButton", "tap Slot1Button", "tap [Aya]", "show",
+            // the collection's manufacturer filter (Fen's: Longshot) stays the collection's: the squad's lists and
+            // Auto see every robot; the story stage's squad, where a pilot needs a robot in the loadout first
+            var printed = Play("back", "tap RobotsButton", "tap ManufacturerFenHeavyIndustriesButton", "tap PlayButton", "tap StoryButton", "tap Stage1Button", "tap SquadButton",
+                "tap Slot1Button", "tap [Aya]", "show",
                 "tap [Striker]", "tap [Aya]", "tap AcceptButton", "tap Slot2Button", "tap [Longshot]", "tap [Bram]", "tap AcceptButton",
-                "tap Slot1Button", "tap [Bulwark]", "tap AcceptButton", "show", "tap BattleButton");
+                "tap Slot1Button", "tap [Bulwark]", "tap AcceptButton", "show", "tap AutoButton", "show", "tap BattleButton");
             int shown = printed.FindLastIndex(line => line == "show: scene EditDeckScene");
-            Assert.DoesNotContain(printed.Take(shown), line => line.StartsWith("show:   LoadoutPilotName"));
-            Assert.Contains("show:   Robot1Name \"BULWARK\"", printed.Skip(shown));
-            Assert.Contains("show:   Pilot1Name \"AYA\"", printed.Skip(shown));
-            Assert.Contains("show:   Robot2Name \"LONGSHOT\"", printed.Skip(shown));
-            Assert.Contains("show:   Pilot2Name \"BRAM\"", printed.Skip(shown));
+            int edited = printed.FindLastIndex(shown - 1, line => line == "show: scene EditDeckScene");
+            System.Func<System.Collections.Generic.IEnumerable<string>, string[]> squad = lines =>
+                lines.Where(line => line.StartsWith("show:   Robot") || line.StartsWith("show:   Pilot")).Select(line => line.Split('"')[1]).ToArray();
+            Assert.DoesNotContain(printed.Take(edited), line => line.StartsWith("show:   LoadoutPilotName"));
+            Assert.Equal(new[] { "BULWARK", "AYA", "LONGSHOT", "BRAM" }, squad(printed.Take(shown).Skip(edited)));
+            // each slot's robot and pilot together, and the squad's totals
+            Assert.Equal(new[] { "4", "1,100" }, Shown(printed.Take(shown).Skip(edited), "Slot2Range").Concat(Shown(printed.Take(shown).Skip(edited), "DeckHP")));
+            // Auto: each robot with a pilot
+            Assert.Equal(new[] { "BULWARK", "AYA", "STRIKER", "BRAM", "LONGSHOT", "COLE" }, squad(printed.Skip(shown)));
 
             // its battle button: the server keeps the deck under the region's id, pilots by family
             Assert.Equal("Battle", SceneSystemController.instance.CurrentScene);
             var kept = _server.Player.Gamer.Decks[region.DeckId.ToString()];
-            Assert.Equal(new[] { 3, 2, 0, 0, 0 }, kept.RobotFamilyIds);
-            Assert.Equal(new[] { 1, 2, 0, 0, 0 }, kept.PilotIds);
+            Assert.Equal(new[] { 3, 1, 0, 2, 0 }, kept.RobotFamilyIds);
+            Assert.Equal(new[] { 1, 2, 0, 3, 0 }, kept.PilotIds);
         }
 
         [Fact]
@@ -59,10 +65,25 @@ namespace Robocon.Tests
                 SetCash(player, 3500);
                 player.Gamer.RobotModules["1001"] = 20;
                 player.Gamer.RobotModules["1002"] = 20;
-                player.Gamer.RobotBodys[1].CoreModuleIds = new[] { 501, 502, 503 };
+                player.Gamer.RobotBodys[1].CoreModuleIds = new[] { 0, 502, 503 };
+                player.Gamer.CoreModules["501"] = 1;
             });
-            var printed = Play("back", "tap RobotsButton", "tap [Striker]", "tap DetailsButton", "show", "tap CloseButton",
-                "tap DescriptionButton", "show", "back", "tap PartsButton", "back", "tap UpgradeCoreButton", "show", "tap OkButton", "show");
+            // the empty core slot's module is held: its detail's Install fits it, and the core upgrade opens
+            var printed = Play("back", "tap RobotsButton", "show", "tap [Striker]", "show", "tap CoreSlot1Button", "show", "tap InstallButton",
+                "tap DetailsButton", "show", "tap CloseButton",
+                "tap DescriptionButton", "show", "back", "tap PartsButton", "list", "back", "tap OverviewButton", "show", "tap OverviewButton", "tap UpgradeCoreButton", "show", "tap OkButton", "show");
+            // its XP, base stats and the next grade's gains
+            Assert.Equal(new[] { "0/50", "150%", "+15" }, Shown(printed, "XP").Concat(Shown(printed, "CritMult")).Concat(Shown(printed, "NextAttack")).Distinct());
+            // the list's badges: Striker's module to fit and its grade's upgrade
+            Assert.Equal(new[] { "1", "2", "2" }, Shown(printed, "Badge").Take(3));
+            Assert.Contains("show:   CoreSlot1Install \"INSTALL\"", printed);
+            Assert.Contains("show:   Held \"HELD 1\"", printed);
+            Assert.Equal(0, GameServer.Player.Count(_server.Player.Gamer.CoreModules, 501));
+            // the overview button hides the stats' breakdown
+            int hidden = printed.IndexOf("tap OverviewButton");
+            Assert.DoesNotContain(printed.Skip(hidden).Take(printed.LastIndexOf("tap OverviewButton") - hidden), line => line.StartsWith("show:   BaseCritMult"));
+            // the parts' sources: the gacha, the store and the stage that give them
+            Assert.Contains("list: popup Popups/GradePartsPopup: GoButton, GoButton, GoButton, CloseButton", printed);
             Assert.Contains("show:   CritRate \"5%\"", printed);
             Assert.Contains("show:   Description \"STRIKER\"", printed);
             // the core version's cut-in, then the skill it unlocked
@@ -79,7 +100,12 @@ namespace Robocon.Tests
             Assert.Equal(500, _server.Player.ItemCount(GameServer.Ids.Cash));
 
             // Longshot's grade costs 1000: the popup names the cash lacking, and its OK opens the cash bank
-            printed = Play("tap BackButton", "tap [Longshot]", "tap UpgradeGradeButton", "show", "tap OkButton");
+            // Longshot's slot 1 asks the same module, no longer held: Install leaves it empty and the popup open
+            printed = Play("tap BackButton", "tap [Longshot]", "tap CoreSlot1Button", "tap InstallButton", "show", "tap CloseButton",
+                "tap UpgradeGradeButton", "show", "tap OkButton");
+            Assert.Contains("show:   Held \"HELD 0\"", printed);
+            Assert.DoesNotContain("show:   CoreSlot1Install \"INSTALL\"", printed);
+            Assert.Equal(0, _server.Player.Gamer.RobotBodys[2].CoreModuleIds[0]);
             Assert.Contains("show:   Currency \"CASH\"", printed);
             Assert.Equal("Popups/CashBankPopup", TopPopup());
             Assert.Equal(201, _server.Player.Gamer.RobotBodys[2].RobotBodyId);
@@ -120,12 +146,12 @@ namespace Robocon.Tests
         }
 
         [Fact]
-        public void AIChips_AHeldChipIsFitted_ItsBuffShows_AndOneNotHeldShowsItsRecipeAndWhereItsModulesCome()
+        public void AIChips_AHeldChipIsFitted_ItsBuffShows_AndOneNotHeldShowsItsRecipeAndWhereItsModulesCome_AnXPItemRaisesTheRobotsXP()
         {
             StartAtHome();
             // a chip not held opens its detail (its recipe), and a module's tap where it is collected
             var printed = Play("back", "tap RobotsButton", "tap [Longshot]", "tap AIButton", "show", "tap Chip2Button", "show",
-                "tap Material4Button", "list", "back", "back", "tap Chip1Button", "show");
+                "tap Material4Button", "list", "back", "back", "tap Chip1Button", "show", "tap BackButton", "tap [Striker]", "show");
             Assert.Contains("show:   Chip1Name \"GUARD LOGIC\"", printed);
             Assert.Contains("show:   Range \"LONG\"", printed);
             Assert.Contains("show:   Material4Needed \"/1\"", printed);
@@ -134,6 +160,19 @@ namespace Robocon.Tests
             Assert.Contains("show:   Kicker(Clone) \"DEFENSE +10\"", printed);
             Assert.Equal(701, _server.Player.Gamer.RobotBodys[2].AiId);
             Assert.Equal(0, GameServer.Player.Count(_server.Player.Gamer.Ais, 701));
+            // and is gone when the next robot opens
+            Assert.DoesNotContain(printed.Skip(printed.LastIndexOf("show: scene RobotDetailScene")), line => line.StartsWith("show:   Kicker"));
+
+            // Remove takes the chip off (it is held again); a second Remove, with no chip fitted, changes nothing
+            printed = Play("tap BackButton", "tap [Longshot]", "tap AIButton", "tap RemoveButton", "tap RemoveButton", "tap CloseButton", "show", "tap UseXPButton", "show");
+            Assert.Equal(0, _server.Player.Gamer.RobotBodys[2].AiId);
+            Assert.Equal(1, GameServer.Player.Count(_server.Player.Gamer.Ais, 701));
+            Assert.Contains("show: scene RobotDetailScene", printed);
+            // an XP item held (5) used on the robot: its XP rises on both sides, one level up
+            Assert.Equal(new[] { "0/50", "50/100" }, Shown(printed, "XP"));
+            Assert.Equal(new[] { "x5", "x4" }, Shown(printed, "XPItemHeld"));
+            Assert.Equal(100, _server.Player.Gamer.RobotBodys[2].Xp);
+            Assert.Equal(4, _server.Player.ItemCount(GameServer.Ids.XpChip));
         }
 
         [Fact]
