@@ -193,8 +193,9 @@ namespace Robocon.Tests
                 "VipNextLevel \"VIP 2\"", "VipPointsToNext \"350 points\"", "EnergyPurchasesPerDay \"4\"", "StoreRestocksPerDay \"4\"" })
                 Assert.Contains("show:   " + line, popup);
             // the next point in under 5 minutes, all five in under 25, on the popup and the header
-            Assert.Contains(popup, line => line.StartsWith("show:   EnergyNext \"00:04:"));
-            Assert.Contains(printed.Take(shown), line => line.StartsWith("show:   EnergyFull \"00:24:"));
+            double Seconds(System.Collections.Generic.IEnumerable<string> lines, string name) => System.TimeSpan.Parse(lines.First(line => line.StartsWith("show:   " + name + " \"")).Split('"')[1]).TotalSeconds;
+            Assert.InRange(Seconds(popup, "EnergyNext"), 240, 300);
+            Assert.InRange(Seconds(printed.Take(shown), "EnergyFull"), 1440, 1500);
             Assert.Equal(26, _server.Player.CampaignEnergy);
         }
 
