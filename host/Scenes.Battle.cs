@@ -250,25 +250,22 @@ namespace Host
             // The turn order: a thumbnail a turn to come (its robot's name), whose tap picks that robot.
             var bar = Child(hud, "TurnOrder", typeof(RectTransform)).AddComponent<BoardHudTurnOrderBarView>();
             Registry.SetField(bar, "_model", board);
-            var pool = Child(bar.gameObject, "Pool").AddComponent<GameObjectSyncPool>();
-            Registry.SetField(pool, "prefab", Resources.Load<GameObject>("Battle/TurnBarThumbnail"));
-            var thumbnails = bar.gameObject.AddComponent<PrefabInstanceProvider>();
-            Registry.SetField(thumbnails, "_pool", pool);
-            Registry.SetField(thumbnails, "_targetContent", Child(bar.gameObject, "Content", typeof(RectTransform)));
+            var thumbnails = Pooled(bar.gameObject, "Battle/TurnBarThumbnail", Child(bar.gameObject, "Content", typeof(RectTransform)));
             Registry.SetField(bar, "_loader", thumbnails);
-            Registry.SetField(bar, "_oPool", pool);
+            Registry.SetField(bar, "_oPool", thumbnails.GetComponentInChildren<GameObjectSyncPool>());
             Registry.SetField(bar, "_entryPoint", bar.transform);
             // Each robot's own HUD (from the teams' spawns) and the wave's transition ("WAVE 1/2") and texts.
             var robotHuds = Child(hud, "RobotHuds", typeof(RectTransform)).transform;
+            var robotHud = Resources.Load<GameObject>("Battle/RobotHud");
             foreach (var spawn in loader.GetComponentsInChildren<TeamSpawn>())
             {
                 Registry.SetField(spawn, "_hudRoot", robotHuds);
-                Registry.SetField(spawn, "_hudPrefab", Resources.Load<GameObject>("Battle/RobotHud"));
+                Registry.SetField(spawn, "_hudPrefab", robotHud);
             }
             foreach (var side in new[] { "_player", "_opponent" })
             {
                 Registry.SetField(battle, side + "Robot2DHudRoot", robotHuds);
-                Registry.SetField(battle, side + "RobotHudPrefab", Resources.Load<GameObject>("Battle/RobotHud"));
+                Registry.SetField(battle, side + "RobotHudPrefab", robotHud);
             }
             var wave = Child(root, "WaveTransition", typeof(RectTransform), typeof(CanvasGroup)).AddComponent<WaveTransition>();
             Registry.SetField(wave, "_canvasGroup", wave.GetComponent<CanvasGroup>());
@@ -320,12 +317,7 @@ namespace Host
             Registry.SetField(Child(hud, "Reticle", typeof(Animator)).AddComponent<BattleParticipantFocusedReticle>(), "_model", participant);
             var effects = Child(hud, "SkillEffects", typeof(RectTransform)).AddComponent<BattleParticipantActiveSkillEffectsController>();
             Registry.SetField(effects, "_model", participant);
-            var pool = Child(effects.gameObject, "Pool").AddComponent<GameObjectSyncPool>();
-            Registry.SetField(pool, "prefab", Resources.Load<GameObject>("Battle/SkillEffect"));
-            var loader = effects.gameObject.AddComponent<PrefabInstanceProvider>();
-            Registry.SetField(loader, "_pool", pool);
-            Registry.SetField(loader, "_targetContent", effects.gameObject);
-            Registry.SetField(effects, "_loader", loader);
+            Registry.SetField(effects, "_loader", Pooled(effects.gameObject, "Battle/SkillEffect", effects.gameObject));
             var focus = UIView<BattleParticipantCameraFocusToggle, Button>(hud, "FocusButton", participant);
             Registry.Wire(focus.GetComponent<Button>().onClick, focus, "ToggleFocus");
             Registry.SetField(focus, "_section", hud.AddComponent<SectionModel>());
@@ -354,6 +346,17 @@ namespace Host
             UIView<BattleParticipantLevelView, Text>(panel, name + "Level", participant);
             Registry.SetField(UIView<BattleParticipantHealthChangeView, Text>(panel, name + "HP", participant), "_model2", board);
             return participant;
+        }
+
+        /// <summary>A provider on the owner that hands out, into the content, clones of the resource from a pool of its own.</summary>
+        static PrefabInstanceProvider Pooled(GameObject owner, string resource, GameObject content)
+        {
+            var pool = Child(owner, "Pool").AddComponent<GameObjectSyncPool>();
+            Registry.SetField(pool, "prefab", Resources.Load<GameObject>(resource));
+            var provider = owner.AddComponent<PrefabInstanceProvider>();
+            Registry.SetField(provider, "_pool", pool);
+            Registry.SetField(provider, "_targetContent", content);
+            return provider;
         }
 
         /// <summary>A view under the parent on the UI component that it draws (a Text, a Slider, an Image), of the model.</summary>

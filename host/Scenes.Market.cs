@@ -90,9 +90,7 @@ namespace Host
         /// <summary>A Text under the parent with the view of the model that writes it (and the view's format field, if any).</summary>
         internal static T TextView<T>(GameObject parent, string name, Component model, string field = null, string format = null) where T : MonoBehaviour
         {
-            var view = Child(parent, name, typeof(RectTransform), typeof(Text)).AddComponent<T>();
-            Registry.SetField(view, "_uiComponent", view.GetComponent<Text>());
-            Registry.SetField(view, "_model", model);
+            var view = UIView<T, Text>(parent, name, model);
             if (field != null) Registry.SetField(view, field, format);
             return view;
         }
