@@ -341,12 +341,12 @@ namespace GameServer
 
         /// <summary>
         /// Two daily modes, each a world of its own (its stages' mode): Scrap Run, open to every
-        /// level, three clears a day of its one stage (a wave of one drone); Titan Hunt, whose world
+        /// level, three clears a day of its one stage (a wave of one drone), an hour apart; Titan Hunt, whose world
         /// opens at level 15, one clear a day.
         /// </summary>
         static void DailyModes(MasterData md)
         {
-            md.DailyMode[1] = new DailyMode { Id = 1, Name = "Scrap Run", Description = "Salvage parts from the scrapyard.", Affinity = "", ClearLimit = 3, CoolDownTime = 0, CostPatternId = Ids.StageClearResetPattern, WorldId = 2, IsActive = true, ImagePath = "scrap_run", InfoUrl = "https://support.example/robocon/scrap-run" };
+            md.DailyMode[1] = new DailyMode { Id = 1, Name = "Scrap Run", Description = "Salvage parts from the scrapyard.", Affinity = "", ClearLimit = 3, CoolDownTime = 3600, CostPatternId = Ids.StageClearResetPattern, WorldId = 2, IsActive = true, ImagePath = "scrap_run", InfoUrl = "https://support.example/robocon/scrap-run" };
             md.DailyMode[2] = new DailyMode { Id = 2, Name = "Titan Hunt", Description = "One titan, one chance a day.", Affinity = "", ClearLimit = 1, CoolDownTime = 0, CostPatternId = Ids.StageClearResetPattern, WorldId = 3, IsActive = true, ImagePath = "titan_hunt", InfoUrl = "https://support.example/robocon/titan-hunt" };
             md.World[2] = new World { Id = 2, Name = "Scrapyard", ModeId = 1, Realm = 1, UnlockLevel = 1, UnlockedBy = new List<int>() };
             md.World[3] = new World { Id = 3, Name = "Titan Lair", ModeId = 2, Realm = 1, UnlockLevel = 15, UnlockedBy = new List<int>() };

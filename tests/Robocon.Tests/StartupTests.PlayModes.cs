@@ -55,6 +55,12 @@ namespace Robocon.Tests
             Assert.Contains("show:   RegionName \"Scrapyard CLEARED\"", printed);
             Assert.Equal("PlayModeScene", SceneSystemController.instance.CurrentScene);
             Assert.Equal("show:   ChancesLeft \"2\"", printed.Last(line => line.Contains("ChancesLeft \"") && !line.EndsWith("\"1\"")));
+            // the mode cools down for an hour after a clear: its stage, tried again, shows the time left
+            printed = Play("tap ScrapRunButton", "tap Stage7Button", "tap SquadButton", "show", "tap OkButton");
+            Assert.Contains("show: popup Popups/CountdownPopup", printed);
+            Assert.Contains(printed, line => line.StartsWith("show:   TimeLeft \"00:59:"));
+            Assert.Equal("StoryModeScene", SceneSystemController.instance.CurrentScene);
+            Assert.NotEqual("Popups/CountdownPopup", TopPopup());
         }
 
         [Fact]
