@@ -140,6 +140,8 @@ namespace GameServer
                 { "robot_xp_per_energy", "20" },
                 // Home's support entry and the rating prompt (after stage 1, and after a draw paid in credits).
                 { "support_URL", "https://support.example/robocon" },
+                // The store page of a newer binary (a 412's, and the force-update popup's own).
+                { "android_appstore_url", "market://details?id=com.bridafen.west.bot" },
                 { "rating_stage_ids", "[1]" },
                 { "rating_gacha_enabled", "true" },
                 { "rating_title", "Enjoying Robocon?" },

@@ -5,12 +5,13 @@ using System.Threading;
 namespace GameServer
 {
     /// <summary>
-    /// GameServer [port] [--seed N] [--new-player] [--maintenance] [--list]
+    /// GameServer [port] [--seed N] [--new-player] [--maintenance] [--min-binary VERSION] [--list]
     ///   port           8090 by default; the server listens on http://127.0.0.1:{port}/
     ///   --seed N       seed of the draws (gacha, store stock, secret stores); 1 by default
     ///   --new-player   the platform user has no gamer yet: pre-login answers activeUser false
     ///                  until the game logs in (the login screen's button); its gamer has the tutorial ahead
     ///   --maintenance  every game request gets 503
+    ///   --min-binary VERSION  the lowest binary version served (1.0.0 by default); an older one gets 412
     ///   --list         print the paths and files served, and the Resources paths the bundles name, then exit
     /// The start points AppConfig.urlConfigUrl at http://127.0.0.1:{port}/url-config.json. It runs
     /// until Ctrl+C or SIGTERM.
@@ -22,6 +23,7 @@ namespace GameServer
             int port = 8090;
             int seed = 1;
             bool newPlayer = false, maintenance = false, list = false;
+            Version minBinary = null;
             for (int i = 0; i < args.Length; i++)
             {
                 int value;
@@ -33,6 +35,10 @@ namespace GameServer
                         break;
                     case "--new-player": newPlayer = true; break;
                     case "--maintenance": maintenance = true; break;
+                    case "--min-binary":
+                        if (i + 1 >= args.Length || !Version.TryParse(args[++i], out minBinary))
+                            return Usage();
+                        break;
                     case "--list": list = true; break;
                     default:
                         if (!int.TryParse(args[i], out value) || value <= 0 || value > 65535)
@@ -43,6 +49,8 @@ namespace GameServer
             }
 
             var server = new Server(port, seed, newPlayer, maintenance);
+            if (minBinary != null)
+                server.MinimumBinaryVersion = minBinary;
             if (list)
             {
                 Console.WriteLine("GET  " + server.BaseUrl + "/url-config.json");
@@ -69,7 +77,7 @@ namespace GameServer
 
         static int Usage()
         {
-            Console.Error.WriteLine("usage: GameServer [port] [--seed N] [--new-player] [--maintenance] [--list]");
+            Console.Error.WriteLine("usage: GameServer [port] [--seed N] [--new-player] [--maintenance] [--min-binary VERSION] [--list]");
             return 2;
         }
     }

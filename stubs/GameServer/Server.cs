@@ -87,8 +87,6 @@ namespace GameServer
     /// </summary>
     public class Server
     {
-        public const string MinimumBinaryVersion = "1.0.0";
-
         readonly object _lock = new object();
         readonly HttpListener _listener = new HttpListener();
         readonly Dictionary<string, KeyValuePair<Shape, Func<Request, JToken>>> _routes =
@@ -113,6 +111,9 @@ namespace GameServer
         public AssetBundleFactory Bundles { get; private set; }
         public Player Player { get; private set; }
         public bool Maintenance { get; set; }
+
+        /// <summary>The lowest binary version served; an older one gets 412 with the master data's store page.</summary>
+        public Version MinimumBinaryVersion { get; set; } = new Version(1, 0, 0);
 
         /// <summary>Whether a login has happened since the server started.</summary>
         public bool LoggedIn { get; set; }
@@ -322,7 +323,7 @@ namespace GameServer
                     error["masterDataUrl"] = MasterDataUrl;
                 }
                 if (e.Status == 412)
-                    error["androidAppstoreUrl"] = "market://details?id=com.bridafen.west.bot";
+                    error["androidAppstoreUrl"] = MasterData.KeyValue["android_appstore_url"].Value;
                 body = Encoding.UTF8.GetBytes(error.ToString(Formatting.None));
                 return;
             }
@@ -346,7 +347,7 @@ namespace GameServer
                 throw new ApiException(503, ErrorCodes.Maintenance, "Maintenance", "The server is under maintenance");
             Version binary;
             var binaryHeader = request.Headers["X-Binary-Version"];
-            if (!string.IsNullOrEmpty(binaryHeader) && Version.TryParse(binaryHeader.Split('-')[0], out binary) && binary < new Version(MinimumBinaryVersion))
+            if (!string.IsNullOrEmpty(binaryHeader) && Version.TryParse(binaryHeader.Split('-')[0], out binary) && binary < MinimumBinaryVersion)
                 throw new ApiException(412, ErrorCodes.BinaryUpdate, "BinaryUpdate", "A newer version of the game is required");
             int masterDataVersion;
             var masterDataHeader = request.Headers["X-MasterData-Version"];

@@ -207,6 +207,28 @@ namespace Robocon.Tests
         }
 
         [Fact]
+        public void StartUp_OfAnOlderBinaryThanTheServerTakes_ShowsTheForceUpdatePopup_WhoseUpdateOpensTheStorePage()
+        {
+            StartServer(false);
+            _server.MinimumBinaryVersion = new Version(AppConfig.SimpleVersionCode + ".1");
+            SceneManager.LoadScene(0);
+            var opened = new List<string>();
+            Application.LogCallback log = (text, stack, type) => { if (text.StartsWith("OpenURL ")) opened.Add(text); };
+            Application.logMessageReceived += log;
+            try
+            {
+                Assert.Contains("list: popup Popups/ForceUpdatePopup: UpdateButton", Play("list", "tap UpdateButton"));
+            }
+            finally
+            {
+                Application.logMessageReceived -= log;
+            }
+            Assert.Equal(new[] { "OpenURL " + _server.MasterData.KeyValue["android_appstore_url"].Value }, opened);
+            Assert.False(AtHome());
+            Assert.False(_server.LoggedIn);
+        }
+
+        [Fact]
         public void StartUp_ForANewUser_ShowsTheLoginPanel_AndSkipLoginMakesTheGamer()
         {
             StartServer(true);
