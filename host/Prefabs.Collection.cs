@@ -50,7 +50,12 @@ namespace Host
             Registry.AddResource("Collection/PilotItem", () =>
             {
                 var item = Item<GamerPilotEditButtonController>("PilotItem", "OnEditClicked");
-                Registry.SetField(item, "_model", GamerPilot(item.gameObject));
+                var pilot = GamerPilot(item.gameObject);
+                Registry.SetField(item, "_model", pilot);
+                // its badge, lit while its grade's upgrade is ready (its dossiers suffice)
+                var badge = item.gameObject.AddComponent<BadgeModel>();
+                Registry.SetField(badge, "_badge", BridaFen.Robocon.Domain.Services.BadgeService.Badge.PILOTANY);
+                Registry.SetField(On<GamerPilotBadgeController>(badge, pilot), "_enableOnTrue", new[] { Label(item.gameObject, "Badge", "!") });
                 Registry.SetField(item, "_model2", item.gameObject.AddComponent<GamerPilotListModel>());
                 return item.gameObject;
             });

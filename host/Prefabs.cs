@@ -355,6 +355,17 @@ namespace Host
                 unlock.SetActive(false);
                 Registry.SetField(On<PilotUnlockableView>(pilot), "_unlockableObjects", new[] { unlock });
                 Button(unlock, "UnlockButton", On<PilotUnlockController>(pilot), "OnUnlockClicked");
+                UIView<PilotBuildProgressView, Slider>(pilot.gameObject, "DossiersBar", pilot);
+                // the dossiers' own panel, shown while the detail is of dossiers: their name, description, icon
+                // and count, the pilot of their family held (if any) and the grade they lead to next
+                var panel = Child(popup.gameObject, "Dossier");
+                Registry.SetField(On<PilotModuleModelIsValidController>(dossier), "_enableOnTrue", new[] { panel });
+                TextView<PilotModuleNameView>(panel, "DossierName", dossier);
+                TextView<PilotModuleDescriptionView>(panel, "DossierDescription", dossier);
+                TextView<PilotModuleCountView>(panel, "DossierCount", dossier, "_format", "x{0}");
+                Loaded<PilotModuleIconView>(panel, "DossierIcon", dossier);
+                Registry.SetField(On<PilotModuleToGamerCurrentPilotBridgeController>(dossier), "_pilotModel", PilotViews(Child(panel, "Current").AddComponent<PilotModel>(), "Current"));
+                Registry.SetField(On<PilotModuleToGamerNextPilotBridgeController>(dossier), "_pilotModel", PilotViews(Child(panel, "Next").AddComponent<PilotModel>(), "Next"));
                 return popup.gameObject;
             });
             // The player: name, level, ID and tag, the level's XP, credits and both energies with their

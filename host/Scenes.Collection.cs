@@ -31,6 +31,9 @@ namespace Host
             Registry.SetField(robotList, "_deckLimitModel", null); // no squad's limit: the player's robot filters apply
             var pilotList = List<GamerPilotListController, GamerPilotSortModel>(pilots.GetComponent<SectionView>().MainPanel, "PilotList", "Collection/PilotItem");
             SortButton<GamerPilotSortOptionController, GamerPilotSortOptionModel>(pilotList, "PilotSortButton");
+            var direction = On<GamerPilotSortOptionDirectionView>(pilotList.GetComponent<GamerPilotSortModel>()); // the pilots' order shown
+            Registry.SetField(direction, "_ascendingTarget", Label(pilotList.transform.parent.gameObject, "PilotSortAscending", "A-Z"));
+            Registry.SetField(direction, "_descendingTarget", Label(pilotList.transform.parent.gameObject, "PilotSortDescending", "Z-A"));
             var race = pilotList.gameObject.AddComponent<RaceFilterModel>();
             Registry.SetField(pilotList, "_raceFilterModel", race);
             var races = pilotList.transform.parent.gameObject.AddComponent<RaceFilterController>();
@@ -182,8 +185,8 @@ namespace Host
         }
 
         /// <summary>
-        /// PilotDetailScene: the pilot opened (the carousel hands it on), its name and grade; Back returns to the
-        /// list.
+        /// PilotDetailScene: the pilot opened (the carousel hands it on), its name, grade, boosts, combo, portrait,
+        /// cutout and race, and its dossiers toward the next grade; Back returns to the list.
         /// </summary>
         static void PilotDetail(PilotDetailSceneController detail)
         {
@@ -197,23 +200,82 @@ namespace Host
             Button(pilot.gameObject, "BackButton", detail, "OnBack");
             Button(pilot.gameObject, "DetailsButton", On<GamerPilotShowDetailsPopupController>(pilot), "OnShowPilotDetailsPopup");
             Button(pilot.gameObject, "DescriptionButton", On<PilotShowDescriptionPopupController>(master), "OnShowPilotDescription");
+            // its boosts (a panel shown once the pilot is set), combo, images, and the dossiers held, needed and paid for the next grade
+            var boosts = Child(pilot.gameObject, "Boosts", typeof(RectTransform));
+            Registry.SetField(On<GamerPilotComponentsView>(pilot), "panels", new[] { boosts });
+            TextView<PilotHpBoostView>(boosts, "HPBoost", master);
+            TextView<PilotAttackBoostView>(boosts, "AttackBoost", master);
+            TextView<PilotDefenseBoostView>(boosts, "DefenseBoost", master);
+            TextView<PilotAgilityBoostView>(boosts, "AgilityBoost", master);
+            TextView<PilotComboDescriptionView>(pilot.gameObject, "Combo", master);
+            Loaded<PilotPortraitView>(pilot.gameObject, "Portrait", master);
+            Loaded<PilotCutoutView>(pilot.gameObject, "Cutout", master);
+            Loaded<PilotRaceView>(pilot.gameObject, "Race", master);
+            TextView<GamerPilotRepPtView>(pilot.gameObject, "Dossiers", pilot);
+            UIView<GamerPilotRepPtProgressView, Slider>(pilot.gameObject, "DossiersBar", pilot);
+            TextView<PilotUpgradeModuleCountView>(pilot.gameObject, "DossiersNeeded", master);
+            TextView<PilotUpgradeCostView>(pilot.gameObject, "UpgradeCost", master);
             // The grade's upgrade (its button on while the pilot's dossiers suffice), shown again once done.
             var grade = On<GamerPilotUpgradeGradeController>(pilot);
             Registry.SetField(grade, "_onUpgrade", Event(detail, "Reload"));
             Switch<GamerPilotUpgradeGradeAvailableView>(Button(pilot.gameObject, "UpgradeGradeButton", grade, "OnUpgradeClicked"), pilot);
-            // The first skill: its description, its detail popup and its upgrade (shown again once done);
-            // the player's skill points, and the refill of them.
+            // The first skill: its description, its detail popup and its upgrade (shown again once done;
+            // shown while the skill is unlocked, else its lock, and on while it can be upgraded);
+            // the player's skill points, the time to the next, and the refill of them.
             var skill = PilotSkill(pilot);
             var upgrade = On<GamerPilotSkillUpgradeController>(skill, pilot);
             Registry.SetField(upgrade, "_onSuccess", Event(detail, "Reload"));
-            Button(pilot.gameObject, "SkillUpgradeButton", upgrade, "OnUpgradeClicked");
+            var upgradeButton = Button(pilot.gameObject, "SkillUpgradeButton", upgrade, "OnUpgradeClicked");
+            Registry.SetField(On<GamerPilotSkillUpgradableController>(skill), "_interactableOnTrue", new Selectable[] { upgradeButton });
+            var unlocked = On<GamerPilotSkillUnlockedController>(skill);
+            Registry.SetField(unlocked, "_enableOnTrue", new[] { upgradeButton.gameObject });
+            Registry.SetField(unlocked, "_enableOnFalse", new[] { Label(pilot.gameObject, "SkillLocked", "LOCKED") });
+            UIView<GamerPilotSkillLockedIconView, Image>(pilot.gameObject, "SkillIcon", skill);
             Button(pilot.gameObject, "SkillDetailButton", On<GamerPilotSkillDetailsController>(skill, pilot), "OnDetailsClicked");
             var gamer = pilot.gameObject.AddComponent<GamerModel>();
             TextView<GamerStatsSkillPointsView>(pilot.gameObject, "SkillPoints", gamer, "_format", "{0} SP");
-            Button(pilot.gameObject, "RefillButton", On<GamerStatsSkillPointsRefillController>(gamer), "OnRefillClicked");
+            var stats = pilot.gameObject.AddComponent<GamerStatsModel>();
+            Registry.SetField(gamer, "_stats", stats);
+            TextView<GamerStatsNextSkillPointsETAView>(pilot.gameObject, "NextSkillPoint", stats, "_format", "{0:00}:{1:00}:{2:00}");
+            // the refill: on while the points are under their top and the day's refills last (short of
+            // its cost, its popup offers the bank), a note once they are spent
+            var cost = pilot.gameObject.AddComponent<CostPatternModel>();
+            Registry.SetField(On<BridaFen.Robocon.App.PopupControllers.SkillPointsCostPattern>(gamer), "_costModel", cost);
+            var refill = Button(pilot.gameObject, "RefillButton", On<GamerStatsSkillPointsRefillController>(gamer), "OnRefillClicked");
+            var state = On<GamerStatsRefillSkillPointButtonController>(gamer, cost);
+            Registry.SetField(state, "_target", refill);
+            Registry.SetField(state, "_checkAffordable", false);
+            var capped = On<GamerStatsSkillPointsRefillCappedController>(gamer, cost);
+            var spent = Label(pilot.gameObject, "RefillsSpent", "NO REFILLS LEFT TODAY");
+            foreach (var limit in new[] { "_onLimitReached", "_onUnderLimit" })
+            {
+                var unityEvent = new UnityEngine.Events.UnityEvent();
+                Registry.Wire(unityEvent, spent, "SetActive", limit == "_onLimitReached");
+                Registry.SetField(capped, limit, unityEvent);
+            }
         }
 
-        /// <summary>The gamer pilot's first skill model, with its description.</summary>
+        /// <summary>A text under the parent that a controller shows or hides.</summary>
+        internal static GameObject Label(GameObject parent, string name, string text)
+        {
+            var label = Child(parent, name, typeof(RectTransform), typeof(Text));
+            label.GetComponent<Text>().text = text;
+            return label;
+        }
+
+        /// <summary>An image under the parent that the view of the model loads from the asset bundles.</summary>
+        internal static T Loaded<T>(GameObject parent, string name, Component model) where T : MonoBehaviour
+        {
+            var loader = Child(parent, name, typeof(RectTransform), typeof(Image)).AddComponent<AssetBundleAutomaticLoader>();
+            Registry.SetField(loader, "_target", loader.GetComponent<Image>());
+            Registry.SetField(loader.GetComponent<BridaFen.Robocon.Presentation.Common.Loading.ProgressViewController>(), "_label", null); // no progress text
+            var view = loader.gameObject.AddComponent<T>();
+            Registry.SetField(view, "_loader", loader);
+            Registry.SetField(view, "_model", model);
+            return view;
+        }
+
+        /// <summary>The gamer pilot's first skill model, with its description and the pilot's phrase on it.</summary>
         internal static GamerPilotSkillModel PilotSkill(GamerPilotModel pilot)
         {
             var skill = Child(pilot.gameObject, "Skill1").AddComponent<GamerPilotSkillModel>();
@@ -221,6 +283,7 @@ namespace Host
             var master = skill.gameObject.AddComponent<PilotSkillModel>();
             Registry.SetField(skill, "_skillModel", master);
             TextView<PilotSkillDescriptionView>(pilot.gameObject, "SkillDescription", master);
+            TextView<PilotSkillPilotPhraseView>(pilot.gameObject, "SkillPhrase", master);
             return skill;
         }
 
@@ -299,6 +362,15 @@ namespace Host
             TextView<GamerRobotNameView>(loadoutRobot.gameObject, "LoadoutRobotName", loadoutRobot);
             var loadoutPilot = Child(loadout, "LoadoutPilot").AddComponent<CompletePilotModel>();
             TextView<CompletePilotNameView>(loadoutPilot.gameObject, "LoadoutPilotName", loadoutPilot);
+            // the loadout pilot's portrait, cutout, first skill (shown where it has one) and that skill's phrase
+            Loaded<CompletePilotPortraitView>(loadoutPilot.gameObject, "LoadoutPilotPortrait", loadoutPilot);
+            Loaded<CompletePilotCutoutView>(loadoutPilot.gameObject, "LoadoutPilotCutout", loadoutPilot);
+            var loadoutSkill = Child(loadoutPilot.gameObject, "LoadoutPilotSkill").AddComponent<GamerPilotSkillModel>();
+            var loadoutSkillMaster = loadoutSkill.gameObject.AddComponent<PilotSkillModel>();
+            Registry.SetField(loadoutSkill, "_skillModel", loadoutSkillMaster);
+            Registry.SetField(loadoutPilot, "_skillModels", new[] { loadoutSkill });
+            Registry.SetField(On<CompletePilotSkillsView>(loadoutPilot), "_skillViews", new[] { loadoutSkill.gameObject });
+            Registry.SetField(TextView<CompletePilotSkillPhraseView>(loadoutSkill.gameObject, "LoadoutPilotPhrase", loadoutPilot), "_model2", loadoutSkillMaster);
             Registry.SetField(editDeck, "_loadoutRobot", loadoutRobot);
             Registry.SetField(editDeck, "_loadoutPilot", loadoutPilot);
             var limit = Child(root, "DeckLimit").AddComponent<DeckLimitModel>();

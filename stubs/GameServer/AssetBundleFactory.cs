@@ -54,6 +54,8 @@ namespace GameServer
             }
             foreach (var module in md.RobotModule.Values)
                 Sprite("robotportraits~" + module.FamilyId, string.Format("icon_{0}_module", module.FamilyId));
+            foreach (var module in md.PilotModule.Values)
+                Sprite("pilot~" + module.FamilyId, string.Format("icon_{0}_module", module.FamilyId));
             foreach (var pilot in md.Pilot.Values)
             {
                 Sprite("pilot~" + pilot.FamilyId, "icon_g" + pilot.Grade);

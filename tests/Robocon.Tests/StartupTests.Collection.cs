@@ -119,18 +119,27 @@ namespace Robocon.Tests
                 SetCash(player, 1400);
                 player.Gamer.PilotModules["2001"] = 20;
                 player.Gamer.PilotModules["2002"] = 20;
+                player.Gamer.VipPoints = 100; // VIP 1: 12 skill points at most
+                player.SetSkillPoints(2);
             });
-            var printed = Play("back", "tap RobotsButton", "tap PilotsTab", "tap [Aya]", "tap DetailsButton", "show", "back",
-                "tap DescriptionButton", "show", "back", "tap SkillDetailButton", "show", "tap SkillUpgradeButton");
+            var printed = Play("back", "tap RobotsButton", "tap PilotsTab", "show", "tap [Aya]", "tap DetailsButton", "show", "back",
+                "tap DescriptionButton", "show", "back", "tap SkillDetailButton", "show", "tap SkillUpgradeButton", "show");
+            // the list's badges: Aya's and Bram's dossiers suffice for their grades, Cole has none
+            Assert.Equal(new[] { "!", "!" }, Shown(printed.Take(printed.IndexOf("tap [Aya]")), "Badge"));
             Assert.Contains("show:   Organization \"VANGUARD\"", printed);
             Assert.Contains("show:   CatchPhrase \"\"READY.\"\"", printed);
             Assert.Contains("show: popup Popups/PilotSkillDetailPopup", printed);
             Assert.Equal(2, _server.Player.Gamer.Pilots[1].Skills["1"].Level);
-            Assert.Equal(9, _server.Player.SkillPoints);
+            Assert.Equal(1, _server.Player.SkillPoints);
+            // the detail's boosts (the stand-in's whole stats, read as fractions), dossiers held and needed, the skill's
+            // phrase, and the time to the next skill point (one of 12 spent)
+            var detail = printed.Skip(printed.LastIndexOf("show: scene PilotDetailScene")).ToList();
+            Assert.Equal(new[] { "+1000%", "20", "20", "FOCUS!", "1 SP" }, new[] { "AttackBoost", "Dossiers", "DossiersNeeded", "SkillPhrase", "SkillPoints" }.Select(name => Shown(detail, name).Single()));
+            Assert.Matches("^00:(0[5-9]|10):[0-5][0-9]$", Shown(detail, "NextSkillPoint").Single());
 
             // the refill takes its cost in cash and grants the points
             printed = Play("tap RefillButton", "tap RefillButton", "tap UpgradeGradeButton", "show", "tap OkButton", "show");
-            Assert.Equal(19, _server.Player.SkillPoints);
+            Assert.Equal(11, _server.Player.SkillPoints);
             Assert.Contains("show:   BeforeGrade \"1\"", printed);
             Assert.Contains("show:   AfterGrade \"2\"", printed);
             Assert.Equal("2", Shown(printed.Skip(printed.LastIndexOf("show: scene PilotDetailScene")), "Grade").Single());
@@ -138,11 +147,12 @@ namespace Robocon.Tests
             Assert.Equal(0, _server.Player.ItemCount(GameServer.Ids.Cash));
 
             // with no cash left, Bram's grade names the cash lacking, and the refill opens the credits' bank
-            printed = Play("tap BackButton", "tap PilotsTab", "tap [Bram]", "tap UpgradeGradeButton", "show", "tap CloseButton", "tap RefillButton", "tap RefillButton");
+            printed = Play("tap BackButton", "tap PilotsTab", "show", "tap [Bram]", "tap UpgradeGradeButton", "show", "tap CloseButton", "tap RefillButton", "tap RefillButton");
+            Assert.Equal(new[] { "!" }, Shown(printed, "Badge")); // Aya's grade is done: Bram's alone
             Assert.Contains("show:   Currency \"CASH\"", printed);
             Assert.Equal("Popups/ASCBankPopup", TopPopup());
             Assert.Equal(21, _server.Player.Gamer.Pilots[2].PilotId);
-            Assert.Equal(19, _server.Player.SkillPoints);
+            Assert.Equal(11, _server.Player.SkillPoints);
         }
 
         [Fact]
@@ -185,6 +195,9 @@ namespace Robocon.Tests
                 .Concat(draw).Concat(draw).Concat(draw).Concat(new[] { "tap SkipButton", "tap NextButton", "tap InfoButton", "show", "list" }).ToArray());
             Assert.Equal(new[] { "EVE", "5", "10" }, Shown(printed, "PilotName").Concat(Shown(printed, "DossiersOwned")).Concat(Shown(printed, "DossiersNeeded")));
             Assert.Contains("list: popup Popups/ItemDetailPopup: nothing", printed);
+            // the dossiers' own panel: their name and count, and the grade they lead to (no pilot of hers held)
+            Assert.Equal(new[] { "EVE DOSSIER", "x5", "EVE" }, Shown(printed, "DossierName").Concat(Shown(printed, "DossierCount")).Concat(Shown(printed, "NextName")));
+            Assert.Empty(Shown(printed, "CurrentName"));
 
             // the ten draws give 5 more 6th: her Unlock takes the 10 and the cut-in shows her
             printed = Play(new[] { "back", "tap OkButton", "tap TenDrawsButton", "tap SkipButton" }.Concat(Enumerable.Repeat("tap NextButton", 10))
@@ -201,6 +214,7 @@ namespace Robocon.Tests
             Assert.Equal(ayas + 5, _server.Player.Gamer.PilotModules["2001"]);
             Assert.Equal("Popups/ItemDetailPopup", TopPopup());
             Assert.DoesNotContain(printed, line => line.StartsWith("show:   PilotName") || line.StartsWith("show:   Dossiers"));
+            Assert.Equal(new[] { "AYA", "1", "2" }, Shown(printed, "CurrentName").Concat(Shown(printed, "CurrentGrade")).Concat(Shown(printed, "NextGrade")));
         }
 
         /// <summary>The texts shown of the objects of that name, in order.</summary>

@@ -27,7 +27,7 @@ namespace UnityEngine
         /// <summary>A persistent listener, as the inspector wires it: kept when the object is instantiated.</summary>
         public static void Wire(UnityEventBase unityEvent, Object target, string methodName) { unityEvent.AddPersistentListener(target, methodName); }
 
-        /// <summary>A persistent listener with the inspector's static argument (an int or an object), passed in place of the event's.</summary>
+        /// <summary>A persistent listener with the inspector's static argument (an int, a bool or an object), passed in place of the event's.</summary>
         public static void Wire(UnityEventBase unityEvent, Object target, string methodName, object argument) { unityEvent.AddPersistentListener(target, methodName, argument); }
 
         /// <summary>An inspector value: sets a serialized field, private ones too, by name. A reference

@@ -15,9 +15,10 @@ namespace UnityEngine.Events
     {
         public Object target;
         public string methodName = "";
-        // The inspector's one static argument, in place of the event's: an int or an object.
+        // The inspector's one static argument, in place of the event's: an int, a bool or an object.
         public bool hasArgument;
         public int intArgument;
+        public bool isBool, boolArgument;
         public Object objectArgument;
     }
 
@@ -35,7 +36,8 @@ namespace UnityEngine.Events
         internal void AddPersistentListener(Object target, string methodName, object argument)
         {
             m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName, hasArgument = true,
-                intArgument = argument is int ? (int)argument : 0, objectArgument = argument as Object });
+                intArgument = argument is int ? (int)argument : 0, isBool = argument is bool, boolArgument = argument is bool && (bool)argument,
+                objectArgument = argument as Object });
         }
 
         public int GetPersistentEventCount() { return m_PersistentCalls.Count; }
@@ -49,7 +51,7 @@ namespace UnityEngine.Events
             foreach (var call in m_PersistentCalls.ToList())
             {
                 if (call.target == null) continue;
-                var callArgs = call.hasArgument ? new object[] { call.objectArgument != null ? (object)call.objectArgument : call.intArgument } : args;
+                var callArgs = call.hasArgument ? new object[] { call.objectArgument != null ? call.objectArgument : call.isBool ? call.boolArgument : (object)call.intArgument } : args;
                 var method = FindMethod(call.target.GetType(), call.methodName, callArgs.Length);
                 if (method != null) method.Invoke(call.target, method.GetParameters().Length == 0 ? new object[0] : callArgs);
             }
