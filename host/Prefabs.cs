@@ -90,6 +90,22 @@ namespace Host
                     Registry.SetField(manager, queue, audioQueue);
                 }
                 Registry.SetField(manager, "_clickAudioSource", go.AddComponent<AudioSource>());
+                // the clips by the names that the master data gives the waves' and leagues' music
+                var repository = Child(go, "AudioClipRepository").AddComponent<AudioClipRepository>();
+                var entry = typeof(AudioClipRepository).GetNestedType("Entry", System.Reflection.BindingFlags.NonPublic);
+                var names = new[] { "battle", "arena" };
+                var entries = System.Array.CreateInstance(entry, names.Length);
+                for (int i = 0; i < names.Length; i++)
+                {
+                    var music = System.Activator.CreateInstance(entry, true);
+                    entry.GetField("name").SetValue(music, names[i]);
+                    entry.GetField("clip").SetValue(music, new AudioClip { name = names[i], length = 60 });
+                    entries.SetValue(music, i);
+                }
+                Registry.SetField(repository, "_entries", entries);
+                Registry.SetField(manager, "_audioClipRepository", repository);
+                // where the sound is heard from: the main camera (the battle's), else the probe's defaults
+                Child(go, "AudioProbe").AddComponent<AudioProbe>();
                 return go;
             });
             // The input guard's event system, switched off while scenes and popups change.

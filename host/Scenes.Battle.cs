@@ -9,6 +9,7 @@ using BridaFen.Robocon.App.Battle.ATB;
 using BridaFen.Robocon.App.SceneController;
 using BridaFen.Robocon.App.Services;
 using BridaFen.Robocon.Presentation.Battle.ATB;
+using BridaFen.Robocon.Presentation;
 using BridaFen.Common.ObjectPool.Sync;
 using BridaFen.Robocon.Domain.Battle;
 using BridaFen.Robocon.Domain.Battle.ATB;
@@ -190,7 +191,7 @@ namespace Host
             // The HUD (under the scene model, which the focus toggles find above them), shown while a wave
             // is fought: the player's turn takes an action button a type that the turn offers, Confirm
             // plays the chosen action, Auto hands the player's robots to their AI; a tap on the board
-            // (Board3DView.OnTap) picks a cell or a target.
+            // (a SingleTap on it, handing the touch to Board3DView.OnTap) picks a cell or a target.
             var hud = Child(model.gameObject, "Hud", typeof(RectTransform), typeof(CanvasGroup));
             Registry.SetField(battle, "_battleHUDCanvasGroup", hud.GetComponent<CanvasGroup>());
             Registry.SetField(battle, "_uiRoot", hud.transform);
@@ -198,6 +199,9 @@ namespace Host
             var board3D = loader.gameObject.AddComponent<Board3DView>();
             Registry.SetField(board3D, "_model", board);
             Registry.SetField(board3D, "_hudController", controller);
+            var tapped = new TapEvent();
+            Registry.Wire(tapped, board3D, "OnTap");
+            Registry.SetField(loader.gameObject.AddComponent<SingleTap>(), "_onTapWithData", tapped);
             var current = Child(hud, "Current").AddComponent<BoardHudCurrentParticipantView>();
             Registry.SetField(current, "_model", board);
             var acting = ParticipantPanel(current, "Acting", "currentParticipantModel", "currentParticipantBodyModel", board);

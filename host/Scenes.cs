@@ -14,6 +14,7 @@ using BridaFen.MVP.Scenes.Messages;
 using BridaFen.Robocon.App.Audio;
 using BridaFen.Robocon.App.Battle;
 using BridaFen.Robocon.App.Battle.ATB;
+using BridaFen.Robocon.App.Common.Audio;
 using BridaFen.Robocon.App.Common.EventSystem;
 using BridaFen.Robocon.App.SceneController;
 using BridaFen.Robocon.App.Services;
@@ -51,7 +52,11 @@ namespace Host
                 var startup = new GameObject("Startup");
                 var initializer = startup.AddComponent<SystemInitializer>();
                 var attacher = startup.AddComponent<LoadingPopupControllerAttacher>();
-                Registry.SetField(initializer, "_onReady", Event(attacher, "AttachController"));
+                // Once ready, it also hooks the notifications' destinations up: a reminder that the game
+                // opens from takes the player to its screen.
+                var ready = Event(attacher, "AttachController");
+                Registry.Wire(ready, startup.AddComponent<GameDriverDestinationController>(), "AttachDestination");
+                Registry.SetField(initializer, "_onReady", ready);
                 startup.AddComponent<EventSystemProvider>();
                 startup.AddComponent<StartupController>();
             });
@@ -90,6 +95,8 @@ namespace Host
                 // The shared HUD and audio are made here, so that the audio manager has read the
                 // saved mute settings before Home shows them.
                 Registry.SetField(root.AddComponent<RoboconInitializer>(), "_initializeOnAwake", true);
+                // The music starts here: the scene's own clip once, then the audio manager's front-end music.
+                Registry.SetField(root.AddComponent<AudioPlayBGM>(), "_start", true);
 
                 var pushHome = root.AddComponent<ScenePushController>();
                 Registry.SetField(pushHome, "_sceneName", "HomeScene");
@@ -133,6 +140,8 @@ namespace Host
                 Button(menu, "LinkDeviceButton", account, "LinkDevice");
                 Button(menu, "LoadGameButton", account, "LoadGame");
                 root.AddComponent<NotificationCenterStarter>();
+                // and asks it, as Home starts, for the reminder the game was opened from
+                Registry.SetField(root.AddComponent<NotificationCenterCheck>(), "_checkOnStart", true);
                 Registry.SetField(home, "pivotPoint", Child(root, "PivotPoint", typeof(RectTransform)));
                 Registry.SetField(home, "canvas", Child(root, "Canvas", typeof(RectTransform)).AddComponent<Canvas>());
 
@@ -178,23 +187,24 @@ namespace Host
             });
 
             // The other scenes the game pushes by name: a root with its tag and its controller,
-            // and what the controller itself reads (the play modes' in Scenes.PlayModes.cs).
+            // and what the controller itself reads (the play modes' in Scenes.PlayModes.cs); a
+            // pushed scene whose controller has no back of its own has a back button.
             SceneWith<StoryModeSceneController>("StoryModeScene", StoryMode);
             RegisterBattle();
             SceneWith<CollectionSceneController>("CollectionScene", Collection);
             SceneWith<GachaSceneController>("GachaScene", GachaScene);
             SceneWith<CutInGachaSceneController>("CutInGachaScene", CutInGachaScene);
             SceneWith<GachaResultSceneController>("GachaResultScene", GachaResultScene);
-            SceneWith<StoreDetailSceneController>("StoreScene", StoreScene);
+            SceneWith<StoreDetailSceneController>("StoreScene", store => { StoreScene(store); BackButton(store); });
             SceneWith<StoreSceneController>("MarketScene", MarketScene);
             SceneWith<GuildSceneController>("GuildScene", null);
             SceneWith<PlayModeSceneController>("PlayModeScene", PlayMode);
             SceneWith<ArenaModeSceneController>("ArenaModeScene", Arena);
             SceneWith<SurvivalSceneController>("SurvivalModeScene", Survival);
-            SceneWith<EditDeckSceneController>("EditDeckScene", EditDeck);
+            SceneWith<EditDeckSceneController>("EditDeckScene", editDeck => { EditDeck(editDeck); BackButton(editDeck); });
             SceneWith<RobotDetailSceneController>("RobotDetailScene", RobotDetail);
             SceneWith<PilotDetailSceneController>("PilotDetailScene", PilotDetail);
-            SceneWith<LeaderboardSceneController>("LeaderboardScene", Leaderboard);
+            SceneWith<LeaderboardSceneController>("LeaderboardScene", leaderboard => { Leaderboard(leaderboard); BackButton(leaderboard); });
             SceneWith<BattleHistorySceneController>("BattleHistoryScene", BattleHistory);
 
             // Loaded with SceneManager.LoadScene by name (Single): the battle first empties the
@@ -243,6 +253,13 @@ namespace Host
             if (argument != null) Registry.Wire(button.onClick, target, method, argument);
             else Registry.Wire(button.onClick, target, method);
             return button;
+        }
+
+        /// <summary>The back button of a scene whose controller has none: it pops the scene, with a tap's sound.</summary>
+        static void BackButton(BaseSceneController scene)
+        {
+            var back = Button(scene.gameObject, "BackButton", scene.gameObject.AddComponent<ScenePopController>(), "PopScene");
+            Registry.Wire(back.onClick, back.gameObject.AddComponent<AudioPlaySFX>(), "PlaySFX");
         }
 
         /// <summary>A tappable toggle under the parent, its change wired to the target's method (with the new value).</summary>

@@ -265,12 +265,18 @@ namespace Host
             });
         }
 
-        /// <summary>In the next frame, as the event system hands a touch on the battle's board to it: the touch's world position is the cell's.</summary>
+        /// <summary>In the next frame, as the event system hands a touch on the battle's board to it (down and up, which its
+        /// SingleTap takes for a tap): the touch's world position is the cell's.</summary>
         void TapBoard(Board3DView board, int column, int row)
         {
             var grid = board.Model.Grid;
             var position = grid.GetCellPosition(grid.GetCell(column, row), board.Model.CellSize);
-            Deliver(() => board.OnTap(new PointerEventData(EventSystem.current) { pointerCurrentRaycast = new RaycastResult { worldPosition = position } }));
+            var data = new PointerEventData(EventSystem.current) { pointerCurrentRaycast = new RaycastResult { worldPosition = position } };
+            Deliver(() =>
+            {
+                ExecuteEvents.Execute(board.gameObject, data, ExecuteEvents.pointerDownHandler);
+                ExecuteEvents.Execute(board.gameObject, data, ExecuteEvents.pointerUpHandler);
+            });
         }
 
         /// <summary>In the next frame, as the keyboard does: the field is focused, takes the text and ends the edit.</summary>

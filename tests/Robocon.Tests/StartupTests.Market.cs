@@ -66,7 +66,7 @@ namespace Robocon.Tests
             Assert.Equal(new[] { "True False" }, banners.Select(b => b.Find("New").gameObject.activeSelf + " " + b.Find("Locked").gameObject.activeSelf));
             var printed = Play("tap StoreButton", "list");
             var stock = _server.Player.Gamer.stores["1"].Items;
-            Assert.Contains("list: scene StoreScene: " + string.Join(", ", stock.Select(i => "Item" + i.ItemId + "Button")) + ", RefreshButton", printed);
+            Assert.Contains("list: scene StoreScene: " + string.Join(", ", stock.Select(i => "Item" + i.ItemId + "Button")) + ", RefreshButton, BackButton", printed);
 
             // the first and last slots' items (500 and 300 or 200 cash)
             int first = stock[0].ItemId, last = stock[2].ItemId;

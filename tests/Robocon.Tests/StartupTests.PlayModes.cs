@@ -162,14 +162,14 @@ namespace Robocon.Tests
             Assert.Contains("show:   NextEP \"10 EP TO THE NEXT REWARD\"", printed);
             Assert.Contains("show:   NextRewardAmount \"x300\"", printed);
             // the event's leagues, and the player's league's top: the six rivals and the player, last
-            Assert.Contains("list: scene LeaderboardScene: BronzeButton, SilverButton, MeButton, RewardsButton", printed);
+            Assert.Contains("list: scene LeaderboardScene: BronzeButton, SilverButton, MeButton, RewardsButton, BackButton", printed);
             Assert.Equal(Enumerable.Range(1, 7), Rows<EntryModel>().Select(row => row.Entry.Rank));
             Assert.Equal(GameServer.Player.GamerId, Rows<EntryModel>().Last().Entry.Name);
 
             // Me: the five around the player (the ranks above it); another league's board holds its rivals only, and no Me or Top
             printed = Play("tap MeButton", "list", "tap SilverButton", "list");
-            Assert.Contains("list: scene LeaderboardScene: BronzeButton, SilverButton, TopButton, RewardsButton", printed);
-            Assert.Equal("list: scene LeaderboardScene: BronzeButton, SilverButton, RewardsButton", printed.Last(line => line.StartsWith("list: scene")));
+            Assert.Contains("list: scene LeaderboardScene: BronzeButton, SilverButton, TopButton, RewardsButton, BackButton", printed);
+            Assert.Equal("list: scene LeaderboardScene: BronzeButton, SilverButton, RewardsButton, BackButton", printed.Last(line => line.StartsWith("list: scene")));
             Assert.Equal(6, Rows<EntryModel>().Length);
             Assert.DoesNotContain(Rows<EntryModel>(), row => row.Entry.Name == GameServer.Player.GamerId);
             Assert.Equal(new[] { Color.gray, Color.white }, Rows<ArenaLeagueSelectedTintView>().Select(tint => tint.GetComponent<UnityEngine.UI.Image>().color));
@@ -180,7 +180,8 @@ namespace Robocon.Tests
             Assert.Contains("show:   Amount \"X3\"", printed);
             Assert.Contains("show:   Reward1 \"Cash x1000\"", printed);
 
-            Play("back", "back", "tap HistoryButton");
+            // the board's back button returns to the arena
+            Play("back", "tap BackButton", "tap HistoryButton");
             Assert.Equal("BattleHistoryScene", SceneSystemController.instance.CurrentScene);
             Assert.Equal(new[] { 800001L, 800002L }, Rows<BattleHistoryModel>().Select(row => row.History.Opponent.Id));
         }
