@@ -62,6 +62,8 @@ namespace Host
         static void CutInGachaScene(CutInGachaSceneController cutIn)
         {
             Button(cutIn.gameObject, "SkipButton", cutIn, "Skip");
+            // the reveal's animator (its clips are art), whose parameter the controller sets once its delay is over
+            Registry.SetField(cutIn, "_setters", new[] { Child(cutIn.gameObject, "Reveal").AddComponent<BridaFen.Robocon.Presentation.Common.Animation.AnimationParameterSetter>() });
         }
 
         /// <summary>GachaResultScene: the offer drawn (its spin count), the results (a row each) and OK.</summary>
