@@ -21,14 +21,12 @@ namespace Host
                 var item = Item<EditDeckRobotButtonController>("RobotItem");
                 var robot = Robot(item.gameObject);
                 Registry.SetField(item, "_buttonGamerRobot", robot);
-                item.gameObject.AddComponent<RobotDragHandler>(); // dragged onto a slot (the touch screen taps only)
                 return item.gameObject;
             });
             Registry.AddResource("EditDeck/PilotItem", () =>
             {
                 var item = Item<EditDeckPilotButtonController>("PilotItem");
                 Registry.SetField(item, "_buttonGamerPilot", GamerPilot(item.gameObject));
-                item.gameObject.AddComponent<PilotDragHandler>();
                 return item.gameObject;
             });
 

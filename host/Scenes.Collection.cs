@@ -261,19 +261,29 @@ namespace Host
             Registry.SetField(editDeck, "_canvases", new[] { formation.GetComponent<Canvas>(), loadout.GetComponent<Canvas>() });
             Registry.SetField(editDeck, "_canvasEnabled", new[] { true, false });
 
-            var deck = Child(root, "Deck").AddComponent<DeckModel>();
+            // The deck above the formation: a slot's robot or pilot dragged (under the formation while it moves)
+            // finds its slot in it. The scene's camera places a drag.
+            var deck = formation.AddComponent<DeckModel>();
             Registry.SetField(editDeck, "_deck", deck);
+            Child(root, "Camera", typeof(Camera));
             var slots = Child(formation, "Slots").AddComponent<FormationDeckView>();
             Registry.SetField(slots, "_model", deck);
             for (int i = 1; i <= 5; i++)
             {
                 var robot = Child(slots.gameObject, "Robot" + i).AddComponent<GamerRobotModel>();
+                Registry.SetField(robot, "_bodyModel", robot.gameObject.AddComponent<RobotBodyModel>());
                 TextView<GamerRobotNameView>(robot.gameObject, "Robot" + i + "Name", robot);
-                // The slot takes a dragged robot or pilot (the drop handlers' slots are set by the view).
+                // The slot's robot, and its pilot in its seat, each dragged onto another slot's swaps them: the robot
+                // and the seat take a drop (the view sets the drop handlers' slots).
                 Registry.SetField(robot.gameObject.AddComponent<RobotDropHandler>(), "_robotBodyModel", null);
-                Registry.SetField(robot.gameObject.AddComponent<PilotDropHandler>(), "_pilotModel", null);
-                var pilot = Child(slots.gameObject, "Pilot" + i).AddComponent<GamerPilotModel>();
+                var seat = Child(robot.gameObject, "PilotSeat" + i);
+                Registry.SetField(seat.AddComponent<PilotDropHandler>(), "_pilotModel", null);
+                var pilot = Child(seat, "Pilot" + i).AddComponent<GamerPilotModel>();
                 TextView<PilotNameView>(pilot.gameObject, "Pilot" + i + "Name", Pilot(pilot));
+                var dragRobot = robot.gameObject.AddComponent<RobotDragHandler>();
+                Registry.SetField(dragRobot, "_pilot", pilot.transform);
+                Registry.SetField(dragRobot, "_dragParent", formation.transform);
+                Registry.SetField(pilot.gameObject.AddComponent<PilotDragHandler>(), "_dragParent", formation.transform);
                 Registry.SetField(slots, "_robot" + i, robot);
                 Registry.SetField(slots, "_pilot" + i, pilot);
                 // The slot's robot and pilot together: health, mobility, range and skill gauge.

@@ -23,6 +23,7 @@ namespace Host
     /// cell C R        taps the battle's board on the cell of column C and row R (a robot there is a target)
     /// back            Android's back key
     /// type NAME TEXT  types TEXT into the InputField named NAME and ends the edit
+    /// drag NAME TARGET drags the object named NAME (what a drag handler takes) onto the one named TARGET (a drop handler's)
     /// list            the buttons and toggles (on or off) that can be tapped now, and where they are
     /// show            the texts that a user reads now (a line break as \n), each with its object's name
     /// </summary>
@@ -152,9 +153,20 @@ namespace Host
                     return field != null;
                 });
             }
+            else if (verb == "drag" && words.Length == 3)
+            {
+                return Retry(command, () =>
+                {
+                    var drawn = TapPlaces().SelectMany(p => p.Value.GetComponentsInChildren<Transform>()).Where(Drawn).Select(t => t.gameObject).ToList();
+                    var item = drawn.Select(o => o.name == words[1] ? ExecuteEvents.GetEventHandler<IBeginDragHandler>(o) : null).FirstOrDefault(o => o != null);
+                    var target = drawn.FirstOrDefault(o => o.name == words[2] && ExecuteEvents.GetEventHandler<IDropHandler>(o) != null);
+                    if (item != null && target != null) Drag(item, target);
+                    return item != null && target != null;
+                });
+            }
             else if (verb.Length > 0)
             {
-                _print("unknown command \"" + command + "\" (tap NAME [N], cell COLUMN ROW, back, type NAME TEXT, list, show)");
+                _print("unknown command \"" + command + "\" (tap NAME [N], cell COLUMN ROW, back, type NAME TEXT, drag NAME TARGET, list, show)");
             }
             _command = null;
             return null;
@@ -262,6 +274,22 @@ namespace Host
                 ExecuteEvents.Execute(target.gameObject, data, ExecuteEvents.pointerDownHandler);
                 ExecuteEvents.Execute(target.gameObject, data, ExecuteEvents.pointerUpHandler);
                 ExecuteEvents.Execute(target.gameObject, data, ExecuteEvents.pointerClickHandler);
+            });
+        }
+
+        /// <summary>
+        /// In the next frame, as the event system delivers a touch that moves from the item to the target: the drag begins
+        /// and moves on the item's drag handler, the target's drop handler takes it, then the drag ends.
+        /// </summary>
+        void Drag(GameObject item, GameObject target)
+        {
+            Deliver(() =>
+            {
+                var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, position = target.transform.position };
+                ExecuteEvents.Execute(item, data, ExecuteEvents.beginDragHandler);
+                ExecuteEvents.Execute(item, data, ExecuteEvents.dragHandler);
+                ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.dropHandler);
+                ExecuteEvents.Execute(item, data, ExecuteEvents.endDragHandler);
             });
         }
 

@@ -17,8 +17,10 @@ namespace Robocon.Tests
             var printed = Play("back", "tap RobotsButton", "tap ManufacturerFenHeavyIndustriesButton", "tap PlayButton", "tap StoryButton", "tap Stage1Button", "tap SquadButton",
                 "tap Slot1Button", "tap [Aya]", "show",
                 "tap [Striker]", "tap [Aya]", "tap AcceptButton", "tap Slot2Button", "tap [Longshot]", "tap [Bram]", "tap AcceptButton",
-                "tap Slot1Button", "tap [Bulwark]", "tap AcceptButton", "show", "tap AutoButton", "show", "tap BattleButton");
-            int shown = printed.FindLastIndex(line => line == "show: scene EditDeckScene");
+                "tap Slot1Button", "tap [Bulwark]", "tap AcceptButton", "show", "tap AutoButton", "show",
+                "drag Robot1 Robot2", "drag Pilot1 Pilot2", "drag Pilot4 Pilot4", "show", "tap BattleButton");
+            int dragged = printed.IndexOf("drag Robot1 Robot2");
+            int shown = printed.FindLastIndex(dragged, line => line == "show: scene EditDeckScene");
             int edited = printed.FindLastIndex(shown - 1, line => line == "show: scene EditDeckScene");
             System.Func<System.Collections.Generic.IEnumerable<string>, string[]> squad = lines =>
                 lines.Where(line => line.StartsWith("show:   Robot") || line.StartsWith("show:   Pilot")).Select(line => line.Split('"')[1]).ToArray();
@@ -27,13 +29,15 @@ namespace Robocon.Tests
             // each slot's robot and pilot together, and the squad's totals
             Assert.Equal(new[] { "4", "1,100" }, Shown(printed.Take(shown).Skip(edited), "Slot2Range").Concat(Shown(printed.Take(shown).Skip(edited), "DeckHP")));
             // Auto: each robot with a pilot
-            Assert.Equal(new[] { "BULWARK", "AYA", "STRIKER", "BRAM", "LONGSHOT", "COLE" }, squad(printed.Skip(shown)));
+            Assert.Equal(new[] { "BULWARK", "AYA", "STRIKER", "BRAM", "LONGSHOT", "COLE" }, squad(printed.Take(dragged).Skip(shown)));
+            // slot 1's robot dragged onto slot 2 swaps them, and so does its pilot (one dropped on its own slot stays)
+            Assert.Equal(new[] { "STRIKER", "BRAM", "BULWARK", "AYA" }, new[] { "Robot1Name", "Pilot1Name", "Robot2Name", "Pilot2Name" }.Select(name => Shown(printed.Skip(dragged), name).Single()));
 
             // its battle button: the server keeps the deck under the region's id, pilots by family
             Assert.Equal("Battle", SceneSystemController.instance.CurrentScene);
             var kept = _server.Player.Gamer.Decks[region.DeckId.ToString()];
-            Assert.Equal(new[] { 3, 1, 0, 2, 0 }, kept.RobotFamilyIds);
-            Assert.Equal(new[] { 1, 2, 0, 3, 0 }, kept.PilotIds);
+            Assert.Equal(new[] { 1, 3, 0, 2, 0 }, kept.RobotFamilyIds);
+            Assert.Equal(new[] { 2, 1, 0, 3, 0 }, kept.PilotIds);
         }
 
         [Fact]
