@@ -152,7 +152,7 @@ namespace Robocon.Tests
         [Fact]
         public void AIChips_AHeldChipIsFitted_ItsBuffShows_AndOneNotHeldShowsItsRecipeAndWhereItsModulesCome_AnXPItemRaisesTheRobotsXP()
         {
-            StartAtHome();
+            StartAtHome(player => player.AddItem(GameServer.Ids.XpChip, 1 - player.ItemCount(GameServer.Ids.XpChip)));
             // a chip not held opens its detail (its recipe), and a module's tap where it is collected
             var printed = Play("back", "tap RobotsButton", "tap [Longshot]", "tap AIButton", "show", "tap Chip2Button", "show",
                 "tap Material4Button", "list", "back", "back", "tap Chip1Button", "show", "tap BackButton", "tap [Striker]", "show");
@@ -168,15 +168,16 @@ namespace Robocon.Tests
             Assert.DoesNotContain(printed.Skip(printed.LastIndexOf("show: scene RobotDetailScene")), line => line.StartsWith("show:   Kicker"));
 
             // Remove takes the chip off (it is held again); a second Remove, with no chip fitted, changes nothing
-            printed = Play("tap BackButton", "tap [Longshot]", "tap AIButton", "tap RemoveButton", "tap RemoveButton", "tap CloseButton", "show", "tap UseXPButton", "show");
+            printed = Play("tap BackButton", "tap [Longshot]", "tap AIButton", "tap RemoveButton", "tap RemoveButton", "tap CloseButton", "show", "tap UseXPButton", "show", "tap UseXPButton");
             Assert.Equal(0, _server.Player.Gamer.RobotBodys[2].AiId);
             Assert.Equal(1, GameServer.Player.Count(_server.Player.Gamer.Ais, 701));
             Assert.Contains("show: scene RobotDetailScene", printed);
-            // an XP item held (5) used on the robot: its XP rises on both sides, one level up
+            // the one XP item held used on the robot: its XP rises on both sides, one level up; with none left, Use is off
             Assert.Equal(new[] { "0/50", "50/100" }, Shown(printed, "XP"));
-            Assert.Equal(new[] { "x5", "x4" }, Shown(printed, "XPItemHeld"));
+            Assert.Equal(new[] { "x1", "x0" }, Shown(printed, "XPItemHeld"));
+            Assert.Equal("tap UseXPButton: nothing of that name can be tapped now", printed.Last());
             Assert.Equal(100, _server.Player.Gamer.RobotBodys[2].Xp);
-            Assert.Equal(4, _server.Player.ItemCount(GameServer.Ids.XpChip));
+            Assert.Equal(0, _server.Player.ItemCount(GameServer.Ids.XpChip));
         }
 
         [Fact]
