@@ -138,9 +138,7 @@ namespace Host
                 var popup = Popup<CoreModuleDetailPopupController>("CoreModuleDetailPopup");
                 var module = popup.gameObject.AddComponent<CoreModuleModel>();
                 Registry.SetField(popup, "_coreModuleModel", module);
-                var count = popup.gameObject.AddComponent<GamerObjectCountModel>();
-                Registry.SetField(On<GamerCoreModuleCountController>(popup.gameObject.AddComponent<GamerModel>(), module), "_countModel", count);
-                TextView<GamerObjectCountView>(popup.gameObject, "Held", count, "_format", "HELD {0}");
+                Held<GamerCoreModuleCountController>(module, Held(popup.gameObject));
                 Button(popup.gameObject, "InstallButton", popup, "OnInstall");
                 Button(popup.gameObject, "BuildButton", popup, "OnBuild");
                 return Closed(popup, "CloseButton");
@@ -319,7 +317,28 @@ namespace Host
                 var go = popup.gameObject;
                 Registry.SetField(popup, "_aiChipModule", Sources<BridaFen.Robocon.Presentation.Scripts.ItemCollectpopup.AIChipModuleCollectPopulator>(Child(go, "ModuleSources").AddComponent<AIChipModuleModel>()));
                 Registry.SetField(popup, "_aiChip", Sources<BridaFen.Robocon.Presentation.Scripts.ItemCollectpopup.AIChipCollectPopulator>(Child(go, "ChipSources").AddComponent<AIModel>()));
+                // and the master data's go-to rows of the product (shown while it has any)
+                var product = Child(go, "GoTos").AddComponent<ProductModel>();
+                Registry.SetField(popup, "_productModel", product);
+                Registry.SetField(On<ProductStageListController>(product), "_loader", Rows(product.gameObject, "ItemCollect/GoTo"));
+                Registry.SetField(On<ProductHasProductGoTosController>(product), "_enableOnTrue", new[] { Child(product.gameObject, "GoToPanel") });
                 return Closed(popup, "CloseButton");
+            });
+            // A go-to row: its comment, and its Go (on where it can be gotten to) to its stage or store.
+            Registry.AddResource("ItemCollect/GoTo", () =>
+            {
+                var row = new GameObject("GoTo", typeof(RectTransform));
+                var goTo = row.AddComponent<ProductGoToModel>();
+                var source = row.AddComponent<BridaFen.Robocon.Presentation.Scripts.ItemCollectpopup.ItemCollectController>();
+                Registry.SetField(goTo, "_stageModel", row.AddComponent<StageModel>());
+                Registry.SetField(goTo, "_storeModel", row.AddComponent<StoreModel>());
+                Registry.SetField(goTo, "_gachaModel", null);
+                Registry.SetField(source, "_stageModel", row.GetComponent<StageModel>());
+                Registry.SetField(source, "_storeModel", row.GetComponent<StoreModel>());
+                Registry.SetField(source, "_gachaModel", row.AddComponent<ServerGachaModel>());
+                TextView<ProductGoToDestCommentView>(row, "GoToComment", goTo);
+                Registry.SetField(On<ProductGoToCanBeGottenToController>(goTo), "_interactableOnTrue", new Selectable[] { Button(row, "GoToButton", source, "OnAction") });
+                return row;
             });
             Registry.AddResource("ItemCollect/Source", () =>
             {
@@ -331,6 +350,20 @@ namespace Host
                 Button(row, "GoButton", source, "OnAction");
                 return row;
             });
+        }
+
+        /// <summary>How many of the model's object the player holds (the controller's count, on the player's model), into the count.</summary>
+        internal static void Held<T>(Component model, GamerObjectCountModel count) where T : Component
+        {
+            Registry.SetField(On<T>(model.gameObject.AddComponent<GamerModel>(), model), "_countModel", count);
+        }
+
+        /// <summary>A count of what the player holds, its text under the parent.</summary>
+        internal static GamerObjectCountModel Held(GameObject parent)
+        {
+            var count = parent.AddComponent<GamerObjectCountModel>();
+            TextView<GamerObjectCountView>(parent, "Held", count, "_format", "HELD {0}");
+            return count;
         }
 
         /// <summary>The model's list of where it is collected (the populator's rows), with its panels for none and some.</summary>

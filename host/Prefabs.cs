@@ -355,6 +355,28 @@ namespace Host
                 unlock.SetActive(false);
                 Registry.SetField(On<PilotUnlockableView>(pilot), "_unlockableObjects", new[] { unlock });
                 Button(unlock, "UnlockButton", On<PilotUnlockController>(pilot), "OnUnlockClicked");
+                // how many of the product the player holds; an item's name and value, a robot's view range
+                var held = Held(popup.gameObject);
+                Held<GamerPilotModuleCountController>(dossier, held);
+                var item = Child(popup.gameObject, "Item").AddComponent<ItemModel>();
+                Registry.SetField(popup, "_item", item);
+                TextView<ItemNameView>(item.gameObject, "ItemName", item);
+                TextView<ItemValueView>(item.gameObject, "ItemValue", item, "_format", "VALUE {0}");
+                Held<GamerItemCountController>(item, held);
+                var robot = Child(popup.gameObject, "Robot").AddComponent<RobotBodyModel>();
+                Registry.SetField(popup, "_robot", robot);
+                TextView<RobotBodyMinViewRangeView>(robot.gameObject, "MinViewRange", robot);
+                TextView<RobotBodyMaxViewRangeView>(robot.gameObject, "MaxViewRange", robot);
+                Held<GamerRobotCountController>(robot, held);
+                var parts = Child(popup.gameObject, "Parts").AddComponent<RobotModuleModel>();
+                Registry.SetField(popup, "_bodyPart", parts);
+                Held<GamerRobotModuleCountController>(parts, held);
+                var module = Child(popup.gameObject, "CoreModule").AddComponent<CoreModuleModel>();
+                Registry.SetField(popup, "_CoreModule", module);
+                Held<GamerCoreModuleCountController>(module, held);
+                var submodule = Child(popup.gameObject, "CoreSubModule").AddComponent<CoreSubModuleModel>();
+                Registry.SetField(popup, "_CoresubModeule", submodule);
+                Held<GamerCoreSubModuleCountController>(submodule, held);
                 return popup.gameObject;
             });
             // The player: name, level, ID and tag, the level's XP, credits and both energies with their

@@ -123,7 +123,13 @@ namespace Host
             }
             // its rewards (a cleared stage's one-time rewards left out), their quantities
             var loot = Enumerable.Range(1, 3).Select(i => Child(details, "Loot" + i).AddComponent<RewardModel>()).ToArray();
-            foreach (var reward in loot) TextView<RewardQuantityView>(reward.gameObject, "LootQuantity", reward, "_itemsFormat", "x{0}");
+            foreach (var reward in loot)
+            {
+                TextView<RewardQuantityView>(reward.gameObject, "LootQuantity", reward, "_itemsFormat", "x{0}");
+                // its grade's colour, and its detail (the product's)
+                Registry.SetField(On<RewardColorView>(reward), "_bg", Child(reward.gameObject, "LootColor", typeof(RectTransform), typeof(Image)).GetComponent<Image>());
+                Button(reward.gameObject, "LootInfoButton", On<RewardInformationController>(reward), "OnInformationClicked");
+            }
             Registry.SetField(On<StageDetailLootView>(details.GetComponent<StageDetailModel>()), "lootItems", loot.Select(reward => reward.gameObject).ToArray());
             Button(details, "EnemyDetailButton", story, "OnEnemyDetailClicked");
             Button(details, "SquadButton", story, "OnSquadEdit");

@@ -191,6 +191,8 @@ namespace GameServer
             // AI chips, each made from chip modules (and the first's buff on defense, the second's on dash melee).
             md.AIChipModule[601] = new AIChipModule { Id = 601 };
             md.AIChipModule[602] = new AIChipModule { Id = 602 };
+            // where a chip module is gotten (a product's go-to row): a stage that drops it
+            md.ProductGoTo.Add(new ProductGoTo { Id = 1, ProductType = (int)Const.ProductType.AIChipModule, ProductId = 601, DestType = (int)Const.ProductGoToDestType.Stage, DestId = 3, DestComment = "Stage 3 drops it", CanBeGottenTo = true, IsActive = true });
             md.AIChip[701] = new AIChip { Id = 701, Name = "Guard Logic", Icon = "ai_guard", Prefab = "ai_guard", Range = "Short", PrimaryTarget = "Nearest", DefenseRate = 0, DefenseBuff = 10, DashMeleeBuff = 0, BulletSpeedBuff = 0, SourceAiChip = 0, SourceAiChipModules = new List<int> { 601 }, AiChipModuleAmounts = new List<int> { 2 } };
             md.AIChip[702] = new AIChip { Id = 702, Name = "Rush Logic", Icon = "ai_rush", Prefab = "ai_rush", Range = "Long", PrimaryTarget = "Weakest", DefenseRate = 0, DefenseBuff = 0, DashMeleeBuff = 5, BulletSpeedBuff = 0, SourceAiChip = 0, SourceAiChipModules = new List<int> { 601, 602 }, AiChipModuleAmounts = new List<int> { 1, 2 } };
             md.GridPattern[1] = new GridPattern { Grids = "0,0" };

@@ -155,11 +155,13 @@ namespace Robocon.Tests
             StartAtHome(player => player.AddItem(GameServer.Ids.XpChip, 1 - player.ItemCount(GameServer.Ids.XpChip)));
             // a chip not held opens its detail (its recipe), and a module's tap where it is collected
             var printed = Play("back", "tap RobotsButton", "tap [Longshot]", "tap AIButton", "show", "tap Chip2Button", "show",
-                "tap Material4Button", "list", "back", "back", "tap Chip1Button", "show", "tap BackButton", "tap [Striker]", "show");
+                "tap Material4Button", "list", "show", "back", "back", "tap Chip1Button", "show", "tap BackButton", "tap [Striker]", "show");
             Assert.Contains("show:   Chip1Name \"GUARD LOGIC\"", printed);
             Assert.Contains("show:   Range \"LONG\"", printed);
             Assert.Contains("show:   Material4Needed \"/1\"", printed);
-            Assert.Contains("list: popup Popups/ItemCollectPopup: GoButton, CloseButton", printed);
+            // (and the master data's go-to row of it, with its comment)
+            Assert.Contains("list: popup Popups/ItemCollectPopup: GoButton, GoToButton, CloseButton", printed);
+            Assert.Contains("show:   GoToComment \"STAGE 3 DROPS IT\"", printed);
             // the held chip is fitted: the popup closes and the chip's buff flies over the robot
             Assert.Contains("show:   Kicker(Clone) \"DEFENSE +10\"", printed);
             Assert.Equal(701, _server.Player.Gamer.RobotBodys[2].AiId);

@@ -14,8 +14,9 @@ namespace Robocon.Tests
         [Fact]
         public void PlayModes_TheMenuOpensTheStoryMap_ALockedRegionShowsItsLevel_AnUnlockedStageOpensItsDetail_AndBackClosesIt()
         {
-            StartAtHome();
-            var printed = Play("back", "tap PlayButton", "list", "tap StoryButton", "show", "tap Stage2Button", "tap Stage1Button", "show", "tap BackButton", "list");
+            StartAtHome(player => player.Gamer.RobotModules["1001"] = 7);
+            var printed = Play("back", "tap PlayButton", "list", "tap StoryButton", "show", "tap Stage2Button", "tap Stage1Button", "show",
+                "tap LootInfoButton", "show", "back", "tap LootInfoButton 2", "show", "back", "tap BackButton", "list");
 
             Assert.Contains("list: scene PlayModeScene: StoryButton, ScrapRunButton, InfoButton, InfoButton", printed);
             // the second region (Foundry) opens at level 2; stage 2 stays locked until stage 1 is cleared
@@ -24,7 +25,9 @@ namespace Robocon.Tests
             Assert.Contains("show:   StageName \"Stage 1-1\"", printed);
             Assert.Contains("show:   StageCost \"6\"", printed);
             // its rewards: cash on every clear, modules on the first
-            Assert.Equal(new[] { "x100", "x5", "x3" }, printed.Where(line => line.StartsWith("show:   LootQuantity")).Select(line => line.Split('"')[1]));
+            Assert.Equal(new[] { "x100", "x5", "x3" }, printed.Where(line => line.StartsWith("show:   LootQuantity")).Select(line => line.Split('"')[1]).Take(3));
+            // a reward's detail: the cash's name, value and how much is held; the parts' held
+            Assert.Equal(new[] { "CASH", "VALUE 1", "HELD 5000", "HELD 7" }, new[] { "ItemName", "ItemValue", "Held" }.SelectMany(name => printed.Where(line => line.StartsWith("show:   " + name + " ")).Select(line => line.Split('"')[1])));
             Assert.Equal("list: scene StoryModeScene: Stage1Button, PrevButton, NextButton, BackButton", printed.Last(line => line.StartsWith("list: scene")));
             Assert.Equal("StoryModeScene", SceneSystemController.instance.CurrentScene);
         }
