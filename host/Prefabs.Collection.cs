@@ -274,6 +274,10 @@ namespace Host
                 TextView<GamerAINameView>(go, "Name", chip);
                 TextView<GamerAIRangeView>(go, "Range", chip);
                 TextView<GamerAIPrimaryTargetView>(go, "PrimaryTarget", chip);
+                // how many are held, the level it needs, and the crafting slots free
+                Held<GamerAICountController>(chip, Held(go));
+                TextView<GamerAILevelRequiredView>(go, "LevelRequired", chip, "_format", "LV {0}");
+                TextView<GamerCraftSlotsView>(go, "CraftSlots", go.AddComponent<GamerModel>(), "_format", "{0}/{1} SLOTS FREE");
                 var recipe = go.AddComponent<GamerAIRecipeView>();
                 Registry.SetField(recipe, "_model", chip);
                 Registry.SetField(recipe, "_actionButton", null);
@@ -282,7 +286,9 @@ namespace Host
                     var material = Child(go, "Material" + i);
                     var detail = material.AddComponent<BridaFen.Robocon.Presentation.Common.AIPopup.AIDetailController>();
                     Registry.SetField(detail, i == 1 ? "_aiChipModuleModel" : "_aiModel", null);
-                    Registry.SetField(detail, i == 1 ? "_aiModel" : "_aiChipModuleModel", i == 1 ? (Component)material.AddComponent<AIModel>() : material.AddComponent<AIChipModuleModel>());
+                    var model = i == 1 ? (Component)material.AddComponent<AIModel>() : material.AddComponent<AIChipModuleModel>();
+                    Registry.SetField(detail, i == 1 ? "_aiModel" : "_aiChipModuleModel", model);
+                    if (i > 1) Held<GamerAIChipModuleCountController>(model, Held(material, "Material" + i + "Held", "{0}"));
                     Registry.SetField(recipe, "_material" + i, material);
                     Registry.SetField(recipe, "_materialNeeded" + i, Child(material, "Material" + i + "Needed", typeof(RectTransform), typeof(Text)).GetComponent<Text>());
                     Button(material, "Material" + i + "Button", detail, "OnAction");
@@ -359,11 +365,19 @@ namespace Host
         }
 
         /// <summary>A count of what the player holds, its text under the parent.</summary>
-        internal static GamerObjectCountModel Held(GameObject parent)
+        internal static GamerObjectCountModel Held(GameObject parent, string name = "Held", string format = "HELD {0}")
         {
             var count = parent.AddComponent<GamerObjectCountModel>();
-            TextView<GamerObjectCountView>(parent, "Held", count, "_format", "HELD {0}");
+            TextView<GamerObjectCountView>(parent, name, count, "_format", format);
             return count;
+        }
+
+        /// <summary>A text under the parent with its label, which a view shows or hides.</summary>
+        internal static GameObject Label(GameObject parent, string name, string label)
+        {
+            var text = Child(parent, name, typeof(RectTransform), typeof(Text));
+            text.GetComponent<Text>().text = label;
+            return text;
         }
 
         /// <summary>The model's list of where it is collected (the populator's rows), with its panels for none and some.</summary>

@@ -25,9 +25,18 @@ namespace Host
             var robots = Section(canvas, "Robots");
             var pilots = Section(canvas, "Pilots");
             Registry.SetField(chooser, "_sections", new System.Collections.Generic.List<SectionModel> { robots, pilots });
+            // the robots' badge (an upgrade ready) and the AI chips' (a craft done)
+            var badges = On<BridaFen.Robocon.Presentation.Scripts.CollectionScene.GamerCollectionBadgeView>(canvas.AddComponent<GamerModel>());
+            Registry.SetField(badges, "_robotBadge", Prefabs.Label(robots.gameObject, "RobotsBadge", "!"));
+            Registry.SetField(badges, "_aiBadge", Prefabs.Label(canvas, "AIBadge", "!"));
 
             var robotList = List<GamerRobotListController, GamerRobotSortModel>(robots.GetComponent<SectionView>().MainPanel, "RobotList", "Collection/RobotItem");
-            SortButton<GamerRobotSortOptionController, GamerRobotSortOptionModel>(robotList, "RobotSortButton");
+            // the order's arrow on its sort button: ascending or descending
+            var direction = On<GamerRobotSortOptionDirectionView>(robotList.GetComponent<GamerRobotSortModel>());
+            var order = SortButton<GamerRobotSortOptionController, GamerRobotSortOptionModel>(robotList, "RobotSortButton");
+            Registry.SetField(direction, "_option", order);
+            Registry.SetField(direction, "_ascendingTarget", Prefabs.Label(order.gameObject, "Ascending", "A-Z"));
+            Registry.SetField(direction, "_descendingTarget", Prefabs.Label(order.gameObject, "Descending", "Z-A"));
             Registry.SetField(robotList, "_deckLimitModel", null); // no squad's limit: the player's robot filters apply
             var pilotList = List<GamerPilotListController, GamerPilotSortModel>(pilots.GetComponent<SectionView>().MainPanel, "PilotList", "Collection/PilotItem");
             SortButton<GamerPilotSortOptionController, GamerPilotSortOptionModel>(pilotList, "PilotSortButton");
@@ -114,11 +123,16 @@ namespace Host
             TextView<GamerRobotMobilityBoostView>(breakdown, "MobilityBoost", robot);
             TextView<GamerRobotInitialSkillGaugeBoostView>(breakdown, "InitialSkillGaugeBoost", robot);
             TextView<GamerRobotAttackRangeBoostView>(breakdown, "AttackRangeBoost", robot);
-            TextView<GamerRobotNextAttackView>(breakdown, "NextAttack", robot);
-            TextView<GamerRobotNextDefenseView>(breakdown, "NextDefense", robot);
-            TextView<GamerRobotNextAgilityView>(breakdown, "NextAgility", robot);
-            TextView<GamerRobotNextAttackRangeView>(breakdown, "NextAttackRange", robot);
-            TextView<GamerRobotNextViewView>(breakdown, "NextViewRange", robot);
+            // the next grade's gains, or at the top grade a note of it
+            var next = Child(breakdown, "NextGrade", typeof(RectTransform));
+            var nextGrade = On<GamerRobotNextGradeView>(robot);
+            Registry.SetField(nextGrade, "_content", new System.Collections.Generic.List<GameObject> { next });
+            Registry.SetField(nextGrade, "_maxGradeContent", new System.Collections.Generic.List<GameObject> { Prefabs.Label(breakdown, "MaxGrade", "MAX GRADE") });
+            TextView<GamerRobotNextAttackView>(next, "NextAttack", robot);
+            TextView<GamerRobotNextDefenseView>(next, "NextDefense", robot);
+            TextView<GamerRobotNextAgilityView>(next, "NextAgility", robot);
+            TextView<GamerRobotNextAttackRangeView>(next, "NextAttackRange", robot);
+            TextView<GamerRobotNextViewView>(next, "NextViewRange", robot);
             Button(robot.gameObject, "BackButton", detail, "OnBack");
             Button(robot.gameObject, "DetailsButton", On<GamerRobotDetailPopupTriggerController>(robot), "OpenDetailPopup");
             Button(robot.gameObject, "DescriptionButton", On<GamerRobotDescriptionPopupController>(robot), "OpenDescriptionPopup");
@@ -126,7 +140,12 @@ namespace Host
             // (on while the robot is ready for it), each shown again once its cut-in shows; the parts' sources.
             var grade = On<GamerRobotUpgradeGradeController>(robot);
             Registry.SetField(grade, "_event", Event(detail, "Reload"));
-            Switch<GamerRobotUpgradeGradeAvailableView>(Button(robot.gameObject, "UpgradeGradeButton", grade, "OnUpgradeGradeClicked"), robot);
+            var upgradeGrade = Button(robot.gameObject, "UpgradeGradeButton", grade, "OnUpgradeGradeClicked");
+            Switch<GamerRobotUpgradeGradeAvailableView>(upgradeGrade, robot);
+            // (gone at the top grade)
+            var body = robot.gameObject.AddComponent<RobotBodyModel>();
+            Registry.SetField(robot, "_bodyModel", body);
+            Registry.SetField(On<RobotBodyMaxGradeViewController>(body), "_enableOnFalse", new[] { upgradeGrade.gameObject });
             var core = On<GamerRobotUpgradeCoreVersionController>(robot, robot.gameObject.AddComponent<GamerModel>());
             Registry.SetField(core, "_event", Event(detail, "Reload"));
             Switch<GamerRobotUpgradeCoreVersionView>(Button(robot.gameObject, "UpgradeCoreButton", core, "OnUpgradeCoreVersionClicked"), robot);
@@ -158,9 +177,7 @@ namespace Host
         /// <summary>A text (its label) that the view of the model lights or hides.</summary>
         static void Cue<TView>(Component model, string name, string label) where TView : MonoBehaviour
         {
-            var cue = Child(model.gameObject, name, typeof(RectTransform), typeof(Text));
-            cue.GetComponent<Text>().text = label;
-            Registry.SetField(On<TView>(model), "_target", cue);
+            Registry.SetField(On<TView>(model), "_target", Prefabs.Label(model.gameObject, name, label));
         }
 
         /// <summary>The view of the model that switches the button on or off.</summary>
@@ -237,8 +254,8 @@ namespace Host
             return section;
         }
 
-        /// <summary>A button that sorts the list by name, and turns the order around when tapped again.</summary>
-        static void SortButton<TController, TOption>(Component list, string name) where TController : Component where TOption : Component
+        /// <summary>A button that sorts the list by name, and turns the order around when tapped again (its option).</summary>
+        static TOption SortButton<TController, TOption>(Component list, string name) where TController : Component where TOption : Component
         {
             var button = Child(list.transform.parent.gameObject, name, typeof(RectTransform), typeof(Image), typeof(Button));
             var option = button.AddComponent<TOption>();
@@ -246,6 +263,7 @@ namespace Host
             Registry.SetField(controller, "_model", option);
             Registry.SetField(controller, "_sortModel", list.GetComponent(typeof(GamerRobotSortModel)) ?? list.GetComponent(typeof(GamerPilotSortModel)));
             Registry.Wire(button.GetComponent<Button>().onClick, controller, "Select");
+            return option;
         }
 
         /// <summary>

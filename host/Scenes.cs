@@ -175,6 +175,15 @@ namespace Host
                 Registry.SetField(chatList, "_loader", chatRows);
                 var field = Child(chat, "ChatInput", typeof(RectTransform), typeof(InputField)).GetComponent<InputField>();
                 Button(chat, "SendButton", chat.AddComponent<ChatSubmitComponent>(), "SubmitMessage", field);
+
+                // The showcase: the squads' robots (up to five, shuffled), one shown at a time by its next and
+                // previous buttons.
+                var showcase = On<GamerRobotShowcase>(Child(root, "Showcase", typeof(RectTransform)).AddComponent<GamerModel>());
+                var shown = showcase.gameObject.AddComponent<GamerRobotModel>();
+                Registry.SetField(showcase, "_targetModel", shown);
+                TextView<GamerRobotNameView>(showcase.gameObject, "ShowcaseName", shown);
+                Button(showcase.gameObject, "ShowcaseNextButton", showcase, "ShowNextRobot");
+                Button(showcase.gameObject, "ShowcasePreviousButton", showcase, "ShowPreviousRobot");
             });
 
             // The other scenes the game pushes by name: a root with its tag and its controller,

@@ -48,6 +48,12 @@ namespace Robocon.Tests
             var printed = Play("back", "tap RobotsButton", "show", "tap RobotSortButton", "show",
                 "tap ClassSniperButton", "tap ClassGuardianButton", "show", "tap ClassAllButton", "tap [Longshot]", "show");
             Assert.Equal(new[] { "BULWARK", "LONGSHOT", "STRIKER", "STRIKER", "LONGSHOT", "BULWARK", "LONGSHOT", "BULWARK" }, Shown(printed, "Name").Take(8));
+            // the sort button's arrow turns with the order
+            int sorted = printed.IndexOf("tap RobotSortButton");
+            Assert.Equal(new[] { "A-Z", "Z-A" }, Shown(printed.Take(sorted), "Ascending").Concat(Shown(printed.Skip(sorted).Take(12), "Descending")));
+            Assert.DoesNotContain(printed.Skip(sorted), line => line.StartsWith("show:   Ascending"));
+            // (no upgrade ready: the robots' tab shows no badge)
+            Assert.DoesNotContain(printed, line => line.StartsWith("show:   RobotsBadge"));
             Assert.Equal("RobotDetailScene", SceneSystemController.instance.CurrentScene);
             Assert.Contains("show:   HP \"500\"", printed);
             Assert.Contains("show:   Attack \"60\"", printed);
@@ -78,8 +84,9 @@ namespace Robocon.Tests
                 "tap DescriptionButton", "show", "back", "tap PartsButton", "list", "back", "tap OverviewButton", "show", "tap OverviewButton", "tap UpgradeCoreButton", "show", "tap OkButton", "show");
             // its XP, base stats and the next grade's gains
             Assert.Equal(new[] { "0/50", "150%", "+15" }, Shown(printed, "XP").Concat(Shown(printed, "CritMult")).Concat(Shown(printed, "NextAttack")).Distinct());
-            // the list's badges: Striker's module to fit and its grade's upgrade
+            // the list's badges: Striker's module to fit and its grade's upgrade (and the robots' tab's)
             Assert.Equal(new[] { "1", "2", "2" }, Shown(printed, "Badge").Take(3));
+            Assert.Contains("show:   RobotsBadge \"!\"", printed);
             Assert.Contains("show:   CoreSlot1Install \"INSTALL\"", printed);
             Assert.Contains("show:   Held \"HELD 1\"", printed);
             Assert.Equal(0, GameServer.Player.Count(_server.Player.Gamer.CoreModules, 501));
@@ -96,10 +103,14 @@ namespace Robocon.Tests
             Assert.Contains("show: popup Popups/SkillUnlockedCutIn", printed);
             Assert.Equal(2, _server.Player.Gamer.RobotBodys[1].OSVer);
 
-            printed = Play("tap OkButton", "tap UpgradeGradeButton", "show", "tap OkButton", "show");
+            printed = Play("tap OkButton", "tap UpgradeGradeButton", "show", "tap OkButton", "show", "list");
             Assert.Contains("show:   BeforeName \"STRIKER\"", printed);
             Assert.Contains("show:   AfterName \"STRIKER II\"", printed);
             Assert.Contains("show:   HP \"625\"", printed.Skip(printed.LastIndexOf("show: scene RobotDetailScene")));
+            // Striker II is the top grade: no next grade's gains, no grade upgrade
+            Assert.Contains("show:   MaxGrade \"MAX GRADE\"", printed.Skip(printed.LastIndexOf("show: scene RobotDetailScene")));
+            Assert.DoesNotContain(printed.Skip(printed.LastIndexOf("show: scene RobotDetailScene")), line => line.StartsWith("show:   NextAttack"));
+            Assert.DoesNotContain("UpgradeGradeButton", printed.Last());
             Assert.Equal(102, _server.Player.Gamer.RobotBodys[1].RobotBodyId);
             Assert.Equal(500, _server.Player.ItemCount(GameServer.Ids.Cash));
 
@@ -152,13 +163,20 @@ namespace Robocon.Tests
         [Fact]
         public void AIChips_AHeldChipIsFitted_ItsBuffShows_AndOneNotHeldShowsItsRecipeAndWhereItsModulesCome_AnXPItemRaisesTheRobotsXP()
         {
-            StartAtHome(player => player.AddItem(GameServer.Ids.XpChip, 1 - player.ItemCount(GameServer.Ids.XpChip)));
+            StartAtHome(player =>
+            {
+                player.AddItem(GameServer.Ids.XpChip, 1 - player.ItemCount(GameServer.Ids.XpChip));
+                player.Gamer.AiChipModules["601"] = 1;
+                player.Gamer.AiChipModules["602"] = 2;
+            });
             // a chip not held opens its detail (its recipe), and a module's tap where it is collected
             var printed = Play("back", "tap RobotsButton", "tap [Longshot]", "tap AIButton", "show", "tap Chip2Button", "show",
                 "tap Material4Button", "list", "show", "back", "back", "tap Chip1Button", "show", "tap BackButton", "tap [Striker]", "show");
             Assert.Contains("show:   Chip1Name \"GUARD LOGIC\"", printed);
             Assert.Contains("show:   Range \"LONG\"", printed);
             Assert.Contains("show:   Material4Needed \"/1\"", printed);
+            // the chip held (none), the level it needs, the crafting slots, and its modules held
+            Assert.Equal(new[] { "HELD 0", "LV 99", "1/1 SLOTS FREE", "2", "1" }, new[] { "Held", "LevelRequired", "CraftSlots", "Material2Held", "Material4Held" }.SelectMany(name => Shown(printed, name)));
             // (and the master data's go-to row of it, with its comment)
             Assert.Contains("list: popup Popups/ItemCollectPopup: GoButton, GoToButton, CloseButton", printed);
             Assert.Contains("show:   GoToComment \"STAGE 3 DROPS IT\"", printed);

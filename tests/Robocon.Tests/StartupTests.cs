@@ -308,11 +308,12 @@ namespace Robocon.Tests
         }
 
         [Fact]
-        public void TouchScreen_FromHome_ListsTheButtons_TapsPlay_ShowsItsTexts_AndBackReturnsHome()
+        public void TouchScreen_FromHome_ListsTheButtons_TapsPlay_ShowsItsTexts_AndBackReturnsHome_WhoseShowcaseShowsTheSquadsRobots()
         {
             StartAtHome();
             // the first back closes the day's bonus card; Play is not tappable on its own scene
-            var printed = Play("back", "list", "tap PlayButton", "show", "tap PlayButton", "back", "show");
+            var printed = Play("back", "list", "tap PlayButton", "show", "tap PlayButton", "back", "show",
+                "tap ShowcaseNextButton", "show", "tap ShowcaseNextButton", "show", "tap ShowcasePreviousButton", "show");
 
             Assert.Contains("list: footer: RobotsButton, GuildButton, StoreButton, PlayButton", printed);
             Assert.Equal(new[] { "LoginScene", "HomeScene", "PlayModeScene", "HomeScene" }, _scenes);
@@ -322,6 +323,12 @@ namespace Robocon.Tests
             Assert.Contains("tap PlayButton: nothing of that name can be tapped now", printed);
             Assert.Contains("show: scene HomeScene", printed.Skip(shown));
             Assert.Equal("HomeScene", SceneSystemController.instance.CurrentScene);
+            // Home's showcase: the squad's robots (shuffled), the next one, then back to the first
+            var showcase = printed.Where(line => line.StartsWith("show:   ShowcaseName")).Select(line => line.Split('"')[1]).ToArray();
+            Assert.Equal(3, showcase.Length);
+            Assert.Subset(new HashSet<string> { "STRIKER", "LONGSHOT", "BULWARK" }, new HashSet<string>(showcase));
+            Assert.NotEqual(showcase[0], showcase[1]);
+            Assert.Equal(showcase[0], showcase[2]);
         }
 
         [Fact]
