@@ -365,8 +365,9 @@ namespace Host
                 Held<GamerItemCountController>(item, held);
                 var robot = Child(popup.gameObject, "Robot").AddComponent<RobotBodyModel>();
                 Registry.SetField(popup, "_robot", robot);
-                TextView<RobotBodyMinViewRangeView>(robot.gameObject, "MinViewRange", robot);
-                TextView<RobotBodyMaxViewRangeView>(robot.gameObject, "MaxViewRange", robot);
+                var stats = Child(robot.gameObject, "Stats", typeof(RectTransform));
+                TextView<RobotBodyMinViewRangeView>(stats, "MinViewRange", robot);
+                TextView<RobotBodyMaxViewRangeView>(stats, "MaxViewRange", robot);
                 Held<GamerRobotCountController>(robot, held);
                 var parts = Child(popup.gameObject, "Parts").AddComponent<RobotModuleModel>();
                 Registry.SetField(popup, "_bodyPart", parts);
@@ -374,6 +375,7 @@ namespace Host
                 var module = Child(popup.gameObject, "CoreModule").AddComponent<CoreModuleModel>();
                 Registry.SetField(popup, "_CoreModule", module);
                 Held<GamerCoreModuleCountController>(module, held);
+                Registry.SetField(On<RobotBodyCoreModuleStatsViewController>(robot, module), "_targets", new[] { stats }); // a robot's or core module's
                 var submodule = Child(popup.gameObject, "CoreSubModule").AddComponent<CoreSubModuleModel>();
                 Registry.SetField(popup, "_CoresubModeule", submodule);
                 Held<GamerCoreSubModuleCountController>(submodule, held);

@@ -2,6 +2,7 @@
 // engine stand-in's registry builds them. Only what their jobs' flows read and tap.
 using BridaFen.MVP.ResourceLoader;
 using BridaFen.Robocon.App.SceneController;
+using BridaFen.Robocon.Domain.Services;
 using BridaFen.Robocon.Presentation.Common;
 using BridaFen.Robocon.Presentation.Scripts.Common;
 using BridaFen.Robocon.Presentation.Scripts.EditDeckScene;
@@ -146,6 +147,15 @@ namespace Host
             var body = robot.gameObject.AddComponent<RobotBodyModel>();
             Registry.SetField(robot, "_bodyModel", body);
             Registry.SetField(On<RobotBodyMaxGradeViewController>(body), "_enableOnFalse", new[] { upgradeGrade.gameObject });
+            // the robot's badges: its grade's upgrade ready, a core module to fit, an XP item to use
+            var badges = new[] { BadgeService.Badge.ROBOTMODULEUPGRADE, BadgeService.Badge.ROBOTCOREMODULE, BadgeService.Badge.ROBOTXPBOOST };
+            var names = new[] { "GradeBadge", "CoreModuleBadge", "XPBadge" };
+            for (int i = 0; i < badges.Length; i++)
+            {
+                var kind = Child(robot.gameObject, names[i] + "Model").AddComponent<BadgeModel>();
+                Registry.SetField(kind, "_badge", badges[i]);
+                Registry.SetField(On<GamerRobotBadgeController>(kind, robot), "_enableOnTrue", new[] { Prefabs.Label(kind.gameObject, names[i], "!") });
+            }
             var core = On<GamerRobotUpgradeCoreVersionController>(robot, robot.gameObject.AddComponent<GamerModel>());
             Registry.SetField(core, "_event", Event(detail, "Reload"));
             Switch<GamerRobotUpgradeCoreVersionView>(Button(robot.gameObject, "UpgradeCoreButton", core, "OnUpgradeCoreVersionClicked"), robot);

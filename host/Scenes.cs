@@ -181,7 +181,12 @@ namespace Host
                 var showcase = On<GamerRobotShowcase>(Child(root, "Showcase", typeof(RectTransform)).AddComponent<GamerModel>());
                 var shown = showcase.gameObject.AddComponent<GamerRobotModel>();
                 Registry.SetField(showcase, "_targetModel", shown);
-                TextView<GamerRobotNameView>(showcase.gameObject, "ShowcaseName", shown);
+                // the robot shown (its model and its panel, while one is shown)
+                var model = Child(showcase.gameObject, "ShowcaseRobot");
+                Registry.SetField(On<GamerRobotGameObjectView>(shown), "_gameObjects", new[] { model });
+                var panel = Child(showcase.gameObject, "ShowcasePanel", typeof(RectTransform), typeof(CanvasGroup));
+                Registry.SetField(On<GamerRobotComponentsView>(shown), "panels", new[] { panel });
+                TextView<GamerRobotNameView>(panel, "ShowcaseName", shown);
                 Button(showcase.gameObject, "ShowcaseNextButton", showcase, "ShowNextRobot");
                 Button(showcase.gameObject, "ShowcasePreviousButton", showcase, "ShowPreviousRobot");
             });

@@ -87,6 +87,11 @@ namespace Robocon.Tests
             // the list's badges: Striker's module to fit and its grade's upgrade (and the robots' tab's)
             Assert.Equal(new[] { "1", "2", "2" }, Shown(printed, "Badge").Take(3));
             Assert.Contains("show:   RobotsBadge \"!\"", printed);
+            // the detail's badges: its grade's upgrade and a module to fit, gone once the core is upgraded
+            int upgraded = printed.IndexOf("tap UpgradeCoreButton");
+            Assert.Contains("show:   GradeBadge \"!\"", printed.Take(upgraded));
+            Assert.Contains("show:   CoreModuleBadge \"!\"", printed.Take(upgraded));
+            Assert.DoesNotContain(printed.Skip(upgraded), line => line.StartsWith("show:   CoreModuleBadge"));
             Assert.Contains("show:   CoreSlot1Install \"INSTALL\"", printed);
             Assert.Contains("show:   Held \"HELD 1\"", printed);
             Assert.Equal(0, GameServer.Player.Count(_server.Player.Gamer.CoreModules, 501));
