@@ -21,14 +21,12 @@ namespace Host
                 var item = Item<EditDeckRobotButtonController>("RobotItem");
                 var robot = Robot(item.gameObject);
                 Registry.SetField(item, "_buttonGamerRobot", robot);
-                item.gameObject.AddComponent<RobotDragHandler>(); // dragged onto a slot (the touch screen taps only)
                 return item.gameObject;
             });
             Registry.AddResource("EditDeck/PilotItem", () =>
             {
                 var item = Item<EditDeckPilotButtonController>("PilotItem");
                 Registry.SetField(item, "_buttonGamerPilot", GamerPilot(item.gameObject));
-                item.gameObject.AddComponent<PilotDragHandler>();
                 return item.gameObject;
             });
 
@@ -145,9 +143,7 @@ namespace Host
                 var popup = Popup<CoreModuleDetailPopupController>("CoreModuleDetailPopup");
                 var module = popup.gameObject.AddComponent<CoreModuleModel>();
                 Registry.SetField(popup, "_coreModuleModel", module);
-                var count = popup.gameObject.AddComponent<GamerObjectCountModel>();
-                Registry.SetField(On<GamerCoreModuleCountController>(popup.gameObject.AddComponent<GamerModel>(), module), "_countModel", count);
-                TextView<GamerObjectCountView>(popup.gameObject, "Held", count, "_format", "HELD {0}");
+                Held<GamerCoreModuleCountController>(module, Held(popup.gameObject));
                 Button(popup.gameObject, "InstallButton", popup, "OnInstall");
                 Button(popup.gameObject, "BuildButton", popup, "OnBuild");
                 return Closed(popup, "CloseButton");
@@ -283,6 +279,10 @@ namespace Host
                 TextView<GamerAINameView>(go, "Name", chip);
                 TextView<GamerAIRangeView>(go, "Range", chip);
                 TextView<GamerAIPrimaryTargetView>(go, "PrimaryTarget", chip);
+                // how many are held, the level it needs, and the crafting slots free
+                Held<GamerAICountController>(chip, Held(go));
+                TextView<GamerAILevelRequiredView>(go, "LevelRequired", chip, "_format", "LV {0}");
+                TextView<GamerCraftSlotsView>(go, "CraftSlots", go.AddComponent<GamerModel>(), "_format", "{0}/{1} SLOTS FREE");
                 var recipe = go.AddComponent<GamerAIRecipeView>();
                 Registry.SetField(recipe, "_model", chip);
                 Registry.SetField(recipe, "_actionButton", null);
@@ -291,7 +291,9 @@ namespace Host
                     var material = Child(go, "Material" + i);
                     var detail = material.AddComponent<BridaFen.Robocon.Presentation.Common.AIPopup.AIDetailController>();
                     Registry.SetField(detail, i == 1 ? "_aiChipModuleModel" : "_aiModel", null);
-                    Registry.SetField(detail, i == 1 ? "_aiModel" : "_aiChipModuleModel", i == 1 ? (Component)material.AddComponent<AIModel>() : material.AddComponent<AIChipModuleModel>());
+                    var model = i == 1 ? (Component)material.AddComponent<AIModel>() : material.AddComponent<AIChipModuleModel>();
+                    Registry.SetField(detail, i == 1 ? "_aiModel" : "_aiChipModuleModel", model);
+                    if (i > 1) Held<GamerAIChipModuleCountController>(model, Held(material, "Material" + i + "Held", "{0}"));
                     Registry.SetField(recipe, "_material" + i, material);
                     Registry.SetField(recipe, "_materialNeeded" + i, Child(material, "Material" + i + "Needed", typeof(RectTransform), typeof(Text)).GetComponent<Text>());
                     Button(material, "Material" + i + "Button", detail, "OnAction");
@@ -326,7 +328,28 @@ namespace Host
                 var go = popup.gameObject;
                 Registry.SetField(popup, "_aiChipModule", Sources<BridaFen.Robocon.Presentation.Scripts.ItemCollectpopup.AIChipModuleCollectPopulator>(Child(go, "ModuleSources").AddComponent<AIChipModuleModel>()));
                 Registry.SetField(popup, "_aiChip", Sources<BridaFen.Robocon.Presentation.Scripts.ItemCollectpopup.AIChipCollectPopulator>(Child(go, "ChipSources").AddComponent<AIModel>()));
+                // and the master data's go-to rows of the product (shown while it has any)
+                var product = Child(go, "GoTos").AddComponent<ProductModel>();
+                Registry.SetField(popup, "_productModel", product);
+                Registry.SetField(On<ProductStageListController>(product), "_loader", Rows(product.gameObject, "ItemCollect/GoTo"));
+                Registry.SetField(On<ProductHasProductGoTosController>(product), "_enableOnTrue", new[] { Child(product.gameObject, "GoToPanel") });
                 return Closed(popup, "CloseButton");
+            });
+            // A go-to row: its comment, and its Go (on where it can be gotten to) to its stage or store.
+            Registry.AddResource("ItemCollect/GoTo", () =>
+            {
+                var row = new GameObject("GoTo", typeof(RectTransform));
+                var goTo = row.AddComponent<ProductGoToModel>();
+                var source = row.AddComponent<BridaFen.Robocon.Presentation.Scripts.ItemCollectpopup.ItemCollectController>();
+                Registry.SetField(goTo, "_stageModel", row.AddComponent<StageModel>());
+                Registry.SetField(goTo, "_storeModel", row.AddComponent<StoreModel>());
+                Registry.SetField(goTo, "_gachaModel", null);
+                Registry.SetField(source, "_stageModel", row.GetComponent<StageModel>());
+                Registry.SetField(source, "_storeModel", row.GetComponent<StoreModel>());
+                Registry.SetField(source, "_gachaModel", row.AddComponent<ServerGachaModel>());
+                TextView<ProductGoToDestCommentView>(row, "GoToComment", goTo);
+                Registry.SetField(On<ProductGoToCanBeGottenToController>(goTo), "_interactableOnTrue", new Selectable[] { Button(row, "GoToButton", source, "OnAction") });
+                return row;
             });
             Registry.AddResource("ItemCollect/Source", () =>
             {
@@ -338,6 +361,28 @@ namespace Host
                 Button(row, "GoButton", source, "OnAction");
                 return row;
             });
+        }
+
+        /// <summary>How many of the model's object the player holds (the controller's count, on the player's model), into the count.</summary>
+        internal static void Held<T>(Component model, GamerObjectCountModel count) where T : Component
+        {
+            Registry.SetField(On<T>(model.gameObject.AddComponent<GamerModel>(), model), "_countModel", count);
+        }
+
+        /// <summary>A count of what the player holds, its text under the parent.</summary>
+        internal static GamerObjectCountModel Held(GameObject parent, string name = "Held", string format = "HELD {0}")
+        {
+            var count = parent.AddComponent<GamerObjectCountModel>();
+            TextView<GamerObjectCountView>(parent, name, count, "_format", format);
+            return count;
+        }
+
+        /// <summary>A text under the parent with its label, which a view shows or hides.</summary>
+        internal static GameObject Label(GameObject parent, string name, string label)
+        {
+            var text = Child(parent, name, typeof(RectTransform), typeof(Text));
+            text.GetComponent<Text>().text = label;
+            return text;
         }
 
         /// <summary>The model's list of where it is collected (the populator's rows), with its panels for none and some.</summary>

@@ -382,6 +382,30 @@ namespace Host
                 Loaded<PilotModuleIconView>(panel, "DossierIcon", dossier);
                 Registry.SetField(On<PilotModuleToGamerCurrentPilotBridgeController>(dossier), "_pilotModel", PilotViews(Child(panel, "Current").AddComponent<PilotModel>(), "Current"));
                 Registry.SetField(On<PilotModuleToGamerNextPilotBridgeController>(dossier), "_pilotModel", PilotViews(Child(panel, "Next").AddComponent<PilotModel>(), "Next"));
+                // how many of the product the player holds; an item's name and value, a robot's view range
+                var held = Held(popup.gameObject);
+                Held<GamerPilotModuleCountController>(dossier, held);
+                var item = Child(popup.gameObject, "Item").AddComponent<ItemModel>();
+                Registry.SetField(popup, "_item", item);
+                TextView<ItemNameView>(item.gameObject, "ItemName", item);
+                TextView<ItemValueView>(item.gameObject, "ItemValue", item, "_format", "VALUE {0}");
+                Held<GamerItemCountController>(item, held);
+                var robot = Child(popup.gameObject, "Robot").AddComponent<RobotBodyModel>();
+                Registry.SetField(popup, "_robot", robot);
+                var stats = Child(robot.gameObject, "Stats", typeof(RectTransform));
+                TextView<RobotBodyMinViewRangeView>(stats, "MinViewRange", robot);
+                TextView<RobotBodyMaxViewRangeView>(stats, "MaxViewRange", robot);
+                Held<GamerRobotCountController>(robot, held);
+                var parts = Child(popup.gameObject, "Parts").AddComponent<RobotModuleModel>();
+                Registry.SetField(popup, "_bodyPart", parts);
+                Held<GamerRobotModuleCountController>(parts, held);
+                var module = Child(popup.gameObject, "CoreModule").AddComponent<CoreModuleModel>();
+                Registry.SetField(popup, "_CoreModule", module);
+                Held<GamerCoreModuleCountController>(module, held);
+                Registry.SetField(On<RobotBodyCoreModuleStatsViewController>(robot, module), "_targets", new[] { stats }); // a robot's or core module's
+                var submodule = Child(popup.gameObject, "CoreSubModule").AddComponent<CoreSubModuleModel>();
+                Registry.SetField(popup, "_CoresubModeule", submodule);
+                Held<GamerCoreSubModuleCountController>(submodule, held);
                 return popup.gameObject;
             });
             // The player: name, level, ID and tag, the level's XP, credits and both energies with their

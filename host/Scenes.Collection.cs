@@ -2,6 +2,7 @@
 // engine stand-in's registry builds them. Only what their jobs' flows read and tap.
 using BridaFen.MVP.ResourceLoader;
 using BridaFen.Robocon.App.SceneController;
+using BridaFen.Robocon.Domain.Services;
 using BridaFen.Robocon.Presentation.Common;
 using BridaFen.Robocon.Presentation.Scripts.Common;
 using BridaFen.Robocon.Presentation.Scripts.EditDeckScene;
@@ -25,15 +26,25 @@ namespace Host
             var robots = Section(canvas, "Robots");
             var pilots = Section(canvas, "Pilots");
             Registry.SetField(chooser, "_sections", new System.Collections.Generic.List<SectionModel> { robots, pilots });
+            // the robots' badge (an upgrade ready) and the AI chips' (a craft done)
+            var badges = On<BridaFen.Robocon.Presentation.Scripts.CollectionScene.GamerCollectionBadgeView>(canvas.AddComponent<GamerModel>());
+            Registry.SetField(badges, "_robotBadge", Prefabs.Label(robots.gameObject, "RobotsBadge", "!"));
+            Registry.SetField(badges, "_aiBadge", Prefabs.Label(canvas, "AIBadge", "!"));
 
             var robotList = List<GamerRobotListController, GamerRobotSortModel>(robots.GetComponent<SectionView>().MainPanel, "RobotList", "Collection/RobotItem");
-            SortButton<GamerRobotSortOptionController, GamerRobotSortOptionModel>(robotList, "RobotSortButton");
+            // the order's arrow on its sort button: ascending or descending
+            var direction = On<GamerRobotSortOptionDirectionView>(robotList.GetComponent<GamerRobotSortModel>());
+            var order = SortButton<GamerRobotSortOptionController, GamerRobotSortOptionModel>(robotList, "RobotSortButton");
+            Registry.SetField(direction, "_option", order);
+            Registry.SetField(direction, "_ascendingTarget", Prefabs.Label(order.gameObject, "Ascending", "A-Z"));
+            Registry.SetField(direction, "_descendingTarget", Prefabs.Label(order.gameObject, "Descending", "Z-A"));
             Registry.SetField(robotList, "_deckLimitModel", null); // no squad's limit: the player's robot filters apply
             var pilotList = List<GamerPilotListController, GamerPilotSortModel>(pilots.GetComponent<SectionView>().MainPanel, "PilotList", "Collection/PilotItem");
-            SortButton<GamerPilotSortOptionController, GamerPilotSortOptionModel>(pilotList, "PilotSortButton");
-            var direction = On<GamerPilotSortOptionDirectionView>(pilotList.GetComponent<GamerPilotSortModel>()); // the pilots' order shown
-            Registry.SetField(direction, "_ascendingTarget", Label(pilotList.transform.parent.gameObject, "PilotSortAscending", "A-Z"));
-            Registry.SetField(direction, "_descendingTarget", Label(pilotList.transform.parent.gameObject, "PilotSortDescending", "Z-A"));
+            var pilotOrder = SortButton<GamerPilotSortOptionController, GamerPilotSortOptionModel>(pilotList, "PilotSortButton");
+            var pilotDirection = On<GamerPilotSortOptionDirectionView>(pilotList.GetComponent<GamerPilotSortModel>()); // the pilots' order shown
+            Registry.SetField(pilotDirection, "_option", pilotOrder);
+            Registry.SetField(pilotDirection, "_ascendingTarget", Prefabs.Label(pilotList.transform.parent.gameObject, "PilotSortAscending", "A-Z"));
+            Registry.SetField(pilotDirection, "_descendingTarget", Prefabs.Label(pilotList.transform.parent.gameObject, "PilotSortDescending", "Z-A"));
             var race = pilotList.gameObject.AddComponent<RaceFilterModel>();
             Registry.SetField(pilotList, "_raceFilterModel", race);
             var races = pilotList.transform.parent.gameObject.AddComponent<RaceFilterController>();
@@ -117,11 +128,16 @@ namespace Host
             TextView<GamerRobotMobilityBoostView>(breakdown, "MobilityBoost", robot);
             TextView<GamerRobotInitialSkillGaugeBoostView>(breakdown, "InitialSkillGaugeBoost", robot);
             TextView<GamerRobotAttackRangeBoostView>(breakdown, "AttackRangeBoost", robot);
-            TextView<GamerRobotNextAttackView>(breakdown, "NextAttack", robot);
-            TextView<GamerRobotNextDefenseView>(breakdown, "NextDefense", robot);
-            TextView<GamerRobotNextAgilityView>(breakdown, "NextAgility", robot);
-            TextView<GamerRobotNextAttackRangeView>(breakdown, "NextAttackRange", robot);
-            TextView<GamerRobotNextViewView>(breakdown, "NextViewRange", robot);
+            // the next grade's gains, or at the top grade a note of it
+            var next = Child(breakdown, "NextGrade", typeof(RectTransform));
+            var nextGrade = On<GamerRobotNextGradeView>(robot);
+            Registry.SetField(nextGrade, "_content", new System.Collections.Generic.List<GameObject> { next });
+            Registry.SetField(nextGrade, "_maxGradeContent", new System.Collections.Generic.List<GameObject> { Prefabs.Label(breakdown, "MaxGrade", "MAX GRADE") });
+            TextView<GamerRobotNextAttackView>(next, "NextAttack", robot);
+            TextView<GamerRobotNextDefenseView>(next, "NextDefense", robot);
+            TextView<GamerRobotNextAgilityView>(next, "NextAgility", robot);
+            TextView<GamerRobotNextAttackRangeView>(next, "NextAttackRange", robot);
+            TextView<GamerRobotNextViewView>(next, "NextViewRange", robot);
             Button(robot.gameObject, "BackButton", detail, "OnBack");
             Button(robot.gameObject, "DetailsButton", On<GamerRobotDetailPopupTriggerController>(robot), "OpenDetailPopup");
             Button(robot.gameObject, "DescriptionButton", On<GamerRobotDescriptionPopupController>(robot), "OpenDescriptionPopup");
@@ -129,7 +145,21 @@ namespace Host
             // (on while the robot is ready for it), each shown again once its cut-in shows; the parts' sources.
             var grade = On<GamerRobotUpgradeGradeController>(robot);
             Registry.SetField(grade, "_event", Event(detail, "Reload"));
-            Switch<GamerRobotUpgradeGradeAvailableView>(Button(robot.gameObject, "UpgradeGradeButton", grade, "OnUpgradeGradeClicked"), robot);
+            var upgradeGrade = Button(robot.gameObject, "UpgradeGradeButton", grade, "OnUpgradeGradeClicked");
+            Switch<GamerRobotUpgradeGradeAvailableView>(upgradeGrade, robot);
+            // (gone at the top grade)
+            var body = robot.gameObject.AddComponent<RobotBodyModel>();
+            Registry.SetField(robot, "_bodyModel", body);
+            Registry.SetField(On<RobotBodyMaxGradeViewController>(body), "_enableOnFalse", new[] { upgradeGrade.gameObject });
+            // the robot's badges: its grade's upgrade ready, a core module to fit, an XP item to use
+            var badges = new[] { BadgeService.Badge.ROBOTMODULEUPGRADE, BadgeService.Badge.ROBOTCOREMODULE, BadgeService.Badge.ROBOTXPBOOST };
+            var names = new[] { "GradeBadge", "CoreModuleBadge", "XPBadge" };
+            for (int i = 0; i < badges.Length; i++)
+            {
+                var kind = Child(robot.gameObject, names[i] + "Model").AddComponent<BadgeModel>();
+                Registry.SetField(kind, "_badge", badges[i]);
+                Registry.SetField(On<GamerRobotBadgeController>(kind, robot), "_enableOnTrue", new[] { Prefabs.Label(kind.gameObject, names[i], "!") });
+            }
             var core = On<GamerRobotUpgradeCoreVersionController>(robot, robot.gameObject.AddComponent<GamerModel>());
             Registry.SetField(core, "_event", Event(detail, "Reload"));
             Switch<GamerRobotUpgradeCoreVersionView>(Button(robot.gameObject, "UpgradeCoreButton", core, "OnUpgradeCoreVersionClicked"), robot);
@@ -161,9 +191,7 @@ namespace Host
         /// <summary>A text (its label) that the view of the model lights or hides.</summary>
         static void Cue<TView>(Component model, string name, string label) where TView : MonoBehaviour
         {
-            var cue = Child(model.gameObject, name, typeof(RectTransform), typeof(Text));
-            cue.GetComponent<Text>().text = label;
-            Registry.SetField(On<TView>(model), "_target", cue);
+            Registry.SetField(On<TView>(model), "_target", Prefabs.Label(model.gameObject, name, label));
         }
 
         /// <summary>The view of the model that switches the button on or off.</summary>
@@ -229,7 +257,7 @@ namespace Host
             Registry.SetField(On<GamerPilotSkillUpgradableController>(skill), "_interactableOnTrue", new Selectable[] { upgradeButton });
             var unlocked = On<GamerPilotSkillUnlockedController>(skill);
             Registry.SetField(unlocked, "_enableOnTrue", new[] { upgradeButton.gameObject });
-            Registry.SetField(unlocked, "_enableOnFalse", new[] { Label(pilot.gameObject, "SkillLocked", "LOCKED") });
+            Registry.SetField(unlocked, "_enableOnFalse", new[] { Prefabs.Label(pilot.gameObject, "SkillLocked", "LOCKED") });
             UIView<GamerPilotSkillLockedIconView, Image>(pilot.gameObject, "SkillIcon", skill);
             Button(pilot.gameObject, "SkillDetailButton", On<GamerPilotSkillDetailsController>(skill, pilot), "OnDetailsClicked");
             var gamer = pilot.gameObject.AddComponent<GamerModel>();
@@ -246,21 +274,13 @@ namespace Host
             Registry.SetField(state, "_target", refill);
             Registry.SetField(state, "_checkAffordable", false);
             var capped = On<GamerStatsSkillPointsRefillCappedController>(gamer, cost);
-            var spent = Label(pilot.gameObject, "RefillsSpent", "NO REFILLS LEFT TODAY");
+            var spent = Prefabs.Label(pilot.gameObject, "RefillsSpent", "NO REFILLS LEFT TODAY");
             foreach (var limit in new[] { "_onLimitReached", "_onUnderLimit" })
             {
                 var unityEvent = new UnityEngine.Events.UnityEvent();
                 Registry.Wire(unityEvent, spent, "SetActive", limit == "_onLimitReached");
                 Registry.SetField(capped, limit, unityEvent);
             }
-        }
-
-        /// <summary>A text under the parent that a controller shows or hides.</summary>
-        internal static GameObject Label(GameObject parent, string name, string text)
-        {
-            var label = Child(parent, name, typeof(RectTransform), typeof(Text));
-            label.GetComponent<Text>().text = text;
-            return label;
         }
 
         /// <summary>An image under the parent that the view of the model loads from the asset bundles.</summary>
@@ -300,8 +320,8 @@ namespace Host
             return section;
         }
 
-        /// <summary>A button that sorts the list by name, and turns the order around when tapped again.</summary>
-        static void SortButton<TController, TOption>(Component list, string name) where TController : Component where TOption : Component
+        /// <summary>A button that sorts the list by name, and turns the order around when tapped again (its option).</summary>
+        static TOption SortButton<TController, TOption>(Component list, string name) where TController : Component where TOption : Component
         {
             var button = Child(list.transform.parent.gameObject, name, typeof(RectTransform), typeof(Image), typeof(Button));
             var option = button.AddComponent<TOption>();
@@ -309,6 +329,7 @@ namespace Host
             Registry.SetField(controller, "_model", option);
             Registry.SetField(controller, "_sortModel", list.GetComponent(typeof(GamerRobotSortModel)) ?? list.GetComponent(typeof(GamerPilotSortModel)));
             Registry.Wire(button.GetComponent<Button>().onClick, controller, "Select");
+            return option;
         }
 
         /// <summary>
@@ -324,19 +345,29 @@ namespace Host
             Registry.SetField(editDeck, "_canvases", new[] { formation.GetComponent<Canvas>(), loadout.GetComponent<Canvas>() });
             Registry.SetField(editDeck, "_canvasEnabled", new[] { true, false });
 
-            var deck = Child(root, "Deck").AddComponent<DeckModel>();
+            // The deck above the formation: a slot's robot or pilot dragged (under the formation while it moves)
+            // finds its slot in it. The scene's camera places a drag.
+            var deck = formation.AddComponent<DeckModel>();
             Registry.SetField(editDeck, "_deck", deck);
+            Child(root, "Camera", typeof(Camera));
             var slots = Child(formation, "Slots").AddComponent<FormationDeckView>();
             Registry.SetField(slots, "_model", deck);
             for (int i = 1; i <= 5; i++)
             {
                 var robot = Child(slots.gameObject, "Robot" + i).AddComponent<GamerRobotModel>();
+                Registry.SetField(robot, "_bodyModel", robot.gameObject.AddComponent<RobotBodyModel>());
                 TextView<GamerRobotNameView>(robot.gameObject, "Robot" + i + "Name", robot);
-                // The slot takes a dragged robot or pilot (the drop handlers' slots are set by the view).
+                // The slot's robot, and its pilot in its seat, each dragged onto another slot's swaps them: the robot
+                // and the seat take a drop (the view sets the drop handlers' slots).
                 Registry.SetField(robot.gameObject.AddComponent<RobotDropHandler>(), "_robotBodyModel", null);
-                Registry.SetField(robot.gameObject.AddComponent<PilotDropHandler>(), "_pilotModel", null);
-                var pilot = Child(slots.gameObject, "Pilot" + i).AddComponent<GamerPilotModel>();
+                var seat = Child(robot.gameObject, "PilotSeat" + i);
+                Registry.SetField(seat.AddComponent<PilotDropHandler>(), "_pilotModel", null);
+                var pilot = Child(seat, "Pilot" + i).AddComponent<GamerPilotModel>();
                 TextView<PilotNameView>(pilot.gameObject, "Pilot" + i + "Name", Pilot(pilot));
+                var dragRobot = robot.gameObject.AddComponent<RobotDragHandler>();
+                Registry.SetField(dragRobot, "_pilot", pilot.transform);
+                Registry.SetField(dragRobot, "_dragParent", formation.transform);
+                Registry.SetField(pilot.gameObject.AddComponent<PilotDragHandler>(), "_dragParent", formation.transform);
                 Registry.SetField(slots, "_robot" + i, robot);
                 Registry.SetField(slots, "_pilot" + i, pilot);
                 // The slot's robot and pilot together: health, mobility, range and skill gauge.

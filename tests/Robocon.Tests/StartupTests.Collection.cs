@@ -17,8 +17,10 @@ namespace Robocon.Tests
             var printed = Play("back", "tap RobotsButton", "tap ManufacturerFenHeavyIndustriesButton", "tap PlayButton", "tap StoryButton", "tap Stage1Button", "tap SquadButton",
                 "tap Slot1Button", "tap [Aya]", "show",
                 "tap [Striker]", "tap [Aya]", "tap AcceptButton", "tap Slot2Button", "tap [Longshot]", "tap [Bram]", "tap AcceptButton",
-                "tap Slot1Button", "tap [Bulwark]", "tap AcceptButton", "show", "tap AutoButton", "show", "tap BattleButton");
-            int shown = printed.FindLastIndex(line => line == "show: scene EditDeckScene");
+                "tap Slot1Button", "tap [Bulwark]", "tap AcceptButton", "show", "tap AutoButton", "show",
+                "drag Robot1 Robot2", "drag Pilot1 Pilot2", "drag Pilot4 Pilot4", "show", "tap BattleButton");
+            int dragged = printed.IndexOf("drag Robot1 Robot2");
+            int shown = printed.FindLastIndex(dragged, line => line == "show: scene EditDeckScene");
             int edited = printed.FindLastIndex(shown - 1, line => line == "show: scene EditDeckScene");
             System.Func<System.Collections.Generic.IEnumerable<string>, string[]> squad = lines =>
                 lines.Where(line => line.StartsWith("show:   Robot") || line.StartsWith("show:   Pilot")).Select(line => line.Split('"')[1]).ToArray();
@@ -27,13 +29,15 @@ namespace Robocon.Tests
             // each slot's robot and pilot together, and the squad's totals
             Assert.Equal(new[] { "4", "1,100" }, Shown(printed.Take(shown).Skip(edited), "Slot2Range").Concat(Shown(printed.Take(shown).Skip(edited), "DeckHP")));
             // Auto: each robot with a pilot
-            Assert.Equal(new[] { "BULWARK", "AYA", "STRIKER", "BRAM", "LONGSHOT", "COLE" }, squad(printed.Skip(shown)));
+            Assert.Equal(new[] { "BULWARK", "AYA", "STRIKER", "BRAM", "LONGSHOT", "COLE" }, squad(printed.Take(dragged).Skip(shown)));
+            // slot 1's robot dragged onto slot 2 swaps them, and so does its pilot (one dropped on its own slot stays)
+            Assert.Equal(new[] { "STRIKER", "BRAM", "BULWARK", "AYA" }, new[] { "Robot1Name", "Pilot1Name", "Robot2Name", "Pilot2Name" }.Select(name => Shown(printed.Skip(dragged), name).Single()));
 
             // its battle button: the server keeps the deck under the region's id, pilots by family
             Assert.Equal("Battle", SceneSystemController.instance.CurrentScene);
             var kept = _server.Player.Gamer.Decks[region.DeckId.ToString()];
-            Assert.Equal(new[] { 3, 1, 0, 2, 0 }, kept.RobotFamilyIds);
-            Assert.Equal(new[] { 1, 2, 0, 3, 0 }, kept.PilotIds);
+            Assert.Equal(new[] { 1, 3, 0, 2, 0 }, kept.RobotFamilyIds);
+            Assert.Equal(new[] { 2, 1, 0, 3, 0 }, kept.PilotIds);
         }
 
         [Fact]
@@ -44,6 +48,12 @@ namespace Robocon.Tests
             var printed = Play("back", "tap RobotsButton", "show", "tap RobotSortButton", "show",
                 "tap ClassSniperButton", "tap ClassGuardianButton", "show", "tap ClassAllButton", "tap [Longshot]", "show");
             Assert.Equal(new[] { "BULWARK", "LONGSHOT", "STRIKER", "STRIKER", "LONGSHOT", "BULWARK", "LONGSHOT", "BULWARK" }, Shown(printed, "Name").Take(8));
+            // the sort button's arrow turns with the order
+            int sorted = printed.IndexOf("tap RobotSortButton");
+            Assert.Equal(new[] { "A-Z", "Z-A" }, Shown(printed.Take(sorted), "Ascending").Concat(Shown(printed.Skip(sorted).Take(12), "Descending")));
+            Assert.DoesNotContain(printed.Skip(sorted), line => line.StartsWith("show:   Ascending"));
+            // (no upgrade ready: the robots' tab shows no badge)
+            Assert.DoesNotContain(printed, line => line.StartsWith("show:   RobotsBadge"));
             Assert.Equal("RobotDetailScene", SceneSystemController.instance.CurrentScene);
             Assert.Contains("show:   HP \"500\"", printed);
             Assert.Contains("show:   Attack \"60\"", printed);
@@ -74,8 +84,14 @@ namespace Robocon.Tests
                 "tap DescriptionButton", "show", "back", "tap PartsButton", "list", "back", "tap OverviewButton", "show", "tap OverviewButton", "tap UpgradeCoreButton", "show", "tap OkButton", "show");
             // its XP, base stats and the next grade's gains
             Assert.Equal(new[] { "0/50", "150%", "+15" }, Shown(printed, "XP").Concat(Shown(printed, "CritMult")).Concat(Shown(printed, "NextAttack")).Distinct());
-            // the list's badges: Striker's module to fit and its grade's upgrade
+            // the list's badges: Striker's module to fit and its grade's upgrade (and the robots' tab's)
             Assert.Equal(new[] { "1", "2", "2" }, Shown(printed, "Badge").Take(3));
+            Assert.Contains("show:   RobotsBadge \"!\"", printed);
+            // the detail's badges: its grade's upgrade and a module to fit, gone once the core is upgraded
+            int upgraded = printed.IndexOf("tap UpgradeCoreButton");
+            Assert.Contains("show:   GradeBadge \"!\"", printed.Take(upgraded));
+            Assert.Contains("show:   CoreModuleBadge \"!\"", printed.Take(upgraded));
+            Assert.DoesNotContain(printed.Skip(upgraded), line => line.StartsWith("show:   CoreModuleBadge"));
             Assert.Contains("show:   CoreSlot1Install \"INSTALL\"", printed);
             Assert.Contains("show:   Held \"HELD 1\"", printed);
             Assert.Equal(0, GameServer.Player.Count(_server.Player.Gamer.CoreModules, 501));
@@ -92,10 +108,14 @@ namespace Robocon.Tests
             Assert.Contains("show: popup Popups/SkillUnlockedCutIn", printed);
             Assert.Equal(2, _server.Player.Gamer.RobotBodys[1].OSVer);
 
-            printed = Play("tap OkButton", "tap UpgradeGradeButton", "show", "tap OkButton", "show");
+            printed = Play("tap OkButton", "tap UpgradeGradeButton", "show", "tap OkButton", "show", "list");
             Assert.Contains("show:   BeforeName \"STRIKER\"", printed);
             Assert.Contains("show:   AfterName \"STRIKER II\"", printed);
             Assert.Contains("show:   HP \"625\"", printed.Skip(printed.LastIndexOf("show: scene RobotDetailScene")));
+            // Striker II is the top grade: no next grade's gains, no grade upgrade
+            Assert.Contains("show:   MaxGrade \"MAX GRADE\"", printed.Skip(printed.LastIndexOf("show: scene RobotDetailScene")));
+            Assert.DoesNotContain(printed.Skip(printed.LastIndexOf("show: scene RobotDetailScene")), line => line.StartsWith("show:   NextAttack"));
+            Assert.DoesNotContain("UpgradeGradeButton", printed.Last());
             Assert.Equal(102, _server.Player.Gamer.RobotBodys[1].RobotBodyId);
             Assert.Equal(500, _server.Player.ItemCount(GameServer.Ids.Cash));
 
@@ -158,14 +178,23 @@ namespace Robocon.Tests
         [Fact]
         public void AIChips_AHeldChipIsFitted_ItsBuffShows_AndOneNotHeldShowsItsRecipeAndWhereItsModulesCome_AnXPItemRaisesTheRobotsXP()
         {
-            StartAtHome();
+            StartAtHome(player =>
+            {
+                player.AddItem(GameServer.Ids.XpChip, 1 - player.ItemCount(GameServer.Ids.XpChip));
+                player.Gamer.AiChipModules["601"] = 1;
+                player.Gamer.AiChipModules["602"] = 2;
+            });
             // a chip not held opens its detail (its recipe), and a module's tap where it is collected
             var printed = Play("back", "tap RobotsButton", "tap [Longshot]", "tap AIButton", "show", "tap Chip2Button", "show",
-                "tap Material4Button", "list", "back", "back", "tap Chip1Button", "show", "tap BackButton", "tap [Striker]", "show");
+                "tap Material4Button", "list", "show", "back", "back", "tap Chip1Button", "show", "tap BackButton", "tap [Striker]", "show");
             Assert.Contains("show:   Chip1Name \"GUARD LOGIC\"", printed);
             Assert.Contains("show:   Range \"LONG\"", printed);
             Assert.Contains("show:   Material4Needed \"/1\"", printed);
-            Assert.Contains("list: popup Popups/ItemCollectPopup: GoButton, CloseButton", printed);
+            // the chip held (none), the level it needs, the crafting slots, and its modules held
+            Assert.Equal(new[] { "HELD 0", "LV 99", "1/1 SLOTS FREE", "2", "1" }, new[] { "Held", "LevelRequired", "CraftSlots", "Material2Held", "Material4Held" }.SelectMany(name => Shown(printed, name)));
+            // (and the master data's go-to row of it, with its comment)
+            Assert.Contains("list: popup Popups/ItemCollectPopup: GoButton, GoToButton, CloseButton", printed);
+            Assert.Contains("show:   GoToComment \"STAGE 3 DROPS IT\"", printed);
             // the held chip is fitted: the popup closes and the chip's buff flies over the robot
             Assert.Contains("show:   Kicker(Clone) \"DEFENSE +10\"", printed);
             Assert.Equal(701, _server.Player.Gamer.RobotBodys[2].AiId);
@@ -174,15 +203,16 @@ namespace Robocon.Tests
             Assert.DoesNotContain(printed.Skip(printed.LastIndexOf("show: scene RobotDetailScene")), line => line.StartsWith("show:   Kicker"));
 
             // Remove takes the chip off (it is held again); a second Remove, with no chip fitted, changes nothing
-            printed = Play("tap BackButton", "tap [Longshot]", "tap AIButton", "tap RemoveButton", "tap RemoveButton", "tap CloseButton", "show", "tap UseXPButton", "show");
+            printed = Play("tap BackButton", "tap [Longshot]", "tap AIButton", "tap RemoveButton", "tap RemoveButton", "tap CloseButton", "show", "tap UseXPButton", "show", "tap UseXPButton");
             Assert.Equal(0, _server.Player.Gamer.RobotBodys[2].AiId);
             Assert.Equal(1, GameServer.Player.Count(_server.Player.Gamer.Ais, 701));
             Assert.Contains("show: scene RobotDetailScene", printed);
-            // an XP item held (5) used on the robot: its XP rises on both sides, one level up
+            // the one XP item held used on the robot: its XP rises on both sides, one level up; with none left, Use is off
             Assert.Equal(new[] { "0/50", "50/100" }, Shown(printed, "XP"));
-            Assert.Equal(new[] { "x5", "x4" }, Shown(printed, "XPItemHeld"));
+            Assert.Equal(new[] { "x1", "x0" }, Shown(printed, "XPItemHeld"));
+            Assert.Equal("tap UseXPButton: nothing of that name can be tapped now", printed.Last());
             Assert.Equal(100, _server.Player.Gamer.RobotBodys[2].Xp);
-            Assert.Equal(4, _server.Player.ItemCount(GameServer.Ids.XpChip));
+            Assert.Equal(0, _server.Player.ItemCount(GameServer.Ids.XpChip));
         }
 
         [Fact]
