@@ -302,8 +302,12 @@ namespace Host
             Registry.SetField(pilot, "_skillModels", new[] { skill });
             var master = skill.gameObject.AddComponent<PilotSkillModel>();
             Registry.SetField(skill, "_skillModel", master);
-            TextView<PilotSkillDescriptionView>(pilot.gameObject, "SkillDescription", master);
+            var description = TextView<PilotSkillDescriptionView>(pilot.gameObject, "SkillDescription", master);
             TextView<PilotSkillPilotPhraseView>(pilot.gameObject, "SkillPhrase", master);
+            // the skill's master row, whose description shows only while the pilot has a skill
+            var row = skill.gameObject.AddComponent<SkillModel>();
+            Registry.SetField(master, "_skillModel", row);
+            Registry.SetField(On<SkillEnableView>(row), "_target", description.gameObject);
             return skill;
         }
 
