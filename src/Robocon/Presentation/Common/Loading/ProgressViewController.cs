@@ -11,7 +11,7 @@ namespace BridaFen.Robocon.Presentation.Common.Loading
     public class ProgressViewController : MonoBehaviour
     {
         /// <summary>
-        /// The bar's object; when unset only the state is kept.
+        /// The bar's object (and its label); when unset only the state is kept.
         /// </summary>
         [SerializeField]
         private GameObject _progressBar;
@@ -96,6 +96,11 @@ namespace BridaFen.Robocon.Presentation.Common.Loading
             if (_progressBar != null)
             {
                 _progressBar.SetActive(IsShown);
+            }
+            // the percentage shows with the bar
+            if (_label != null)
+            {
+                _label.gameObject.SetActive(IsShown);
             }
         }
     }
