@@ -294,7 +294,7 @@ namespace GameServer
                     var pilot = new Pilot
                     {
                         Id = PilotId(family, grade), FamilyId = family, Grade = grade, Name = names[family], Description = names[family],
-                        CatchPhrase = "Ready.", ComboDesc = "", Atk = 10 * g, Defense = 10 * g, Hp = 50 * g, Agility = 10,
+                        CatchPhrase = "Ready.", ComboDesc = "", Atk = 0.15 * g, Defense = 0.3 * g, Hp = 0.1 * g, Agility = 0.1,
                         OrgId = family == 2 ? 2 : 1, RaceId = family, DefaultStrategy = 1, ReqModule = 2000 + family,
                         BuildModuleCount = 10, UpgradeModuleCount = 20, NextGradeCost = grade == 1 ? 1000 : 0,
                         UpgradeInto = grade == 1 ? PilotId(family, 2) : 0,

@@ -154,7 +154,7 @@ namespace Robocon.Tests
             // the detail's boosts (the stand-in's whole stats, read as fractions), dossiers held and needed, the skill's
             // phrase, and the time to the next skill point (one of 12 spent)
             var detail = printed.Skip(printed.LastIndexOf("show: scene PilotDetailScene")).ToList();
-            Assert.Equal(new[] { "+1000%", "20", "20", "FOCUS!", "1 SP" }, new[] { "AttackBoost", "Dossiers", "DossiersNeeded", "SkillPhrase", "SkillPoints" }.Select(name => Shown(detail, name).Single()));
+            Assert.Equal(new[] { "+15%", "20", "20", "FOCUS!", "1 SP" }, new[] { "AttackBoost", "Dossiers", "DossiersNeeded", "SkillPhrase", "SkillPoints" }.Select(name => Shown(detail, name).Single()));
             Assert.Matches("^00:(0[5-9]|10):[0-5][0-9]$", Shown(detail, "NextSkillPoint").Single());
 
             // the refill takes its cost in cash and grants the points

@@ -9,7 +9,8 @@ using ThriftMasterData;
 namespace BridaFen.Robocon.Domain.Model
 {
     /// <summary>
-    /// Stats of a robot flown by a pilot. The pilot adds its own HP, attack, defense and agility;
+    /// Stats of a robot flown by a pilot. The pilot boosts the robot's HP, attack, defense and agility
+    /// by its own shares (fractions: 0.15 adds 15% of the robot's, as the pilot's boost views show them);
     /// when the pilot's organization belongs to the robot's manufacturer, the pilot's combo boost
     /// adds HP, mobility, attack range and initial skill gauge too. The robot* and pilot* fields
     /// keep the two shares apart for display.
@@ -105,12 +106,12 @@ namespace BridaFen.Robocon.Domain.Model
 
             public int Hp
             {
-                get { return RobotStats.Hp + (_pilot == null ? 0 : (int)_pilot.Hp) + (Combo == null ? 0 : Combo.Hp); }
+                get { return RobotStats.Hp + (_pilot == null ? 0 : (int)(RobotStats.Hp * _pilot.Hp)) + (Combo == null ? 0 : Combo.Hp); }
             }
 
-            public float Agility { get { return RobotStats.Agility + (_pilot == null ? 0 : (float)_pilot.Agility); } }
-            public float Defense { get { return RobotStats.Defense + (_pilot == null ? 0 : (float)_pilot.Defense); } }
-            public float Attack { get { return RobotStats.Attack + (_pilot == null ? 0 : (float)_pilot.Atk); } }
+            public float Agility { get { return RobotStats.Agility * (1 + (_pilot == null ? 0 : (float)_pilot.Agility)); } }
+            public float Defense { get { return RobotStats.Defense * (1 + (_pilot == null ? 0 : (float)_pilot.Defense)); } }
+            public float Attack { get { return RobotStats.Attack * (1 + (_pilot == null ? 0 : (float)_pilot.Atk)); } }
             public int AttackRange { get { return RobotStats.AttackRange + (Combo == null ? 0 : Combo.AttackRange); } }
             public int Mobility { get { return RobotStats.Mobility + (Combo == null ? 0 : Combo.Mobility); } }
             public int InitSkillGauge { get { return RobotStats.InitSkillGauge + (Combo == null ? 0 : Combo.InitSkillGauge); } }
