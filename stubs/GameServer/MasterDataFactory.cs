@@ -132,6 +132,8 @@ namespace GameServer
                 { "combo_mult", "1.1" }, { "combo_org_match_mult", "1.2" }, { "combo_affinity_match_mult", "1.2" },
                 { "affinity_bonus", "1.25" }, { "affinity_penalty", "0.8" }, { "agi_avg", "100" },
                 { "animation_safe_timeout", "0.5" }, { "animation_max_timeout", "1" },
+                // A squad's strength (the edit deck's total, the auto squads' order): an attack's weight and a health's.
+                { "atk_weight", "1" }, { "hp_weight", "0.1" }, { "exp_def_num", "5" },
                 // Rules of the stand-in itself.
                 { "skill_point_recharge_time", "600" },
                 { "max_skill_points", "10" },

@@ -28,6 +28,7 @@ namespace Robocon.Tests
             Assert.Equal(new[] { "BULWARK", "AYA", "LONGSHOT", "BRAM" }, squad(printed.Take(shown).Skip(edited)));
             // each slot's robot and pilot together, and the squad's totals
             Assert.Equal(new[] { "4", "1,100" }, Shown(printed.Take(shown).Skip(edited), "Slot2Range").Concat(Shown(printed.Take(shown).Skip(edited), "DeckHP")));
+            Assert.NotEqual("0", Shown(printed.Take(shown).Skip(edited), "DeckStrength").Single()); // the master data's weights
             // Auto: each robot with a pilot
             Assert.Equal(new[] { "BULWARK", "AYA", "STRIKER", "BRAM", "LONGSHOT", "COLE" }, squad(printed.Take(dragged).Skip(shown)));
             // slot 1's robot dragged onto slot 2 swaps them, and so does its pilot (one dropped on its own slot stays)
