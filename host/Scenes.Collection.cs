@@ -288,7 +288,6 @@ namespace Host
         {
             var loader = Child(parent, name, typeof(RectTransform), typeof(Image)).AddComponent<AssetBundleAutomaticLoader>();
             Registry.SetField(loader, "_target", loader.GetComponent<Image>());
-            Registry.SetField(loader.GetComponent<BridaFen.Robocon.Presentation.Common.Loading.ProgressViewController>(), "_label", null); // no progress text
             var view = loader.gameObject.AddComponent<T>();
             Registry.SetField(view, "_loader", loader);
             Registry.SetField(view, "_model", model);
