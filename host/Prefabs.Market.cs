@@ -3,6 +3,7 @@
 using System.Linq;
 using BridaFen.MVP.Common;
 using BridaFen.MVP.Popups.Base;
+using BridaFen.MVP.Scenes;
 using BridaFen.Robocon.App.PopupControllers;
 using BridaFen.Robocon.Presentation.Common;
 using BridaFen.Robocon.Presentation.Common.InsufficientEnergyPopup;
@@ -90,8 +91,8 @@ namespace Host
             });
 
             // A store's item: its button opens the confirmation, whose buy button buys it (off when
-            // sold); the refresh confirmation shows the next refresh's cost and pays it. Short of
-            // the price or cost, each opens the bank.
+            // sold), and once it closes the scene lists the items again; the refresh confirmation
+            // shows the next refresh's cost and pays it. Short of the price or cost, each opens the bank.
             Registry.AddResource("Store/Item", () =>
             {
                 var row = new GameObject("Item", typeof(RectTransform));
@@ -99,6 +100,7 @@ namespace Host
                 var buy = row.AddComponent<StoreItemBuyController>();
                 Registry.SetField(buy, "_model", model);
                 Registry.SetField(buy, "_model2", row.AddComponent<GamerModel>());
+                Registry.SetField(buy, "_onCloseEvent", Event(row.AddComponent<SceneReloader>(), "Reload"));
                 ButtonName<StoreItemButtonName>(row, model, Button(row, "ItemButton", buy, "OnRequestConfirmationToBuy"));
                 return row;
             });

@@ -17,7 +17,7 @@ namespace GameServer
 {
     /// <summary>
     /// The asset bundles of the master data set, named as the game's AssetBundleNameHelper names
-    /// them: robots, portraits, pilots, skills, items, logos, maps, projectiles, battlefields (their
+    /// them: robots, portraits, pilots, skills, items, AI chips, logos, maps, projectiles, battlefields (their
     /// grid, as JSON text), environments (a scene), effect presets (blank). Images are blank
     /// sprites; a model or a scene object (a prefab) is the Resources path under which the start
     /// registers it, "Bundles/{bundle}/{asset}" ("Bundles/robot" for every robot): the start
@@ -81,6 +81,8 @@ namespace GameServer
             }
             foreach (var module in md.CoreModule.Values)
                 Sprite("coremodule~" + module.Icon, module.Icon);
+            foreach (var chip in md.AIChip.Values)
+                Sprite("aichip~" + chip.Icon, chip.Icon);
             foreach (var world in md.World.Values)
                 Prefab("worlds~" + world.Id, "Map");
             foreach (var stage in md.Stage.Values)

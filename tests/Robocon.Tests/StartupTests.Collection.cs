@@ -1,6 +1,8 @@
+using System.Collections.Generic;
 using System.Linq;
 using BridaFen.MVP.Scenes;
 using BridaFen.Robocon.App.Services;
+using UnityEngine;
 using Xunit;
 
 namespace Robocon.Tests
@@ -186,8 +188,21 @@ namespace Robocon.Tests
                 player.Gamer.AiChipModules["602"] = 2;
             });
             // a chip not held opens its detail (its recipe), and a module's tap where it is collected
-            var printed = Play("back", "tap RobotsButton", "tap [Longshot]", "tap AIButton", "show", "tap Chip2Button", "show",
-                "tap Material4Button", "list", "show", "back", "back", "tap Chip1Button", "show", "tap BackButton", "tap [Striker]", "show");
+            var errors = new List<string>();
+            Application.LogCallback log = (text, stack, type) => { if (type == LogType.Exception || type == LogType.Error) errors.Add(text); };
+            Application.logMessageReceived += log;
+            List<string> printed;
+            try
+            {
+                printed = Play("back", "tap RobotsButton", "tap [Longshot]", "tap AIButton", "show", "tap Chip2Button", "show",
+                    "tap Material4Button", "list", "show", "back", "back", "tap Chip1Button", "show", "tap BackButton", "tap [Striker]", "show");
+            }
+            finally
+            {
+                Application.logMessageReceived -= log;
+            }
+            // the fitted chip's icon loads from the server's bundles
+            Assert.Empty(errors);
             Assert.Contains("show:   Chip1Name \"GUARD LOGIC\"", printed);
             Assert.Contains("show:   Range \"LONG\"", printed);
             Assert.Contains("show:   Material4Needed \"/1\"", printed);

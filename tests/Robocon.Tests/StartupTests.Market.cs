@@ -42,7 +42,8 @@ namespace Robocon.Tests
             Play(new[] { "back", "tap OkButton", "tap TenDrawsButton", "tap SkipButton" }.Concat(Enumerable.Repeat("tap NextButton", 10)).ToArray());
             Assert.Equal("GachaResultScene", SceneSystemController.instance.CurrentScene);
             Assert.Equal(10, _server.Player.Credits);
-            Play("tap OkButton");
+            // the header reads the wallet after the draw
+            Assert.Contains("show:   ASCValue \"10\"", Play("tap OkButton", "show"));
             Assert.Equal("GachaScene", SceneSystemController.instance.CurrentScene);
             Assert.True(RunUntil(() => TopPopup() == "Popups/RatingPromptPopup", 5));
 
@@ -76,6 +77,9 @@ namespace Robocon.Tests
             Assert.True(stock[0].Sold && stock[2].Sold && !stock[1].Sold);
             var price = _server.MasterData.StoreBucketItem.ToDictionary(i => i.Id, i => i.Price);
             int cash = 1000 - price[first] - price[last];
+            Assert.Equal(cash, _server.Player.ItemCount(Ids.Cash));
+            // the list is loaded again after a buy: a sold item's confirmation can't buy it
+            Assert.Contains("tap BuyButton: nothing of that name can be tapped now", Play("tap Item" + first + "Button", "tap BuyButton", "back"));
             Assert.Equal(cash, _server.Player.ItemCount(Ids.Cash));
 
             // a refresh costs 100 and stocks the store again

@@ -48,7 +48,16 @@ namespace BridaFen.Robocon.Domain.Services
             _getAvailableGachaSuccessAction += onSuccess;
             this.onError += onError;
 
-            _supernovaService.SupernovaPostRequest<SupernovaResponseData<GachaResponse>>(request.path, request, OnServerResponse, OnSpinError);
+            _supernovaService.SupernovaPostRequest<SupernovaResponseData<GachaResponse>>(request.path, request, OnSpinResponse, OnSpinError);
+        }
+
+        /// <summary>
+        /// A spin may be paid in credits: the wallet is synced, as after the other services' purchases.
+        /// </summary>
+        private void OnSpinResponse(SupernovaResponseData<GachaResponse> res)
+        {
+            LCDService.instance.SyncWalletBalance();
+            OnServerResponse(res);
         }
 
         /// <summary>
