@@ -42,6 +42,7 @@ namespace Host
                 var ready = On<GamerRobotNotificationBadgeView>(robot);
                 Registry.SetField(ready, "_badge", badge);
                 Registry.SetField(ready, "_text", badge.GetComponent<Text>());
+                Badge<GamerRobotBadgeController>(item.gameObject, "ReadyBadge", BridaFen.Robocon.Domain.Services.BadgeService.Badge.ROBOTANY, robot); // and the service's, lit by any of them
                 Registry.SetField(item, "_model2", item.gameObject.AddComponent<GamerRobotListModel>());
                 return item.gameObject;
             });

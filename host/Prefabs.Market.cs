@@ -20,8 +20,9 @@ namespace Host
     {
         static void RegisterMarket()
         {
-            // The market's banners: a gacha's opens its GachaScene (its badge lit while an offer is
-            // free to claim), a store's its StoreScene (marked while locked, or new until seen).
+            // The market's banners: a gacha's opens its GachaScene (its badges lit while an offer is
+            // free to claim), a store's its StoreScene (marked while locked, or new until seen; its
+            // badge lit while restocked since it was last opened).
             Registry.AddResource("Market/GachaBanner", () =>
             {
                 var banner = new GameObject("GachaBanner", typeof(RectTransform));
@@ -29,17 +30,18 @@ namespace Host
                 var gacha = banner.AddComponent<ServerGachaModel>();
                 Registry.SetField(detail, "_model", gacha);
                 Registry.SetField(On<ServerGachaNotificationView>(gacha), "_notificationBadge", Child(banner, "NotificationBadge"));
-                Button(banner, "GachaButton", detail, "OnDetailClicked");
+                Badge<ServerGachaBadgeController>(Button(banner, "GachaButton", detail, "OnDetailClicked").gameObject, "GachaReadyBadge", BridaFen.Robocon.Domain.Services.BadgeService.Badge.GACHAREADY, gacha);
                 return banner;
             });
             Registry.AddResource("Market/StoreBanner", () =>
             {
                 var banner = new GameObject("StoreBanner", typeof(RectTransform));
                 var model = banner.AddComponent<ServerStoreModel>();
-                Registry.SetField(model, "_store", banner.AddComponent<StoreModel>());
+                var store = banner.AddComponent<StoreModel>();
+                Registry.SetField(model, "_store", store);
                 Registry.SetField(On<ServerStoreLockedView>(model), "_target", new[] { Child(banner, "Locked") });
                 Registry.SetField(On<ServerStoreNewView>(model), "_target", new[] { Child(banner, "New") });
-                Button(banner, "StoreButton", model, "OpenStore");
+                Badge<StoreBadgeController>(Button(banner, "StoreButton", model, "OpenStore").gameObject, "StoreResetBadge", BridaFen.Robocon.Domain.Services.BadgeService.Badge.STORERESET, store);
                 return banner;
             });
 

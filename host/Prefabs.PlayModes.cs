@@ -57,9 +57,7 @@ namespace Host
                 var info = tile.AddComponent<DailyModeInfoBtnView>();
                 Registry.SetField(info, "_model", mode);
                 Registry.SetField(info, "_button", Button(tile, "InfoButton", info, "onInfoPress").gameObject);
-                var badge = tile.AddComponent<BadgeModel>();
-                Registry.SetField(badge, "_badge", BridaFen.Robocon.Domain.Services.BadgeService.Badge.DAILYMODE);
-                Registry.SetField(On<DailyModeBadgeController>(badge, mode), "_enableOnTrue", new[] { Scenes.Child(tile, "Badge") });
+                Badge<DailyModeBadgeController>(tile, "DailyModeBadge", BridaFen.Robocon.Domain.Services.BadgeService.Badge.DAILYMODE, mode);
                 return tile;
             });
 
@@ -359,6 +357,9 @@ namespace Host
                     Registry.SetField(stageView, "_model", model);
                     Registry.SetField(stageView, "_StageButton", button);
                     Registry.SetField(stageView, "_starPanel", null);
+                    // its badges: unlocked and not played yet, and not cleared yet
+                    Badge<StageButtonBadgeController>(button, "Stage" + stage + "UnlockBadge", BridaFen.Robocon.Domain.Services.BadgeService.Badge.STAGEBUTTONUNLOCK, model);
+                    Badge<StageButtonBadgeController>(button, "Stage" + stage + "ClearBadge", BridaFen.Robocon.Domain.Services.BadgeService.Badge.STAGEBUTTONCLEAR, model);
                 }
             }
             return map;

@@ -6,6 +6,7 @@ using BridaFen.Robocon.App.Audio;
 using BridaFen.Robocon.App.Common.EventSystem;
 using BridaFen.Robocon.App.Common.Hud;
 using BridaFen.Robocon.App.PopupControllers;
+using BridaFen.Robocon.Domain.Services;
 using BridaFen.Robocon.Presentation.Battle;
 using BridaFen.Robocon.Presentation.Battle.ATB;
 using BridaFen.Robocon.Presentation.Common;
@@ -65,10 +66,15 @@ namespace Host
                 var impl = footer.AddComponent<MainFooterImpl>();
                 var pivot = Child(footer, "PivotPoint", typeof(RectTransform));
                 Registry.SetField(impl, "pivotPoint", pivot);
-                foreach (var button in new[] { "home", "robots", "guild", "store", "play" })
+                // each button with its badge: a robot's or pilot's upgrade ready, the guild's, a store's restock or a
+                // free draw, a mode to play (Home's own is on Home's menu button)
+                foreach (var (button, badge, kind) in new[] { ("home", null, BadgeService.Badge.NONE), ("robots", "InventoryBadge", BadgeService.Badge.INVENTORY),
+                    ("guild", "GuildBadge", BadgeService.Badge.GUILD), ("store", "StoreBadge", BadgeService.Badge.STORE), ("play", "PlayBadge", BadgeService.Badge.PLAY) })
                 {
                     var name = char.ToUpperInvariant(button[0]) + button.Substring(1);
-                    Registry.SetField(impl, button, Button(pivot, name + "Button", impl, "On" + name + "Pressed"));
+                    var tap = Button(pivot, name + "Button", impl, "On" + name + "Pressed");
+                    Registry.SetField(impl, button, tap);
+                    if (badge != null) Badge(tap.gameObject, badge, kind);
                 }
                 Registry.SetField(impl, "selectedColor", Color.white);
                 Registry.SetField(impl, "unselectedColor", Color.gray);

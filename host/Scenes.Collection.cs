@@ -30,6 +30,9 @@ namespace Host
             var badges = On<BridaFen.Robocon.Presentation.Scripts.CollectionScene.GamerCollectionBadgeView>(canvas.AddComponent<GamerModel>());
             Registry.SetField(badges, "_robotBadge", Prefabs.Label(robots.gameObject, "RobotsBadge", "!"));
             Registry.SetField(badges, "_aiBadge", Prefabs.Label(canvas, "AIBadge", "!"));
+            // and the tabs' (a robot's or a pilot's unlock or upgrade ready)
+            Badge(robots.transform.Find("RobotsTab").gameObject, "InventoryRobotBadge", BadgeService.Badge.INVENTORYROBOT);
+            Badge(pilots.transform.Find("PilotsTab").gameObject, "InventoryPilotBadge", BadgeService.Badge.INVENTORYPILOT);
 
             var robotList = List<GamerRobotListController, GamerRobotSortModel>(robots.GetComponent<SectionView>().MainPanel, "RobotList", "Collection/RobotItem");
             // the order's arrow on its sort button: ascending or descending
@@ -246,7 +249,9 @@ namespace Host
             // The grade's upgrade (its button on while the pilot's dossiers suffice), shown again once done.
             var grade = On<GamerPilotUpgradeGradeController>(pilot);
             Registry.SetField(grade, "_onUpgrade", Event(detail, "Reload"));
-            Switch<GamerPilotUpgradeGradeAvailableView>(Button(pilot.gameObject, "UpgradeGradeButton", grade, "OnUpgradeClicked"), pilot);
+            var upgradeGrade = Button(pilot.gameObject, "UpgradeGradeButton", grade, "OnUpgradeClicked");
+            Switch<GamerPilotUpgradeGradeAvailableView>(upgradeGrade, pilot);
+            Badge<GamerPilotBadgeController>(upgradeGrade.gameObject, "PilotUpgradeBadge", BadgeService.Badge.PILOTUPGRADE, pilot);
             // The first skill: its description, its detail popup and its upgrade (shown again once done;
             // shown while the skill is unlocked, else its lock, and on while it can be upgraded);
             // the player's skill points, the time to the next, and the refill of them.
@@ -254,6 +259,7 @@ namespace Host
             var upgrade = On<GamerPilotSkillUpgradeController>(skill, pilot);
             Registry.SetField(upgrade, "_onSuccess", Event(detail, "Reload"));
             var upgradeButton = Button(pilot.gameObject, "SkillUpgradeButton", upgrade, "OnUpgradeClicked");
+            Badge<GamerPilotBadgeController>(upgradeButton.gameObject, "PilotSkillsBadge", BadgeService.Badge.PILOTSKILLS, pilot); // a skill to upgrade, points to spare
             Registry.SetField(On<GamerPilotSkillUpgradableController>(skill), "_interactableOnTrue", new Selectable[] { upgradeButton });
             var unlocked = On<GamerPilotSkillUnlockedController>(skill);
             Registry.SetField(unlocked, "_enableOnTrue", new[] { upgradeButton.gameObject });

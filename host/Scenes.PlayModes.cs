@@ -2,6 +2,7 @@
 // leaderboard and battle history), as the engine stand-in's registry builds them.
 using System.Linq;
 using BridaFen.Robocon.App.SceneController;
+using BridaFen.Robocon.Domain.Services;
 using BridaFen.Robocon.Presentation.Common;
 using BridaFen.Robocon.Presentation.Common.Animation;
 using BridaFen.Robocon.Presentation.Scripts.ArenaModeScene;
@@ -28,7 +29,9 @@ namespace Host
             Registry.SetField(play, "_campaign", campaign);
             var campaignView = On<CampaignView>(campaign);
             Registry.SetField(campaignView, "_lockPanel", Child(campaign.gameObject, "CampaignLocked"));
-            Registry.SetField(campaignView, "_button", Button(campaign.gameObject, "StoryButton", play, "OnStoryModeTap"));
+            var story = Button(campaign.gameObject, "StoryButton", play, "OnStoryModeTap");
+            Registry.SetField(campaignView, "_button", story);
+            Badge(story.gameObject, "CampaignBadge", BadgeService.Badge.CAMPAIGN); // a region's first stage to clear
             Registry.SetField(campaignView, "_completion", Child(campaign.gameObject, "Completion", typeof(RectTransform), typeof(Text)).GetComponent<Text>());
             Registry.SetField(campaignView, "_format", "{0:0}% COMPLETE");
 
@@ -38,7 +41,9 @@ namespace Host
             var arenaLocked = Child(arena.gameObject, "ArenaLocked");
             TextView<ArenaLevelView>(arenaLocked, "UnlockLevel", arena, "Format", "UNLOCKED AT LVL {0}");
             Registry.SetField(arenaView, "_lockPanel", arenaLocked);
-            Registry.SetField(arenaView, "_button", Button(arena.gameObject, "ArenaButton", play, "OnArenaModeTap"));
+            var arenaButton = Button(arena.gameObject, "ArenaButton", play, "OnArenaModeTap");
+            Registry.SetField(arenaView, "_button", arenaButton);
+            Badge(arenaButton.gameObject, "ArenaBadge", BadgeService.Badge.ARENA); // a league to join, or a defence to see
 
             // a locked survival tile goes last among the tiles
             var survival = Child(root, "Survival", typeof(RectTransform)).AddComponent<SurvivalRegionModel>();
@@ -47,7 +52,9 @@ namespace Host
             var survivalLocked = Child(survival.gameObject, "SurvivalLocked");
             TextView<SurvivalLevelView>(survivalLocked, "UnlockLevel", survival, "Format", "UNLOCKED AT LVL {0}");
             Registry.SetField(survivalView, "_lockPanel", survivalLocked);
-            Registry.SetField(survivalView, "_button", Button(survival.gameObject, "SurvivalButton", play, "OnSurvivalModeTap"));
+            var survivalButton = Button(survival.gameObject, "SurvivalButton", play, "OnSurvivalModeTap");
+            Registry.SetField(survivalView, "_button", survivalButton);
+            Badge(survivalButton.gameObject, "SurvivalBadge", BadgeService.Badge.SURVIVAL); // not played today
             Registry.SetField(survivalView, "_survivalPanel", survival.gameObject);
             Registry.SetField(survivalView, "_survivalParent", root.transform);
 
@@ -88,6 +95,9 @@ namespace Host
                 Registry.SetField(view, "_model", tab);
                 Registry.SetField(populator, "_" + tab.name.Replace("Section", "").ToLowerInvariant() + "View", view);
             }
+            // the hard and hell tabs' badges: the world's region of theirs unlocked
+            Badge<WorldBadgeController>(tabs[1].gameObject, "HardRegionBadge", BadgeService.Badge.HARDREGION, world);
+            Badge<WorldBadgeController>(tabs[2].gameObject, "HellRegionBadge", BadgeService.Badge.HELLREGION, world);
             Registry.SetField(story, "_worldPopulator", populator);
             // a daily mode's map: its description and chances left
             var daily = Child(root, "DailyMode", typeof(RectTransform)).AddComponent<DailyModeModel>();
@@ -97,8 +107,9 @@ namespace Host
             description.SetActive(false);
             Registry.SetField(populator, "_subText", description.GetComponent<Text>());
             var arrows = Child(root, "NextPrevPanel");
-            Button(arrows, "PrevButton", story, "OnPrevArrow");
-            Button(arrows, "NextButton", story, "OnNextArrow");
+            // (their badges: a hard or hell region unlocked in a world before, any region in a world after)
+            Badge<WorldBadgeController>(Button(arrows, "PrevButton", story, "OnPrevArrow").gameObject, "PrevWorldBadge", BadgeService.Badge.PREVWORLD, world);
+            Badge<WorldBadgeController>(Button(arrows, "NextButton", story, "OnNextArrow").gameObject, "NextWorldBadge", BadgeService.Badge.NEXTWORLD, world);
             Registry.SetField(story, "_nextPrevPanel", arrows);
             Button(root, "BackButton", story, "OnBack");
 
@@ -222,7 +233,8 @@ namespace Host
             Registry.SetField(nextReward, "_battleRewardmodel", main.AddComponent<ArenaBattleRewardsModel>());
             Button(main, "OpponentsButton", arena, "OnOpponents");
             Button(main, "LeaderboardButton", arena, "OnLeaderBoard");
-            Button(main, "HistoryButton", arena, "OnHistory");
+            // (its badge: a defence fought since the history was last seen)
+            Badge(Button(main, "HistoryButton", arena, "OnHistory").gameObject, "HistoryBadge", BadgeService.Badge.ARENAHISTORY);
             Button(main, "LeagueRewardButton", arena, "OnLeagueReward");
             Button(main, "DailyRewardButton", arena, "OnDailyEPReward");
             Button(main, "BackButton", arena, "OnBack");

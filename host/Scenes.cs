@@ -132,7 +132,8 @@ namespace Host
                 Registry.SetField(settings, "notificationToggle", null);
                 Registry.SetField(settings, "versionText", Child(menu, "VersionText", typeof(Text)).GetComponent<Text>());
                 Button(menu, "NotificationsButton", menu.AddComponent<NotificationPopupTrigger>(), "OpenPopup");
-                Button(menu, "SupportButton", menu.AddComponent<HelpAndSupportController>(), "GoToHelpAndSupport");
+                // (support's badge: replies waiting, Helpshift's in-app notifications)
+                Badge(Button(menu, "SupportButton", menu.AddComponent<HelpAndSupportController>(), "GoToHelpAndSupport").gameObject, "SettingsBadge", BadgeService.Badge.SETTINGS);
                 // The legal pages, and the platform account: link this device, or load a linked game.
                 Button(menu, "PrivacyPolicyButton", menu.AddComponent<PrivacyPolicyController>(), "GoToPrivacyPolicy");
                 Button(menu, "TermsOfUseButton", menu.AddComponent<TermsOfUseController>(), "GoToTermsOfUse");
@@ -149,13 +150,14 @@ namespace Host
                 Registry.SetField(root.AddComponent<HomeAnnouncementView>(), "_bonusController", bonus);
 
                 // The menu's badges: news and gifts follow the menu model (which also opens the
-                // menu while one is lit); Home's own follows the badge service.
+                // menu while one is lit); Home's own and the missions' (any unclaimed) follow the badge service.
                 var menuView = menu.AddComponent<HomeSceneMenuView>();
                 Registry.SetField(menuView, "_model", root.AddComponent<HomeSceneMenuModel>());
                 Registry.SetField(menuView, "_controller", home);
-                Registry.SetField(menuView, "_newsBadge", Child(menu, "NewsBadge"));
-                Registry.SetField(menuView, "_giftBadge", Child(menu, "GiftBadge"));
+                Registry.SetField(menuView, "_newsBadge", Prefabs.Label(menu, "NewsBadge", "!"));
+                Registry.SetField(menuView, "_giftBadge", Prefabs.Label(menu, "GiftBadge", "!"));
                 Badge(menuButton, "HomeBadge", BadgeService.Badge.HOME);
+                Badge(menu, "AchievementsBadge", BadgeService.Badge.ACHIEVEMENTS);
 
                 // The menu's lists: gifts (claim one, claim all), the daily missions (claim, go) and
                 // the news (read one); each row is the prefab that its list loads.
@@ -284,15 +286,18 @@ namespace Host
             return toggle;
         }
 
-        /// <summary>A badge under the parent, lit while the badge service says so for its kind.</summary>
-        static void Badge(GameObject parent, string name, BadgeService.Badge kind)
+        /// <summary>A badge "!" under the parent, lit while the badge service says so for its kind.</summary>
+        internal static void Badge(GameObject parent, string name, BadgeService.Badge kind)
         {
-            var badge = Child(parent, name);
-            var model = parent.AddComponent<BadgeModel>();
-            Registry.SetField(model, "_badge", kind);
-            var controller = parent.AddComponent<BadgeController>();
-            Registry.SetField(controller, "_model", model);
-            Registry.SetField(controller, "_enableOnTrue", new[] { badge });
+            Badge<BadgeController>(parent, name, kind);
+        }
+
+        /// <summary>The same through the controller T, which asks for the kind with the model given (the one its answer reads).</summary>
+        internal static void Badge<T>(GameObject parent, string name, BadgeService.Badge kind, params Component[] model) where T : Component
+        {
+            var badge = parent.AddComponent<BadgeModel>();
+            Registry.SetField(badge, "_badge", kind);
+            Registry.SetField(On<T>(badge, model), "_enableOnTrue", new[] { Prefabs.Label(parent, name, "!") });
         }
 
         /// <summary>A UnityEvent with one persistent listener, as the inspector wires it.</summary>

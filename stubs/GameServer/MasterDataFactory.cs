@@ -354,8 +354,9 @@ namespace GameServer
         {
             md.DailyMode[1] = new DailyMode { Id = 1, Name = "Scrap Run", Description = "Salvage parts from the scrapyard.", Affinity = "", ClearLimit = 3, CoolDownTime = 3600, CostPatternId = Ids.StageClearResetPattern, WorldId = 2, IsActive = true, ImagePath = "scrap_run", InfoUrl = "https://support.example/robocon/scrap-run" };
             md.DailyMode[2] = new DailyMode { Id = 2, Name = "Titan Hunt", Description = "One titan, one chance a day.", Affinity = "", ClearLimit = 1, CoolDownTime = 0, CostPatternId = Ids.StageClearResetPattern, WorldId = 3, IsActive = true, ImagePath = "titan_hunt", InfoUrl = "https://support.example/robocon/titan-hunt" };
-            md.World[2] = new World { Id = 2, Name = "Scrapyard", ModeId = 1, Realm = 1, UnlockLevel = 1, UnlockedBy = new List<int>() };
-            md.World[3] = new World { Id = 3, Name = "Titan Lair", ModeId = 2, Realm = 1, UnlockLevel = 15, UnlockedBy = new List<int>() };
+            // (not the story's realm, 1, whose worlds the story map's next arrow and its badge walk)
+            md.World[2] = new World { Id = 2, Name = "Scrapyard", ModeId = 1, Realm = 2, UnlockLevel = 1, UnlockedBy = new List<int>() };
+            md.World[3] = new World { Id = 3, Name = "Titan Lair", ModeId = 2, Realm = 2, UnlockLevel = 15, UnlockedBy = new List<int>() };
             md.Region[3] = new Region { Id = 3, WorldId = 2, Name = "Scrapyard", RegionName = "-", Title = "NORMAL", UnlockLevel = 1, DeckId = 0, BegCutin = 0, EndCutin = 0, IsCoreModuleIgnored = false };
             md.Stage[7] = new Stage
             {

@@ -57,6 +57,23 @@ namespace Robocon.Tests
         }
 
         [Fact]
+        public void Badges_AStoreBannersIsLitUntilTheStoreIsOpened_AndTheFootersStoreUntilTheDaysFreeDrawIsTaken()
+        {
+            StartAtHome();
+            // the store banner's: restocked since the store was last opened (never); the footer's: the day's free draw waits
+            var printed = Play("back", "tap StoreButton", "show", "tap StoreButton", "tap BackButton", "show");
+            int back = printed.IndexOf("tap BackButton");
+            Assert.Contains("show:   StoreResetBadge \"!\"", printed.Take(back));
+            Assert.DoesNotContain("show:   StoreResetBadge \"!\"", printed.Skip(back));
+            Assert.Contains("show:   StoreBadge \"!\"", printed.Skip(back));
+
+            // the free draw taken, the footer's goes out
+            Play("tap GachaButton", "tap DailyFreeDrawButton", "tap SkipButton", "tap NextButton", "tap OkButton");
+            Assert.True(RunUntil(() => !Object.FindObjectOfType<BridaFen.Robocon.App.Common.Hud.MainFooterImpl>().transform.Find("PivotPoint/StoreButton/StoreBadge").gameObject.activeSelf, 5), "the footer's store badge stays lit");
+            Assert.DoesNotContain("show:   StoreBadge \"!\"", Play("show"));
+        }
+
+        [Fact]
         public void Store_ListsItsItems_BuysTwo_Refreshes_ThenTooLittleCashOpensTheBank()
         {
             StartAtHome(player => SetCash(player, 1000));

@@ -164,10 +164,14 @@ namespace BridaFen.Robocon.Domain.Services
 		/// <summary>
 		/// Badges that depend on a specific screen element need the matching model (for example
 		/// WorldModel, GamerRobotModel, StoreModel). A null or wrong-typed model returns false.
-		/// NONE and unknown values return false too.
+		/// NONE and unknown values return false too, and so does any kind before login.
 		/// </summary>
 		public bool GetStatusFor(Badge badge, UnityEngine.Object model = null)
 		{
+			// Before login the player and master data are not loaded yet (the shared footer is made with
+			// the login scene): no badge until they are, when their change raises the subscribers.
+			if (SuperNovaModelManager.Instance.Get<Gamer>() == null || SuperNovaModelManager.Instance.Get<MasterData>() == null)
+				return false;
 			switch (badge)
 			{
 				case Badge.NONE:

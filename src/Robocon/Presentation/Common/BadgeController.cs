@@ -3,6 +3,7 @@ using UnityEngine;
 using BridaFen.Common;
 using BridaFen.Robocon.Domain.Services;
 using BridaFen.MVP.Common;
+using BridaFen.Robocon.Presentation.Scripts.StoryModeScene;
 
 namespace BridaFen.Robocon.Presentation.Common
 {
@@ -106,6 +107,14 @@ namespace BridaFen.Robocon.Presentation.Common
         }
 
         /// <summary>
+        /// BadgeService decides, per badge kind and model, whether the badge is shown.
+        /// </summary>
+        protected override bool IsConditionMet(BadgeModel model, T model2)
+        {
+            return BadgeService.instance.GetStatusFor(model.Badge, model2);
+        }
+
+        /// <summary>
         /// The second model is filtered the same way; both must be non-empty before the base
         /// evaluates the condition.
         /// </summary>
@@ -151,4 +160,12 @@ namespace BridaFen.Robocon.Presentation.Common
             return BadgeService.instance.GetStatusFor(model.Badge, model2);
         }
     }
+    /// <summary>
+    /// The badges read from a story map's world (its regions, the worlds beside it), a stage button, a gacha
+    /// and a store: the service's answer for the model beside the kind.
+    /// </summary>
+    public class WorldBadgeController : BaseBadgeController<WorldModel> { }
+    public class StageButtonBadgeController : BaseBadgeController<StageButtonModel> { }
+    public class ServerGachaBadgeController : BaseBadgeController<ServerGachaModel> { }
+    public class StoreBadgeController : BaseBadgeController<StoreModel> { }
 }
