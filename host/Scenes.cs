@@ -159,19 +159,24 @@ namespace Host
                 Badge(menuButton, "HomeBadge", BadgeService.Badge.HOME);
                 Badge(menu, "AchievementsBadge", BadgeService.Badge.ACHIEVEMENTS);
 
-                // The menu's lists: gifts (claim one, claim all), the daily missions (claim, go) and
-                // the news (read one); each row is the prefab that its list loads.
+                // The menu's lists: gifts (claim one, claim all), the daily missions and beside them the
+                // others (claim, go), and the news (read one); each row is the prefab that its list loads.
                 var gifts = Child(menu, "Gifts");
                 var giftList = gifts.AddComponent<HomeGiftsView>();
                 Registry.SetField(giftList, "_loader", Prefabs.Rows(gifts, "Home/GiftItem"));
                 Registry.SetField(giftList, "_claimAllButton", Button(gifts, "ClaimAllButton", home, "OnClaimAllGifts"));
                 Badge(gifts, "GiftsBadge", BadgeService.Badge.GIFTS);
-                var missions = Child(menu, "Missions");
-                var missionList = missions.AddComponent<HomeMissionsView>();
-                Registry.SetField(missionList, "_loader", Prefabs.Rows(missions, "Home/MissionItem"));
-                Registry.SetField(missionList, "_daily", true);
-                Badge(missions, "MissionsBadge", BadgeService.Badge.DAILYMISSION);
-                Registry.SetField(On<GamerUnclaimedMissionView>(missions.AddComponent<GamerModel>()), "_objects", new[] { Child(missions, "Unclaimed") });
+                foreach (var daily in new[] { true, false })
+                {
+                    var missions = Child(menu, daily ? "Missions" : "LifetimeMissions");
+                    var missionList = missions.AddComponent<HomeMissionsView>();
+                    Registry.SetField(missionList, "_loader", Prefabs.Rows(missions, "Home/MissionItem"));
+                    Registry.SetField(missionList, "_daily", daily);
+                    Badge(missions, missions.name + "Badge", daily ? BadgeService.Badge.DAILYMISSION : BadgeService.Badge.LIFETIMEMISSION);
+                    var unclaimed = On<GamerUnclaimedMissionView>(missions.AddComponent<GamerModel>());
+                    Registry.SetField(unclaimed, "_objects", new[] { Child(missions, "Unclaimed") });
+                    Registry.SetField(unclaimed, "_lifeTime", !daily);
+                }
                 var news = Child(menu, "News");
                 Registry.SetField(news.AddComponent<HomeNewsView>(), "_loader", Prefabs.Rows(news, "Home/NewsItem"));
 

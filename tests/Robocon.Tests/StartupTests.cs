@@ -512,14 +512,17 @@ namespace Robocon.Tests
         }
 
         [Fact]
-        public void CampaignBattle_OfStage1ByTheHudsTaps_AndStage2ByAuto_ShowTheResultsStarsAndXp_AndOpenTheRaid()
+        public void CampaignBattle_OfStage1ByTheHudsTaps_AndStage2ByAuto_ShowTheResultsStarsAndXp_AndOpenTheRaid_AndTheStageClearMissionIsClaimedAtHome()
         {
             StartAtHome();
             int energy = _server.Player.CampaignEnergy, turns, confirmed;
             var xp = _server.Player.Gamer.RobotBodys.ToDictionary(robot => robot.Key, robot => robot.Value.Xp);
 
-            // a squad with no robot gets the game's warning; the auto deck fills it
-            Play("back", "tap PlayButton", "tap StoryButton", "tap Stage1Button", "tap SquadButton", "tap BattleButton");
+            // (the day's gifts claimed first, so that only a mission can light Home's badge); a squad with no robot gets
+            // the game's warning; the auto deck fills it
+            Play("back", "tap ClaimAllButton", "tap NextButton", "tap NextButton");
+            Assert.False(Lit("MenuPanel/LifetimeMissions/LifetimeMissionsBadge"));
+            Play("tap PlayButton", "tap StoryButton", "tap Stage1Button", "tap SquadButton", "tap BattleButton");
             Assert.Equal("At least 1 (one) Robot must be assigned to your deck.", ((MessagePopupRequestData)ErrorPopup().Request.Data).Message);
             Play("back", "tap AutoButton", "tap BattleButton");
 
@@ -566,6 +569,23 @@ namespace Robocon.Tests
             Assert.Contains("Popups/StageResultVictoryPopup", _popups);
             Assert.Equal(0, confirmed);
             Assert.Equal(CampaignProgress.StatusType.Cleared, _server.Player.Campaign.Stages["2"].Status);
+
+            // at Home, the stage clear's mission (not a daily one) waits in the list beside the daily ones (their three rows
+            // first): its claim shows its reward, which both sides hold, and the badges go out
+            long cash = _server.Player.ItemCount(GameServer.Ids.Cash);
+            Play("tap NextButton", "tap OkButton", "tap BackButton");
+            Assert.True(RunUntil(() => SceneSystemController.instance.CurrentScene == "HomeScene" && Lit("MenuPanel/LifetimeMissions/LifetimeMissionsBadge"), 5),
+                "no lifetime mission's badge at Home");
+            Assert.True(Lit("MenuPanel/LifetimeMissions/Unclaimed") && Lit("MenuPanel/AchievementsBadge") && Lit("MenuButton/HomeBadge"));
+            printed = Play("tap ClaimMissionButton 4", "show", "tap NextButton", "tap NextButton");
+            Assert.Contains("show: popup Popups/MissionRewardCutIn", printed);
+            Assert.Contains("show:   Quantity \"500\"", printed);
+            Assert.Contains("show:   goldValue \"" + (cash + 500) + "\"", printed);
+            Assert.Equal(new[] { 1 }, _server.Player.Gamer.LifetimeClaimedMissions);
+            Assert.Equal(cash + 500, _server.Player.ItemCount(GameServer.Ids.Cash));
+            Assert.Equal(new[] { 1 }, SuperNovaModelManager.Instance.Get<Gamer>().LifetimeClaimedMissions);
+            Assert.True(RunUntil(() => !Lit("MenuPanel/LifetimeMissions/LifetimeMissionsBadge") && !Lit("MenuPanel/AchievementsBadge") && !Lit("MenuButton/HomeBadge"), 5),
+                "a badge stays lit");
         }
 
         static BoardModel BoardOf(BattleSceneController battle)
