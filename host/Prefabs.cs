@@ -66,6 +66,8 @@ namespace Host
                 var impl = footer.AddComponent<MainFooterImpl>();
                 var pivot = Child(footer, "PivotPoint", typeof(RectTransform));
                 Registry.SetField(impl, "pivotPoint", pivot);
+                // hidden until a scene shows it (its badges wake then, once the player is in)
+                pivot.SetActive(false);
                 // each button with its badge: a robot's or pilot's upgrade ready, the guild's, a store's restock or a
                 // free draw, a mode to play (Home's own is on Home's menu button)
                 foreach (var (button, badge, kind) in new[] { ("home", null, BadgeService.Badge.NONE), ("robots", "InventoryBadge", BadgeService.Badge.INVENTORY),

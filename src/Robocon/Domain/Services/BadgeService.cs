@@ -168,10 +168,6 @@ namespace BridaFen.Robocon.Domain.Services
 		/// </summary>
 		public bool GetStatusFor(Badge badge, UnityEngine.Object model = null)
 		{
-			// Before login the player and master data are not loaded yet (the shared footer is made with
-			// the login scene): no badge until they are, when their change raises the subscribers.
-			if (SuperNovaModelManager.Instance.Get<Gamer>() == null || SuperNovaModelManager.Instance.Get<MasterData>() == null)
-				return false;
 			switch (badge)
 			{
 				case Badge.NONE:
