@@ -164,7 +164,7 @@ namespace BridaFen.Robocon.Domain.Services
 		/// <summary>
 		/// Badges that depend on a specific screen element need the matching model (for example
 		/// WorldModel, GamerRobotModel, StoreModel). A null or wrong-typed model returns false.
-		/// NONE and unknown values return false too, and so does any kind before login.
+		/// NONE and unknown values return false too.
 		/// </summary>
 		public bool GetStatusFor(Badge badge, UnityEngine.Object model = null)
 		{
