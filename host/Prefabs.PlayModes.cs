@@ -269,11 +269,19 @@ namespace Host
                 UIView<ArenaLeagueSelectedTintView, Image>(row, "Tint", league);
                 return row;
             });
-            Registry.AddResource("Arena/LeaderboardEntry", () => new GameObject("LeaderboardEntry", typeof(RectTransform), typeof(EntryModel)));
+            // A leaderboard's entry (rank, name, points) and a battle of the history (opponent, result).
+            Registry.AddResource("Arena/LeaderboardEntry", () =>
+            {
+                var row = new GameObject("LeaderboardEntry", typeof(RectTransform));
+                TextView<EntryView>(row, "Entry", row.AddComponent<EntryModel>(), "_format", "{0}. {1} {2} EP");
+                return row;
+            });
             Registry.AddResource("Arena/BattleHistoryRow", () =>
             {
                 var row = new GameObject("BattleHistoryRow", typeof(RectTransform));
-                Registry.SetField(row.AddComponent<BattleHistoryModel>(), "_opponent", row.AddComponent<ArenaOpponentModel>());
+                var history = row.AddComponent<BattleHistoryModel>();
+                Registry.SetField(history, "_opponent", row.AddComponent<ArenaOpponentModel>());
+                TextView<BattleHistoryView>(row, "Battle", history, "_format", "VS {0}: {1}");
                 return row;
             });
 

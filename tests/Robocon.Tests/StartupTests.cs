@@ -613,6 +613,14 @@ namespace Robocon.Tests
             Assert.Equal(_server.MasterData.EpRewards.Keys.Take(1), _server.Player.EventProgress.Events["1"].EpRewards);
             Assert.Equal("ArenaModeScene", SceneSystemController.instance.CurrentScene);
             Assert.Contains(printed, line => line.StartsWith("list: scene ArenaModeScene: AttackButton"));
+
+            // the server moved the streak and the points; the leaderboard's Me shows the player's row, the history the battle won
+            var progress = _server.Player.EventProgress.Events["1"];
+            Assert.Equal(1, progress.WinStreak);
+            Assert.Equal(10, progress.EventPoints);
+            printed = Play("tap OpponentsBackButton", "tap LeaderboardButton", "tap MeButton", "show", "tap BackButton", "tap OpponentsBackButton", "tap HistoryButton", "show");
+            Assert.Contains("show:   Entry \"" + progress.CurrentRank + ". Pilot 10 EP\"", printed);
+            Assert.Contains("show:   Battle \"VS " + opponent.Nickname + ": WIN\"", printed);
         }
 
         [Fact]
