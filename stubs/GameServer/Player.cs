@@ -22,12 +22,18 @@ namespace GameServer
         readonly MasterData _md;
         readonly Random _random;
 
-        public Player(MasterData md, int seed, bool exists)
+        /// <summary>A veteran starts at the master data's top level (the arena, survival and Titan Hunt open), its robots at level 10.</summary>
+        public Player(MasterData md, int seed, bool exists, bool veteran = false)
         {
             _md = md;
             _random = new Random(seed);
             Exists = exists;
             Create();
+            if (!veteran)
+                return;
+            Gamer.Xp = _md.PlayerLevel.Max(l => l.Xp);
+            foreach (var robot in Gamer.RobotBodys.Values)
+                robot.Xp = _md.RobotLevel.Single(l => l.Level == 10).Xp;
         }
 
         public MasterData Md { get { return _md; } }

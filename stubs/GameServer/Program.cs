@@ -5,11 +5,12 @@ using System.Threading;
 namespace GameServer
 {
     /// <summary>
-    /// GameServer [port] [--seed N] [--new-player] [--maintenance] [--min-binary VERSION] [--list]
+    /// GameServer [port] [--seed N] [--new-player] [--veteran] [--maintenance] [--min-binary VERSION] [--list]
     ///   port           8090 by default; the server listens on http://127.0.0.1:{port}/
     ///   --seed N       seed of the draws (gacha, store stock, secret stores); 1 by default
     ///   --new-player   the platform user has no gamer yet: pre-login answers activeUser false
     ///                  until the game logs in (the login screen's button); its gamer has the tutorial ahead
+    ///   --veteran      the player starts at the top level (arena, survival and Titan Hunt open), its robots at level 10
     ///   --maintenance  every game request gets 503
     ///   --min-binary VERSION  the lowest binary version served (1.0.0 by default); an older one gets 412
     ///   --list         print the paths and files served, and the Resources paths the bundles name, then exit
@@ -22,7 +23,7 @@ namespace GameServer
         {
             int port = 8090;
             int seed = 1;
-            bool newPlayer = false, maintenance = false, list = false;
+            bool newPlayer = false, maintenance = false, veteran = false, list = false;
             Version minBinary = null;
             for (int i = 0; i < args.Length; i++)
             {
@@ -34,6 +35,7 @@ namespace GameServer
                             return Usage();
                         break;
                     case "--new-player": newPlayer = true; break;
+                    case "--veteran": veteran = true; break;
                     case "--maintenance": maintenance = true; break;
                     case "--min-binary":
                         if (i + 1 >= args.Length || !Version.TryParse(args[++i], out minBinary))
@@ -48,7 +50,7 @@ namespace GameServer
                 }
             }
 
-            var server = new Server(port, seed, newPlayer, maintenance);
+            var server = new Server(port, seed, newPlayer, maintenance, veteran);
             if (minBinary != null)
                 server.MinimumBinaryVersion = minBinary;
             if (list)
@@ -77,7 +79,7 @@ namespace GameServer
 
         static int Usage()
         {
-            Console.Error.WriteLine("usage: GameServer [port] [--seed N] [--new-player] [--maintenance] [--min-binary VERSION] [--list]");
+            Console.Error.WriteLine("usage: GameServer [port] [--seed N] [--new-player] [--veteran] [--maintenance] [--min-binary VERSION] [--list]");
             return 2;
         }
     }

@@ -92,14 +92,14 @@ namespace GameServer
         readonly Dictionary<string, KeyValuePair<Shape, Func<Request, JToken>>> _routes =
             new Dictionary<string, KeyValuePair<Shape, Func<Request, JToken>>>(StringComparer.OrdinalIgnoreCase);
 
-        public Server(int port, int seed, bool newPlayer, bool maintenance)
+        public Server(int port, int seed, bool newPlayer, bool maintenance, bool veteran = false)
         {
             Port = port;
             BaseUrl = string.Format("http://127.0.0.1:{0}", port);
             MasterData = MasterDataFactory.Build();
             MasterDataBytes = MasterDataFactory.Serialize(MasterData);
             Bundles = new AssetBundleFactory(MasterData);
-            Player = new Player(MasterData, seed, !newPlayer);
+            Player = new Player(MasterData, seed, !newPlayer, veteran);
             Maintenance = maintenance;
             new Api(this).Register();
         }

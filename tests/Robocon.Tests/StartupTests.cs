@@ -94,9 +94,9 @@ namespace Robocon.Tests
             return port;
         }
 
-        void StartServer(bool newPlayer, bool maintenance = false)
+        void StartServer(bool newPlayer, bool maintenance = false, bool veteran = false)
         {
-            _server = new GameServer.Server(_port, 1, newPlayer, maintenance);
+            _server = new GameServer.Server(_port, 1, newPlayer, maintenance, veteran);
             _server.Start();
         }
 
@@ -274,9 +274,9 @@ namespace Robocon.Tests
         }
 
         /// <summary>Starts the server, with its player set up so first, and the game, and runs to Home; gives the gamer.</summary>
-        Gamer StartAtHome(Action<GameServer.Player> setup = null)
+        Gamer StartAtHome(Action<GameServer.Player> setup = null, bool veteran = false)
         {
-            StartServer(false);
+            StartServer(false, veteran: veteran);
             // a returning player, who has read the news (so no announcement shows at Home)
             _server.Player.Gamer.News = _server.MasterData.News.Keys.ToArray();
             if (setup != null) setup(_server.Player);
@@ -576,12 +576,8 @@ namespace Robocon.Tests
         [Fact]
         public void ArenaBattle_JoinedFromLeagueSelect_AgainstAMatchedOpponent_FromItsSquad_RunsInTheBattleScene_ToThePvpResultPopup()
         {
-            // a player of the arena's level, with robots of level 10, not registered yet
-            StartAtHome(player =>
-            {
-                player.Gamer.Xp = _server.MasterData.PlayerLevel.Max(l => l.Xp);
-                foreach (var robot in player.Gamer.RobotBodys.Values) robot.Xp = _server.MasterData.RobotLevel.Single(l => l.Level == 10).Xp;
-            });
+            // a veteran: of the arena's level, with robots of level 10, not registered yet
+            StartAtHome(veteran: true);
             int energy = _server.Player.ArenaEnergy, turns, confirmed;
 
             // league select's YES registers; the server's answer carries the registration, so the main panel shows
@@ -626,12 +622,8 @@ namespace Robocon.Tests
         [Fact]
         public void SurvivalBattle_OfTheChosenZone_StartedFromItsSquad_IsWonByTaps_AndTheNextStagesSquadShowsTheHealthKept()
         {
-            // a player of survival's level, with robots of level 10
-            StartAtHome(player =>
-            {
-                player.Gamer.Xp = _server.MasterData.PlayerLevel.Max(l => l.Xp);
-                foreach (var robot in player.Gamer.RobotBodys.Values) robot.Xp = _server.MasterData.RobotLevel.Single(l => l.Level == 10).Xp;
-            });
+            // a veteran: of survival's level, with robots of level 10
+            StartAtHome(veteran: true);
             int turns, confirmed;
 
             var battle = PlayBattle("Popups/StageResult", out turns, out confirmed, "back", "tap PlayButton", "tap SurvivalButton", "tap Zone1Button",
