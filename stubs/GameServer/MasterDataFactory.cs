@@ -347,7 +347,7 @@ namespace GameServer
 
         /// <summary>
         /// Two daily modes, each a world of its own (its stages' mode): Scrap Run, open to every
-        /// level, three clears a day of its one stage (a wave of one drone), an hour apart; Titan Hunt, whose world
+        /// level, three clears a day of its one stage (a wave of one drone, parts and, once, core modules), an hour apart; Titan Hunt, whose world
         /// opens at level 15, one clear a day.
         /// </summary>
         static void DailyModes(MasterData md)
@@ -365,6 +365,10 @@ namespace GameServer
             md.Wave[71] = new Wave { Id = 71, StageId = 7, RegionId = 3, WorldId = 2, Battlefield = 1, BattleBgImageId = 1, TimeLimit = 180, HasHQ = false, IsGoal = true, Music = "battle", BegCutin = 0, EndCutin = 0 };
             md.WaveEnemy[711] = new WaveEnemy { Id = 711, WaveId = 71, RobotId = RobotId(9, 1), RobotBodyLevel = 1, OsVer = 1, IsBoss = false, AiChipId = 0, SkillLevels = new List<int> { 1 } };
             md.Reward.Add(new Reward { RewardId = 107, ProductType = (int)Const.ProductType.RobotModule, ProductId = 1001, Quantity = 2, Repeat = true, ElementName = "" });
+            // Its first clear salvages what one robot's core slots ask: a servo and a capacitor to fit, and one of each to
+            // craft the reactor.
+            md.Reward.Add(new Reward { RewardId = 107, ProductType = (int)Const.ProductType.CoreModule, ProductId = 501, Quantity = 2, Repeat = false, ElementName = "" });
+            md.Reward.Add(new Reward { RewardId = 107, ProductType = (int)Const.ProductType.CoreModule, ProductId = 502, Quantity = 2, Repeat = false, ElementName = "" });
         }
 
         static void Survival(MasterData md)

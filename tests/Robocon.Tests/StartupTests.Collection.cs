@@ -73,18 +73,22 @@ namespace Robocon.Tests
         {
             StartAtHome(player =>
             {
-                SetCash(player, 3500);
+                SetCash(player, 4000);
                 player.Gamer.RobotModules["1001"] = 20;
                 player.Gamer.RobotModules["1002"] = 20;
-                player.Gamer.RobotBodys[1].CoreModuleIds = new[] { 0, 502, 503 };
-                player.Gamer.CoreModules["501"] = 1;
             });
-            // the empty core slot's module is held: its detail's Install fits it, and the core upgrade opens
-            var printed = Play("back", "tap RobotsButton", "show", "tap [Striker]", "show", "tap CoreSlot1Button", "show", "tap InstallButton",
+            // Scrap Run's first clear salvages two of each core module that the first core's slots ask
+            int turns, confirmed;
+            PlayBattle("Popups/StageResult", out turns, out confirmed, "back", "tap PlayButton", "tap ScrapRunButton", "tap Stage7Button", "tap SquadButton", "tap AutoButton", "tap BattleButton");
+            // four XP items lift Striker to the reactor's level; slot 2's module fits, slot 3's reactor is crafted from one of
+            // each and fits; the last slot's module is held: its detail's Install fits it, and the core upgrade opens
+            var printed = Play("tap NextButton", "tap CloseButton", "tap RobotsButton", "show", "tap [Striker]", "show",
+                "tap UseXPButton", "tap UseXPButton", "tap UseXPButton", "tap UseXPButton", "tap CoreSlot2Button", "tap InstallButton",
+                "tap CoreSlot3Button", "tap BuildButton", "tap InstallButton", "tap CoreSlot1Button", "show", "tap InstallButton",
                 "tap DetailsButton", "show", "tap CloseButton",
                 "tap DescriptionButton", "show", "back", "tap PartsButton", "list", "back", "tap OverviewButton", "show", "tap OverviewButton", "tap UpgradeCoreButton", "show", "tap OkButton", "show");
-            // its XP, base stats and the next grade's gains
-            Assert.Equal(new[] { "0/50", "150%", "+15" }, Shown(printed, "XP").Concat(Shown(printed, "CritMult")).Concat(Shown(printed, "NextAttack")).Distinct());
+            // its XP (Scrap Run's, then the items' to level 5), base stats and the next grade's gains
+            Assert.Equal(new[] { "70/100", "20/250", "150%", "+15" }, Shown(printed, "XP").Concat(Shown(printed, "CritMult")).Concat(Shown(printed, "NextAttack")).Distinct());
             // the list's badges: Striker's module to fit and its grade's upgrade (and the robots' tab's)
             Assert.Equal(new[] { "1", "2", "2" }, Shown(printed, "Badge").Take(3));
             Assert.Contains("show:   RobotsBadge \"!\"", printed);
@@ -95,7 +99,8 @@ namespace Robocon.Tests
             Assert.DoesNotContain(printed.Skip(upgraded), line => line.StartsWith("show:   CoreModuleBadge"));
             Assert.Contains("show:   CoreSlot1Install \"INSTALL\"", printed);
             Assert.Contains("show:   Held \"HELD 1\"", printed);
-            Assert.Equal(0, GameServer.Player.Count(_server.Player.Gamer.CoreModules, 501));
+            // the salvaged modules all fitted, two of them through the crafted reactor
+            Assert.All(new[] { 501, 502, 503 }, id => Assert.Equal(0, GameServer.Player.Count(_server.Player.Gamer.CoreModules, id)));
             // the overview button hides the stats' breakdown
             int hidden = printed.IndexOf("tap OverviewButton");
             Assert.DoesNotContain(printed.Skip(hidden).Take(printed.LastIndexOf("tap OverviewButton") - hidden), line => line.StartsWith("show:   BaseCritMult"));
@@ -112,7 +117,7 @@ namespace Robocon.Tests
             printed = Play("tap OkButton", "tap UpgradeGradeButton", "show", "tap OkButton", "show", "list");
             Assert.Contains("show:   BeforeName \"STRIKER\"", printed);
             Assert.Contains("show:   AfterName \"STRIKER II\"", printed);
-            Assert.Contains("show:   HP \"625\"", printed.Skip(printed.LastIndexOf("show: scene RobotDetailScene")));
+            Assert.Contains("show:   HP \"725\"", printed.Skip(printed.LastIndexOf("show: scene RobotDetailScene")));
             // Striker II is the top grade: no next grade's gains, no grade upgrade
             Assert.Contains("show:   MaxGrade \"MAX GRADE\"", printed.Skip(printed.LastIndexOf("show: scene RobotDetailScene")));
             Assert.DoesNotContain(printed.Skip(printed.LastIndexOf("show: scene RobotDetailScene")), line => line.StartsWith("show:   NextAttack"));
