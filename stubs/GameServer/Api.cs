@@ -77,10 +77,6 @@ namespace GameServer
             r.Route("coremodule/craft", Shape.Sync, CoreModuleCraft);
             r.Route("ai/equip", Shape.Sync, AiEquip);
             r.Route("ai/unequip", Shape.Sync, AiUnequip);
-            r.Route("ai/swap", Shape.Sync, AiSwap);
-            r.Route("ai/craft/start", Shape.Sync, AiCraftStart);
-            r.Route("ai/craft/finish", Shape.Sync, AiCraftFinish);
-            r.Route("ai/craft/claim", Shape.Sync, AiCraftClaim);
             // Story mode.
             r.Route("stage/start", Shape.Patches, StageStart);
             r.Route("stage/complete", Shape.Sync, StageComplete);
