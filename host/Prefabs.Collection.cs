@@ -301,25 +301,6 @@ namespace Host
                 return Closed(popup, "CloseButton");
             });
 
-            // A chip being crafted (its time left), and a chip to change to (its name): what pushes them,
-            // no screen here shows (README).
-            Registry.AddResource("Popups/AIBuildDetailPopup", () =>
-            {
-                var popup = Popup<AIBuildDetailPopupController>("AIBuildDetailPopup");
-                var craft = popup.gameObject.AddComponent<GamerAICraftModel>();
-                Registry.SetField(popup, "_model", craft);
-                TextView<GamerAICraftingCountdownView>(popup.gameObject, "TimeLeft", craft, "_format", "{0}");
-                return Closed(popup, "CloseButton");
-            });
-            Registry.AddResource("Popups/ChangeAIPopup", () =>
-            {
-                var popup = Popup<AIDetailPopupController>("ChangeAIPopup");
-                var chip = popup.gameObject.AddComponent<AIModel>();
-                Registry.SetField(popup, "_model", chip);
-                TextView<GamerAINameView>(popup.gameObject, "Name", chip);
-                return Closed(popup, "CloseButton");
-            });
-
             // Where a chip (or chip module) is collected: a row for each stage, gacha or store that gives
             // it, whose Go goes there.
             Registry.AddResource("Popups/ItemCollectPopup", () =>
