@@ -496,9 +496,8 @@ namespace Host
                 return Closed(popup, "OkButton");
             });
 
-            // The battle's loading screen and the arena's result (the stage's in Prefabs.PlayModes.cs).
+            // The battle's loading screen (the results in Prefabs.PlayModes.cs).
             Registry.AddResource("Popups/BattleLoadingPopup", () => Popup<BattleLoadingPopupController>("BattleLoadingPopup").gameObject);
-            Registry.AddResource("Popups/PVPResultVictoryPopup", () => Popup<PVPResultVictoryPopupController>("PVPResultVictoryPopup").gameObject);
 
             // The battle board's prefabs: a cell (its model, its raise animation, played by an
             // Animator without clips), its highlight, inner hexagon and target highlight, the
