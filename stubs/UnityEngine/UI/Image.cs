@@ -31,14 +31,4 @@ namespace UnityEngine.UI
         public int fillOrigin { get { return m_FillOrigin; } set { m_FillOrigin = value; } }
 
     }
-
-    public class RawImage : MaskableGraphic
-    {
-        internal Texture m_Texture;
-        internal Rect m_UVRect = new Rect(0f, 0f, 1f, 1f);
-
-        public Texture texture { get { return m_Texture; } set { m_Texture = value; } }
-        public Rect uvRect { get { return m_UVRect; } set { m_UVRect = value; } }
-        public override Texture mainTexture { get { return m_Texture; } }
-    }
 }
