@@ -34,9 +34,6 @@ namespace Host
 {
     public static partial class Scenes
     {
-        /// <summary>The login panel's "skip login" button of the LoginScene built last (the host taps it for a new player).</summary>
-        public static Button SkipLoginButton { get; private set; }
-
         public static void Register()
         {
             // 0: the first scene. The splash makes the resource loader and the scene and popup
@@ -82,7 +79,7 @@ namespace Host
 
                 var loginStuff = Child(root, "LoginPanel");
                 Registry.SetField(login, "loginStuff", loginStuff);
-                SkipLoginButton = Button(loginStuff, "SkipLoginButton", login, "OnSkipLoginButtonClick");
+                Button(loginStuff, "SkipLoginButton", login, "OnSkipLoginButtonClick");
                 // The server picker's panel (sandbox builds only), which the controller hides: its fields are in it.
                 var servers = Child(root, "ServerSelectionPanel");
                 Registry.SetField(login, "serverSelectionStuff", servers);

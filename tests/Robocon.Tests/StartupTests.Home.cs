@@ -140,8 +140,7 @@ namespace Robocon.Tests
             _server.Player.Gamer.News = _server.MasterData.News.Keys.ToArray();
             _server.Player.Gamer.DailyBonuses["1"] = new DailyBonus { Day = 1, LastClaimDay = (int)_server.Player.Today };
             SceneManager.LoadScene(0);
-            Assert.True(RunUntil(() => Host.Scenes.SkipLoginButton != null && Host.Scenes.SkipLoginButton.gameObject.activeInHierarchy, 20));
-            TapInNextFrame(() => Host.Scenes.SkipLoginButton.OnSubmit(null));
+            Play("tap SkipLoginButton");
 
             // a line, Next adds the second, Next again ends it
             Assert.True(RunUntil(() => TopPopup() == "Popups/DialogueCutIn", 20));

@@ -100,25 +100,6 @@ namespace Robocon.Tests
             _server.Start();
         }
 
-        /// <summary>Runs an action in the next frame's Update, as the event system delivers a tap (a Destroy it asks for then happens at that frame's end).</summary>
-        class Tap : MonoBehaviour
-        {
-            public Action Action;
-
-            void Update()
-            {
-                Destroy(gameObject);
-                Action();
-            }
-        }
-
-        static void TapInNextFrame(Action action)
-        {
-            var tap = new GameObject("Tap").AddComponent<Tap>();
-            tap.Action = action;
-            UnityEngine.Object.DontDestroyOnLoad(tap.gameObject);
-        }
-
         /// <summary>Runs frames, a few milliseconds apart for the HTTP workers, noting scene and popup changes, until the condition holds or the time is up.</summary>
         bool RunUntil(Func<bool> condition, double seconds)
         {
@@ -234,18 +215,16 @@ namespace Robocon.Tests
             StartServer(true);
             SceneManager.LoadScene(0);
 
-            Assert.True(RunUntil(() => Host.Scenes.SkipLoginButton != null && Host.Scenes.SkipLoginButton.gameObject.activeInHierarchy, 20));
-            RunFor(1);
+            // the touch screen begins at the login panel, the first screen that waits for the player
+            Assert.Contains("list: scene LoginScene: SkipLoginButton", Play("list"));
             Assert.Equal(new[] { "LoginScene" }, _scenes);
             Assert.Null(SuperNovaModelManager.Instance.Get<Gamer>());
             Assert.False(_server.LoggedIn);
 
-            // the touch screen begins at the login panel, the first screen that waits for the player
-            Assert.Contains("list: scene LoginScene: SkipLoginButton", Play("list", "tap SkipLoginButton"));
-
+            Play("tap SkipLoginButton");
             Assert.True(RunUntil(AtHome, 20), "start-up did not reach HomeScene; scenes [" + string.Join(", ", _scenes) + "]");
             AssertReachedHomeLoggedIn();
-            Assert.False(Host.Scenes.SkipLoginButton != null && Host.Scenes.SkipLoginButton.gameObject.activeInHierarchy);
+            Assert.Null(GameObject.Find("SkipLoginButton"));
         }
 
         [Fact]
