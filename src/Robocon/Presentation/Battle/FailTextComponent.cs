@@ -50,6 +50,7 @@ namespace BridaFen.Robocon.Presentation.Battle
                 _skillEffectManager.SkillEffectFailed -= HandleSkillEffectFailed;
                 _skillEffectManager = null;
             }
+            _participant.Dodged -= HandleDodge;
             _flyoffQueue = null;
         }
 
