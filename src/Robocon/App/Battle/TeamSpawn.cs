@@ -254,8 +254,9 @@ namespace BridaFen.Robocon.App.Battle
             var effectManager = new SkillEffectManager(_skillEffectPool);
             effectManager.isVerbose = true;
             participant.AddComponent<ISkillEffectManager>(effectManager);
-            // _isAIOn is passed through to the AI component for every robot spawned here.
-            participant.AddComponent<IATBAIComponent>(new ATBAIComponent(_strategyRepo, _scoringBoardFactory, _isAIOn));
+            // _isAIOn is passed through to the AI component for every robot spawned here; a robot
+            // spawned again for a later wave keeps the board's auto mode.
+            participant.AddComponent<IATBAIComponent>(new ATBAIComponent(_strategyRepo, _scoringBoardFactory, _isAIOn || _board.AutoModeOn));
             participant.AddComponent<ATBPilotComponent>(new ATBPilotComponent() { isVerbose = true });
 
             // エフェクト演出の処理を追加する
