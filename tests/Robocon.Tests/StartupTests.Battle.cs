@@ -50,6 +50,33 @@ namespace Robocon.Tests
         }
 
         [Fact]
+        public void DebugBattle_ARangedRobotWhoseProjectileIsNotLoaded_StillEndsItsTurns_AndTheWaveEndsAtItsTimeLimit()
+        {
+            StartServer(false);
+            SceneManager.LoadScene("DebugBattle");
+            // the developer names a projectile for Longshot that the bundles lack, as a failed download leaves it, and a wave of 20 s
+            DebugBattleRunner runner = null;
+            Assert.True(RunUntil(() => (runner = Object.FindObjectOfType<DebugBattleRunner>()) != null && !runner.battle.playerTeam.robots[1].robotLoadInfo.needsLoad, 20));
+            runner.battle.playerTeam.robots[1].rangedProjectilePrefab = "unloaded";
+            runner.battle.waveTimeLimit = 20;
+            BattleSceneController battle = null;
+            Assert.True(RunUntil(Host.Scenes.PressRun, 20), "Run was not pressed");
+            Assert.True(RunUntil(() => (battle = Object.FindObjectOfType<BattleSceneController>()) != null && battle.Battle != null, 20), "no battle");
+            var turns = new List<string>();
+            battle.Battle.TurnController.TurnActionExecutionBegan += (turn, action) => turns.Add(turn.Participant.Stats.Name + " " + (action == null ? "-" : action.Type.ToString()));
+
+            // confirming each turn, Longshot's shot ends its turn: the next turn comes
+            int taps;
+            Assert.True(RunConfirming(() => turns.IndexOf("Longshot Attack") >= 0 && turns.Count > turns.IndexOf("Longshot Attack") + 1, 60, out taps),
+                "no turn after Longshot's shot: " + string.Join(", ", turns));
+            // then left unconfirmed, the wave runs out of its time
+            var wave = battle.Battle.Waves.Single();
+            Assert.True(RunUntil(() => wave.Result != WaveResultType.None, 30), "the wave did not end");
+            Assert.Equal(WaveResultType.Timeout, wave.Result);
+            Assert.Equal(20f, wave.TimeElapsed, 1);
+        }
+
+        [Fact]
         public void EngineComponents_RunOnThePlayerLoop_InTheDebugLevel_TheBattlesCameraAndEnvironment_AndTheRobotModel()
         {
             StartServer(false);

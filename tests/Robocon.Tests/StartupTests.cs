@@ -491,9 +491,14 @@ namespace Robocon.Tests
         }
 
         [Fact]
-        public void CampaignBattle_OfStage1ByTheHudsTaps_AndStage2ByAuto_ShowTheResultsStarsAndXp_AndOpenTheRaid()
+        public void CampaignBattle_OfStage1ByTheHudsTaps_AndStage3sTwoWavesByAuto_ShowTheResultsStarsAndXp_AndOpenTheRaid()
         {
-            StartAtHome();
+            // stage 2 cleared before, so that stage 3 opens with stage 1, and robots an XP short of level 12 (the top for a player of level 1)
+            StartAtHome(player =>
+            {
+                player.Campaign.Stages["2"] = new CampaignProgress.GamerStage { StageId = 2, Status = CampaignProgress.StatusType.Cleared, Stars = 3 };
+                foreach (var robot in player.Gamer.RobotBodys.Values) robot.Xp = _server.MasterData.RobotLevel.Single(l => l.Level == 12).Xp - 1;
+            });
             int energy = _server.Player.CampaignEnergy, turns, confirmed;
             var xp = _server.Player.Gamer.RobotBodys.ToDictionary(robot => robot.Key, robot => robot.Value.Xp);
 
@@ -536,15 +541,17 @@ namespace Robocon.Tests
                 Assert.Contains("show:   RobotXP \"+" + (_server.Player.Gamer.RobotBodys[family].Xp - xp[family]) + " XP\"", printed);
             Assert.Equal(squad.Length, printed.Count(line => line == "show:   LevelUp \"LEVEL UP!\""));
 
-            // Next goes back to the map, where the three stars open stage 1's raid, and stage 2 is open: Auto plays it
+            // Next goes back to the map, where the three stars open stage 1's raid, and stage 3 is open: Auto plays it,
+            // each wave won leading to the next
             printed = Play("tap NextButton", "tap Stage1Button", "list", "tap BackButton");
             Assert.Equal(3, _server.Player.Campaign.Stages["1"].Stars);
             Assert.Contains(printed, line => line.StartsWith("list: scene StoryModeScene: ") && line.Contains("Raid1Button"));
             _popups.Clear();
-            PlayBattle("Popups/StageResult", out turns, out confirmed, "tap Stage2Button", "tap SquadButton", "tap BattleButton", "tap AutoButton");
+            battle = PlayBattle("Popups/StageResult", out turns, out confirmed, "tap Stage3Button", "tap SquadButton", "tap BattleButton", "tap AutoButton");
             Assert.Contains("Popups/StageResultVictoryPopup", _popups);
             Assert.Equal(0, confirmed);
-            Assert.Equal(CampaignProgress.StatusType.Cleared, _server.Player.Campaign.Stages["2"].Status);
+            Assert.Equal(new[] { WaveResultType.Win, WaveResultType.Win }, battle.Battle.Waves.Select(w => w.Result));
+            Assert.Equal(CampaignProgress.StatusType.Cleared, _server.Player.Campaign.Stages["3"].Status);
         }
 
         static BoardModel BoardOf(BattleSceneController battle)
