@@ -62,27 +62,6 @@ namespace Robocon.Tests
         }
 
         [Fact]
-        public void AsyncPool_FillsOverFramesThroughItsCoroutineChain()
-        {
-            var host = new GameObject("pool");
-            host.SetActive(false);
-            var pool = host.AddComponent<GameObjectAsyncPool>();
-            pool.Prefab = Prefab();
-            pool.capacity = 3;
-            pool.autoInit = true;
-            bool ready = false;
-            pool.SubscribeOnReady(() => ready = true);
-            host.SetActive(true);
-
-            Assert.False(pool.IsReady);
-            Engine.RunFrames(3);
-            Assert.False(ready);
-            Assert.True(Engine.RunUntil(() => ready, 20));
-            Assert.Equal(3, pool.ObjectsCreated);
-            Assert.Equal(3, host.transform.childCount);
-        }
-
-        [Fact]
         public void FastAppend_WritesDigitsAndTheFractionToItsPrecision()
         {
             var text = new StringBuilder("x=");

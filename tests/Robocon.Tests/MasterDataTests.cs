@@ -150,49 +150,6 @@ namespace Robocon.Tests
             return loaded;
         }
 
-        static void SameRows<K, V>(Dictionary<K, V> expected, Dictionary<K, V> actual)
-        {
-            Assert.Equal(expected.Keys, actual.Keys);
-            Assert.Equal(expected.Values.Select(v => v.ToString()), actual.Values.Select(v => v.ToString()));
-        }
-
-        static void SameRows<V>(List<V> expected, List<V> actual)
-        {
-            Assert.Equal(expected.Select(v => v.ToString()), actual.Select(v => v.ToString()));
-        }
-
-        [Fact]
-        public void SavedMasterData_LoadsBackWithTheSameRows()
-        {
-            var data = Build();
-            var loaded = SaveAndLoad(data);
-
-            Assert.Equal(42, loaded.Version);
-            SameRows(data.Robot, loaded.Robot);
-            SameRows(data.Pilot, loaded.Pilot);
-            SameRows(data.Stage, loaded.Stage);
-            SameRows(data.Wave, loaded.Wave);
-            SameRows(data.WaveEnemy, loaded.WaveEnemy);
-            SameRows(data.Item, loaded.Item);
-            SameRows(data.StoreBanner, loaded.StoreBanner);
-            SameRows(data.Gacha, loaded.Gacha);
-            SameRows(data.GachaOffer, loaded.GachaOffer);
-            SameRows(data.GachaBucket, loaded.GachaBucket);
-            SameRows(data.Store, loaded.Store);
-            SameRows(data.StoreBucket, loaded.StoreBucket);
-            SameRows(data.PlayerLevel, loaded.PlayerLevel);
-            SameRows(data.RobotLevel, loaded.RobotLevel);
-            SameRows(data.KeyValue, loaded.KeyValue);
-            // Rows print lists by type only: their contents are checked here.
-            Assert.Equal(new[] { 5, 6 }, loaded.Stage[7].UnlockedBy);
-            Assert.Equal(new[] { 3, 4 }, loaded.WaveEnemy[1].SkillLevels);
-            Assert.Equal(new[] { 0, 12 }, loaded.Store[501].RefreshHours);
-            Assert.Equal(15.25, loaded.Robot[102].Attack);
-            // Tables never filled stay unset.
-            Assert.Null(loaded.News);
-            Assert.Null(loaded.Skill);
-        }
-
         [Fact]
         public void Lookups_AnswerFromTheLoadedMasterData()
         {

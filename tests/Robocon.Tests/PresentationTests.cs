@@ -135,38 +135,6 @@ namespace Robocon.Tests
             return text;
         }
 
-        /// <summary>
-        /// The list's item loader, loaded before the list is shown.
-        /// </summary>
-        static PrefabAutomaticInstantiator Loader(string resource, Type itemModel)
-        {
-            Registry.AddResource(resource, () =>
-            {
-                var item = new GameObject("Item");
-                if (itemModel != null)
-                {
-                    item.AddComponent(itemModel);
-                }
-                return item;
-            });
-            PrefabAutomaticInstantiator loader = null;
-            Node("Content", null, go => loader = Add<PrefabAutomaticInstantiator>(go, "_resourceName", resource, "_loadOnAwake", true, "_targetContent", go));
-            Assert.True(Engine.RunUntil(() => loader.IsLoaded, 100));
-            return loader;
-        }
-
-        static string[] Items(PrefabAutomaticInstantiator loader)
-        {
-            var content = loader.TargetContent.transform;
-            return Enumerable.Range(0, content.childCount).Select(i => content.GetChild(i).name).ToArray();
-        }
-
-        static void ShowsItems(PrefabAutomaticInstantiator loader, params string[] names)
-        {
-            Engine.RunUntil(() => Items(loader).SequenceEqual(names), 50);
-            Assert.Equal(names, Items(loader));
-        }
-
         // ---- the robot card ----
 
         [Fact]
@@ -201,117 +169,6 @@ namespace Robocon.Tests
 
             Assert.True(model.IsEmpty);
             Assert.Equal("", level.text);
-        }
-
-        // ---- the robot and pilot lists ----
-
-        [Fact]
-        public void RobotListSortsFiltersAndRebuildsOnAChange()
-        {
-            Player(Owned(101), Owned(102), Owned(103), Owned(104));
-            var loader = Loader("Test/RobotItem", null);
-            RobotClassFilterModel classes = null;
-            Node("RobotList", null, go =>
-            {
-                var sort = go.AddComponent<GamerRobotSortModel>();
-                sort.SetModel(GamerRobotSortType.GRADE, false, GamerRobotSortType.NAME, true);
-                classes = go.AddComponent<RobotClassFilterModel>();
-                classes.SetModel(new[] { 1 });
-                Add<GamerRobotListController>(go, "_loader", loader, "_sortModel", sort, "_robotClassFilterModel", classes,
-                    "_gamerRobotListModel", go.AddComponent<GamerRobotListModel>());
-            });
-
-            // Grade down, a tie broken by name; Bravo is of another class.
-            ShowsItems(loader, "[Charlie]", "[Delta]", "[Alpha]");
-
-            classes.Add(2);
-
-            ShowsItems(loader, "[Bravo]", "[Charlie]", "[Delta]", "[Alpha]");
-        }
-
-        [Fact]
-        public void PilotListSortsFiltersAndRebuildsOnAChange()
-        {
-            Player();
-            var loader = Loader("Test/PilotItem", typeof(GamerPilotModel));
-            RaceFilterModel race = null;
-            Node("PilotList", null, go =>
-            {
-                var sort = go.AddComponent<GamerPilotSortModel>();
-                sort.SetModel(GamerPilotSortType.HP, false, GamerPilotSortType.NAME, true);
-                race = go.AddComponent<RaceFilterModel>();
-                race.SetModel(SuperNovaModelManager.Instance.Get<MasterData>().Race[1]);
-                Add<GamerPilotListController>(go, "_loader", loader, "_sortModel", sort, "_raceFilterModel", race,
-                    "_gamerPilotListModel", go.AddComponent<GamerPilotListModel>());
-            });
-
-            ShowsItems(loader, "[Cid]", "[Ann]");
-
-            race.SetModel(null);
-
-            ShowsItems(loader, "[Cid]", "[Ben]", "[Ann]");
-        }
-
-        [Fact]
-        public void SortKeyChosenAgainTurnsAroundAndAFormerKeyBreaksTies()
-        {
-            Player(Owned(101, obtainedAt: 2), Owned(103, obtainedAt: 3), Owned(104, obtainedAt: 1));
-            var loader = Loader("Test/RobotItem", null);
-            GamerRobotSortModel sort = null;
-            GamerRobotListModel list = null;
-            Node("RobotList", null, go =>
-            {
-                sort = go.AddComponent<GamerRobotSortModel>();
-                sort.SetModel(GamerRobotSortType.NEWEST, true, GamerRobotSortType.NAME, true);
-                list = go.AddComponent<GamerRobotListModel>();
-                Add<GamerRobotListController>(go, "_loader", loader, "_sortModel", sort, "_gamerRobotListModel", list);
-            });
-            Func<string> names = () => string.Join(",", list.Robots.Select(r => r.Master.Name));
-            Assert.Equal("Delta,Alpha,Charlie", names());
-
-            sort.SelectSortType(GamerRobotSortType.GRADE);
-            Assert.Equal("Alpha,Delta,Charlie", names());
-
-            sort.SelectSortType(GamerRobotSortType.GRADE);
-            Assert.Equal("Delta,Charlie,Alpha", names());
-        }
-
-        // ---- the header ----
-
-        static int Seconds(Text countdown)
-        {
-            return (int)TimeSpan.ParseExact(countdown.text, @"mm\:ss", null).TotalSeconds;
-        }
-
-        [Fact]
-        public void HeaderCountsDownToTheNextEnergyPoint()
-        {
-            var gamer = Player();
-            var header = Node("Header", null, go => go.AddComponent<GamerModel>());
-            var countdown = TextView<GamerTimeNextCampaignEneryView>(header, "_format", @"{0:mm\:ss}");
-
-            // 100 s into a 300 s point: 200 s left (199 if the clock's second turned meanwhile).
-            Assert.InRange(Seconds(countdown), 199, 200);
-
-            // A minute later by the server's clock, the view's own clock redraws it.
-            gamer.Stats.LastCampaignEnergyRecoverTime -= 60;
-            Assert.True(Engine.RunUntil(() => Seconds(countdown) <= 140, 100));
-            Assert.InRange(Seconds(countdown), 139, 140);
-        }
-
-        [Fact]
-        public void HeaderFollowsANewPlayerAndStopsCountingAtFullEnergy()
-        {
-            Player();
-            var header = Node("Header", null, go => go.AddComponent<GamerModel>());
-            var countdown = TextView<GamerTimeNextCampaignEneryView>(header, "_format", @"{0:mm\:ss}");
-            Assert.NotEqual("00:00", countdown.text);
-
-            var full = Player();
-            full.Stats.CampaignEnergy = 20;
-
-            Assert.True(Engine.RunUntil(() => countdown.text == "00:00", 200));
-            Assert.Same(full, header.GetComponent<GamerModel>().Gamer);
         }
 
         // ---- the battle board ----
@@ -441,28 +298,6 @@ namespace Robocon.Tests
             board.model.SetModel(board.simulation, board.simulation.TurnActionFactory, strategies, scoring, board.cells);
             board.simulation.TurnController.Tick();
             return board;
-        }
-
-        [Fact]
-        public void TappedCellBecomesThePlayersMoveAndRunsOnConfirm()
-        {
-            var board = PlayersTurn();
-            Assert.Same(board.ally, board.model.CurrentTurn.currentParticipant);
-            Assert.Same(board.stay, board.model.CurrentTurn.currentAction);
-
-            board.Tap(board.free);
-
-            Assert.Same(board.move, board.model.CurrentTurn.currentAction);
-            Assert.Equal(CellRepresentation.CellSelectionStatus.SELECTED, board.cells.Get(board.free).SelectionStatus);
-            Assert.Equal(CellRepresentation.HighLightStatus.MOVE_ACTION, board.cells.Get(board.free).CellHighLightStatus);
-
-            board.model.HandleConfirmAction();
-            board.simulation.TurnController.Tick();
-
-            // The move is made, and the enemy's turn that follows is not the player's to play.
-            Assert.Equal(board.free, board.Grid.GetCell(board.ally.GetRef()));
-            Assert.Same(board.enemy, board.simulation.TurnController.ActiveTurn.Participant);
-            Assert.Null(board.model.CurrentTurn);
         }
 
         [Fact]

@@ -195,6 +195,9 @@ namespace Robocon.Tests
             double Seconds(System.Collections.Generic.IEnumerable<string> lines, string name) => System.TimeSpan.Parse(lines.First(line => line.StartsWith("show:   " + name + " \"")).Split('"')[1]).TotalSeconds;
             Assert.InRange(Seconds(popup, "EnergyNext"), 240, 300);
             Assert.InRange(Seconds(printed.Take(shown), "EnergyFull"), 1440, 1500);
+            // and they count down as the clock runs
+            RunFor(1.5);
+            Assert.True(Seconds(Play("show"), "EnergyNext") < Seconds(popup, "EnergyNext"));
             Assert.Equal(26, _server.Player.CampaignEnergy);
         }
 
