@@ -83,6 +83,7 @@ namespace Robocon.Tests
             Caching.ClearCache();
             PlayerPrefs.DeleteAll();
             foreach (var type in Models) SuperNovaModelManager.Instance.Set(null, type);
+            BridaFen.Robocon.App.Battle.DebugBattleRunner.ready = false;
         }
 
         static int FreePort()
