@@ -140,8 +140,7 @@ namespace Robocon.Tests
             _server.Player.Gamer.News = _server.MasterData.News.Keys.ToArray();
             _server.Player.Gamer.DailyBonuses["1"] = new DailyBonus { Day = 1, LastClaimDay = (int)_server.Player.Today };
             SceneManager.LoadScene(0);
-            Assert.True(RunUntil(() => Host.Scenes.SkipLoginButton != null && Host.Scenes.SkipLoginButton.gameObject.activeInHierarchy, 20));
-            TapInNextFrame(() => Host.Scenes.SkipLoginButton.OnSubmit(null));
+            Play("tap SkipLoginButton");
 
             // a line, Next adds the second, Next again ends it
             Assert.True(RunUntil(() => TopPopup() == "Popups/DialogueCutIn", 20));
@@ -196,6 +195,9 @@ namespace Robocon.Tests
             double Seconds(System.Collections.Generic.IEnumerable<string> lines, string name) => System.TimeSpan.Parse(lines.First(line => line.StartsWith("show:   " + name + " \"")).Split('"')[1]).TotalSeconds;
             Assert.InRange(Seconds(popup, "EnergyNext"), 240, 300);
             Assert.InRange(Seconds(printed.Take(shown), "EnergyFull"), 1440, 1500);
+            // and they count down as the clock runs
+            RunFor(1.5);
+            Assert.True(Seconds(Play("show"), "EnergyNext") < Seconds(popup, "EnergyNext"));
             Assert.Equal(26, _server.Player.CampaignEnergy);
         }
 

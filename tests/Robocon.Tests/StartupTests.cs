@@ -83,6 +83,7 @@ namespace Robocon.Tests
             Caching.ClearCache();
             PlayerPrefs.DeleteAll();
             foreach (var type in Models) SuperNovaModelManager.Instance.Set(null, type);
+            BridaFen.Robocon.App.Battle.DebugBattleRunner.ready = false;
         }
 
         static int FreePort()
@@ -98,25 +99,6 @@ namespace Robocon.Tests
         {
             _server = new GameServer.Server(_port, 1, newPlayer, maintenance, veteran);
             _server.Start();
-        }
-
-        /// <summary>Runs an action in the next frame's Update, as the event system delivers a tap (a Destroy it asks for then happens at that frame's end).</summary>
-        class Tap : MonoBehaviour
-        {
-            public Action Action;
-
-            void Update()
-            {
-                Destroy(gameObject);
-                Action();
-            }
-        }
-
-        static void TapInNextFrame(Action action)
-        {
-            var tap = new GameObject("Tap").AddComponent<Tap>();
-            tap.Action = action;
-            UnityEngine.Object.DontDestroyOnLoad(tap.gameObject);
         }
 
         /// <summary>Runs frames, a few milliseconds apart for the HTTP workers, noting scene and popup changes, until the condition holds or the time is up.</summary>
@@ -234,18 +216,16 @@ namespace Robocon.Tests
             StartServer(true);
             SceneManager.LoadScene(0);
 
-            Assert.True(RunUntil(() => Host.Scenes.SkipLoginButton != null && Host.Scenes.SkipLoginButton.gameObject.activeInHierarchy, 20));
-            RunFor(1);
+            // the touch screen begins at the login panel, the first screen that waits for the player
+            Assert.Contains("list: scene LoginScene: SkipLoginButton", Play("list"));
             Assert.Equal(new[] { "LoginScene" }, _scenes);
             Assert.Null(SuperNovaModelManager.Instance.Get<Gamer>());
             Assert.False(_server.LoggedIn);
 
-            // the touch screen begins at the login panel, the first screen that waits for the player
-            Assert.Contains("list: scene LoginScene: SkipLoginButton", Play("list", "tap SkipLoginButton"));
-
+            Play("tap SkipLoginButton");
             Assert.True(RunUntil(AtHome, 20), "start-up did not reach HomeScene; scenes [" + string.Join(", ", _scenes) + "]");
             AssertReachedHomeLoggedIn();
-            Assert.False(Host.Scenes.SkipLoginButton != null && Host.Scenes.SkipLoginButton.gameObject.activeInHierarchy);
+            Assert.Null(GameObject.Find("SkipLoginButton"));
         }
 
         [Fact]
@@ -512,9 +492,14 @@ namespace Robocon.Tests
         }
 
         [Fact]
-        public void CampaignBattle_OfStage1ByTheHudsTaps_AndStage2ByAuto_ShowTheResultsStarsAndXp_AndOpenTheRaid_AndTheStageClearMissionIsClaimedAtHome()
+        public void CampaignBattle_OfStage1ByTheHudsTaps_AndStage3sTwoWavesByAuto_ShowTheResultsStarsAndXp_AndOpenTheRaid_AndTheStageClearMissionIsClaimedAtHome()
         {
-            StartAtHome();
+            // stage 2 cleared before, so that stage 3 opens with stage 1, and robots an XP short of level 12 (the top for a player of level 1)
+            StartAtHome(player =>
+            {
+                player.Campaign.Stages["2"] = new CampaignProgress.GamerStage { StageId = 2, Status = CampaignProgress.StatusType.Cleared, Stars = 3 };
+                foreach (var robot in player.Gamer.RobotBodys.Values) robot.Xp = _server.MasterData.RobotLevel.Single(l => l.Level == 12).Xp - 1;
+            });
             int energy = _server.Player.CampaignEnergy, turns, confirmed;
             var xp = _server.Player.Gamer.RobotBodys.ToDictionary(robot => robot.Key, robot => robot.Value.Xp);
 
@@ -560,20 +545,23 @@ namespace Robocon.Tests
                 Assert.Contains("show:   RobotXP \"+" + (_server.Player.Gamer.RobotBodys[family].Xp - xp[family]) + " XP\"", printed);
             Assert.Equal(squad.Length, printed.Count(line => line == "show:   LevelUp \"LEVEL UP!\""));
 
-            // Next goes back to the map, where the three stars open stage 1's raid, and stage 2 is open: Auto plays it
+            // Next goes back to the map, where the three stars open stage 1's raid, and stage 3 is open: Auto plays it,
+            // each wave won leading to the next
             printed = Play("tap NextButton", "tap Stage1Button", "list", "tap BackButton");
             Assert.Equal(3, _server.Player.Campaign.Stages["1"].Stars);
             Assert.Contains(printed, line => line.StartsWith("list: scene StoryModeScene: ") && line.Contains("Raid1Button"));
             _popups.Clear();
-            PlayBattle("Popups/StageResult", out turns, out confirmed, "tap Stage2Button", "tap SquadButton", "tap BattleButton", "tap AutoButton");
+            battle = PlayBattle("Popups/StageResult", out turns, out confirmed, "tap Stage3Button", "tap SquadButton", "tap BattleButton", "tap AutoButton");
             Assert.Contains("Popups/StageResultVictoryPopup", _popups);
             Assert.Equal(0, confirmed);
-            Assert.Equal(CampaignProgress.StatusType.Cleared, _server.Player.Campaign.Stages["2"].Status);
+            Assert.Equal(new[] { WaveResultType.Win, WaveResultType.Win }, battle.Battle.Waves.Select(w => w.Result));
+            Assert.Equal(CampaignProgress.StatusType.Cleared, _server.Player.Campaign.Stages["3"].Status);
 
-            // at Home, the stage clear's mission (not a daily one) waits in the list beside the daily ones (their three rows
-            // first): its claim shows its reward, which both sides hold, and the badges go out
+            // (the world's clear and the player's level-up closed) at Home, the stage clear's mission (not a daily one) waits in
+            // the list beside the daily ones (their three rows first): its claim shows its reward, which both sides hold, and
+            // the badges go out
             long cash = _server.Player.ItemCount(GameServer.Ids.Cash);
-            Play("tap NextButton", "tap OkButton", "tap BackButton");
+            Play("tap NextButton", "tap CloseButton", "tap OkButton", "tap BackButton");
             Assert.True(RunUntil(() => SceneSystemController.instance.CurrentScene == "HomeScene" && Lit("MenuPanel/LifetimeMissions/LifetimeMissionsBadge"), 5),
                 "no lifetime mission's badge at Home");
             Assert.True(Lit("MenuPanel/LifetimeMissions/Unclaimed") && Lit("MenuPanel/AchievementsBadge") && Lit("MenuButton/HomeBadge"));
