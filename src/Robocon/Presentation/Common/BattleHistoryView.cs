@@ -17,11 +17,6 @@ namespace BridaFen.Robocon.Presentation.Common
         [SerializeField]
         private string _loss = "LOSS";
 
-        protected override bool CheckModel(BattleHistoryModel model)
-        {
-            return base.CheckModel(model) && !model.IsEmpty;
-        }
-
         protected override void OnAllChecked(BattleHistoryModel model)
         {
             BattleHistory history = model.History;

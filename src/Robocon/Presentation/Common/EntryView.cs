@@ -13,11 +13,6 @@ namespace BridaFen.Robocon.Presentation.Common
         [SerializeField]
         private string _format = "{0} {1} {2}";
 
-        protected override bool CheckModel(EntryModel model)
-        {
-            return base.CheckModel(model) && !model.IsEmpty;
-        }
-
         protected override void OnAllChecked(EntryModel model)
         {
             LeaderboardResponse.Entry entry = model.Entry;
