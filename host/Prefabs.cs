@@ -378,7 +378,10 @@ namespace Host
                 var unlock = Child(pilot.gameObject, "Unlock");
                 unlock.SetActive(false);
                 Registry.SetField(On<PilotUnlockableView>(pilot), "_unlockableObjects", new[] { unlock });
-                Button(unlock, "UnlockButton", On<PilotUnlockController>(pilot), "OnUnlockClicked");
+                var recruit = On<PilotUnlockController>(pilot);
+                Button(unlock, "UnlockButton", recruit, "OnUnlockClicked");
+                // once recruited, the detail closes before the cut-in shows the pilot
+                Registry.SetField(recruit, "_successEvent", Event(popup, "Close"));
                 UIView<PilotBuildProgressView, Slider>(pilot.gameObject, "DossiersBar", pilot);
                 // the dossiers' own panel, shown while the detail is of dossiers: their name, description, icon
                 // and count, the pilot of their family held (if any) and the grade they lead to next

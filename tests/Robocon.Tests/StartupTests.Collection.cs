@@ -250,10 +250,11 @@ namespace Robocon.Tests
             Assert.Equal(new[] { "EVE DOSSIER", "x5", "EVE" }, Shown(printed, "DossierName").Concat(Shown(printed, "DossierCount")).Concat(Shown(printed, "NextName")));
             Assert.Empty(Shown(printed, "CurrentName"));
 
-            // the ten draws give 5 more 6th: her Unlock takes the 10 and the cut-in shows her
+            // the ten draws give 5 more 6th: her Unlock takes the 10, her detail closes and the cut-in shows her
             printed = Play(new[] { "back", "tap OkButton", "tap TenDrawsButton", "tap SkipButton" }.Concat(Enumerable.Repeat("tap NextButton", 10))
                 .Concat(new[] { "tap InfoButton 6", "tap UnlockButton", "show" }).ToArray());
             Assert.Equal("Popups/UnlockPilotCutIn", TopPopup());
+            Assert.Null(Shown("Popups/ItemDetailPopup"));
             Assert.Contains("show:   Name \"EVE\"", printed);
             Assert.Equal(GameServer.MasterDataFactory.PilotId(5, 1), _server.Player.Gamer.Pilots[5].PilotId);
             Assert.Equal(0, _server.Player.Gamer.PilotModules["2005"]);
@@ -261,7 +262,7 @@ namespace Robocon.Tests
             // the next draw gives Aya's dossiers: she is owned, so their detail shows no pilot to unlock
             int ayas = _server.Player.Gamer.PilotModules["2001"];
             // (the rating prompt that the credits draws queued shows over the offers first)
-            printed = Play("back", "back", "tap OkButton", "tap NeverButton", "tap SingleDrawButton", "tap SkipButton", "tap NextButton", "tap InfoButton", "show");
+            printed = Play("back", "tap OkButton", "tap NeverButton", "tap SingleDrawButton", "tap SkipButton", "tap NextButton", "tap InfoButton", "show");
             Assert.Equal(ayas + 5, _server.Player.Gamer.PilotModules["2001"]);
             Assert.Equal("Popups/ItemDetailPopup", TopPopup());
             Assert.DoesNotContain(printed, line => line.StartsWith("show:   PilotName") || line.StartsWith("show:   Dossiers"));
