@@ -550,11 +550,23 @@ namespace Robocon.Tests
             printed = Play("tap NextButton", "tap Stage1Button", "list", "tap BackButton");
             Assert.Equal(3, _server.Player.Campaign.Stages["1"].Stars);
             Assert.Contains(printed, line => line.StartsWith("list: scene StoryModeScene: ") && line.Contains("Raid1Button"));
+            // (once wave 2 runs, a robot HUD's FocusButton a robot of it: wave 1's went with their wave)
             _popups.Clear();
-            battle = PlayBattle("Popups/StageResult", out turns, out confirmed, "tap Stage3Button", "tap SquadButton", "tap BattleButton", "tap AutoButton");
+            int focusButtons = -1, robots = -1;
+            battle = PlayBattle(() =>
+            {
+                var scene = UnityEngine.Object.FindObjectOfType<BattleSceneController>();
+                if (focusButtons < 0 && scene != null && scene.Battle != null && scene.Battle.Waves.Count() == 2 && scene.Battle.CurrentWave.TimeElapsed > 0)
+                {
+                    focusButtons = UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Button>().Count(b => b.name == "FocusButton");
+                    robots = scene.Battle.CurrentWave.teams.Sum(team => team.Participants.Count());
+                }
+                return _popups.Any(p => p.StartsWith("Popups/StageResult"));
+            }, out turns, out confirmed, "tap Stage3Button", "tap SquadButton", "tap BattleButton", "tap AutoButton");
             Assert.Contains("Popups/StageResultVictoryPopup", _popups);
             Assert.Equal(0, confirmed);
             Assert.Equal(new[] { WaveResultType.Win, WaveResultType.Win }, battle.Battle.Waves.Select(w => w.Result));
+            Assert.Equal(robots, focusButtons);
             Assert.Equal(CampaignProgress.StatusType.Cleared, _server.Player.Campaign.Stages["3"].Status);
 
             // (the world's clear and the player's level-up closed) at Home, the stage clear's mission (not a daily one) waits in

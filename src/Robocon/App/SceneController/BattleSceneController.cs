@@ -902,6 +902,9 @@ namespace BridaFen.Robocon.App.SceneController
               yield return StartCoroutine(ShowDialogueCutIn(wave.EndCutin));
           }
 
+          // The wave's robots and their HUDs are destroyed here; the next wave spawns its own.
+          _board.Teardown();
+
           // Pops the audio state pushed at the start of this wave, keeping pushes and pops
           // balanced per wave.
           _audioManager.PopState();
