@@ -66,6 +66,15 @@ namespace Host
                     foreach (var arrow in new[] { "_postiveImage", "_negativeImage" })
                         Registry.SetField(buff, arrow, Child(buff.gameObject, arrow.Substring(1), typeof(RectTransform), typeof(Image)).GetComponent<Image>());
                     buff._description = Child(buff.gameObject, "Stat", typeof(RectTransform), typeof(Text)).GetComponent<Text>();
+                    // the attack's row (a pilot's Battle Focus): its share, "20 %", and its name
+                    var config = typeof(BuffTextVFX).GetNestedType("StatConfig", System.Reflection.BindingFlags.NonPublic);
+                    var attack = System.Activator.CreateInstance(config, true);
+                    config.GetField("stat").SetValue(attack, BridaFen.Robocon.Domain.Battle.Stats.StatType.Attack);
+                    config.GetField("text").SetValue(attack, "ATK");
+                    config.GetField("isMultiplier").SetValue(attack, true);
+                    var configs = System.Array.CreateInstance(config, 1);
+                    configs.SetValue(attack, 0);
+                    Registry.SetField(buff, "_statConfigs", configs);
                     var debris = new GameObject(side + "Debris").AddComponent<RigidBodyVFX>();
                     debris.RBList = new[] { Child(debris.gameObject, "Piece", typeof(Rigidbody)).GetComponent<Rigidbody>() };
                     preset.destroyFX = FX(side + "Destroy", debris.gameObject);

@@ -303,7 +303,6 @@ namespace Host
             var meter = Child(hud, "HealthMeter", typeof(RectTransform)).AddComponent<BattleParticipantHealthMeter>();
             Registry.SetField(meter, "_model", participant);
             Registry.SetField(meter, "_model2", null);
-            UIView<BattleParticipantSkillGaugePointsView, Text>(hud, "RobotSkillGauge", participant);
             UIView<BattleParticipantSkillGaugeBarView, Slider>(hud, "SkillGaugeBar", participant);
             UIView<BattleParticipantTurnMeter, Slider>(hud, "TurnMeter", participant);
             UIView<BattleParticipantTeamColorView, Image>(hud, "TeamColor", participant);

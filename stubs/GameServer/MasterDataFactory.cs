@@ -199,11 +199,11 @@ namespace GameServer
             md.ProductGoTo.Add(new ProductGoTo { Id = 1, ProductType = (int)Const.ProductType.AIChipModule, ProductId = 601, DestType = (int)Const.ProductGoToDestType.Stage, DestId = 3, DestComment = "Stage 3 drops it", CanBeGottenTo = true, IsActive = true });
             md.AIChip[701] = new AIChip { Id = 701, Name = "Guard Logic", Icon = "ai_guard", Prefab = "ai_guard", Range = "Short", PrimaryTarget = "Nearest", DefenseRate = 0, DefenseBuff = 10, DashMeleeBuff = 0, BulletSpeedBuff = 0, SourceAiChip = 0, SourceAiChipModules = new List<int> { 601 }, AiChipModuleAmounts = new List<int> { 2 } };
             md.AIChip[702] = new AIChip { Id = 702, Name = "Rush Logic", Icon = "ai_rush", Prefab = "ai_rush", Range = "Long", PrimaryTarget = "Weakest", DefenseRate = 0, DefenseBuff = 0, DashMeleeBuff = 5, BulletSpeedBuff = 0, SourceAiChip = 0, SourceAiChipModules = new List<int> { 601, 602 }, AiChipModuleAmounts = new List<int> { 1, 2 } };
-            md.GridPattern[1] = new GridPattern { Grids = "0,0" };
             md.GridPattern[2] = new GridPattern { Grids = "0,0;1,0;0,1;-1,0;0,-1;1,-1;-1,1" };
             md.Strategy[1] = new Strategy { Id = 1, Name = "Balanced", ForPlayer = true, CriteriaTypes = new List<int> { 1 }, MetricTypes = new List<int> { 1 } };
-            md.SkillEffect[1] = new SkillEffect { Id = 1, Type = 1, Arguments = "1.5", FxPreset = "fx_hit" };
-            md.SkillEffect[2] = new SkillEffect { Id = 2, Type = 2, Arguments = "0.2", FxPreset = "fx_buff" };
+            // A hit of an attack of 100 (10 more a level), and the pilots' Battle Focus: the attack up by a fifth for the battle.
+            md.SkillEffect[1] = new SkillEffect { Id = 1, Type = 1, Arguments = "atk: 100, grwatk: 10", FxPreset = "fx_hit" };
+            md.SkillEffect[2] = new SkillEffect { Id = 2, Type = 6, Arguments = "AtkPct: 0.2, dur: -1", FxPreset = "fx_buff" };
             md.Battlefield[1] = new Battlefield { Id = 1, BattlefieldName = "bf_plains", Environment = 1 };
             md.Environment[1] = new ThriftMasterData.Environment { CellPrefab = "cell_grass", EnvironmentName = "Plains" };
             md.DeckLimit[1] = new DeckLimit { Desc = "Any robot", FilterName = "all" };
@@ -244,8 +244,10 @@ namespace GameServer
                     md.Robot[robot.Id] = robot;
                 }
                 md.Skill[family] = new Skill { Id = family, Name = skillNames[family], Desc = skillNames[family], DescShort = skillNames[family], IconName = "skill_" + family, FxPreset = "fx_skill", ProjectileFxPreset = "", ProjectilePrefab = "", ProjectileType = 0, PrimaryEffect = 0, IsIntangible = false, SkillEffects = new List<int> { 1 } };
-                md.RobotSkill[family * 10 + 1] = new RobotSkill { Id = family * 10 + 1, FamilyId = family, Slot = 1, SkillId = family, LevelPattern = 1, ReqCoreVer = 1, Gauge = 100, Range = 3, TargetType = 1, GridPatternId = 1, Animation = "skill", AnimationVariant = 0, HexIcon = "hex_skill", RotateIcon = false };
-                md.RobotSkill[family * 10 + 2] = new RobotSkill { Id = family * 10 + 2, FamilyId = family, Slot = 2, SkillId = 4, LevelPattern = 1, ReqCoreVer = 2, Gauge = 100, Range = 2, TargetType = 1, GridPatternId = 2, Animation = "super", AnimationVariant = 0, HexIcon = "hex_super", RotateIcon = false };
+                // A skill's gauge fills a point on each of the robot's turns: the normal skill hits an enemy in range, the
+                // super one (from core 2) every enemy around the robot.
+                md.RobotSkill[family * 10 + 1] = new RobotSkill { Id = family * 10 + 1, FamilyId = family, Slot = 1, SkillId = family, LevelPattern = 1, ReqCoreVer = 1, Gauge = 4, Range = 3, TargetType = 6, GridPatternId = 0, Animation = "skill", AnimationVariant = 0, HexIcon = "hex_skill", RotateIcon = false };
+                md.RobotSkill[family * 10 + 2] = new RobotSkill { Id = family * 10 + 2, FamilyId = family, Slot = 2, SkillId = 4, LevelPattern = 1, ReqCoreVer = 2, Gauge = 8, Range = 2, TargetType = 8, GridPatternId = 2, Animation = "super", AnimationVariant = 0, HexIcon = "hex_super", RotateIcon = false };
                 for (int slot = 1; slot <= 3; slot++)
                     md.CoreModuleAssignment.Add(new CoreModuleAssignment { FamilyId = family, CoreVer = 1, Slot = slot, CoreModule = slot == 3 ? 503 : 500 + slot });
                 for (int slot = 1; slot <= 3; slot++)
@@ -263,7 +265,7 @@ namespace GameServer
             drone.ManufactId = 2;
             drone.AttackRange = 1;
             md.Robot[drone.Id] = drone;
-            md.RobotSkill[91] = new RobotSkill { Id = 91, FamilyId = 9, Slot = 1, SkillId = 1, LevelPattern = 1, ReqCoreVer = 1, Gauge = 100, Range = 2, TargetType = 1, GridPatternId = 1, Animation = "skill", HexIcon = "hex_skill" };
+            md.RobotSkill[91] = new RobotSkill { Id = 91, FamilyId = 9, Slot = 1, SkillId = 1, LevelPattern = 1, ReqCoreVer = 1, Gauge = 4, Range = 2, TargetType = 6, GridPatternId = 0, Animation = "skill", HexIcon = "hex_skill" };
         }
 
         static Robot NewRobot(int id, int family, int grade, string name)

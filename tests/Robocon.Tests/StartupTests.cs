@@ -513,8 +513,13 @@ namespace Robocon.Tests
 
             // the player's first turn: the HUD names the acting robot; a skill the turn doesn't offer can't be tapped; a tap on
             // a cell that the robot can reach picks that move, and Confirm makes it
+            // (the pilots' Battle Focus raises each robot's attack as the battle begins: its text flies over each)
             BoardModel board = null;
-            Assert.True(RunUntil(() => (board = BoardOf(UnityEngine.Object.FindObjectOfType<BattleSceneController>())) != null && !board.IsEmpty && board.IsCurrentTurnInteractable, 30));
+            int focused = 0;
+            Assert.True(RunUntil(() => (focused = Math.Max(focused, UnityEngine.Object.FindObjectsOfType<BridaFen.Robocon.Presentation.Battle.BuffTextVFX>()
+                .Count(text => text._description.text == "ATK" && text.text == (0.2f).ToString("P0")))) >= 0
+                && (board = BoardOf(UnityEngine.Object.FindObjectOfType<BattleSceneController>())) != null && !board.IsEmpty && board.IsCurrentTurnInteractable, 30));
+            Assert.Equal(3, focused);
             var turn = board.CurrentTurn;
             var moveTo = turn.actions[TurnActionType.Wait].Select(a => a.GetActionCell()).First(cell => !cell.Equals(turn.currentAction.GetActionCell()));
             var printed = Play("show", "tap SuperSkillButton", "cell " + moveTo.Column + " " + moveTo.Row, "tap ConfirmButton");
@@ -522,7 +527,36 @@ namespace Robocon.Tests
             Assert.Contains("tap SuperSkillButton: nothing of that name can be tapped now", printed);
             Assert.True(RunUntil(() => board.Grid.GetCell(turn.currentParticipant.GetRef()).Equals(moveTo), 10), "the robot did not move to the tapped cell");
 
+            // the robots wait (WaitButton) until one's gauge reaches its skill's cost; its NormalSkillButton picks the skill,
+            // whose hit takes the skill's damage from the target and spends the gauge; the enemies' AI uses theirs
+            int enemySkills = 0;
+            UnityEngine.Object.FindObjectOfType<BattleSceneController>().Battle.TurnController.TurnActionExecutionBegan +=
+                (t, action) => { if (action != null && action.Type == TurnActionType.NormalSkill && t.Participant.TeamID != 0) enemySkills++; };
+            while (true)
+            {
+                Assert.True(RunUntil(() => !board.IsEmpty && board.CurrentTurn != turn && board.IsCurrentTurnInteractable, 30), "no next turn of the player's");
+                if (board.CurrentTurn.actions.ContainsKey(TurnActionType.NormalSkill)) break;
+                turn = board.CurrentTurn;
+                Play("tap WaitButton", "tap ConfirmButton");
+            }
+            var acting = board.CurrentTurn.currentParticipant;
+            printed = Play("tap NormalSkillButton", "show");
+            var target = board.CurrentTurn.currentTarget;
+            int health = target.RemainingHealth;
+            IDamageInfo hit = null;
+            target.DamageReceived += info => hit = info;
+            Play("tap ConfirmButton");
+            Assert.True(RunUntil(() => hit != null, 10), "the skill did not hit");
+            Assert.Contains("show:   ActingSkillGauge \"4\"", printed);
+            Assert.IsType<BridaFen.Robocon.Domain.Battle.Skills.DamageSkillEffect>(hit.SkillEffect);
+            // (the skill's own attack, its atk 100 boosted by Battle Focus, less the target's defense)
+            Assert.Equal(100 * acting.Stats.AttackStat.Multiplier - target.Stats.DefenseStat.Value, hit.BaseDamage, 1);
+            Assert.Equal(health - hit.GetTotalDamage(), target.RemainingHealth);
+            Assert.Contains(printed, line => line.StartsWith("show:   TargetHP \"" + health + " > "));
+            Assert.Equal(0, acting.SkillGauge);
+
             var battle = PlayBattle("Popups/StageResult", out turns, out confirmed);
+            Assert.True(enemySkills > 0, "no enemy used its skill");
             Assert.Contains("Popups/StageResultVictoryPopup", _popups);
             // every enemy of the server's stage fell, in turns of both teams
             var enemies = battle.Battle.Waves.SelectMany(w => w.teams[1].Participants).ToArray();
