@@ -94,7 +94,8 @@ namespace Host
 
             // A store's item: its button opens the confirmation, whose buy button buys it (off when
             // sold), and once it closes the scene lists the items again; the refresh confirmation
-            // shows the next refresh's cost and pays it. Short of the price or cost, each opens the bank.
+            // pays the next refresh's cost (its CostPatternModel, which no view of src shows). Short of
+            // the price or cost, each opens the bank.
             Registry.AddResource("Store/Item", () =>
             {
                 var row = new GameObject("Item", typeof(RectTransform));
