@@ -379,13 +379,13 @@ namespace GameServer
                 md.SurvivalStage[id] = new SurvivalStage { Id = id, Name = "Round " + id, BattlefieldId = 1, EnvironmentId = 1 };
         }
 
-        /// <summary>One arena event, running from a day before the server started for 30 days, with a league open to every level and one from level 15.</summary>
+        /// <summary>One arena event, running from a day before the server started for 30 days, with a league from the arena's level (10) and one from level 15.</summary>
         static void Arena(MasterData md)
         {
             long now = Player.Now;
-            // (the levels that a league takes light the arena's badge for a player not registered yet, up to the top level)
+            // (the levels that a league takes light the arena's badge for a player not registered yet: from the arena's own level, arena_unlock_lvl, up to the top level)
             md.Event[1] = new Event { Id = 1, IsActive = true, StartAt = (int)(now - 86400), EndAt = (int)(now + 30 * 86400), TopImage = "arena_1" };
-            md.ArenaLeague[1] = new ArenaLeague { LeagueId = 1, EventId = 1, Name = "Bronze", Icon = "league_1", Battlefield = 1, MinPlayerLevel = 0, MaxPlayerLevel = 20, MaxWinStreak = 5, SkillGauge = 0, Music = "arena" };
+            md.ArenaLeague[1] = new ArenaLeague { LeagueId = 1, EventId = 1, Name = "Bronze", Icon = "league_1", Battlefield = 1, MinPlayerLevel = 10, MaxPlayerLevel = 20, MaxWinStreak = 5, SkillGauge = 0, Music = "arena" };
             // A league for the higher levels, whose board holds the rivals only.
             md.ArenaLeague[2] = new ArenaLeague { LeagueId = 2, EventId = 1, Name = "Silver", Icon = "league_2", Battlefield = 1, MinPlayerLevel = 15, MaxPlayerLevel = 20, MaxWinStreak = 5, SkillGauge = 0, Music = "arena" };
             // Its event point rewards (a first win reaches the first), the leaderboard's rewards by

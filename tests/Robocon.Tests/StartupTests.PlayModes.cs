@@ -42,6 +42,8 @@ namespace Robocon.Tests
             Assert.Contains("tap TitanHuntButton: nothing of that name can be tapped now", printed);
             Assert.Contains("show:   UnlockLevel \"UNLOCKED AT LVL 10\"", printed);
             Assert.Contains("show:   UnlockLevel \"UNLOCKED AT LVL 15\"", printed);
+            // the arena's leagues take levels from its own: no badge on its locked tile
+            Assert.DoesNotContain("show:   ArenaBadge \"!\"", printed);
             Assert.Contains("show:   ModeName \"SCRAP RUN\"", printed);
             Assert.Equal("show:   ChancesLeft \"3\"", printed.First(line => line.Contains("ChancesLeft")));
             Assert.Empty(_server.Player.Arena.Events);
