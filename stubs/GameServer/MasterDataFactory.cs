@@ -388,14 +388,17 @@ namespace GameServer
             md.ArenaLeague[1] = new ArenaLeague { LeagueId = 1, EventId = 1, Name = "Bronze", Icon = "league_1", Battlefield = 1, MinPlayerLevel = 10, MaxPlayerLevel = 20, MaxWinStreak = 5, SkillGauge = 0, Music = "arena" };
             // A league for the higher levels, whose board holds the rivals only.
             md.ArenaLeague[2] = new ArenaLeague { LeagueId = 2, EventId = 1, Name = "Silver", Icon = "league_2", Battlefield = 1, MinPlayerLevel = 15, MaxPlayerLevel = 20, MaxWinStreak = 5, SkillGauge = 0, Music = "arena" };
-            // Its event point rewards (a first win reaches the first), the leaderboard's rewards by
+            // Each league's event point rewards (a first win reaches the first), the leaderboard's rewards by
             // rank and a row for each win streak up to the league's most.
-            md.EpRewards[1] = new EpRewards { Id = 1, EventId = 1, LeagueId = 1, EpThreshold = 10, RewardId = 401 };
-            md.EpRewards[2] = new EpRewards { Id = 2, EventId = 1, LeagueId = 1, EpThreshold = 100, RewardId = 402 };
-            md.LeaderboardRewards[1] = new LeaderboardRewards { Id = 1, EventId = 1, LeagueId = 1, BucketUpper = 1, BucketLower = 1, RewardId = 403 };
-            md.LeaderboardRewards[2] = new LeaderboardRewards { Id = 2, EventId = 1, LeagueId = 1, BucketUpper = 2, BucketLower = 10, RewardId = 402 };
-            for (int streak = 0; streak <= 5; streak++)
-                md.ArenaBattleRewards.Add(new ArenaBattleRewards { EventId = 1, LeagueId = 1, WinStreak = streak });
+            for (int league = 1, id = 1; league <= 2; league++, id += 2)
+            {
+                md.EpRewards[id] = new EpRewards { Id = id, EventId = 1, LeagueId = league, EpThreshold = 10, RewardId = 401 };
+                md.EpRewards[id + 1] = new EpRewards { Id = id + 1, EventId = 1, LeagueId = league, EpThreshold = 100, RewardId = 402 };
+                md.LeaderboardRewards[id] = new LeaderboardRewards { Id = id, EventId = 1, LeagueId = league, BucketUpper = 1, BucketLower = 1, RewardId = 403 };
+                md.LeaderboardRewards[id + 1] = new LeaderboardRewards { Id = id + 1, EventId = 1, LeagueId = league, BucketUpper = 2, BucketLower = 10, RewardId = 402 };
+                for (int streak = 0; streak <= 5; streak++)
+                    md.ArenaBattleRewards.Add(new ArenaBattleRewards { EventId = 1, LeagueId = league, WinStreak = streak });
+            }
             md.Reward.Add(new Reward { RewardId = 401, ProductType = (int)Const.ProductType.Item, ProductId = Ids.Cash, Quantity = 300, Repeat = true, ElementName = "Cash" });
             md.Reward.Add(new Reward { RewardId = 402, ProductType = (int)Const.ProductType.Item, ProductId = Ids.GachaTicket, Quantity = 1, Repeat = true, ElementName = "Gacha ticket" });
             md.Reward.Add(new Reward { RewardId = 403, ProductType = (int)Const.ProductType.Item, ProductId = Ids.GachaTicket, Quantity = 3, Repeat = true, ElementName = "Gacha ticket" });

@@ -139,15 +139,13 @@ namespace Robocon.Tests
         }
 
         [Fact]
-        public void Arena_AnOpponentsRobots_AndWithNoArenaEnergyTheSquadsBattleOpensTheEnergyPopup()
+        public void Arena_SilverJoinedByTaps_ShowsItsNextReward_AnOpponentsRobots_AndWithNoArenaEnergyTheSquadsBattleOpensTheEnergyPopup()
         {
-            StartAtHome(player =>
-            {
-                player.Gamer.Xp = _server.MasterData.PlayerLevel.Max(l => l.Xp);
-                player.RegisterArena(1, 1, 4);
-                player.SetArenaEnergy(0);
-            });
-            var printed = Play("back", "tap PlayButton", "tap ArenaButton", "tap OpponentsButton", "tap DetailsButton 2", "show");
+            // a veteran registers in Silver: the main panel shows the points to that league's next reward
+            StartAtHome(player => player.SetArenaEnergy(0), veteran: true);
+            var printed = Play("back", "tap PlayButton", "tap ArenaButton", "tap EnterButton 2", "tap YES", "show", "tap OpponentsButton", "tap DetailsButton 2", "show");
+            Assert.Equal(2, _server.Player.Arena.Events["1"].LeagueId);
+            Assert.Contains("show:   NextEP \"10 EP TO THE NEXT REWARD\"", printed);
             Assert.Equal("Popups/EnemyDetailPopup", TopPopup());
             var rival = _server.Player.EventProgress.Events["1"].NextOpponents.Opponents[1];
             Assert.Equal(rival.DefDeck.RobotFamilyIds.Count(id => id != 0), printed.Count(line => line.StartsWith("show:   RobotLevel")));
