@@ -26,9 +26,10 @@ namespace Host
         static void RegisterPlayModes()
         {
             // The story maps (prefabs in their worlds' asset bundles): the first world's two
-            // regions of three stages, and Scrap Run's world, its one region of one stage.
+            // regions of three stages, and Scrap Run's and Titan Hunt's worlds, each its one region of one stage.
             Registry.AddResource("Bundles/worlds~1/Map", () => WorldMap(new[] { 1, 1, 2, 3 }, new[] { 2, 4, 5, 6 }));
             Registry.AddResource("Bundles/worlds~2/Map", () => WorldMap(new[] { 3, 7 }));
+            Registry.AddResource("Bundles/worlds~3/Map", () => WorldMap(new[] { 4, 8 }));
 
             // A daily mode's tile: its name and banner, the chances left of its daily clear limit,
             // the time left of its cooldown, its info (the mode's page) and badge; its button

@@ -348,7 +348,7 @@ namespace GameServer
         /// <summary>
         /// Two daily modes, each a world of its own (its stages' mode): Scrap Run, open to every
         /// level, three clears a day of its one stage (a wave of one drone, parts and, once, core modules), an hour apart; Titan Hunt, whose world
-        /// opens at level 15, one clear a day.
+        /// opens at level 15, one clear a day of its one stage (a wave of one titan, parts).
         /// </summary>
         static void DailyModes(MasterData md)
         {
@@ -370,6 +370,16 @@ namespace GameServer
             // craft the reactor.
             md.Reward.Add(new Reward { RewardId = 107, ProductType = (int)Const.ProductType.CoreModule, ProductId = 501, Quantity = 2, Repeat = false, ElementName = "" });
             md.Reward.Add(new Reward { RewardId = 107, ProductType = (int)Const.ProductType.CoreModule, ProductId = 502, Quantity = 2, Repeat = false, ElementName = "" });
+            // Titan Hunt's one stage: a wave of one titan (a boss Bulwark II), Bulwark's parts on every clear.
+            md.Region[4] = new Region { Id = 4, WorldId = 3, Name = "Titan Lair", RegionName = "-", Title = "NORMAL", UnlockLevel = 15, DeckId = 0, BegCutin = 0, EndCutin = 0, IsCoreModuleIgnored = false };
+            md.Stage[8] = new Stage
+            {
+                Id = 8, WorldId = 3, RegionId = 4, ModeId = 2, Name = "Titan Hunt", Desc = "", EnergyCost = 6, EnvironmentId = 1, MapIcon = "stage_8",
+                RequiredProgress = false, RewardId = 108, UnlockLevel = 15, UnlockedBy = new List<int>(), ClearLimit = 0,
+            };
+            md.Wave[81] = new Wave { Id = 81, StageId = 8, RegionId = 4, WorldId = 3, Battlefield = 1, BattleBgImageId = 1, TimeLimit = 180, HasHQ = false, IsGoal = true, Music = "battle", BegCutin = 0, EndCutin = 0 };
+            md.WaveEnemy[811] = new WaveEnemy { Id = 811, WaveId = 81, RobotId = RobotId(3, 2), RobotBodyLevel = 1, OsVer = 1, IsBoss = true, AiChipId = 0, SkillLevels = new List<int> { 1, 1 } };
+            md.Reward.Add(new Reward { RewardId = 108, ProductType = (int)Const.ProductType.RobotModule, ProductId = 1003, Quantity = 5, Repeat = true, ElementName = "" });
         }
 
         static void Survival(MasterData md)

@@ -69,6 +69,23 @@ namespace Robocon.Tests
         }
 
         [Fact]
+        public void TitanHunt_OfAVeteran_IsClearedByTaps_ThenItsOneClearADayIsRefused()
+        {
+            StartAtHome(veteran: true);
+            int turns, confirmed;
+            PlayBattle("Popups/StageResult", out turns, out confirmed, "back", "tap PlayButton", "tap TitanHuntButton", "tap Stage8Button", "tap SquadButton",
+                "tap AutoButton", "tap BattleButton");
+            Assert.Contains("Popups/StageResultVictoryPopup", _popups);
+            Assert.Equal(1, _server.Player.Daily.Modes[2].Count);
+            // its chance taken: the stage, tried again, offers the reset
+            var printed = Play("tap NextButton", "tap CloseButton", "show", "tap Stage8Button", "tap SquadButton");
+            Assert.Contains("show:   ChancesLeft \"0\"", printed);
+            Assert.Equal("Popups/NoChancesLeftPopup", TopPopup());
+            Assert.Equal("StoryModeScene", SceneSystemController.instance.CurrentScene);
+            Assert.Equal(1, _server.Player.Daily.Modes[2].Count);
+        }
+
+        [Fact]
         public void Raid_OfAThreeStarStage_ClearsItAtOnce_UntilItsDailyChancesAreUsedUp()
         {
             StartAtHome(player => player.Campaign.Stages["1"] = new CampaignProgress.GamerStage { StageId = 1, Status = CampaignProgress.StatusType.Cleared, Stars = 3 });
