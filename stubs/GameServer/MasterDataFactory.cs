@@ -541,7 +541,10 @@ namespace GameServer
             {
                 int id = 300 + day;
                 md.DailyBonusReward.Add(new DailyBonusReward { Id = id, CampaignId = Ids.LoginBonusCampaign, Day = day });
-                md.Reward.Add(day == 7
+                // day 1 gives credits (the platform's ASC 0), enough for the ten draws; day 7 a ticket; the others cash
+                md.Reward.Add(day == 1
+                    ? new Reward { RewardId = id, ProductType = (int)Const.ProductType.ASC, ProductId = 0, Quantity = 100, Repeat = true, ElementName = "" }
+                    : day == 7
                     ? new Reward { RewardId = id, ProductType = (int)Const.ProductType.Item, ProductId = Ids.GachaTicket, Quantity = 1, Repeat = true, ElementName = "" }
                     : new Reward { RewardId = id, ProductType = (int)Const.ProductType.Item, ProductId = Ids.Cash, Quantity = 200 * day, Repeat = true, ElementName = "" });
             }

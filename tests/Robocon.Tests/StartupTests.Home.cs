@@ -97,7 +97,8 @@ namespace Robocon.Tests
             Assert.Null(TopPopup());
             Assert.Empty(_server.Player.Gifts.Gifts);
             Assert.Empty(SuperNovaModelManager.Instance.Get<GamerGifts>().Gifts);
-            Assert.Equal(cash + 1000 + _server.MasterData.Reward.First(r => r.RewardId == _server.MasterData.DailyBonusReward[0].Id).Quantity, _server.Player.ItemCount(GameServer.Ids.Cash));
+            Assert.Equal(cash + 1000, _server.Player.ItemCount(GameServer.Ids.Cash));
+            Assert.Equal(_server.MasterData.Reward.First(r => r.RewardId == _server.MasterData.DailyBonusReward[0].Id).Quantity, _server.Player.Credits);
             Assert.False(Lit("MenuPanel/Gifts/GiftsBadge") || Lit("MenuPanel/GiftBadge"));
         }
 

@@ -17,10 +17,12 @@ namespace Robocon.Tests
         }
 
         [Fact]
-        public void Gacha_DrawsOnceInCashAndTenTimesInCredits_ThroughTheCutInAndResults_ThenTooLittleCashOpensTheBank()
+        public void Gacha_DrawsOnceInCashAndTenTimesInTheLoginBonusCredits_ThroughTheCutInAndResults_ThenTooLittleCashOpensTheBank()
         {
-            StartAtHome(player => { SetCash(player, 1500); player.Credits = 100; });
-            Play("back", "tap StoreButton");
+            StartAtHome(player => SetCash(player, 500));
+            // the day's gifts claimed: the welcome's 1000 cash and the login bonus's 100 credits, which the header reads from the wallet
+            Assert.Contains("show:   ASCValue \"100\"", Play("back", "tap ClaimAllButton", "tap NextButton", "tap NextButton", "show", "tap StoreButton"));
+            Assert.Equal(100, _server.Player.Credits);
             Assert.True(Object.FindObjectOfType<ServerGachaNotificationView>().transform.Find("NotificationBadge").gameObject.activeSelf);
             var printed = Play("tap GachaButton", "show", "tap HelpButton");
             // the banner's badge was lit by the free draw; the ten draws' old price shows, no other
