@@ -350,7 +350,7 @@ namespace GameServer
         /// <summary>
         /// Two daily modes, each a world of its own (its stages' mode): Scrap Run, open to every
         /// level, three clears a day of its one stage (a wave of one drone, parts and, once, core modules), an hour apart; Titan Hunt, whose world
-        /// opens at level 15, one clear a day.
+        /// opens at level 15, one clear a day of its one stage (a wave of one titan, parts).
         /// </summary>
         static void DailyModes(MasterData md)
         {
@@ -372,6 +372,16 @@ namespace GameServer
             // craft the reactor.
             md.Reward.Add(new Reward { RewardId = 107, ProductType = (int)Const.ProductType.CoreModule, ProductId = 501, Quantity = 2, Repeat = false, ElementName = "" });
             md.Reward.Add(new Reward { RewardId = 107, ProductType = (int)Const.ProductType.CoreModule, ProductId = 502, Quantity = 2, Repeat = false, ElementName = "" });
+            // Titan Hunt's one stage: a wave of one titan (a boss Bulwark II), Bulwark's parts on every clear.
+            md.Region[4] = new Region { Id = 4, WorldId = 3, Name = "Titan Lair", RegionName = "-", Title = "NORMAL", UnlockLevel = 15, DeckId = 0, BegCutin = 0, EndCutin = 0, IsCoreModuleIgnored = false };
+            md.Stage[8] = new Stage
+            {
+                Id = 8, WorldId = 3, RegionId = 4, ModeId = 2, Name = "Titan Hunt", Desc = "", EnergyCost = 6, EnvironmentId = 1, MapIcon = "stage_8",
+                RequiredProgress = false, RewardId = 108, UnlockLevel = 15, UnlockedBy = new List<int>(), ClearLimit = 0,
+            };
+            md.Wave[81] = new Wave { Id = 81, StageId = 8, RegionId = 4, WorldId = 3, Battlefield = 1, BattleBgImageId = 1, TimeLimit = 180, HasHQ = false, IsGoal = true, Music = "battle", BegCutin = 0, EndCutin = 0 };
+            md.WaveEnemy[811] = new WaveEnemy { Id = 811, WaveId = 81, RobotId = RobotId(3, 2), RobotBodyLevel = 1, OsVer = 1, IsBoss = true, AiChipId = 0, SkillLevels = new List<int> { 1, 1 } };
+            md.Reward.Add(new Reward { RewardId = 108, ProductType = (int)Const.ProductType.RobotModule, ProductId = 1003, Quantity = 5, Repeat = true, ElementName = "" });
         }
 
         static void Survival(MasterData md)
@@ -381,23 +391,26 @@ namespace GameServer
                 md.SurvivalStage[id] = new SurvivalStage { Id = id, Name = "Round " + id, BattlefieldId = 1, EnvironmentId = 1 };
         }
 
-        /// <summary>One arena event, running from a day before the server started for 30 days, with a league open to every level and one from level 15.</summary>
+        /// <summary>One arena event, running from a day before the server started for 30 days, with a league from the arena's level (10) and one from level 15.</summary>
         static void Arena(MasterData md)
         {
             long now = Player.Now;
-            // (the levels that a league takes light the arena's badge for a player not registered yet, up to the top level)
+            // (the levels that a league takes light the arena's badge for a player not registered yet: from the arena's own level, arena_unlock_lvl, up to the top level)
             md.Event[1] = new Event { Id = 1, IsActive = true, StartAt = (int)(now - 86400), EndAt = (int)(now + 30 * 86400), TopImage = "arena_1" };
-            md.ArenaLeague[1] = new ArenaLeague { LeagueId = 1, EventId = 1, Name = "Bronze", Icon = "league_1", Battlefield = 1, MinPlayerLevel = 0, MaxPlayerLevel = 20, MaxWinStreak = 5, SkillGauge = 0, Music = "arena" };
+            md.ArenaLeague[1] = new ArenaLeague { LeagueId = 1, EventId = 1, Name = "Bronze", Icon = "league_1", Battlefield = 1, MinPlayerLevel = 10, MaxPlayerLevel = 20, MaxWinStreak = 5, SkillGauge = 0, Music = "arena" };
             // A league for the higher levels, whose board holds the rivals only.
             md.ArenaLeague[2] = new ArenaLeague { LeagueId = 2, EventId = 1, Name = "Silver", Icon = "league_2", Battlefield = 1, MinPlayerLevel = 15, MaxPlayerLevel = 20, MaxWinStreak = 5, SkillGauge = 0, Music = "arena" };
-            // Its event point rewards (a first win reaches the first), the leaderboard's rewards by
+            // Each league's event point rewards (a first win reaches the first), the leaderboard's rewards by
             // rank and a row for each win streak up to the league's most.
-            md.EpRewards[1] = new EpRewards { Id = 1, EventId = 1, LeagueId = 1, EpThreshold = 10, RewardId = 401 };
-            md.EpRewards[2] = new EpRewards { Id = 2, EventId = 1, LeagueId = 1, EpThreshold = 100, RewardId = 402 };
-            md.LeaderboardRewards[1] = new LeaderboardRewards { Id = 1, EventId = 1, LeagueId = 1, BucketUpper = 1, BucketLower = 1, RewardId = 403 };
-            md.LeaderboardRewards[2] = new LeaderboardRewards { Id = 2, EventId = 1, LeagueId = 1, BucketUpper = 2, BucketLower = 10, RewardId = 402 };
-            for (int streak = 0; streak <= 5; streak++)
-                md.ArenaBattleRewards.Add(new ArenaBattleRewards { EventId = 1, LeagueId = 1, WinStreak = streak });
+            for (int league = 1, id = 1; league <= 2; league++, id += 2)
+            {
+                md.EpRewards[id] = new EpRewards { Id = id, EventId = 1, LeagueId = league, EpThreshold = 10, RewardId = 401 };
+                md.EpRewards[id + 1] = new EpRewards { Id = id + 1, EventId = 1, LeagueId = league, EpThreshold = 100, RewardId = 402 };
+                md.LeaderboardRewards[id] = new LeaderboardRewards { Id = id, EventId = 1, LeagueId = league, BucketUpper = 1, BucketLower = 1, RewardId = 403 };
+                md.LeaderboardRewards[id + 1] = new LeaderboardRewards { Id = id + 1, EventId = 1, LeagueId = league, BucketUpper = 2, BucketLower = 10, RewardId = 402 };
+                for (int streak = 0; streak <= 5; streak++)
+                    md.ArenaBattleRewards.Add(new ArenaBattleRewards { EventId = 1, LeagueId = league, WinStreak = streak });
+            }
             md.Reward.Add(new Reward { RewardId = 401, ProductType = (int)Const.ProductType.Item, ProductId = Ids.Cash, Quantity = 300, Repeat = true, ElementName = "Cash" });
             md.Reward.Add(new Reward { RewardId = 402, ProductType = (int)Const.ProductType.Item, ProductId = Ids.GachaTicket, Quantity = 1, Repeat = true, ElementName = "Gacha ticket" });
             md.Reward.Add(new Reward { RewardId = 403, ProductType = (int)Const.ProductType.Item, ProductId = Ids.GachaTicket, Quantity = 3, Repeat = true, ElementName = "Gacha ticket" });
@@ -530,7 +543,10 @@ namespace GameServer
             {
                 int id = 300 + day;
                 md.DailyBonusReward.Add(new DailyBonusReward { Id = id, CampaignId = Ids.LoginBonusCampaign, Day = day });
-                md.Reward.Add(day == 7
+                // day 1 gives credits (the platform's ASC 0), enough for the ten draws; day 7 a ticket; the others cash
+                md.Reward.Add(day == 1
+                    ? new Reward { RewardId = id, ProductType = (int)Const.ProductType.ASC, ProductId = 0, Quantity = 100, Repeat = true, ElementName = "" }
+                    : day == 7
                     ? new Reward { RewardId = id, ProductType = (int)Const.ProductType.Item, ProductId = Ids.GachaTicket, Quantity = 1, Repeat = true, ElementName = "" }
                     : new Reward { RewardId = id, ProductType = (int)Const.ProductType.Item, ProductId = Ids.Cash, Quantity = 200 * day, Repeat = true, ElementName = "" });
             }

@@ -42,6 +42,8 @@ namespace Robocon.Tests
             Assert.Contains("tap TitanHuntButton: nothing of that name can be tapped now", printed);
             Assert.Contains("show:   UnlockLevel \"UNLOCKED AT LVL 10\"", printed);
             Assert.Contains("show:   UnlockLevel \"UNLOCKED AT LVL 15\"", printed);
+            // the arena's leagues take levels from its own: no badge on its locked tile
+            Assert.DoesNotContain("show:   ArenaBadge \"!\"", printed);
             Assert.Contains("show:   ModeName \"SCRAP RUN\"", printed);
             Assert.Equal("show:   ChancesLeft \"3\"", printed.First(line => line.Contains("ChancesLeft")));
             Assert.Empty(_server.Player.Arena.Events);
@@ -64,6 +66,23 @@ namespace Robocon.Tests
             Assert.Contains(printed, line => line.StartsWith("show:   TimeLeft \"00:59:"));
             Assert.Equal("StoryModeScene", SceneSystemController.instance.CurrentScene);
             Assert.NotEqual("Popups/CountdownPopup", TopPopup());
+        }
+
+        [Fact]
+        public void TitanHunt_OfAVeteran_IsClearedByTaps_ThenItsOneClearADayIsRefused()
+        {
+            StartAtHome(veteran: true);
+            int turns, confirmed;
+            PlayBattle("Popups/StageResult", out turns, out confirmed, "back", "tap PlayButton", "tap TitanHuntButton", "tap Stage8Button", "tap SquadButton",
+                "tap AutoButton", "tap BattleButton");
+            Assert.Contains("Popups/StageResultVictoryPopup", _popups);
+            Assert.Equal(1, _server.Player.Daily.Modes[2].Count);
+            // its chance taken: the stage, tried again, offers the reset
+            var printed = Play("tap NextButton", "tap CloseButton", "show", "tap Stage8Button", "tap SquadButton");
+            Assert.Contains("show:   ChancesLeft \"0\"", printed);
+            Assert.Equal("Popups/NoChancesLeftPopup", TopPopup());
+            Assert.Equal("StoryModeScene", SceneSystemController.instance.CurrentScene);
+            Assert.Equal(1, _server.Player.Daily.Modes[2].Count);
         }
 
         [Fact]
@@ -137,15 +156,13 @@ namespace Robocon.Tests
         }
 
         [Fact]
-        public void Arena_AnOpponentsRobots_AndWithNoArenaEnergyTheSquadsBattleOpensTheEnergyPopup()
+        public void Arena_SilverJoinedByTaps_ShowsItsNextReward_AnOpponentsRobots_AndWithNoArenaEnergyTheSquadsBattleOpensTheEnergyPopup()
         {
-            StartAtHome(player =>
-            {
-                player.Gamer.Xp = _server.MasterData.PlayerLevel.Max(l => l.Xp);
-                player.RegisterArena(1, 1, 4);
-                player.SetArenaEnergy(0);
-            });
-            var printed = Play("back", "tap PlayButton", "tap ArenaButton", "tap OpponentsButton", "tap DetailsButton 2", "show");
+            // a veteran registers in Silver: the main panel shows the points to that league's next reward
+            StartAtHome(player => player.SetArenaEnergy(0), veteran: true);
+            var printed = Play("back", "tap PlayButton", "tap ArenaButton", "tap EnterButton 2", "tap YES", "show", "tap OpponentsButton", "tap DetailsButton 2", "show");
+            Assert.Equal(2, _server.Player.Arena.Events["1"].LeagueId);
+            Assert.Contains("show:   NextEP \"10 EP TO THE NEXT REWARD\"", printed);
             Assert.Equal("Popups/EnemyDetailPopup", TopPopup());
             var rival = _server.Player.EventProgress.Events["1"].NextOpponents.Opponents[1];
             Assert.Equal(rival.DefDeck.RobotFamilyIds.Count(id => id != 0), printed.Count(line => line.StartsWith("show:   RobotLevel")));
