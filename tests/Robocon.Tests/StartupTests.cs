@@ -515,11 +515,9 @@ namespace Robocon.Tests
             // a cell that the robot can reach picks that move, and Confirm makes it
             // (the pilots' Battle Focus raises each robot's attack as the battle begins: its text flies over each)
             BoardModel board = null;
-            int focused = 0;
-            Assert.True(RunUntil(() => (focused = Math.Max(focused, UnityEngine.Object.FindObjectsOfType<BridaFen.Robocon.Presentation.Battle.BuffTextVFX>()
-                .Count(text => text._description.text == "ATK" && text.text == (0.2f).ToString("P0")))) >= 0
-                && (board = BoardOf(UnityEngine.Object.FindObjectOfType<BattleSceneController>())) != null && !board.IsEmpty && board.IsCurrentTurnInteractable, 30));
-            Assert.Equal(3, focused);
+            Assert.True(RunUntil(() => UnityEngine.Object.FindObjectsOfType<BridaFen.Robocon.Presentation.Battle.BuffTextVFX>()
+                .Count(text => text._description.text == "ATK" && text.text == (0.2f).ToString("P0")) == 3, 30), "no Battle Focus text over each robot");
+            Assert.True(RunUntil(() => (board = BoardOf(UnityEngine.Object.FindObjectOfType<BattleSceneController>())) != null && !board.IsEmpty && board.IsCurrentTurnInteractable, 30));
             var turn = board.CurrentTurn;
             var moveTo = turn.actions[TurnActionType.Wait].Select(a => a.GetActionCell()).First(cell => !cell.Equals(turn.currentAction.GetActionCell()));
             var printed = Play("show", "tap SuperSkillButton", "cell " + moveTo.Column + " " + moveTo.Row, "tap ConfirmButton");
@@ -537,7 +535,9 @@ namespace Robocon.Tests
                 Assert.True(RunUntil(() => !board.IsEmpty && board.CurrentTurn != turn && board.IsCurrentTurnInteractable, 30), "no next turn of the player's");
                 if (board.CurrentTurn.actions.ContainsKey(TurnActionType.NormalSkill)) break;
                 turn = board.CurrentTurn;
-                Play("tap WaitButton", "tap ConfirmButton");
+                // (WaitButton can't be tapped where waiting is already the turn's action)
+                if (turn.currentAction?.Type != TurnActionType.Wait) Play("tap WaitButton");
+                Play("tap ConfirmButton");
             }
             var acting = board.CurrentTurn.currentParticipant;
             printed = Play("tap NormalSkillButton", "show");
