@@ -415,7 +415,9 @@ namespace Host
             Registry.SetField(editDeck, "_loadoutPilot", loadoutPilot);
             var limit = Child(root, "DeckLimit").AddComponent<DeckLimitModel>();
             Registry.SetField(editDeck, "_deckLimitModel", limit);
-            TextView<DeckLimitNoRobotsView>(loadout, "DeckLimit", limit); // the stage's limit on the squad's robots
+            // the stage's limit on the squad's robots, and its warning, shown only where no robot held fits it
+            var deckLimit = TextView<DeckLimitNoRobotsView>(loadout, "DeckLimit", limit, "_format", "{0}");
+            Registry.SetField(deckLimit, "_noRobots", Prefabs.Label(loadout, "NoEligibleRobots", "NO ELIGIBLE ROBOTS"));
             var robots = List<GamerRobotListController, GamerRobotSortModel>(loadout, "RobotList", "EditDeck/RobotItem");
             Registry.SetField(robots, "_deckLimitModel", limit);
             Registry.SetField(editDeck, "_robotList", robots);

@@ -92,11 +92,13 @@ namespace GameServer
         readonly Dictionary<string, KeyValuePair<Shape, Func<Request, JToken>>> _routes =
             new Dictionary<string, KeyValuePair<Shape, Func<Request, JToken>>>(StringComparer.OrdinalIgnoreCase);
 
-        public Server(int port, int seed, bool newPlayer, bool maintenance, bool veteran = false)
+        /// <param name="dayStartHour">The hour of UTC at which the game's day starts (master data's utc_day_start).</param>
+        public Server(int port, int seed, bool newPlayer, bool maintenance, bool veteran = false, int dayStartHour = 0)
         {
             Port = port;
             BaseUrl = string.Format("http://127.0.0.1:{0}", port);
             MasterData = MasterDataFactory.Build();
+            MasterData.KeyValue["utc_day_start"].Value = dayStartHour.ToString();
             MasterDataBytes = MasterDataFactory.Serialize(MasterData);
             Bundles = new AssetBundleFactory(MasterData);
             Player = new Player(MasterData, seed, !newPlayer, veteran);

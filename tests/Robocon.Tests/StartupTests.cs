@@ -97,7 +97,8 @@ namespace Robocon.Tests
 
         void StartServer(bool newPlayer, bool maintenance = false, bool veteran = false)
         {
-            _server = new GameServer.Server(_port, 1, newPlayer, maintenance, veteran);
+            // the game's day starts half a day from now, so that no test sees it turn
+            _server = new GameServer.Server(_port, 1, newPlayer, maintenance, veteran, (DateTime.UtcNow.Hour + 12) % 24);
             _server.Start();
         }
 
@@ -688,8 +689,10 @@ namespace Robocon.Tests
             var survival = _server.Player.Daily.Survival;
             foreach (var robot in battle.Battle.PlayerTeam.Participants)
                 Assert.Equal(robot.RemainingHealth, survival.RobotsStatus[((RobotParticipant)robot).Summary.ID].HP);
-            // and the next stage's squad shows each robot with that health (its bar)
-            Play("tap NextButton", "tap Stage2Button", "tap SquadButton", "tap Slot1Button");
+            // and the next stage's squad shows each robot with that health (its bar), under the stage's limit, which they all fit: no warning
+            var printed = Play("tap NextButton", "tap Stage2Button", "tap SquadButton", "tap Slot1Button", "show");
+            Assert.Contains("show:   DeckLimit \"Any robot\"", printed);
+            Assert.DoesNotContain(printed, line => line.StartsWith("show:   NoEligibleRobots"));
             var bars = UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Slider>().Where(bar => bar.name == "HP" && bar.isActiveAndEnabled);
             Assert.Equal(survival.RobotsStatus.Values.Select(status => (float)status.HP).OrderBy(hp => hp), bars.Select(bar => bar.value).OrderBy(hp => hp));
         }
