@@ -122,10 +122,10 @@ namespace BridaFen.ABLib
                 }
             }
 
-            // The override parameter is not applied here; definitions always come from the
-            // downloaded manifest.
+            // A non-null override is used in place of the definitions from the downloaded
+            // manifest.
             var platformAssetBundleDefinitionRepository = new AssetBundleDefinitionRepository(manifest, platform);
-            assetBundleDefinitionRepository = platformAssetBundleDefinitionRepository;
+            assetBundleDefinitionRepository = assetBundleDefinitionRepositoryOverride ?? platformAssetBundleDefinitionRepository;
 
             try
             {
