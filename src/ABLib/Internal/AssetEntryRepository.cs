@@ -102,6 +102,14 @@ namespace BridaFen.ABLib.Internal
 
 		public void Add(AssetEntry entry)
 		{
+			AssetEntry previous;
+			
+			if (_assetIndex.TryGetValue(entry.assetPath, out previous))
+			{
+				RemoveFromIndex(previous.expectedBundleName, previous);
+				RemoveFromIndex(previous.actualBundleName, previous);
+			}
+			
 			_assetIndex[entry.assetPath] = entry;
 			
 			// An entry whose actual bundle differs from the expected one is indexed under both
@@ -112,6 +120,28 @@ namespace BridaFen.ABLib.Internal
 			{
 				Append(entry.actualBundleName, entry);
 			}
+		}
+		
+		void RemoveFromIndex(string bundleName, AssetEntry entry)
+		{
+			AssetEntryIndex index;
+			
+			if (!_bundleAssetIndex.TryGetValue(bundleName, out index))
+			{
+				return;
+			}
+			
+			var rebuilt = new AssetEntryIndex();
+			
+			foreach (var e in index.Entries)
+			{
+				if (!ReferenceEquals(e, entry))
+				{
+					rebuilt.Add(e);
+				}
+			}
+			
+			_bundleAssetIndex[bundleName] = rebuilt;
 		}
 		
 		void Append(string bundleName, AssetEntry entry)
