@@ -132,6 +132,7 @@ namespace BridaFen.ABLib.Internal
 			if (reference.Resource.IsCompleted)
 			{
 				if (_progressChangedAction != null) { _progressChangedAction(1); }
+				_errors[index] = reference.Resource.Error;
 				reference.Dispose();
 				_references[index] = null;
 			}
