@@ -66,6 +66,13 @@ namespace BridaFen.CacheModule.Internal
 				throw new ArgumentNullException("resource");
 			}
 			
+			// A name or resource that is already cached is refused so both indexes and
+			// TotalWeight stay consistent.
+			if (_nameIndex.ContainsKey(name) || _resourceIndex.ContainsKey(resource))
+			{
+				throw new ArgumentException("Name or resource already cached!");
+			}
+			
 			// Weight must be at least 1 and, when there is a capacity, no more than it, so one
 			// item can always fit once everything is freed.
 			if (weight < 1 || (_capacity > 0 && weight > _capacity))
@@ -94,8 +101,7 @@ namespace BridaFen.CacheModule.Internal
 			
 			SetupEntry(entry);
 
-			// Re-adding an existing name or resource overwrites the index entry, but TotalWeight
-			// still grows.
+			// Name and resource are known to be new here, so each index gains one entry.
 			_nameIndex[entry.name] = entry;
 			_resourceIndex[entry.resource] = entry;
 			
