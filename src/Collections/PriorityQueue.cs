@@ -46,11 +46,14 @@ namespace BridaFen.Collections
 
 		/// <summary>
 		/// Each dependency must already be queued, or this throws before anything changes. A
-		/// payload that is already queued makes the _items.Add call throw after the item is already
-		/// in the heap.
+		/// payload that is already queued also makes this throw before anything changes.
 		/// </summary>
 		public PriorityQueueItem<T> Add(T payload, uint salience, IEnumerable<T> depedencies = null)
 		{
+			if (_items.ContainsKey(payload))
+			{
+				throw new ArgumentException(string.Format("Payload already queued: {0}", payload));
+			}
 			// Dependencies are resolved first so an unknown dependency leaves the queue untouched.
 			IEnumerable<PriorityQueueItem<T>> resolvedDependencies = ResolveDepedencies(depedencies);
 
@@ -135,7 +138,7 @@ namespace BridaFen.Collections
 
 		public T Peek()
 		{
-			var item = _heap.FindMax();
+			var item = _heap.IsEmpty ? null : _heap.FindMax();
 			if (null == item)
 			{
 				// For an empty queue this returns default(T), which cannot be told apart from a
