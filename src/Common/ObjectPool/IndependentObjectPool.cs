@@ -205,8 +205,7 @@ namespace BridaFen.Common.ObjectPool {
 
     /// <summary>
     /// Searches round-robin from the slot after the last one handed out, so use is spread over the
-    /// elements. The starting slot itself is checked last only when a single slot is left, so it is
-    /// never re-checked in one scan.
+    /// elements. The starting slot itself is checked last, so it is never re-checked in one scan.
     /// </summary>
     protected ObjectPoolWrap<PoolType> getFirstAvailable() {
       lock(myListLock) {
@@ -220,6 +219,10 @@ namespace BridaFen.Common.ObjectPool {
             }
 
             tmpIndex = (tmpIndex + 1) % capacity;
+          }
+
+          if(!listPool[currentIndex].InUse) {
+            return listPool[currentIndex];
           }
         }
       }
