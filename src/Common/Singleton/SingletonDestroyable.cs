@@ -23,7 +23,7 @@ namespace BridaFen.Common.Singleton
             {
                 // On first access with none present, a GameObject named "-" plus the type name is
                 // created with the component added.
-                if (_instance == null)
+                if ((_instance as Object) == null)
                 {
                     string gameObjectName = "-" + typeof(T).Name;
                     GameObject obj = new GameObject(gameObjectName);
