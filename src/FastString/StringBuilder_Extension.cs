@@ -53,8 +53,14 @@ namespace BridaFen.FastString
                 precision = ( uint ) ( _pows.Length - 1 );
 
             var residual = ( int ) ( ( value - whole ) * _pows[precision] );
-            // Negative values give a negative residual and no fraction is written, so -2.7 appears
-            // as "-2".
+            // Negative values give a negative residual, which is made positive; when the whole part
+            // is 0 a minus sign is placed before it, so -0.5 appears as "-0.5".
+            if ( residual < 0 )
+            {
+                if ( whole == 0 )
+                    self.Insert ( self.Length - 1, '-' );
+                residual = -residual;
+            }
             if ( residual <= 0 )
                 return;
 
