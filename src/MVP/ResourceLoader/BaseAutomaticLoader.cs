@@ -21,6 +21,7 @@ namespace BridaFen.MVP.ResourceLoader
         protected UnityEngine.Object _resource;
         protected WaitForSeconds _waitTime;
         protected LoadState _loadState;
+        protected Coroutine _loadRoutine;
 
         protected event Action<UnityEngine.Object> _onLoad;
         protected event Action<string> _onError;
@@ -54,6 +55,11 @@ namespace BridaFen.MVP.ResourceLoader
         /// </summary>
         public virtual void Clear()
         {
+            if(_loadRoutine != null)
+            {
+                StopCoroutine(_loadRoutine);
+                _loadRoutine = null;
+            }
             if(_resource != null)
             {
                 _resource = null;
@@ -146,7 +152,7 @@ namespace BridaFen.MVP.ResourceLoader
                 return;
             }
 
-            StartCoroutine(LoadResource(callback, errorCallback));
+            _loadRoutine = StartCoroutine(LoadResource(callback, errorCallback));
         }
 
         protected IEnumerator LoadResource(Action<UnityEngine.Object> callback, Action<string> errorCallback)

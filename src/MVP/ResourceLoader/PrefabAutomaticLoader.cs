@@ -17,6 +17,11 @@ namespace BridaFen.MVP.ResourceLoader
 
         public override void Clear()
         {
+            if(_loadRoutine != null)
+            {
+                StopCoroutine(_loadRoutine);
+                _loadRoutine = null;
+            }
             // The cache entry is released only if this loader holds a resource and unloading on
             // clear is turned on.
             if (_resource != null)
