@@ -87,15 +87,21 @@ namespace BridaFen.MVP.ResourceLoader.Scene
             {
             }
 
-            // Because the scene is not in place until the next frame, this search can fail and
-            // report an error.
+            // Because the scene is not in place until the next frame, the search runs after that
+            // frame.
+            StartCoroutine(FinishLoadNow(request, response));
+        }
+        private IEnumerator FinishLoadNow(ProcessRequest request, LoadResponse response)
+        {
+            yield return null;
+
             SceneRootTag rootTag = GetSceneTag(request.ResourceName);
             if (rootTag == null)
             {
                 response.Update(LoadState.Error, "Got a null Scene Root Tag");
                 FinalizeLoadRequest(request.ResourceName);
 
-                return;
+                yield break;
             }
 
             AddToResourceLoaded(request.ResourceName, rootTag.gameObject);
