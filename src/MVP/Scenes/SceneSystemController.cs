@@ -261,6 +261,8 @@ namespace BridaFen.MVP.Scenes
 			{
 				yield return ienum.Current;
 			}
+			// A failed load still tears the popped scene down, and is reported at the end.
+			bool loadFailed = response.CurrentState == SceneResponseState.Error;
 			yield return null;
 			ISceneRequestModel poppedRequest = popped_pair.Request;
 			SceneResponseModel poppedResponse = popped_pair.Response;
@@ -299,7 +301,7 @@ namespace BridaFen.MVP.Scenes
 			}
 			yield return null;
 			// 4th phase
-			response.Update(SceneResponseState.Ready);
+			response.Update(loadFailed ? SceneResponseState.Error : SceneResponseState.Ready);
 			// 5th phase
 			// Process clearing of other requests
 			FinalizeRequest();
@@ -484,7 +486,7 @@ namespace BridaFen.MVP.Scenes
 			var listPair = _requestQueue.GetItemByPrototype(pair, RequestPair.Equals);
 			if (listPair != null)
 			{
-				return pair.Response;
+				return listPair.Response;
 			}
 			// Else, enqueue and return response
 			EnqueueRequest(pair);
@@ -572,7 +574,7 @@ namespace BridaFen.MVP.Scenes
 			pair.Response.Update(SceneResponseState.Initialized);
 			// Uses the controller from the response; a scene without an ISceneController reaches
 			// here with no controller set.
-			while (!controller.IsReady)
+			while (!controller.IsNullOrDestroyed() && !controller.IsReady)
 			{
 				yield return null;
 			}
