@@ -41,6 +41,9 @@ namespace BridaFen.MVP.Scenes {
 
     public void Clear() {
       _scenesStack.Clear();
+      _scenes.Clear();
+      RefreshCurrentScene();
+      RaiseEvent(this);
     }
 
     // ===========================================================
