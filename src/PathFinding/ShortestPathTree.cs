@@ -101,7 +101,7 @@ namespace BridaFen.PathFinding
             sb.AppendFormat( "root: {0}, boundary: {1}. isBounded: {2}", rootNodeIndex, boundaryNodeIndex, isBounded );
             sb.AppendLine();
             // Lists only the nodes the waypoints arrive at, in route order.
-            foreach ( var connection in waypoints ) {
+            foreach ( var connection in waypoints ?? new Connection[ 0 ] ) {
                 sb.AppendLine( FormatRecord( connection.toIndex ) );
             }
             return sb.ToString();
