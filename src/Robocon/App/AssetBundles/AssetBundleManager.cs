@@ -87,11 +87,11 @@ namespace BridaFen.Robocon.App.AssetBundles
 		#region Private Methods
 		/// <summary>
 		/// Unsubscribes from the repository and memory monitor before disposing the services, so no
-		/// handler runs against a disposed service. Does nothing unless Initialized is true.
+		/// handler runs against a disposed service. Does nothing unless Initialized or _initializing is true.
 		/// </summary>
 		void Dispose()
 		{
-			if(Initialized)
+			if(Initialized || _initializing)
 			{
 				if(_assetBundleService != null)
 				{
@@ -198,6 +198,7 @@ namespace BridaFen.Robocon.App.AssetBundles
                         {
                             callback(e);
                         }
+                        Dispose();
                         Initialized = false;
 						_initializing = false;
 						return;
@@ -220,8 +221,12 @@ namespace BridaFen.Robocon.App.AssetBundles
 				});
 				
 			}
-			catch(Exception)
+			catch(Exception error)
 			{
+				Dispose();
+				_initializing = false;
+				if(callback != null)
+					callback(error);
             }
 		}
 
