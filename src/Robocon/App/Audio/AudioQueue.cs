@@ -89,9 +89,8 @@ namespace BridaFen.Robocon.App.Audio
             var fromStartVolume = from.volume;
             for (var transitionTotalTime = 0f; transitionTotalTime < transitionTime; transitionTotalTime += Time.deltaTime)
             {
-                // The curve is sampled in seconds, not in normalised progress. With the default
-                // curve, a 3-second transition reaches full volume after 1 second and holds there.
-                var progress = Mathf.Clamp(_transitionCurve.Evaluate(transitionTotalTime), 0f, 1f);
+                // The curve is sampled in normalised progress, so it spans the whole transition time.
+                var progress = Mathf.Clamp(_transitionCurve.Evaluate(transitionTotalTime / transitionTime), 0f, 1f);
                 from.volume = Mathf.Lerp(fromStartVolume, _minVolume, progress);
                 to.volume = Mathf.Lerp(_minVolume, _maxVolume, progress);
                 yield return null;
