@@ -476,9 +476,8 @@ namespace BridaFen.Robocon.App.Battle.ATB
                     doneCount++;
                 });
 
-                // This writes back at index i, while the spawn point was read at index teamID.
-                // When these differ, the entry at i is replaced.
-                _teamSpawns[i] = teamSpawn;
+                // This writes back at index teamID, the same index the spawn point was read from.
+                _teamSpawns[waveTeam.teamID] = teamSpawn;
             }
 
             // wait until all done
