@@ -216,14 +216,22 @@ namespace BridaFen.Robocon.App.Battle
             if (fxAsset == null) { return null; }
 
             // Each entry's created effect becomes a key with its delay as value; an entry whose
-            // creation returns null becomes a null key and ToDictionary throws, as it does for two
-            // identical keys.
+            // creation returns null is skipped, while two identical keys make ToDictionary throw.
             var vfxObjects = (fxAsset.vfxs ?? new FXAsset.VFXEntry[0])
-                .ToDictionary<FXAsset.VFXEntry, IFX, float>(vfx => this.CreateVFX(asset, vfx, model, position, rotation, target), vfx => vfx.delay);
+                .Where(vfx => vfx != null)
+                .Select(vfx => new KeyValuePair<IFX, float>(this.CreateVFX(asset, vfx, model, position, rotation, target), vfx.delay))
+                .Where(pair => pair.Key != null)
+                .ToDictionary(pair => pair.Key, pair => pair.Value);
             var sfxObjects = (fxAsset.sfxs ?? new FXAsset.SFXEntry[0])
-                .ToDictionary<FXAsset.SFXEntry, IFX, float>(sfx => this.CreateSFX(asset, sfx, model, position, target), sfx => sfx.delay);
+                .Where(sfx => sfx != null)
+                .Select(sfx => new KeyValuePair<IFX, float>(this.CreateSFX(asset, sfx, model, position, target), sfx.delay))
+                .Where(pair => pair.Key != null)
+                .ToDictionary(pair => pair.Key, pair => pair.Value);
             var cameraFXObjects = (fxAsset.cameraFXs ?? new FXAsset.CameraFXEntry[0])
-                .ToDictionary<FXAsset.CameraFXEntry, IFX, float>(cameraFX => this.CreateCameraFX(asset, cameraFX, model, target), cameraFX => cameraFX.delay);
+                .Where(cameraFX => cameraFX != null)
+                .Select(cameraFX => new KeyValuePair<IFX, float>(this.CreateCameraFX(asset, cameraFX, model, target), cameraFX.delay))
+                .Where(pair => pair.Key != null)
+                .ToDictionary(pair => pair.Key, pair => pair.Value);
 
             // Effects and delays are concatenated in the same VFX, SFX, camera order so their
             // indexes line up.
@@ -288,8 +296,8 @@ namespace BridaFen.Robocon.App.Battle
 
         ISFX CreateSFX(IFXAsset asset, FXAsset.SFXEntry sfxEntry, object model, Vector3 position, ITrackable target)
         {
-            // name here is the component's GameObject name, not the asset or entry.
-            if (string.IsNullOrEmpty(name))
+            // Entries without a prefab have no pool, so they yield null.
+            if (asset == null || sfxEntry == null || sfxEntry.prefab == null)
             {
                 return null;
             }
@@ -330,7 +338,7 @@ namespace BridaFen.Robocon.App.Battle
 
         ICameraFX CreateCameraFX(IFXAsset asset, FXAsset.CameraFXEntry cameraFXEntry, object model, ITrackable target)
         {
-            if (string.IsNullOrEmpty(name))
+            if (asset == null || cameraFXEntry == null || cameraFXEntry.prefab == null)
             {
                 return null;
             }
