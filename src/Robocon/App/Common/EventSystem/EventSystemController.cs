@@ -56,9 +56,9 @@ namespace BridaFen.Robocon.App.Common.EventSystem {
             }
             else {
                 _counter--;
-                // Any start with the counter at 1 or below disables input; each disable also
-                // resets the counter to -1 and restarts the fail-safe timer.
-                if(_counter <= 0) {
+                // Only the start that takes the counter from 1 to 0 disables input; that disable
+                // resets the counter to -1 and starts the fail-safe timer.
+                if(_counter == 0) {
                     _setSystemState(false);
                 }
             }
