@@ -78,6 +78,7 @@ namespace BridaFen.Robocon.App.SceneController
 
                     // Takes the first league in master data whose EventId matches; if none
                     // matches, the league model is left as it was.
+                    if (currentEvent != null)
                     foreach (ThriftMasterData.ArenaLeague buglage in masterData.ArenaLeague.Values) {
                         if (buglage.EventId == this._event.Event.Id) {
                             this._league.SetModel (buglage);
