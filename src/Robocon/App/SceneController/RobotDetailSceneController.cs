@@ -76,11 +76,13 @@ namespace BridaFen.Robocon.App.SceneController
             }
             // The current robot is stored in story state, and the main view model receives it
             // directly.
-            Singleton<StorySceneState>.instance.SetRobotDetail (this._modelData.Current);
-            this._robotViewModel.SetModel(this._modelData.Current);
-            // The secondary view gets a clone, so changes made through it do not touch the main
-            // robot.
-            this._secondaryRobotViewModel.SetModel(this._modelData.Current.Clone() as GamerRobot);
+            if (this._modelData != null) {
+                Singleton<StorySceneState>.instance.SetRobotDetail (this._modelData.Current);
+                this._robotViewModel.SetModel(this._modelData.Current);
+                // The secondary view gets a clone, so changes made through it do not touch the main
+                // robot.
+                this._secondaryRobotViewModel.SetModel(this._modelData.Current.Clone() as GamerRobot);
+            }
             GameObjectUtility.SetActive (this._canvases, true);
             this._3DModel.SetActive (true);
             // Resets the back-button guard so OnBack works again on a later visit.
@@ -92,6 +94,7 @@ namespace BridaFen.Robocon.App.SceneController
         /// Reload method. When collection changed use it to reload robots.
         /// </summary>
         public override void Reload() {
+            if (this._modelData == null) return;
             // Both views are refreshed from the current robot, and the secondary view again gets a
             // fresh clone.
             this._robotViewModel.SetModel (this._modelData.Current);
