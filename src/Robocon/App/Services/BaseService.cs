@@ -52,10 +52,11 @@ namespace BridaFen.Robocon.App.Services
         {
             if (onSuccess != null)
             {
-                onSuccess();
-                // The one-shot list is cleared after invoking it. If a handler throws, the list is
-                // not cleared and the persistent callbacks are skipped.
+                System.Action once = onSuccess;
+                // The one-shot list is cleared before invoking it, so a handler may subscribe for the
+                // next success. If a handler throws, the persistent callbacks are skipped.
                 onSuccess = null;
+                once();
             }
             if (onPersistentSuccess != null)
             {
@@ -67,8 +68,9 @@ namespace BridaFen.Robocon.App.Services
         {
             if (onSuccess != null)
             {
-                onSuccess();
+                System.Action once = onSuccess;
                 onSuccess = null;
+                once();
             }
             if (onPersistentSuccess != null)
             {
