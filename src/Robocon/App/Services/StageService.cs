@@ -37,7 +37,7 @@ namespace BridaFen.Robocon.App.Services
             request.StageId = stage;
             request.Deck = deck;
 
-            campaignStart += onSuccess;
+            campaignStart = onSuccess;
             this.onError += onError;
             
             RoboconSupernovaService.instance.SupernovaPostRequest<SupernovaResponseData<CampaignProgress>>(request.path, request, OnCampaignStart, OnError);
@@ -57,8 +57,8 @@ namespace BridaFen.Robocon.App.Services
                 campaignStart(campaignProgress);
             }
 
-            // The callbacks are cleared only on success; after a failure they remain and fire on
-            // the next successful start.
+            // The callbacks are cleared on success; after a failure they remain until the next
+            // start replaces them.
             campaignStart = null;
         }
 
@@ -96,7 +96,7 @@ namespace BridaFen.Robocon.App.Services
             var request = new CampaignRaidRequest();
             request.StageId = stage;
             request.Count = count;
-            raidSuccess += onSuccess;
+            raidSuccess = onSuccess;
             this.onError += onError;
 
             // The raid response is typed directly as RaidResponse and not wrapped like the other
