@@ -67,13 +67,12 @@ namespace BridaFen.Robocon.App.Services
 		private int _assetBundleVersion;
 
 		private PerfView _perfView;
+
+		private int _previousAssetBundleVersion;
 		#endregion
 
 		public StartupService()
 		{
-			// Startup rendering is capped at 30 frames per second.
-			Application.targetFrameRate = 30;
-
 			Recorder.level = 1;
 			Recorder.StartRecorder("Robocon", null, null);
 			Recorder.SwitchContext("Splash", null);
@@ -84,7 +83,6 @@ namespace BridaFen.Robocon.App.Services
 			}
 
 			
-			StartAdjust();
 			LoginService = new LoginService();
 			ErrorReporter = new ErrorReporterService(new CrittercismErrorReporterRepository());
 			ErrorReporter.Init("YOUR_CRITTERCISM_APP_ID", AppConfig.clientVersion, AppConfig.buildHash, AppConfig.buildDate);
@@ -175,6 +173,10 @@ namespace BridaFen.Robocon.App.Services
 		/// </summary>
 		private IEnumerator Start()
 		{
+			// Startup rendering is capped at 30 frames per second.
+			Application.targetFrameRate = 30;
+			StartAdjust();
+
 			Singleton<PerfLibController>.Instantiate();
 
 			Singleton<MemoryMonitor>.instance.OnDidReceiveMemoryWarning += HandleLowMemoryWarning;
@@ -496,6 +498,7 @@ namespace BridaFen.Robocon.App.Services
 			// same version does nothing, even while a reload is in progress.
 			if (AssetBundleVersion != assetVersion)
 			{
+				_previousAssetBundleVersion = _assetBundleVersion;
 				_assetBundleVersion = assetVersion;
 				StartCoroutine(Recorder.RecordCoroutine("ReloadAssetBundles", 3, 
 					"Startup", ReloadAssetBundlesCoroutine(assetVersion)));
@@ -557,6 +560,10 @@ namespace BridaFen.Robocon.App.Services
 			{
 				string errorMessage = string.Format("Error occured while re-initializing asset bundles: {0}", error);
 				ServerErrorHandler.HandleAny(errorMessage);
+				if (_assetBundleVersion == version)
+				{
+					_assetBundleVersion = _previousAssetBundleVersion;
+				}
 				// On error the loading popup is left open and no scene is pushed.
 				yield break;
 			}
