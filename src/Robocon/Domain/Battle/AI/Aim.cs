@@ -31,7 +31,16 @@ namespace BridaFen.Robocon.Domain.Battle.AI
 
             // The target must be set and carry a body component; its centre of mass is the aim
             // point.
+            if (attackTarget == null || attackTarget.Value == null)
+            {
+                return TaskStatus.Failure;
+            }
+
             var body = attackTarget.Value.GetComponent<IBodyComponent>();
+            if (body == null)
+            {
+                return TaskStatus.Failure;
+            }
 
             // Keeps running until the locomotion reports it is on target, then succeeds.
             return _locomotion.AimAt(body.CenterOfMass, 1f) ? TaskStatus.Success : TaskStatus.Running;
