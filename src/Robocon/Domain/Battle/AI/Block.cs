@@ -45,6 +45,16 @@ namespace BridaFen.Robocon.Domain.Battle.AI
             return TaskStatus.Success;
         }
 
+        public override void OnEnd()
+        {
+            base.OnEnd();
+            // Ended before the countdown finished (e.g. aborted), so release the block here.
+            if (blockTime > 0)
+            {
+                Participant.EndBlock();
+            }
+        }
+
         public override void OnReset() {}
     }
 }
