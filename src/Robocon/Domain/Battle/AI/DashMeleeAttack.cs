@@ -35,6 +35,8 @@ namespace BridaFen.Robocon.Domain.Battle.AI
 
         public override void OnStart()
         {
+            leapDone = false;
+            attackDone = false;
             if (attackTarget.Value == null)
             {
                 running = false;
@@ -90,15 +92,16 @@ namespace BridaFen.Robocon.Domain.Battle.AI
 
             if (leapDone)
             {
-                // Once leapDone is set this branch runs every frame, and each frame calls
-                // TryTriggerSkill again until the callback sets attackDone.
+                // Runs once after the leap; leapDone is cleared so TryTriggerSkill is called a
+                // single time, and later frames wait for the callback to set attackDone.
+                leapDone = false;
                 var targets = new[] { attackTarget.Value };
                 running = Participant.TryTriggerSkill(Participant.meleeSkill, null, targets, () =>
                 {
                     attackDone = true;
                 });
 
-                return TaskStatus.Running;
+                return running ? TaskStatus.Running : TaskStatus.Failure;
             }
 
             if (!running)
