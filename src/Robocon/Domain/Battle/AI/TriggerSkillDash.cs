@@ -1,6 +1,7 @@
 using BehaviorDesigner.Runtime.Tasks;
 using BridaFen.Robocon.Domain.Battle.Skills;
 using UnityEngine;
+using Tooltip = BehaviorDesigner.Runtime.Tasks.TooltipAttribute;
 
 namespace BridaFen.Robocon.Domain.Battle.AI
 {
