@@ -265,7 +265,9 @@ namespace GameServer
             drone.ManufactId = 2;
             drone.AttackRange = 1;
             md.Robot[drone.Id] = drone;
-            md.RobotSkill[91] = new RobotSkill { Id = 91, FamilyId = 9, Slot = 1, SkillId = 1, LevelPattern = 1, ReqCoreVer = 1, Gauge = 4, Range = 2, TargetType = 6, GridPatternId = 0, Animation = "skill", HexIcon = "hex_skill" };
+            // The drone's skill costs 3: the opponents' AI plays a skill by its strategy's odds for the gauge held
+            // (0, 0.5, 0.75 and 1 for a gauge of 0 to 3, and round again from 4), so a full gauge of 3 always plays it.
+            md.RobotSkill[91] = new RobotSkill { Id = 91, FamilyId = 9, Slot = 1, SkillId = 1, LevelPattern = 1, ReqCoreVer = 1, Gauge = 3, Range = 2, TargetType = 6, GridPatternId = 0, Animation = "skill", HexIcon = "hex_skill" };
         }
 
         static Robot NewRobot(int id, int family, int grade, string name)

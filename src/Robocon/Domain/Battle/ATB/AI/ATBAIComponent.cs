@@ -172,9 +172,9 @@ namespace BridaFen.Robocon.Domain.Battle.ATB.AI
 				// with 5 entries reads entry 2, so any gauge value stays in range.
 				var useSkillProbability = strategy.useSkillProbabilities[_participant.SkillGauge % strategy.useSkillProbabilities.Length];
 
-				// With no random generator the skill branch is always taken; a roll at or above
+				// With no random generator the skill branch is always taken; a roll below
 				// the probability also takes it.
-				if (_participant.Simulation.Random == null || useSkillProbability <= _participant.Simulation.Random.NextDouble())
+				if (_participant.Simulation.Random == null || _participant.Simulation.Random.NextDouble() < useSkillProbability)
 				{
 					var ultraMoves =
 						_participant.Simulation.TurnActionFactory.CreateValidActions(_participant.Turn, TurnActionType.SuperSkill);
