@@ -528,7 +528,8 @@ namespace BridaFen.Robocon.Domain.Battle.ATB
             var destinationNode = _graph.GetNode(target);
             // Pits are accepted here even for non-flying or stunned participants, unlike a path
             // move, so a relocation can push a fighter into a pit.
-            if (destinationNode.data.type != CellType.Pit && !IsCellFree(destinationNode, participantRef))
+            if ((destinationNode.data.occupant != ParticipantRef.Null && destinationNode.data.occupant != participantRef)
+                || (destinationNode.data.type != CellType.Pit && !IsCellFree(destinationNode, participantRef)))
             {
                 throw new InvalidOperationException("Can't move a participantRef into a cell that is not currently free!");
             }

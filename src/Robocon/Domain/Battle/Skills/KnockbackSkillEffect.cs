@@ -103,10 +103,17 @@ namespace BridaFen.Robocon.Domain.Battle.Skills
 				}
 
 				var type = Simulation.Grid.GetCellType( cell );
-				// A pit always becomes the destination even when occupied, but it stops any
-				// further travel if it is not free.
+				// A pit that another participant holds ends the push before it, like a blocked
+				// ordinary cell; any other pit becomes the destination, and stops any further
+				// travel if it is not free.
 				if ( type == CellType.Pit )
 				{
+					var occupant = Simulation.Grid.GetCellOccupant( cell );
+					if ( occupant != ParticipantRef.Null && occupant != Target.GetRef() )
+					{
+						break;
+					}
+
 					destination = cell;
 					if ( !Simulation.Grid.IsCellFree( cell, Target.GetRef() ) )
 					{
