@@ -77,9 +77,9 @@ namespace BridaFen.Robocon.Domain.Battle.ATB
                 case TurnActionType.SuperSkill:
                     return this.CreateValidTriggerSkillActions(TurnActionType.SuperSkill, turn, turn.Participant.SuperSkill);
                 default:
-                    // Unhandled action types give null and are filtered out just below, so they
-                    // add no actions.
-                    return null;
+                    // Unhandled action types give the shared empty array, so they add no
+                    // actions.
+                    return _empty;
                 }
             })
             .Where(a => a != null);
