@@ -384,6 +384,7 @@ namespace BridaFen.Robocon.Domain.Battle
 			hp = source.Hp;
 			hpRegen = source.HPRegen;
 			skillRegen = source.SkillRegen;
+			skillRegenRate = source.SkillRegenRate;
 			viewRange = source.ViewRange;
 			rangedAttack.Copy(source.RangedAttack);
 			meleeAttack.Copy(source.MeleeAttack);
