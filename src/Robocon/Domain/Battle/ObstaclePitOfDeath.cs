@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 using BridaFen.Robocon.Domain;
 using BridaFen.Robocon.Domain.Battle;
 
@@ -11,6 +12,8 @@ namespace BridaFen.Robocon.Domain.Battle
 
 		Collider		EntryTrigger;
 		bool			isFalling;
+		// The participants falling now: each falls once, however many of its colliders enter.
+		readonly HashSet<BattleParticipant>	falling = new HashSet<BattleParticipant>();
 		Vector3			FallGravityWell;
 		float			GravitySpeed = 9.8f;
 
@@ -20,8 +23,7 @@ namespace BridaFen.Robocon.Domain.Battle
 
 			// The point the robot falls toward is built from the x and z of the trigger bounds'
 			// center and their lowest y.
-			FallGravityWell =	EntryTrigger.transform.position + 
-									new Vector3(EntryTrigger.bounds.center.x, EntryTrigger.bounds.min.y, EntryTrigger.bounds.center.z);
+			FallGravityWell =	new Vector3(EntryTrigger.bounds.center.x, EntryTrigger.bounds.min.y, EntryTrigger.bounds.center.z);
 		}
 
 		IEnumerator	FallCoroutine(BattleParticipant participant, Rigidbody rigidBody)
@@ -54,7 +56,7 @@ namespace BridaFen.Robocon.Domain.Battle
                 
 				//X and Z will be based off the above lerp, Y will be always be descending
 				rigidBody.position = new Vector3(GravityWellXZ.x,
-												 rigidBody.position.y - vericalVelocity,
+												 rigidBody.position.y - vericalVelocity * Time.deltaTime,
 												 GravityWellXZ.y);
 
 				//find the difference between our fall position and the center of the gravity well, and the product of the cross is the desired spin direction.
@@ -75,6 +77,7 @@ namespace BridaFen.Robocon.Domain.Battle
 				BaseDamage=participant.RemainingHealth,
 			};
 			participant.ReceiveDamage(d);
+			falling.Remove(participant);
 		}
 
 		void OnTriggerEnter(Collider other)
@@ -83,7 +86,7 @@ namespace BridaFen.Robocon.Domain.Battle
 			// Rigidbody and Animator are taken from the collider's own object.
 			IBodyComponent competitor = (IBodyComponent)(other.gameObject.GetComponent(typeof(IBodyComponent)) 
 				?? other.gameObject.GetComponentInChildren(typeof(IBodyComponent)));
-			if(competitor==null)
+			if(competitor==null || !falling.Add(competitor.Participant))
 			{
 				return;
 			}
