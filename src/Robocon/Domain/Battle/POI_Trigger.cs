@@ -51,27 +51,28 @@ namespace BridaFen.Robocon.Domain.Battle
         }
 
         /// <summary>
-        /// Holds the chip of the last matching or non-matching body that entered; a later entry
-        /// overwrites it, so exit acts on the last robot seen.
+        /// Holds the chip of the last matching body that entered; a later matching entry
+        /// overwrites it, so exit acts on the last matching robot seen.
         /// </summary>
         private ThriftMasterData.AIChip InsideRobotAIchip;
         //listening for any collider ending
         void OnTriggerEnter(Collider other)
         {
             // The body may sit on the collider's own object or on a child, so both are searched.
-            IBodyComponent bodyComponent = (IBodyComponent)other.gameObject.GetComponent(typeof(IBodyComponent)) ?? other.gameObject.GetComponentInChildren(typeof(IBodyComponent));
+            IBodyComponent bodyComponent = (IBodyComponent)other.gameObject.GetComponent(typeof(IBodyComponent)) ?? (IBodyComponent)other.gameObject.GetComponentInChildren(typeof(IBodyComponent));
             if (bodyComponent == null)
             {
                 // Colliders without a body component, such as scenery or projectiles, are ignored.
                 return;
             }
-            InsideRobotAIchip = bodyComponent.Participant.aiChip;
-            if (IsAffinityAI(InsideRobotAIchip))
+            var enteringAIchip = bodyComponent.Participant.aiChip;
+            if (IsAffinityAI(enteringAIchip))
             {
+                InsideRobotAIchip = enteringAIchip;
                 // the event will get the object map component.
                 attractedRobot = other.gameObject;
                 //get the OBJECT MAP BEHAVIOR TREE component of the GAMEOBJECT that is inside our gamebox
-                attractingRobotBehaviorTree = (BehaviorTree)other.gameObject.GetComponent(typeof(BehaviorTree)) ?? other.gameObject.GetComponentInChildren(typeof(BehaviorTree));
+                attractingRobotBehaviorTree = (BehaviorTree)other.gameObject.GetComponent(typeof(BehaviorTree)) ?? (BehaviorTree)other.gameObject.GetComponentInChildren(typeof(BehaviorTree));
 
                 // The robot's tree must define ShouldMoveToPOI and locationPOI; the cast and the
                 // Value writes assume both exist.
@@ -115,13 +116,13 @@ namespace BridaFen.Robocon.Domain.Battle
         }
 
         /// <summary>
-        /// Any collider leaving triggers this, not only the robot recorded on entry; it uses the
+        /// Any collider leaving triggers this, but only the robot recorded on entry acts; it uses the
         /// chip and tree saved last.
         /// </summary>
         void OnTriggerExit(Collider other)
         {
             // Nothing happens before the first body has entered.
-            if (InsideRobotAIchip != null)
+            if (InsideRobotAIchip != null && other.gameObject == attractedRobot)
             {
                 if (IsAffinityAI(InsideRobotAIchip))
                 {
