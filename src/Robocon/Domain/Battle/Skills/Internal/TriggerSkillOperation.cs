@@ -672,8 +672,8 @@ namespace BridaFen.Robocon.Domain.Battle.Skills.Internal
 			// Trigger the effect
 			if (!suppressEffect)
 			{
-				// A target whose effect setup throws never adds to doneCount, so the wait below
-				// would not end.
+				// A target whose effect setup throws counts as done, so the wait below still
+				// ends.
 				int doneCount = 0;
 	
 				for (int i = 0; i < targetArray.Length; i++)
@@ -703,6 +703,7 @@ namespace BridaFen.Robocon.Domain.Battle.Skills.Internal
 					}
 					catch (Exception error)
 					{
+						doneCount++;
 	
 					}
 				}
