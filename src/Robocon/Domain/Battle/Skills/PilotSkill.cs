@@ -168,11 +168,11 @@ namespace BridaFen.Robocon.Domain.Battle.Skills
 		#region Methods
 		/// <summary>
 		/// Cycles through the model's probabilities; with [0.2, 0.5], calls return 0.2, 0.5, 0.2,
-		/// and so on. Returns 0 when no list is set. An empty list makes the modulo divide by zero.
+		/// and so on. Returns 0 when no list is set or the list is empty.
 		/// </summary>
 		public float GetNextProbability()
 		{
-			if (this.Model.probabilities == null)
+			if (this.Model.probabilities == null || this.Model.probabilities.Length == 0)
 				return 0f;
 			
 			this._probabilityIndex = (this._probabilityIndex + 1) % this.Model.probabilities.Length;
