@@ -69,6 +69,7 @@ namespace BridaFen.Robocon.Domain.Battle.Skills
                         catch
                         {
                             DisposeEffect(item);
+                            continue;
                         }
                         _effects.AddLast(item);
                     }
@@ -191,7 +192,7 @@ namespace BridaFen.Robocon.Domain.Battle.Skills
             {
                 // The existing effect is refreshed. The incoming duplicate is never stored; it is
                 // disposed after the callback.
-                previous.Refresh(previous, () =>
+                previous.Refresh(item, () =>
                 {
                     if (previous.IsExpired)
                     {
