@@ -35,7 +35,7 @@ namespace BridaFen.Serialization {
 			if (!dict.TryGetValue(key, out tmp)) {
 				return false;
 			}
-			value = (T) Convert.ChangeType(tmp, typeof(T));
+			value = (T) Convert.ChangeType(tmp, typeof(T), System.Globalization.CultureInfo.InvariantCulture);
 			return true;
 		}
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using ThriftMasterData;
@@ -73,7 +74,7 @@ namespace BridaFen.Robocon.Domain.Battle.Skills
 		/// parses, so both paths share one parser.
 		/// </summary>
 		public SkillEffectModel(int id, SkillEffectType type, IDictionary<string, object> args, int level, string fxPreset) :
-			this(id, type, args.Aggregate(new StringBuilder(), (sb, arg) => sb.AppendFormat("{0}: {1}, ", arg.Key, arg.Value)).ToString(), level, fxPreset)
+			this(id, type, args.Aggregate(new StringBuilder(), (sb, arg) => sb.AppendFormat(CultureInfo.InvariantCulture, "{0}: {1}, ", arg.Key, arg.Value)).ToString(), level, fxPreset)
 		{
 		}
 
@@ -83,11 +84,11 @@ namespace BridaFen.Robocon.Domain.Battle.Skills
 		}
 
 		/// <summary>
-		/// Supports collection-initializer syntax; the value is stored as its ToString() text.
+		/// Supports collection-initializer syntax; the value is stored as its invariant-culture text.
 		/// </summary>
 		public void Add(string argName, object argValue)
 		{
-			args.Add(argName, argValue.ToString());
+			args.Add(argName, Convert.ToString(argValue, CultureInfo.InvariantCulture));
 		}
 
 		private enum FormatComponents
