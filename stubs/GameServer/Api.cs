@@ -302,7 +302,7 @@ namespace GameServer
                 if (!Md.FreeCampaignEnergy.TryGetValue(a.Parameter, out window))
                     return 0;
                 int hour = DateTimeOffset.FromUnixTimeSeconds(Player.Now).UtcDateTime.Hour;
-                return hour > window.StartHour && hour < window.EndHour ? a.Amount : 0;
+                return hour >= window.StartHour && hour < window.EndHour ? a.Amount : 0;
             }
             var stats = a.Daily ? G.MissionDailyStats : G.MissionLifeTimeStats;
             Dictionary<int, int> byParameter;

@@ -1687,9 +1687,9 @@ namespace BridaFen.Robocon.Domain.Model
             // that epoch in UTC.
             System.DateTime time = new System.DateTime(1970, 1, 1, 0, 0, 0, 0, System.DateTimeKind.Utc);
             time = time.AddSeconds( ServerNow );
-            // Both hour bounds are exclusive and compared in UTC. For example, with StartHour 12
-            // and EndHour 14, only hour 13 qualifies; the start hour itself never counts.
-            if (time.Hour > energy.StartHour && time.Hour < energy.EndHour) {
+            // The start hour is inclusive and the end hour exclusive, compared in UTC. For example,
+            // with StartHour 12 and EndHour 14, hours 12 and 13 qualify.
+            if (time.Hour >= energy.StartHour && time.Hour < energy.EndHour) {
                 return true;
             }
             
