@@ -282,9 +282,9 @@ namespace BridaFen.Robocon.Domain.Model
 				{
 					var robot = gr.Master;
 					int familyId = robot.FamilyId;
-					// Status is keyed by family id; a missing key throws here.
-					var robotState = RobotsStatus[familyId];
-					if(robotState.HP > 0)
+					// Status is keyed by family id; a missing key counts as not lost.
+					RobotInfo robotState;
+					if(!RobotsStatus.TryGetValue(familyId, out robotState) || robotState.HP > 0)
 						return false;
 				}
 
