@@ -38,8 +38,8 @@ namespace BridaFen.Robocon.Domain.Model
 
         public long Id
         {
-            // The long id is cast to int before returning.
-            get { return _id.HasValue ? (int)_id.Value : 0; }
+            // The long id is returned as is.
+            get { return _id.HasValue ? _id.Value : 0; }
         }
 
         public int MaxArenaEnergy
