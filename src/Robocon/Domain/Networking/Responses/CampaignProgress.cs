@@ -370,12 +370,12 @@ namespace BridaFen.Robocon.Domain.Networking.Responses
         {
             get
             {
-                // Keys are sorted as strings, so "9" ranks above "10"; the descending order is
-                // lexicographic, not numeric.
+                // Keys are sorted by their numeric stage id, so "10" ranks above "9"; the
+                // descending order is numeric.
                 var processedStageKeyList = new List<string>(Stages.Keys);
                 if (processedStageKeyList.Count > 0)
                 {
-                    processedStageKeyList.Sort();                
+                    processedStageKeyList.Sort((a, b) => int.Parse(a).CompareTo(int.Parse(b)));
                     processedStageKeyList.Reverse();
 
                     var masterdata = SuperNovaModelManager.Instance.Get<ThriftMasterData.MasterData>();
