@@ -192,14 +192,14 @@ namespace BridaFen.Robocon.Domain.Services
         }
 
         /// <summary>
-        /// Unlike the leaderboard handler, historySuccess is added to and never reset here, so
-        /// handlers from earlier calls run again.
+        /// Like the leaderboard handler, historySuccess is assigned rather than added, so only the
+        /// most recent caller's handler is kept.
         /// </summary>
         public void History(int eventId, System.Action<History> onSuccess = null, System.Action<int, string> onError = null)
         {
             ArenaHistoryRequest req = new ArenaHistoryRequest();
             req.EventId = eventId;
-            historySuccess += onSuccess;
+            historySuccess = onSuccess;
             this.onError += onError;
             _supernovaService.SupernovaPostRequest<SupernovaResponseData<BattleHistoryResponse>>(req.path, req, OnHistorySuccess, OnError);
         }
