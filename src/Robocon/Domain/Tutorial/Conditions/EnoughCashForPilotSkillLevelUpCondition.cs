@@ -29,7 +29,7 @@ namespace BridaFen.Robocon.Domain.Tutorial.Conditions
 
 		public override ConditionType Type
 		{
-			get { return ConditionType.EnoughCashForSkillLevelUp; }
+			get { return ConditionType.EnoughCashForPilotSkillLevelUp; }
 		}
 
 		public override bool IsConditionMet()
