@@ -44,6 +44,10 @@ namespace BridaFen.Robocon.Domain.Tutorial.Conditions
         public override bool IsConditionMet()
         {
             var myGamer = SuperNovaModelManager.Instance.Get<Gamer>();
+            if (myGamer == null && (ProductType)_productType != ProductType.ASC)
+            {
+                return false;
+            }
             switch ((ProductType)_productType)
             {
                 case ProductType.ASC:
