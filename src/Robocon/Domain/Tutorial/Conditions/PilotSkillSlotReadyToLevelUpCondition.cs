@@ -52,7 +52,7 @@ namespace BridaFen.Robocon.Domain.Tutorial.Conditions
             }
             
             // Zero or negative points fail; the skill's own level is not checked here.
-            if (_gamer.Stats.CalculatedSkillPoints <= 0)
+            if (_gamer.Stats == null || _gamer.Stats.CalculatedSkillPoints <= 0)
             {
                 return false;
             }
