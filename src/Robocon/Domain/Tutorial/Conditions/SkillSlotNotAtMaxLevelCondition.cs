@@ -61,7 +61,8 @@ namespace BridaFen.Robocon.Domain.Tutorial.Conditions
 
         private bool GetSelectedModel()
         {
-            // The found skill is cached and not looked up again if the robot shown changes.
+            // The skill is looked up again on each check, so a change of robot shown is followed.
+            _selectedModel = null;
             if (_selectedModel == null)
             {
                 var skills = _object.Robot.Skills;
