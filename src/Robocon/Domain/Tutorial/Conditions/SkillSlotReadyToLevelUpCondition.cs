@@ -39,8 +39,7 @@ namespace BridaFen.Robocon.Domain.Tutorial.Conditions
             {
                 return false;
             }
-            // The skill is looked up before the empty check, so a skill cached from an earlier
-            // robot may be used.
+            // The skill is looked up before the empty check, afresh for the robot shown now.
             if (!GetSkillModel())
             {
                 return false;
@@ -91,7 +90,8 @@ namespace BridaFen.Robocon.Domain.Tutorial.Conditions
 
         private bool GetSkillModel()
         {
-            if (_skillModel == null && _object.Robot != null)
+            _skillModel = null;
+            if (_object.Robot != null)
             {
                 var robotSkills = _object.Robot.Skills;
                 foreach (var key in robotSkills.Keys)
