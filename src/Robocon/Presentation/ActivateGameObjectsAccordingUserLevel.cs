@@ -26,7 +26,10 @@ namespace BridaFen.Robocon.Presentation
 			}
 
 			// Targets this component's own object when no element is assigned.
-			gameObjectElement = gameObjectElement ?? gameObject;
+			if(gameObjectElement == null)
+			{
+				gameObjectElement = gameObject;
+			}
 			gameObjectElement.SetActive(gamer.CurrentLevel >= minPlayerLevel);
 		}
 
