@@ -111,6 +111,7 @@ namespace BridaFen.Robocon.Presentation.Battle.ATB
                 _skillHexFactory.Return(hexIconName,_hexIconInstance);
             }
             _hexIconInstance.SetActive(false);
+            _hexIconInstance = null;
         }
     }
 }
