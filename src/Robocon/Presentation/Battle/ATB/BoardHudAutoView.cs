@@ -26,8 +26,9 @@ namespace BridaFen.Robocon.Presentation.Battle.ATB
         {
             actionButtonImage.color = !model.AutoModeOn ? activeColor : selectedColor;
             autoButton.interactable = true;
-            // This adds a handler on every refresh, and nothing here removes it, so RefreshAuto
-            // can run more than once per change.
+            // The handler is removed before it is added, so RefreshAuto
+            // runs once per change.
+            model.AutoChanged -= RefreshAuto;
             model.AutoChanged += RefreshAuto;
         }
 
