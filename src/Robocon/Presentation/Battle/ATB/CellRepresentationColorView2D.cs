@@ -16,6 +16,8 @@ namespace BridaFen.Robocon.Presentation.Battle.ATB
         [SerializeField] Color _guideHexYellow = Color.yellow;
         [SerializeField] Color defaultCellColor = Color.grey;
 
+        Coroutine _blinkRoutine;
+
         protected override void OnAllChecked(CellRepresentationModel model)
         {
             SetCellBackgroundColor();
@@ -23,7 +25,11 @@ namespace BridaFen.Robocon.Presentation.Battle.ATB
             // without blinking.
             if (isActiveAndEnabled)
             {
-                StartCoroutine(BlinkOnSelection());
+                if (_blinkRoutine != null)
+                {
+                    StopCoroutine(_blinkRoutine);
+                }
+                _blinkRoutine = StartCoroutine(BlinkOnSelection());
             }
         }
 
