@@ -116,10 +116,11 @@ namespace BridaFen.Robocon.Presentation.Battle.ATB
                 }
                 else
                 {
-                    // With a type given, the target is always compared, so a Null target only
-                    // matches actions whose target is also Null.
-                    action = scoringBoard.GetBestAction(scoringStrategy,
-                        (a) => a.Type == type && a.GetActionCell() == cell && a.GetActionTarget() == target);
+                    // With a type given, a Null target likewise matches any target on that cell.
+                    action = (target == ParticipantRef.Null)
+                        ? scoringBoard.GetBestAction(scoringStrategy, (a) => a.Type == type && a.GetActionCell() == cell)
+                        : scoringBoard.GetBestAction(scoringStrategy,
+                            (a) => a.Type == type && a.GetActionCell() == cell && a.GetActionTarget() == target);
                 }
 
                 _cellTargetDefaultActions.Add(key, action);
