@@ -74,12 +74,14 @@ namespace BridaFen.Robocon.Presentation.Battle
             base.Awake();
             if (_text == null)
             {
-                _text = (gameObject.GetComponent<Text>() ?? gameObject.GetComponentInChildren<Text>());
+                _text = gameObject.GetComponent<Text>();
+                if (_text == null) { _text = gameObject.GetComponentInChildren<Text>(); }
             }
         
             if (TMP_text == null)
             {
-                TMP_text = (gameObject.GetComponent<TMPro.TextMeshProUGUI>() ?? gameObject.GetComponentInChildren<TMPro.TextMeshProUGUI>());
+                TMP_text = gameObject.GetComponent<TMPro.TextMeshProUGUI>();
+                if (TMP_text == null) { TMP_text = gameObject.GetComponentInChildren<TMPro.TextMeshProUGUI>(); }
             }
         }
     }
