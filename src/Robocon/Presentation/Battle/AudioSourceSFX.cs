@@ -13,10 +13,10 @@ namespace BridaFen.Robocon.Presentation.Battle
         private AudioSource _audioSource;
 
         /// <summary>
-        /// As written, this is true only while the source is not playing. The base play loop waits
+        /// This is true only while the source is playing. The base play loop waits
         /// while IsRunning holds.
         /// </summary>
-        [Inspect] protected override bool IsRunning => _audioSource != null && !_audioSource.isPlaying;
+        [Inspect] protected override bool IsRunning => _audioSource != null && _audioSource.isPlaying;
 
         protected override void Awake()
         {
