@@ -94,12 +94,18 @@ namespace BridaFen.Robocon.Presentation.Battle
 
             // The completion lambda clears the coroutine handle and the stop flag, so the effect
             // can be played again afterwards.
-            _playCoroutine = StartCoroutine(PlayCoroutine(delay, timeout, () =>
+            var completed = false;
+            var coroutine = StartCoroutine(PlayCoroutine(delay, timeout, () =>
             {
+                completed = true;
                 _playCoroutine = null;
                 _stopSignal = false;
                 callback?.Invoke();
             }));
+            if (!completed)
+            {
+                _playCoroutine = coroutine;
+            }
         }
 
         private IEnumerator PlayCoroutine(float delay, float timeout, Action callback)
