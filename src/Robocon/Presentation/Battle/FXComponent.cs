@@ -83,23 +83,22 @@ namespace BridaFen.Robocon.Presentation.Battle
             if (go != null)
             {
                 var fxGo = UnityEngine.Object.Instantiate(go);
-                // The lookup falls back to the children of the source prefab, not of the new
-                // instance.
-                var vfx = (fxGo.GetComponent(typeof(IVFX)) ?? go.GetComponentInChildren(typeof(IVFX))) as IVFX;
+                // The lookup falls back to the children of the new instance.
+                var vfx = (fxGo.GetComponent(typeof(IVFX)) ?? fxGo.GetComponentInChildren(typeof(IVFX))) as IVFX;
                 if (vfx != null)
                 {
                     vfx.Setup(animEvent, _body.Root.position, _body.Root.rotation, _body, null, null, false,
                         () => { UnityEngine.Object.Destroy(fxGo); });
                 }
 
-                var sfx = (fxGo.GetComponent(typeof(ISFX)) ?? go.GetComponentInChildren(typeof(ISFX))) as ISFX;
+                var sfx = (fxGo.GetComponent(typeof(ISFX)) ?? fxGo.GetComponentInChildren(typeof(ISFX))) as ISFX;
                 if (sfx != null)
                 {
                     sfx.Setup(null, animEvent, _body.CenterOfMass, _body,
                         () => { UnityEngine.Object.Destroy(fxGo); });
                 }
 
-                var cfx = (fxGo.GetComponent(typeof(ICameraFX)) ?? go.GetComponentInChildren(typeof(ICameraFX))) as ICameraFX;
+                var cfx = (fxGo.GetComponent(typeof(ICameraFX)) ?? fxGo.GetComponentInChildren(typeof(ICameraFX))) as ICameraFX;
                 if (cfx != null)
                 {
                     cfx.Setup(animEvent, _body, Camera.main, () => { UnityEngine.Object.Destroy(fxGo); });
