@@ -35,7 +35,7 @@ namespace BridaFen.Robocon.Presentation.Battle
         public bool IsValid => this != null && transform != null;
 
         public Vector3 CenterOfMass
-            => (_config.bodyConfig.centerOfMass ?? this.transform).position;
+            => (_config.bodyConfig.centerOfMass != null ? _config.bodyConfig.centerOfMass : this.transform).position;
 
         public Vector3 Origin => transform.position;
 
