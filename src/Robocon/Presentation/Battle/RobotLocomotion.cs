@@ -196,7 +196,7 @@ namespace BridaFen.Robocon.Presentation.Battle
 
         private bool MoveInternal()
         {
-            if ((moveTarget - transform.position).sqrMagnitude > 0.01f)
+            if ((moveTarget - transform.position).sqrMagnitude - stopDistance * stopDistance > 0.01f)
             {
                 // The robot only advances once it faces the target, so it turns on the spot before
                 // walking.
