@@ -227,6 +227,7 @@ namespace BridaFen.Robocon.Presentation.Battle
             }
 
             IsPaused = false;
+            _stopSignal = false;
             callback?.Invoke();
         }
 
