@@ -20,6 +20,7 @@ namespace BridaFen.Robocon.Presentation.Battle
 
         private IBattleParticipant _participant;
         private IAnimationComponent _animationComponent;
+        private ISkillEffectManager _skillEffectManager;
         private bool _subscribed;
         /// <summary>
         /// This counts overlapping stun effects so the stun animation starts on the first one and
@@ -39,6 +40,7 @@ namespace BridaFen.Robocon.Presentation.Battle
             }
 
             var skillEffectManager = _participant.GetComponent<ISkillEffectManager>();
+            _skillEffectManager = skillEffectManager;
             if (skillEffectManager != null) {
                 skillEffectManager.SkillEffectApplied += SkillEffectApplied;
                 skillEffectManager.SkillEffectRemoved += SkillEffectRemoved;
@@ -72,6 +74,13 @@ namespace BridaFen.Robocon.Presentation.Battle
         {
             if (!_subscribed) {
                 return;
+            }
+
+            // The manager kept from Setup: the participant's components are cleared before their
+            // teardown, so a lookup here finds none.
+            if (_skillEffectManager != null) {
+                _skillEffectManager.SkillEffectApplied -= SkillEffectApplied;
+                _skillEffectManager.SkillEffectRemoved -= SkillEffectRemoved;
             }
 
             _participant.DamageReceived -= TriggerSkillDamageApplied;
