@@ -111,6 +111,13 @@ namespace BridaFen.Robocon.Presentation.Battle
             if (delay > 0)
                 yield return new WaitForSeconds(delay);
 
+            if (_stopSignal)
+            {
+                if (callback != null)
+                    callback();
+                yield break;
+            }
+
             var remainingTime = timeout;
             try
             {
