@@ -48,6 +48,7 @@ namespace BridaFen.Robocon.Presentation.Common
             _currentState = AIButtonState.Enabled;
             _userCount = 0;
             _currentETA = 0;
+            _craftingSlot = null;
 
             RaiseEvent(this);
         }
@@ -60,8 +61,8 @@ namespace BridaFen.Robocon.Presentation.Common
 
         public void UpdateModel(Gamer gamer)
         {
-            // Reuses the last crafting slot, so a finished craft keeps Building state until a new
-            // slot is passed in.
+            // Reuses the last crafting slot, so a finished craft keeps Building state until the
+            // model is set again.
             SetModel(_ai, gamer, _craftingSlot);
         }
 
@@ -105,6 +106,7 @@ namespace BridaFen.Robocon.Presentation.Common
             }
             else
             {
+                _craftingSlot = null;
                 _currentETA = 0;
             }
 
