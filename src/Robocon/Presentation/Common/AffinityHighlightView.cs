@@ -47,10 +47,11 @@ namespace BridaFen.Robocon.Presentation.Common
                 return;
             }
             if (Affinities.ContainsKey(aff)) {
-                ThriftMasterData.Affinity modelAff = model.Robot.Master.Affinity;
+                // The robot's affinity by its name (Physical, Thermal, Electrical), as the mode names it.
+                Domain.Battle.RobotAffinity modelAff = (Domain.Battle.RobotAffinity)model.Robot.Master.AffinityId;
                 // Icons are toggled only for a known mode affinity, and other affinity icons are
                 // never touched.
-                Affinities[aff].Icon.SetActive(aff.Equals(modelAff));
+                Affinities[aff].Icon.SetActive(aff.Equals(modelAff.ToString()));
             }
         }
     }
