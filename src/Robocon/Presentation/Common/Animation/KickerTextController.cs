@@ -56,6 +56,18 @@ namespace BridaFen.Robocon.Presentation.Common.Animation
 				Destroy(kicker.gameObject);
 		}
 
+		void OnEnable()
+		{
+			if(_currentCoroutine == null && _stringQueue.Count>0)
+				_currentCoroutine=StartCoroutine(LaunchCoroutine());
+		}
+
+		void OnDisable()
+		{
+			// Unity stops running coroutines on deactivation, so the handle no longer refers to a live run.
+			_currentCoroutine=null;
+		}
+
 		private IEnumerator LaunchCoroutine()
 		{
 			while(_stringQueue.Count>0)
