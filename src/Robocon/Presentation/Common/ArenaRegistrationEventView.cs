@@ -38,6 +38,10 @@ namespace BridaFen.Robocon.Presentation.Common
             // 500 with DailyEP 320 shows 180. Only the first reward of that threshold is
             // displayed.
             ThriftMasterData.EpRewards epreward = md.GetNextEpReward(model.ArenaRegistrationEvent.League.EventId, model.ArenaRegistrationEvent.League.LeagueId, model.DailyEP);
+            if (epreward == null)
+            {
+                return;
+            }
             _uiComponent.text = string.Format(_format, epreward.EpThreshold - model.DailyEP);
             if (_nextReward != null)
             {
