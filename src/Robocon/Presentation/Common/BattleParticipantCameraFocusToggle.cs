@@ -13,6 +13,7 @@ namespace BridaFen.Robocon.Presentation.Common
         private SectionModel _section;
 
         private BattleSceneModel _battleSceneModel;
+        private IBattleParticipant _subscribedParticipant;
         protected override bool CheckModel(BattleParticipantModel model)
         {
             _battleSceneModel = GetComponentInParent<BattleSceneModel>();
@@ -26,7 +27,13 @@ namespace BridaFen.Robocon.Presentation.Common
 
         protected override void OnAllChecked(BattleParticipantModel model)
         {
+            if(_subscribedParticipant != null)
+            {
+                _subscribedParticipant.Died -= HandleDied;
+            }
             Model.Died += HandleDied;
+            _subscribedParticipant = Model.Participant;
+            _battleSceneModel.FocusChanged -= HandleFocusChanged;
             _battleSceneModel.FocusChanged += HandleFocusChanged;
             HandleFocusChanged(_battleSceneModel.Focus);
         }
