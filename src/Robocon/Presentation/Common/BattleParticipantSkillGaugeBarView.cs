@@ -5,27 +5,30 @@ namespace BridaFen.Robocon.Presentation.Common
 {
     public class BattleParticipantSkillGaugeBarView : BaseBattleParticipantView<Slider>
     {
-        private bool _subscribed;
+        private IBattleParticipant _subscribedParticipant;
 
         protected override void OnAllChecked(BattleParticipantModel model)
         {
-            // Subscribes once only; later checks just refresh the bar from the current gauge.
-            if (!_subscribed)
+            // Subscribes once per participant; later checks just refresh the bar from the current gauge.
+            if (_subscribedParticipant != model.Participant)
             {
-                model.Participant.SkillGaugeChanged += HandleSkillGaugeChanged;
-                _subscribed = true;
+                if (_subscribedParticipant != null)
+                {
+                    _subscribedParticipant.SkillGaugeChanged -= HandleSkillGaugeChanged;
+                }
+                _subscribedParticipant = model.Participant;
+                _subscribedParticipant.SkillGaugeChanged += HandleSkillGaugeChanged;
             }
             HandleSkillGaugeChanged(model.Participant.SkillGauge);
         }
 
         private void OnDestroy()
         {
-            var participant = Model.Participant;
-            if(participant != null)
+            if(_subscribedParticipant != null)
             {
-                participant.SkillGaugeChanged -= HandleSkillGaugeChanged;
+                _subscribedParticipant.SkillGaugeChanged -= HandleSkillGaugeChanged;
             }
-            _subscribed = false;
+            _subscribedParticipant = null;
         }
 
         private void HandleSkillGaugeChanged(int gauge)
