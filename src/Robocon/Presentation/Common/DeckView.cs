@@ -125,11 +125,10 @@ namespace BridaFen.Robocon.Presentation.Common
             Attack = 0;
             HP = 0;
 
-            // _model is read before its null check below, so a null deck throws here.
+            if (_model == null) return;
+
             var robotsStatus = _model.RobotsStatus;
             TotalStrength = Gamer.GetDeckTotalStrength(_model, EnemyAffinityWeight, robotsStatus);
-
-            if (_model == null) return;
 
             for (int i = 0; i < _robots.Count; ++i)
             {
