@@ -11,7 +11,14 @@ namespace BridaFen.Robocon.Presentation.Common {
 	[SerializeField]
 	private GameObject[] panels;
 
+	private Coroutine offRoutine;
+
 	protected override void OnAllChecked(GamerPilotModel model) {
+	    if (this.offRoutine != null) {
+		this.StopCoroutine (this.offRoutine);
+		this.offRoutine = null;
+	    }
+
 	    // Panels are activated before alpha is restored so that GetComponentInChildren finds the
 	    // CanvasGroups; it skips inactive children by default.
 	    GameObjectUtility.SetActive(this.panels, true);
@@ -36,7 +43,7 @@ namespace BridaFen.Robocon.Presentation.Common {
 		}
 	    }
 
-	    this.StartCoroutine (Off ());
+	    this.offRoutine = this.StartCoroutine (Off ());
 	}
 
 	private IEnumerator Off() {
