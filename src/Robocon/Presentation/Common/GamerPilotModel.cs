@@ -52,11 +52,13 @@ namespace BridaFen.Robocon.Presentation.Common {
 				// reads slot "2".
 				string slot = (i + 1).ToString();
 				GamerPilotSkill skill;
-				// When a slot is missing, or the pilot is null, that skill model is left untouched
-				// and keeps its old skill.
+				// When a slot is missing, or the pilot is null, that skill model is cleared
+				// with null.
 				if (gamerPilot != null && gamerPilot.Skills != null && gamerPilot.Skills.ContainsKey(slot)) {
 					skill = gamerPilot.Skills [slot];
 					model.SetModel (skill);
+				} else {
+					model.SetModel (null);
 				}
 			}
 		}
