@@ -81,6 +81,7 @@ namespace BridaFen.Robocon.Presentation.Common
 
         protected override void OnModelNotChecked(GamerRobotModel model)
         {
+            _lastAssetName = null;
             if (_fallbackImage != null)
             {
                 _uiComponent.sprite = _fallbackImage;
