@@ -46,6 +46,8 @@ namespace BridaFen.Robocon.Presentation.Common
                 } else
                 {
                     _uiComponent.value = model.PilotModule.UserCount;
+                    progressStartValue = model.PilotModule.UserCount;
+                    progressEndValue = model.PilotModule.UserCount;
                 }
             }
             else
