@@ -33,11 +33,11 @@ namespace BridaFen.Robocon.Presentation.Notifications {
 
             foreach (var ai in gamer.aisInprogress.Values)
             {
-                // One finished or zero-time build cancels the whole batch, including alerts
-                // already built in this call.
+                // A finished or zero-time build is skipped; the other chips still get their
+                // alerts.
                 if (ai.FinishIn <= 0)
                 {
-                    return null;
+                    continue;
                 }
                 var n = this.GenerateBaseData(notification);
                 // The alert time counts from the device clock, e.g. 90 seconds left gives now plus
