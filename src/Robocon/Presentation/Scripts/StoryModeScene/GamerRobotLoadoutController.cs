@@ -38,7 +38,8 @@ namespace BridaFen.Robocon.Presentation.Scripts.StoryModeScene
 				void OnEnable ()
 				{
 						// On first enable, gamer is still unset because Start runs after OnEnable.
-						DeckUpdated (gamer);
+						if (gamer != null)
+								DeckUpdated (gamer);
 				}
 
 				#endregion Events
