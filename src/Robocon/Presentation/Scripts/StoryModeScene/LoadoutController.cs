@@ -83,8 +83,8 @@ namespace BridaFen.Robocon.Presentation.Scripts.StoryModeScene
 		public void RemoveRobot(GamerRobotModel robotModel){
 			GamerRobotModel gRobotModel = null;
 			int i = 0;
-			// If no slot holds a robot with this body id, i ends equal to Length and the index
-			// after the loop is out of range.
+			// If no slot holds a robot with this body id, i ends equal to Length and nothing is
+			// removed.
 			for (; i < deckView.DeckElements.Length; i++) {
 				gRobotModel = deckView.DeckElements[i].GetComponent<GamerRobotModel>();
 
@@ -94,6 +94,8 @@ namespace BridaFen.Robocon.Presentation.Scripts.StoryModeScene
 				}
 
 			}
+			if (i >= deckView.DeckElements.Length)
+				return;
 			RemoveRobot (deckView.DeckElements[i].GetComponent<SquadElementModel>(),gRobotModel);
 		}
 
