@@ -36,12 +36,14 @@ namespace BridaFen.Robocon.Services{
 
 		protected void OnSuccess(TypedRestResponse<SupernovaResponseData<Robocon.Domain.Networking.Responses.SyncResponse>> res)
 		{
-			// Invoke first, then clear, so a handler that subscribes again during the call is
-			// wiped out along with the rest.
+			onError = null;
+			// The one-shot list is cleared before invoking it, so a handler may subscribe for the
+			// next success.
 			if (onSuccess != null)
 			{
-				onSuccess();
+				System.Action once = onSuccess;
 				onSuccess = null;
+				once();
 			}
 
 			// Persistent listeners run after the one-shot callbacks, on every success.
@@ -53,10 +55,12 @@ namespace BridaFen.Robocon.Services{
 
 		protected void OnSuccess()
 		{
+			onError = null;
 			if (onSuccess != null)
 			{
-				onSuccess();
+				System.Action once = onSuccess;
 				onSuccess = null;
+				once();
 			}
 
 			if (onPersistentSuccess != null)
