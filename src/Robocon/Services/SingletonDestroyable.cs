@@ -19,9 +19,9 @@ namespace BridaFen.Robocon.Services
         {
             get
             {
-                // Unity's null check is not used here because T is only a class, so a destroyed
-                // component is not replaced with a new one.
-                if (_instance == null)
+                // Unity's null check is used here through a cast to UnityEngine.Object, so a destroyed
+                // component is replaced with a new one.
+                if ((_instance as UnityEngine.Object) == null)
                 {
                     string objname = "-" + typeof(T).Name;
                     GameObject gameObj = new GameObject(objname);
