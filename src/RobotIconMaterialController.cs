@@ -111,7 +111,10 @@ public class RobotIconMaterialController : MonoBehaviour
 	private void Awake ()
 	{
 		if ( _image == null ) {
-			_image = this.gameObject.GetComponent<Image>() ?? this.gameObject.GetComponentInChildren<Image>();
+			_image = this.gameObject.GetComponent<Image>();
+			if ( _image == null ) {
+				_image = this.gameObject.GetComponentInChildren<Image>();
+			}
 		}
 		
 		if ( _image == null ) {
