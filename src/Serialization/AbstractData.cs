@@ -373,11 +373,11 @@ namespace BridaFen.Serialization {
 		}
 
 		public static bool operator ==(DataRef<T> a, DataRef<T> b) {
-			return a.GetHashCode() == b.GetHashCode();
+			return string.Equals(a._id, b._id) && object.Equals(a.value, b.value);
 		}
 
 		public static bool operator !=(DataRef<T> a, DataRef<T> b) {
-			return a.GetHashCode() != b.GetHashCode();
+			return !(a == b);
 		}
 
 		public static bool operator ==(DataRef<T> dataRef, T value) {
