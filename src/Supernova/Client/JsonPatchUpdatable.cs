@@ -261,6 +261,9 @@ namespace BridaFen.Supernova.Client {
                         prop.SetValue(model, GetDefault(prop.PropertyType), null);
                         break;
                 }
+                if (type.IsValueType && reassign != null) {
+                    reassign(model);
+                }
             }
         }
 
