@@ -563,10 +563,11 @@ namespace ThriftMasterData
       {
         _costPatternById = new Dictionary<int, List<CostPattern>>();
       }
-      // fallback ends as the largest Count seen while it was still below the requested count, then
-      // serves as a 1-based index into the list. Example: counts 1, 2, 3 in that order and a
-      // request for 5 give fallback 3, so list[2] is returned.
+      // fallback ends as the largest Count not above the requested count, and fallbackPattern holds
+      // that entry. Example: counts 1, 2, 3 and a request for 5 give fallback 3, so the entry with
+      // Count 3 is returned.
       int fallback = 0;
+      CostPattern fallbackPattern = null;
       if (_costPatternById.ContainsKey(patternId))
       {
         List<CostPattern> list = _costPatternById[patternId];
@@ -584,29 +585,29 @@ namespace ThriftMasterData
           {
             return c;
           }
-          // The check compares the running fallback with count, not c.Count with count, so a
-          // single step can carry fallback past the requested count.
-          if ((fallback < c.Count) && (fallback < count))
+          // Only entries whose Count is below the requested count can become the fallback.
+          if ((fallbackPattern == null || fallback < c.Count) && (c.Count < count))
           {
             fallback = c.Count;
+            fallbackPattern = c;
           }
         }
-        // This index only matches the fallback Count when the list holds Counts 1..n in order. If
-        // no entry raised fallback above 0, list[-1] throws ArgumentOutOfRangeException.
-        return list[fallback - 1];
+        // If no entry is below the requested count, null is returned.
+        return fallbackPattern;
       }
 
       // The first lookup for a pattern never returns an exact match early. With Counts 1, 2, 3 and
-      // a request for 2, fallback stops at 2, and list[1] is returned.
+      // a request for 2, fallback stops at 2, and the entry with Count 2 is returned.
       List<CostPattern> list2 = new List<CostPattern>();
       foreach (CostPattern c2 in this.CostPattern)
       {
         if (c2.PatternId == patternId)
         {
           list2.Add(c2);
-          if ((fallback < c2.Count) && (fallback < count))
+          if ((fallbackPattern == null || fallback < c2.Count) && (c2.Count <= count))
           {
             fallback = c2.Count;
+            fallbackPattern = c2;
           }
         }
       }
@@ -627,7 +628,7 @@ namespace ThriftMasterData
       {
         return null;
       }
-      return list2[fallback - 1];
+      return fallbackPattern;
     }
 
     /// <summary>
