@@ -30,10 +30,8 @@ public class TreadScroll : MonoBehaviour
 		float magnitude = direction.magnitude;
 		float dot = Vector3.Dot(OrigOrientation, transform.forward);
 
-		// Each negative axis flips the sign, so two negative axes cancel out.
-		if (direction.x < 0) { magnitude = -magnitude; }
-		if (direction.y < 0) { magnitude = -magnitude; }
-		if (direction.z < 0) { magnitude = -magnitude; }
+		// Travel against the facing direction flips the sign.
+		if (Vector3.Dot(direction, transform.forward) < 0) { magnitude = -magnitude; }
 
 		float offset = magnitude * scrollSpeed * dot;
 		rend.material.SetTextureOffset("_MainTex", new Vector2(offset, 0));
