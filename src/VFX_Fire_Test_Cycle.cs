@@ -179,10 +179,15 @@ public class VFX_Fire_Test_Cycle : MonoBehaviour {
         // The delayed destroy is queued first; matching systems then stop looping and detach, so
         // they are not removed with the effect.
         Destroy(theEffect, VFXburnOffDelay);
+        theEffect.transform.parent = null;
         ParticleSystem[] EffectParticleSystems = theEffect.GetComponentsInChildren<ParticleSystem>();
+        foreach (ParticleSystem eachEffectParticle in EffectParticleSystems)
+        {
+            eachEffectParticle.loop = false;
+        }
 
-        // Only systems found both under this component's transform and inside the effect are
-        // changed.
+        // The effect itself is detached and stops looping; systems found both under this
+        // component's transform and inside the effect are also detached individually.
         ParticleSystem[] childParticles = transform.GetComponentsInChildren<ParticleSystem>();
         if (childParticles.Length > 0)
         {
