@@ -71,7 +71,7 @@ namespace BridaFen.Robocon.App.Services
             request.BattleSttaus = (int)result.type;
             request.PlayerUsedSkills = result.PlayerUsedSkills;
             
-            campaignComplete += onSuccess;
+            campaignComplete = onSuccess;
             this.onError += onError;
             
             RoboconSupernovaService.instance.SupernovaPostRequest<SupernovaResponseData<StageResultResponse>>(request.path, request, OnCampaignComplete, OnError);

@@ -59,7 +59,7 @@ namespace BridaFen.Robocon.App.Services
             }
             request.PlayerUsedSkills = result.PlayerUsedSkills;
 
-            stageEnd += onSuccess;
+            stageEnd = onSuccess;
             this.onError += onError;
             _supernovaService.SupernovaPostRequest<SupernovaResponseData<StageResultResponse>>(request.path, request, OnStageEnd, OnError);
         }

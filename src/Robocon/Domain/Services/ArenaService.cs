@@ -119,9 +119,9 @@ namespace BridaFen.Robocon.Domain.Services
             req.OpponentDamageDealt = enemyDamage;
             req.BattleStatus = (int)battleResult.type;
             req.PlayerUsedSkills = battleResult.PlayerUsedSkills;
-            // Success goes to battleComplete rather than onSuccess. It is cleared after the reply,
-            // so each handler runs at most once.
-            battleComplete += onSuccess;
+            // Success goes to battleComplete rather than onSuccess, in place of an earlier request's
+            // handler, and is cleared after the reply, so each handler runs at most once.
+            battleComplete = onSuccess;
             this.onError += onError;
             _supernovaService.SupernovaPostRequest<SupernovaResponseData<ArenaBattleEndResponse>>(req.path, req, OnBattleEndSuccess, OnError);
         }
