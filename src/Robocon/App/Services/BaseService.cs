@@ -50,6 +50,8 @@ namespace BridaFen.Robocon.App.Services
 
         protected void OnSuccess(SupernovaResponseData<SyncResponse> res)
         {
+            // The error callbacks of a request that succeeded are dropped with it.
+            onError = null;
             if (onSuccess != null)
             {
                 System.Action once = onSuccess;
@@ -66,6 +68,7 @@ namespace BridaFen.Robocon.App.Services
 
         protected void OnSuccess()
         {
+            onError = null;
             if (onSuccess != null)
             {
                 System.Action once = onSuccess;
