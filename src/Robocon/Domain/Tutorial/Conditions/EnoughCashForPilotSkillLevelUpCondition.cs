@@ -55,11 +55,11 @@ namespace BridaFen.Robocon.Domain.Tutorial.Conditions
 		}
 
 		/// <summary>
-		/// Matches slot keys by their ToString text against Param. Once a skill is found it is
-		/// stored and reused on later checks without a new lookup.
+		/// Matches slot keys by their ToString text against Param, looked up again on each check.
 		/// </summary>
 		private bool GetSelectedModel()
 		{
+			_selectedModel = null;
 			if (_selectedModel == null)
 			{
 				var skillsDictionary = _object.GamerPilot.Skills;

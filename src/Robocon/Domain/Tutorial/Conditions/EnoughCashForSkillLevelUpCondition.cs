@@ -66,8 +66,8 @@ namespace BridaFen.Robocon.Domain.Tutorial.Conditions
 
         private bool GetSelectedModel()
         {
-            // The found skill is cached for the life of this rule and is not looked up again if
-            // the robot changes.
+            // The skill is looked up again on each check, so a change of robot is followed.
+            _selectedModel = null;
             if (_selectedModel == null)
             {
                 var skills = _object.Robot.Skills;

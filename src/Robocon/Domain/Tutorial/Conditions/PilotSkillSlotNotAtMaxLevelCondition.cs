@@ -28,7 +28,7 @@ namespace BridaFen.Robocon.Domain.Tutorial.Conditions
 
         public override ConditionType Type
         {
-            get { return ConditionType.SkillSlotNotAtMaxLevel; }
+            get { return ConditionType.PilotSkillSlotNotAtMaxLevel; }
         }
 
         public override bool IsConditionMet()
@@ -53,8 +53,9 @@ namespace BridaFen.Robocon.Domain.Tutorial.Conditions
 
         private bool GetSelectedModel()
         {
-            // The found skill is cached, so a later screen showing another pilot still reads the
-            // first one.
+            // The skill is looked up again on each check, so a later screen showing another pilot
+            // reads that one.
+            _selectedModel = null;
             if (_selectedModel == null)
             {
                 var skills = _object.GamerPilot.Skills;

@@ -26,7 +26,7 @@ namespace BridaFen.Robocon.Domain.Tutorial.Conditions
 
         public override ConditionType Type
         {
-            get { return ConditionType.SkillSlotReadyToLevelUp; }
+            get { return ConditionType.PilotSkillSlotReadyToLevelUp; }
         }
 
         public override bool IsConditionMet()
@@ -39,8 +39,7 @@ namespace BridaFen.Robocon.Domain.Tutorial.Conditions
             {
                 return false;
             }
-            // The skill is looked up before the screen's empty check, so it may be cached from a
-            // non-empty earlier state.
+            // The skill is looked up before the screen's empty check, afresh for the pilot shown now.
             if (!GetSkillModel())
             {
                 return false;
@@ -71,7 +70,8 @@ namespace BridaFen.Robocon.Domain.Tutorial.Conditions
 
         private bool GetSkillModel()
         {
-            if (_skillModel == null && _object.GamerPilot != null)
+            _skillModel = null;
+            if (_object.GamerPilot != null)
             {
                 var gamerPilotSkills = _object.GamerPilot.Skills;
                 foreach (var key in gamerPilotSkills.Keys)

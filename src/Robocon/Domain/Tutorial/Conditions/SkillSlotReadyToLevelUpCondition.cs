@@ -52,7 +52,7 @@ namespace BridaFen.Robocon.Domain.Tutorial.Conditions
 
             // The gamer here is read from a scene component, unlike the pilot rule, which reads
             // the model manager.
-            var hasNotSkillPoints = (_gamerModel.Gamer.Stats.CalculatedSkillPoints <= 0);
+            var hasNotSkillPoints = (_gamerModel.Gamer.Stats == null || _gamerModel.Gamer.Stats.CalculatedSkillPoints <= 0);
             if (hasNotSkillPoints)
             {
                 return false;

@@ -57,7 +57,7 @@ namespace BridaFen.Robocon.Domain.Tutorial.Conditions
 
             // Energy must cover the stage cost times the sweep count, e.g. 6 for one sweep of a 6
             // cost stage.
-            if (gamer.Stats.CalculatedCampaignEnergy < (stage.EnergyCost * numClears))
+            if (gamer.Stats == null || gamer.Stats.CalculatedCampaignEnergy < (stage.EnergyCost * numClears))
             {
                 return false;
             }
