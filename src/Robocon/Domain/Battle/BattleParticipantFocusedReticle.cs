@@ -61,6 +61,7 @@ namespace BridaFen.Robocon.Domain.Battle
             // The reticle must follow the body before the first focus check, so tracking is set up
             // ahead of subscribing.
             _track.Setup(model.Participant.GetComponent<IBodyComponent>(), null, null, false);
+            _battleSceneModel.FocusChanged -= HandleFocusChanged;
             _battleSceneModel.FocusChanged += HandleFocusChanged;
             // Applies the current focus at once, since FocusChanged only reports later changes.
             HandleFocusChanged(_battleSceneModel.Focus);

@@ -21,6 +21,7 @@ namespace BridaFen.Robocon.Presentation.Common
             // Copies the rendered material so the shader property change affects only this
             // graphic, not others sharing the material.
             _uiComponent.material = _material = new Material(_uiComponent.materialForRendering);
+            model.RemainingHealthChanged -= HandleRemainingHealthChanged;
             model.RemainingHealthChanged += HandleRemainingHealthChanged;
             HandleRemainingHealthChanged(model.RemainingHealth);
         }

@@ -15,6 +15,7 @@ namespace BridaFen.Robocon.Presentation.Common
         /// </summary>
         protected override void OnAllChecked(TeamModel model)
         {
+            model.UseAutoChanged -= this.HandleUseAutoChanged;
             model.UseAutoChanged += this.HandleUseAutoChanged;
             this.HandleUseAutoChanged(model.UseAuto);
 
