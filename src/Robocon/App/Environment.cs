@@ -12,7 +12,8 @@ namespace BridaFen.Robocon.App
 		{
 			if (_renderSettings == null)
 			{
-				_renderSettings = GetComponent<RenderSettingsComponent>() ?? GetComponentInChildren<RenderSettingsComponent>();
+				_renderSettings = GetComponent<RenderSettingsComponent>();
+				if (_renderSettings == null) { _renderSettings = GetComponentInChildren<RenderSettingsComponent>(); }
 			}
 		}
 

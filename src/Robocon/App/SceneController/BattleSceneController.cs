@@ -131,10 +131,9 @@ namespace BridaFen.Robocon.App.SceneController
             _concurrencyContextFactory = new BridaFen.Concurrency.Unity.UnityConcurrencyContextFactory(this.gameObject);
             // A time provider is reused if one is assigned or found on this object or its
             // children, and created only when none exists.
-            _timeProvider = _timeProvider ??
-                this.gameObject.GetComponent<BridaFen.TimeModule.UnityTimeProvider>() ??
-                this.gameObject.GetComponentInChildren<BridaFen.TimeModule.UnityTimeProvider>() ??
-                this.gameObject.AddComponent<BridaFen.TimeModule.UnityTimeProvider>();
+            if (_timeProvider == null) _timeProvider = this.gameObject.GetComponent<BridaFen.TimeModule.UnityTimeProvider>();
+            if (_timeProvider == null) _timeProvider = this.gameObject.GetComponentInChildren<BridaFen.TimeModule.UnityTimeProvider>();
+            if (_timeProvider == null) _timeProvider = this.gameObject.AddComponent<BridaFen.TimeModule.UnityTimeProvider>();
             _audioManager = InstanceService.instance.AudioManager;
 
             // The controller survives the Lights scene loaded in Single mode in setup. Anything

@@ -30,10 +30,12 @@ namespace BridaFen.Robocon.Domain.Battle
         protected override void Awake()
         {
             // Reuses the required TrackTarget if present, otherwise adds one.
-            _track = gameObject.GetComponent<TrackTarget>() ?? gameObject.AddComponent<TrackTarget>();
+            _track = gameObject.GetComponent<TrackTarget>();
+            if (_track == null) { _track = gameObject.AddComponent<TrackTarget>(); }
             if (_animator == null)
             {
-                _animator = gameObject.GetComponent<Animator>() ?? gameObject.GetComponentInChildren<Animator>();
+                _animator = gameObject.GetComponent<Animator>();
+                if (_animator == null) { _animator = gameObject.GetComponentInChildren<Animator>(); }
             }
             base.Awake();
         }

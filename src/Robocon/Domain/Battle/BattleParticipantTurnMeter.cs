@@ -32,7 +32,8 @@ namespace BridaFen.Robocon.Domain.Battle
 
         protected override void Awake()
         {
-            _track = gameObject.GetComponent<TrackTarget>() ?? gameObject.AddComponent<TrackTarget>();
+            _track = gameObject.GetComponent<TrackTarget>();
+            if (_track == null) { _track = gameObject.AddComponent<TrackTarget>(); }
             base.Awake();
         }
 

@@ -40,8 +40,9 @@ namespace BridaFen.Robocon.Presentation.Battle
 
             // If no animator was specified, try to find one
             if (_animator == null)
-                _animator = gameObject.GetComponent<Animator>()
-                            ?? gameObject.GetComponentInChildren<Animator>();
+                _animator = gameObject.GetComponent<Animator>();
+            if (_animator == null)
+                _animator = gameObject.GetComponentInChildren<Animator>();
             // Without an animator the remaining lookups are skipped and PlayPrimitive returns
             // early, leaving the effect idle.
             if (_animator == null) 
@@ -49,15 +50,17 @@ namespace BridaFen.Robocon.Presentation.Battle
 
             // If no event helper was specified, try to find one.
             if (_eventHelper == null) 
-                _eventHelper = gameObject.GetComponent<AnimEventHelper>()
-                               ?? gameObject.GetComponentInChildren<AnimEventHelper>();
+                _eventHelper = gameObject.GetComponent<AnimEventHelper>();
+            if (_eventHelper == null) 
+                _eventHelper = gameObject.GetComponentInChildren<AnimEventHelper>();
             if (_eventHelper == null) 
                 return;
 
             // If no animation selector was specified, try to find one.
             if(_animationSelector == null)
-                _animationSelector = gameObject.GetComponent<AnimationSelector>()
-                               ?? gameObject.GetComponentInChildren<AnimationSelector>();
+                _animationSelector = gameObject.GetComponent<AnimationSelector>();
+            if(_animationSelector == null)
+                _animationSelector = gameObject.GetComponentInChildren<AnimationSelector>();
 
             if(_animationSelector == null) return;
         }

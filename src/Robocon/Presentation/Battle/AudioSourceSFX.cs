@@ -25,7 +25,8 @@ namespace BridaFen.Robocon.Presentation.Battle
             {
                 // The lookup order is the explicit reference, then this object, then its children.
                 // Without a source, the clip selector lookup is skipped as well.
-                _audioSource = (gameObject.GetComponent<AudioSource>() ?? gameObject.GetComponentInChildren<AudioSource>());
+                _audioSource = gameObject.GetComponent<AudioSource>();
+                if (_audioSource == null) { _audioSource = gameObject.GetComponentInChildren<AudioSource>(); }
             }
 
             if (_audioSource == null)
@@ -35,7 +36,8 @@ namespace BridaFen.Robocon.Presentation.Battle
 
             if (_audioClipSelector == null)
             {
-                _audioClipSelector = (gameObject.GetComponent<AudioClipSelector>() ?? gameObject.GetComponentInChildren<AudioClipSelector>());
+                _audioClipSelector = gameObject.GetComponent<AudioClipSelector>();
+                if (_audioClipSelector == null) { _audioClipSelector = gameObject.GetComponentInChildren<AudioClipSelector>(); }
             }
 
             if (_audioClipSelector == null)

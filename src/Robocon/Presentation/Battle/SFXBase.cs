@@ -36,7 +36,8 @@ namespace BridaFen.Robocon.Presentation.Battle
         {
             // Uses the existing TrackTarget if there is one, or adds one. It starts disabled so
             // the object does not follow a target before playing.
-            _track = gameObject.GetComponent<TrackTarget>() ?? gameObject.AddComponent<TrackTarget>();
+            _track = gameObject.GetComponent<TrackTarget>();
+            if (_track == null) { _track = gameObject.AddComponent<TrackTarget>(); }
             _track.enabled = false;
         }
 

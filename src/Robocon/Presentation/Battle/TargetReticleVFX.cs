@@ -37,8 +37,9 @@ namespace BridaFen.Robocon.Presentation.Battle
 
             // If no animator was specified, try to find one
             if (_animator == null)
-                _animator = gameObject.GetComponent<Animator>()
-                            ?? gameObject.GetComponentInChildren<Animator>();
+                _animator = gameObject.GetComponent<Animator>();
+            if (_animator == null)
+                _animator = gameObject.GetComponentInChildren<Animator>();
         }
 
         protected override void SetupPrimitive()

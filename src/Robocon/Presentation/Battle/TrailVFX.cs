@@ -33,8 +33,9 @@ namespace BridaFen.Robocon.Presentation.Battle
             base.Awake();
 
             if (_trail == null)
-                _trail = gameObject.GetComponent<TrailRenderer>()
-                         ?? gameObject.GetComponentInChildren<TrailRenderer>();
+                _trail = gameObject.GetComponent<TrailRenderer>();
+            if (_trail == null)
+                _trail = gameObject.GetComponentInChildren<TrailRenderer>();
             if (_trail == null)
                 return;
 

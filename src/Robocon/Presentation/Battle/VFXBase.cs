@@ -30,7 +30,8 @@ namespace BridaFen.Robocon.Presentation.Battle
 
         protected virtual void Awake()
         {
-            _track = (gameObject.GetComponent<TrackTarget>() ?? gameObject.AddComponent<TrackTarget>());
+            _track = gameObject.GetComponent<TrackTarget>();
+            if (_track == null) { _track = gameObject.AddComponent<TrackTarget>(); }
             _track.enabled = false;
         }
 
