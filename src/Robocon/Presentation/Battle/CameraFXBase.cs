@@ -115,6 +115,12 @@ namespace BridaFen.Robocon.Presentation.Battle
                 yield return new WaitForSeconds(delay);
             }
 
+            if (_stopSignal)
+            {
+                callback?.Invoke();
+                yield break;
+            }
+
             var remainingTime = timeout;
             PlayPrimitive();
             // The loop keeps going while the effect is paused, or while the subclass reports it is
@@ -228,6 +234,7 @@ namespace BridaFen.Robocon.Presentation.Battle
             }
 
             IsPaused = false;
+            _stopSignal = false;
             callback?.Invoke();
         }
 

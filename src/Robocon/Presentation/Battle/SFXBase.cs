@@ -105,13 +105,19 @@ namespace BridaFen.Robocon.Presentation.Battle
             }
 
             // The completion lambda clears the coroutine handle and the stop flag, so the instance
-            // can be replayed.
-            _playCoroutine = StartCoroutine(PlayCoroutine(delay, timeout, () =>
+            // can be replayed; a play that ends at once, within StartCoroutine, keeps no handle.
+            var completed = false;
+            var coroutine = StartCoroutine(PlayCoroutine(delay, timeout, () =>
             {
+                completed = true;
                 _playCoroutine = null;
                 _stopSignal = false;
                 callback?.Invoke();
             }));
+            if (!completed)
+            {
+                _playCoroutine = coroutine;
+            }
         }
 
         private IEnumerator PlayCoroutine(float delay, float timeout, Action callback)

@@ -96,15 +96,20 @@ namespace BridaFen.Robocon.Presentation.Battle
                 return;
             }
 
-            _playCoroutine = StartCoroutine(PlayCoroutine(delay, timeout, () =>
+            // A play that ends at once, within StartCoroutine, keeps no handle.
+            var completed = false;
+            var coroutine = StartCoroutine(PlayCoroutine(delay, timeout, () =>
             {
                 // The wrapper clears the coroutine handle and stop signal before the caller's
                 // callback, so IsPlaying is already false inside it.
+                completed = true;
                 _playCoroutine = null;
                 _stopSignal = false;
                 if (callback != null)
                     callback();
             }));
+            if (!completed)
+                _playCoroutine = coroutine;
         }
 
         private IEnumerator PlayCoroutine(float delay, float timeout, Action callback)
@@ -249,6 +254,7 @@ namespace BridaFen.Robocon.Presentation.Battle
                 yield return null;
             }
 
+            _stopSignal = false;
             if (callback != null)
                 callback();
         }
