@@ -8,14 +8,17 @@ namespace BridaFen.Robocon.Presentation.Common
         [SerializeField] GameObject[] _aliveView;
         [SerializeField] GameObject[] _deadView;
 
-        bool _subscribed = false;
+        Domain.Battle.IBattleParticipant _subscribedParticipant;
 
         protected override void OnAllChecked(BattleParticipantModel model)
         {
-            // The flag keeps repeated checks from adding the Died handler more than once.
-            if (!_subscribed) {
-                model.Died += HandleDied;
-                _subscribed = true;
+            // Died is handled once per participant, however often the view is checked.
+            if (_subscribedParticipant != model.Participant) {
+                if (_subscribedParticipant != null) {
+                    _subscribedParticipant.Died -= HandleDied;
+                }
+                _subscribedParticipant = model.Participant;
+                _subscribedParticipant.Died += HandleDied;
             }
             // Each check resets to the alive view; only the Died event switches to the dead view.
             GameObjectUtility.SetActive(_aliveView, true);
@@ -24,11 +27,10 @@ namespace BridaFen.Robocon.Presentation.Common
 
         private void OnDestroy()
         {
-            // Died forwards to Participant, so unsubscribing needs a participant to exist.
-            if (_subscribed && Model != null && Model.Participant != null) {
-                Model.Died -= HandleDied;
+            if (_subscribedParticipant != null) {
+                _subscribedParticipant.Died -= HandleDied;
             }
-            _subscribed = false;
+            _subscribedParticipant = null;
         }
 
         void HandleDied()
