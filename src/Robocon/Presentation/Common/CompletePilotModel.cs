@@ -74,12 +74,14 @@ namespace BridaFen.Robocon.Presentation.Common {
 
                 string masterSlot = ( i + 1 ).ToString();
                 GamerPilotSkill model;
-                // A missing skill key leaves that skill model unchanged rather than cleared.
+                // A missing skill key, or no pilot, clears that skill model.
                 if( comPilot != null
                     && comPilot.Skills != null
                     && comPilot.Skills.ContainsKey( masterSlot ) ) {
                     model = comPilot.Skills[masterSlot];
                     skillModel.SetModel( model );
+                } else {
+                    skillModel.SetModel( null );
                 }
             }
         }
