@@ -60,7 +60,8 @@ namespace BridaFen.Robocon.Presentation.Common
         /// </summary>
         protected override void OnModelNotChecked(GamerRobotModel model)
         {
-
+            // The fallback replaces the portrait, so the same family is loaded again next time.
+            _lastAssetId = -1;
             if (this._fallbackImage != null)
             {
                 this._uiComponent.sprite = this._fallbackImage;
