@@ -46,6 +46,12 @@ namespace BridaFen.Robocon.Domain.Battle.AI
 
             if (dash)
             {
+                // A cleared target fails the task, as Aim does.
+                if (attackTarget.Value == null)
+                {
+                    running = false;
+                    return;
+                }
                 _targetBody = attackTarget.Value.GetComponent<IBodyComponent>();
                 Vector3 releativeEnemyPosition = _body.Forward * (_targetBody.Radius + _body.Radius);
                 Vector3 enemyPosition = _targetBody.Origin - releativeEnemyPosition;

@@ -66,6 +66,12 @@ namespace BridaFen.Robocon.Domain.Battle.AI
             // Too far away to dash?
             if (skill.Value.model.primaryPhase.rangeType == SkillRangeType.Melee)
             {
+                // A cleared target fails the task, as Aim does.
+                if (attackTarget.Value == null)
+                {
+                    running = false;
+                    return;
+                }
                 _targetBody = attackTarget.Value.GetComponent<IBodyComponent>();
                 // Stops short of the target's origin by both radii along this robot's facing, so
                 // the bodies touch rather than overlap. With radii 0.5 and 0.7 the goal sits 1.2
