@@ -234,6 +234,13 @@ namespace Robocon.Tests
             Assert.Equal("tap UseXPButton: nothing of that name can be tapped now", printed.Last());
             Assert.Equal(100, _server.Player.Gamer.RobotBodys[2].Xp);
             Assert.Equal(0, _server.Player.ItemCount(GameServer.Ids.XpChip));
+
+            // fitted again, the chip's icon loads again in place of the fallback that its removal showed
+            var icon = GameObject.Find("AIIcon").GetComponent<UnityEngine.UI.Image>();
+            var fallback = icon.sprite;
+            Play("tap AIButton", "tap Chip1Button");
+            Assert.Equal(701, _server.Player.Gamer.RobotBodys[2].AiId);
+            Assert.True(RunUntil(() => icon.sprite != fallback, 5), "the chip's icon did not show again");
         }
 
         [Fact]
