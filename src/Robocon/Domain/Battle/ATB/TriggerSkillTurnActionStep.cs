@@ -89,7 +89,7 @@ namespace BridaFen.Robocon.Domain.Battle.ATB
         }
 
         /// <summary>
-        /// Forwards to the typed Equals overload, in TriggerSkillTurnActionStep.2.cs.
+        /// Forwards to the typed Equals overload, in TriggerSkillTurnActionStep.Equality.cs.
         /// </summary>
         public bool Equals(ITurnActionStep other)
         {
