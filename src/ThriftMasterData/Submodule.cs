@@ -680,206 +680,206 @@ namespace ThriftMasterData
     /// must match the cases in Read, or a round-trip drops the value.
     /// </summary>
     public void Write(TProtocol oprot) {
-      TStruct tmp57 = new TStruct("Submodule");
-      oprot.WriteStructBegin(tmp57);
-      TField tmp58 = new TField();
-      tmp58.Name = "id";
-      tmp58.Type = TType.I32;
-      tmp58.ID = 1;
-      oprot.WriteFieldBegin(tmp58);
+      TStruct struc = new TStruct("Submodule");
+      oprot.WriteStructBegin(struc);
+      TField field = new TField();
+      field.Name = "id";
+      field.Type = TType.I32;
+      field.ID = 1;
+      oprot.WriteFieldBegin(field);
       oprot.WriteI32(Id);
       oprot.WriteFieldEnd();
-      tmp58.Name = "name";
-      tmp58.Type = TType.String;
-      tmp58.ID = 2;
-      oprot.WriteFieldBegin(tmp58);
+      field.Name = "name";
+      field.Type = TType.String;
+      field.ID = 2;
+      oprot.WriteFieldBegin(field);
       oprot.WriteString(Name);
       oprot.WriteFieldEnd();
-      tmp58.Name = "rarity";
-      tmp58.Type = TType.I32;
-      tmp58.ID = 3;
-      oprot.WriteFieldBegin(tmp58);
+      field.Name = "rarity";
+      field.Type = TType.I32;
+      field.ID = 3;
+      oprot.WriteFieldBegin(field);
       oprot.WriteI32(Rarity);
       oprot.WriteFieldEnd();
-      tmp58.Name = "type";
-      tmp58.Type = TType.I32;
-      tmp58.ID = 4;
-      oprot.WriteFieldBegin(tmp58);
+      field.Name = "type";
+      field.Type = TType.I32;
+      field.ID = 4;
+      oprot.WriteFieldBegin(field);
       oprot.WriteI32(Type);
       oprot.WriteFieldEnd();
-      tmp58.Name = "valueInGold";
-      tmp58.Type = TType.I32;
-      tmp58.ID = 5;
-      oprot.WriteFieldBegin(tmp58);
+      field.Name = "valueInGold";
+      field.Type = TType.I32;
+      field.ID = 5;
+      oprot.WriteFieldBegin(field);
       oprot.WriteI32(ValueInGold);
       oprot.WriteFieldEnd();
       if (__isset.requiredLevel) {
-        tmp58.Name = "requiredLevel";
-        tmp58.Type = TType.I32;
-        tmp58.ID = 6;
-        oprot.WriteFieldBegin(tmp58);
+        field.Name = "requiredLevel";
+        field.Type = TType.I32;
+        field.ID = 6;
+        oprot.WriteFieldBegin(field);
         oprot.WriteI32(RequiredLevel);
         oprot.WriteFieldEnd();
       }
       if (__isset.hp) {
-        tmp58.Name = "hp";
-        tmp58.Type = TType.I32;
-        tmp58.ID = 7;
-        oprot.WriteFieldBegin(tmp58);
+        field.Name = "hp";
+        field.Type = TType.I32;
+        field.ID = 7;
+        oprot.WriteFieldBegin(field);
         oprot.WriteI32(Hp);
         oprot.WriteFieldEnd();
       }
       if (__isset.viewRange) {
-        tmp58.Name = "viewRange";
-        tmp58.Type = TType.I32;
-        tmp58.ID = 8;
-        oprot.WriteFieldBegin(tmp58);
+        field.Name = "viewRange";
+        field.Type = TType.I32;
+        field.ID = 8;
+        oprot.WriteFieldBegin(field);
         oprot.WriteI32(ViewRange);
         oprot.WriteFieldEnd();
       }
       if (__isset.rngAtkRng) {
-        tmp58.Name = "rngAtkRng";
-        tmp58.Type = TType.I32;
-        tmp58.ID = 9;
-        oprot.WriteFieldBegin(tmp58);
+        field.Name = "rngAtkRng";
+        field.Type = TType.I32;
+        field.ID = 9;
+        oprot.WriteFieldBegin(field);
         oprot.WriteI32(RngAtkRng);
         oprot.WriteFieldEnd();
       }
       if (__isset.rngAtkRof) {
-        tmp58.Name = "rngAtkRof";
-        tmp58.Type = TType.Double;
-        tmp58.ID = 10;
-        oprot.WriteFieldBegin(tmp58);
+        field.Name = "rngAtkRof";
+        field.Type = TType.Double;
+        field.ID = 10;
+        oprot.WriteFieldBegin(field);
         oprot.WriteDouble(RngAtkRof);
         oprot.WriteFieldEnd();
       }
       if (__isset.rngAtkPhyDps) {
-        tmp58.Name = "rngAtkPhyDps";
-        tmp58.Type = TType.I32;
-        tmp58.ID = 11;
-        oprot.WriteFieldBegin(tmp58);
+        field.Name = "rngAtkPhyDps";
+        field.Type = TType.I32;
+        field.ID = 11;
+        oprot.WriteFieldBegin(field);
         oprot.WriteI32(RngAtkPhyDps);
         oprot.WriteFieldEnd();
       }
       if (__isset.rngAtkThmDps) {
-        tmp58.Name = "rngAtkThmDps";
-        tmp58.Type = TType.I32;
-        tmp58.ID = 12;
-        oprot.WriteFieldBegin(tmp58);
+        field.Name = "rngAtkThmDps";
+        field.Type = TType.I32;
+        field.ID = 12;
+        oprot.WriteFieldBegin(field);
         oprot.WriteI32(RngAtkThmDps);
         oprot.WriteFieldEnd();
       }
       if (__isset.rngAtkElcDps) {
-        tmp58.Name = "rngAtkElcDps";
-        tmp58.Type = TType.I32;
-        tmp58.ID = 13;
-        oprot.WriteFieldBegin(tmp58);
+        field.Name = "rngAtkElcDps";
+        field.Type = TType.I32;
+        field.ID = 13;
+        oprot.WriteFieldBegin(field);
         oprot.WriteI32(RngAtkElcDps);
         oprot.WriteFieldEnd();
       }
       if (__isset.melAtkRof) {
-        tmp58.Name = "melAtkRof";
-        tmp58.Type = TType.Double;
-        tmp58.ID = 14;
-        oprot.WriteFieldBegin(tmp58);
+        field.Name = "melAtkRof";
+        field.Type = TType.Double;
+        field.ID = 14;
+        oprot.WriteFieldBegin(field);
         oprot.WriteDouble(MelAtkRof);
         oprot.WriteFieldEnd();
       }
       if (__isset.melAtkPhyDps) {
-        tmp58.Name = "melAtkPhyDps";
-        tmp58.Type = TType.I32;
-        tmp58.ID = 15;
-        oprot.WriteFieldBegin(tmp58);
+        field.Name = "melAtkPhyDps";
+        field.Type = TType.I32;
+        field.ID = 15;
+        oprot.WriteFieldBegin(field);
         oprot.WriteI32(MelAtkPhyDps);
         oprot.WriteFieldEnd();
       }
       if (__isset.melAtkThmDps) {
-        tmp58.Name = "melAtkThmDps";
-        tmp58.Type = TType.I32;
-        tmp58.ID = 16;
-        oprot.WriteFieldBegin(tmp58);
+        field.Name = "melAtkThmDps";
+        field.Type = TType.I32;
+        field.ID = 16;
+        oprot.WriteFieldBegin(field);
         oprot.WriteI32(MelAtkThmDps);
         oprot.WriteFieldEnd();
       }
       if (__isset.melAtkElcDps) {
-        tmp58.Name = "melAtkElcDps";
-        tmp58.Type = TType.I32;
-        tmp58.ID = 17;
-        oprot.WriteFieldBegin(tmp58);
+        field.Name = "melAtkElcDps";
+        field.Type = TType.I32;
+        field.ID = 17;
+        oprot.WriteFieldBegin(field);
         oprot.WriteI32(MelAtkElcDps);
         oprot.WriteFieldEnd();
       }
       if (__isset.defPhy) {
-        tmp58.Name = "defPhy";
-        tmp58.Type = TType.I32;
-        tmp58.ID = 18;
-        oprot.WriteFieldBegin(tmp58);
+        field.Name = "defPhy";
+        field.Type = TType.I32;
+        field.ID = 18;
+        oprot.WriteFieldBegin(field);
         oprot.WriteI32(DefPhy);
         oprot.WriteFieldEnd();
       }
       if (__isset.defThm) {
-        tmp58.Name = "defThm";
-        tmp58.Type = TType.I32;
-        tmp58.ID = 19;
-        oprot.WriteFieldBegin(tmp58);
+        field.Name = "defThm";
+        field.Type = TType.I32;
+        field.ID = 19;
+        oprot.WriteFieldBegin(field);
         oprot.WriteI32(DefThm);
         oprot.WriteFieldEnd();
       }
       if (__isset.defElc) {
-        tmp58.Name = "defElc";
-        tmp58.Type = TType.I32;
-        tmp58.ID = 20;
-        oprot.WriteFieldBegin(tmp58);
+        field.Name = "defElc";
+        field.Type = TType.I32;
+        field.ID = 20;
+        oprot.WriteFieldBegin(field);
         oprot.WriteI32(DefElc);
         oprot.WriteFieldEnd();
       }
       if (__isset.spdFwd) {
-        tmp58.Name = "spdFwd";
-        tmp58.Type = TType.I32;
-        tmp58.ID = 21;
-        oprot.WriteFieldBegin(tmp58);
+        field.Name = "spdFwd";
+        field.Type = TType.I32;
+        field.ID = 21;
+        oprot.WriteFieldBegin(field);
         oprot.WriteI32(SpdFwd);
         oprot.WriteFieldEnd();
       }
       if (__isset.spdBck) {
-        tmp58.Name = "spdBck";
-        tmp58.Type = TType.I32;
-        tmp58.ID = 22;
-        oprot.WriteFieldBegin(tmp58);
+        field.Name = "spdBck";
+        field.Type = TType.I32;
+        field.ID = 22;
+        oprot.WriteFieldBegin(field);
         oprot.WriteI32(SpdBck);
         oprot.WriteFieldEnd();
       }
       if (__isset.spdSde) {
-        tmp58.Name = "spdSde";
-        tmp58.Type = TType.I32;
-        tmp58.ID = 23;
-        oprot.WriteFieldBegin(tmp58);
+        field.Name = "spdSde";
+        field.Type = TType.I32;
+        field.ID = 23;
+        oprot.WriteFieldBegin(field);
         oprot.WriteI32(SpdSde);
         oprot.WriteFieldEnd();
       }
       if (__isset.spdTrn) {
-        tmp58.Name = "spdTrn";
-        tmp58.Type = TType.I32;
-        tmp58.ID = 24;
-        oprot.WriteFieldBegin(tmp58);
+        field.Name = "spdTrn";
+        field.Type = TType.I32;
+        field.ID = 24;
+        oprot.WriteFieldBegin(field);
         oprot.WriteI32(SpdTrn);
         oprot.WriteFieldEnd();
       }
       if (__isset.weight) {
-        tmp58.Name = "weight";
-        tmp58.Type = TType.Double;
-        tmp58.ID = 25;
-        oprot.WriteFieldBegin(tmp58);
+        field.Name = "weight";
+        field.Type = TType.Double;
+        field.ID = 25;
+        oprot.WriteFieldBegin(field);
         oprot.WriteDouble(Weight);
         oprot.WriteFieldEnd();
       }
       // Both the flag and a non-null list are required. Setting SourceIds to null still turns the
       // flag on, so the null check is what keeps the field out of the output.
       if (SourceIds != null && __isset.sourceIds) {
-        tmp58.Name = "sourceIds";
-        tmp58.Type = TType.List;
-        tmp58.ID = 26;
-        oprot.WriteFieldBegin(tmp58);
+        field.Name = "sourceIds";
+        field.Type = TType.List;
+        field.ID = 26;
+        oprot.WriteFieldBegin(field);
         {
           oprot.WriteListBegin(new TList(TType.I32, SourceIds.Count));
           foreach (int _iter59 in SourceIds)
@@ -893,10 +893,10 @@ namespace ThriftMasterData
       // As with SourceIds, a null Amounts that was explicitly assigned is left out by the null
       // check rather than by the flag.
       if (Amounts != null && __isset.amounts) {
-        tmp58.Name = "amounts";
-        tmp58.Type = TType.List;
-        tmp58.ID = 27;
-        oprot.WriteFieldBegin(tmp58);
+        field.Name = "amounts";
+        field.Type = TType.List;
+        field.ID = 27;
+        oprot.WriteFieldBegin(field);
         {
           oprot.WriteListBegin(new TList(TType.I32, Amounts.Count));
           foreach (int _iter60 in Amounts)
@@ -908,10 +908,10 @@ namespace ThriftMasterData
         oprot.WriteFieldEnd();
       }
       if (__isset.cost) {
-        tmp58.Name = "cost";
-        tmp58.Type = TType.I32;
-        tmp58.ID = 28;
-        oprot.WriteFieldBegin(tmp58);
+        field.Name = "cost";
+        field.Type = TType.I32;
+        field.ID = 28;
+        oprot.WriteFieldBegin(field);
         oprot.WriteI32(Cost);
         oprot.WriteFieldEnd();
       }

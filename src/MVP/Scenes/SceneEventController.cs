@@ -119,14 +119,11 @@ namespace BridaFen.MVP.Scenes
         {
             _onLoad -= action;
         }
-        /// <summary>
-        /// The parameter is passed straight to load handlers, whatever its name suggests.
-        /// </summary>
-        public void RaiseOnLoad(ISceneController reloaded)
+        public void RaiseOnLoad(ISceneController loaded)
         {
             if (_onLoad != null)
             {
-                _onLoad(reloaded);
+                _onLoad(loaded);
             }
         }
 

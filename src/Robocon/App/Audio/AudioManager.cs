@@ -469,9 +469,9 @@ namespace BridaFen.Robocon.App.Audio
 			PlayerPrefs.SetInt("SFX", 1);
 		}
 
-		public void SetSFXOn(bool music)
+		public void SetSFXOn(bool on)
 		{
-			if (music)
+			if (on)
 			{
 				UnMuteSFX();
 			}

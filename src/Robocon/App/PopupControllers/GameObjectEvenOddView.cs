@@ -36,21 +36,21 @@ namespace BridaFen.Robocon.App.PopupControllers
 			{
 				return;
 			}
-			int num = -1;
+			int siblingIndex = -1;
 			for (int i = 0; i < parent.childCount; i++)
 			{
 				if (parent.GetChild(i) == base.transform)
 				{
-					num = i;
+					siblingIndex = i;
 					break;
 				}
 			}
-			if (num < 0)
+			if (siblingIndex < 0)
 			{
 				return;
 			}
 			// Index 0 counts as even, so the first row takes the even colour.
-			if (num % 2 > 0)
+			if (siblingIndex % 2 > 0)
 			{
 				this._graphics.color = this._oddColor;
 			}

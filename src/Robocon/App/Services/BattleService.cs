@@ -249,17 +249,17 @@ namespace BridaFen.Robocon.App.Services
             int initialSkillGauge       = league.SkillGauge;
             // Rank stays -1 for arena battles.
             int rank                    = -1;
-            // Only the player's starting gauge, despite the variable's name, gets the
+            // Only the player's starting gauge gets the
             // "initial_skill_gauge_3" bonus, and only when the spent energy equals the
             // "arena_energy_boost" value. For example, a gauge of 20 and a bonus of 10 give the
             // player 30 and the opponent 20.
-            int initialSkillGageOpponent = initialSkillGauge;
+            int initialSkillGaugePlayer = initialSkillGauge;
             var currentEnergyStep = KeyValue.GetIntValue("arena_energy_boost", 0);
             if (energy == currentEnergyStep)
             {
-                initialSkillGageOpponent += KeyValue.GetIntValue("initial_skill_gauge_3", 0);
+                initialSkillGaugePlayer += KeyValue.GetIntValue("initial_skill_gauge_3", 0);
             }
-            var playerParticipants		= BuildParticipants(0, initialSkillGageOpponent , playerDeck, gamer.RobotBodys, gamer.Pilots);
+            var playerParticipants		= BuildParticipants(0, initialSkillGaugePlayer , playerDeck, gamer.RobotBodys, gamer.Pilots);
             var playerTeam				= new Team(0, playerParticipants);
             var enemyParticipants		= BuildParticipants(1, initialSkillGauge , opponent.DefDeck, opponent.Robots, opponent.Pilots);
             var enemyTeam				= new Team(1, enemyParticipants);

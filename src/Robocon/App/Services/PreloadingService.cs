@@ -191,10 +191,10 @@ namespace BridaFen.Robocon.App.Services
                     }
 
                     var robots = gamer.RobotBodys.Values.Select(r => r.Master).ToArray();
-                    // Despite the name, keeps robots the gamer can unlock according to
+                    // Keeps robots the gamer can unlock according to
                     // CanUnlockRobot.
-                    var unlockedRobots = robots.Where(r => gamer.CanUnlockRobot(r));
-                    PreloadRobots(unlockedRobots, true);
+                    var unlockableRobots = robots.Where(r => gamer.CanUnlockRobot(r));
+                    PreloadRobots(unlockableRobots, true);
 
                     // Pilots likewise are filtered by CanUnlock, and only their portraits are
                     // loaded.

@@ -186,9 +186,8 @@ namespace BridaFen.Robocon.Domain.Model
                 // Seconds until the next single point is the time left to full modulo the
                 // per-point rate, e.g. 700 left at 300 per point gives 100.
                 int remainder = (int)(diff % sync.SkillPointRecoverRate);
-                // Despite the name, this holds ticks: seconds times ticks per second.
-                long remainderMilli = remainder * TimeSpan.TicksPerSecond;
-                return new TimeSpan(remainderMilli);
+                long remainderTicks = remainder * TimeSpan.TicksPerSecond;
+                return new TimeSpan(remainderTicks);
             }
         }
 
