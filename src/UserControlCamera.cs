@@ -476,14 +476,14 @@ public partial class UserControlCamera : BaseBattleSceneView
                             binomialCoefficent *= Convert.ToSingle(Math.Pow(1 - fovPercent, n - i) * Math.Pow(fovPercent, i));
 
 
-                            mainRotation += new Vector3(0, corksrewRotationPoints[i].yaw, 0) * (float)binomialCoefficent;
+                            mainRotation += new Vector3(0, corksrewRotationPoints[i].yaw, 0) * binomialCoefficent;
 
                             double yOffset = (Math.Cos(corksrewRotationPoints[i].pitch * Math.PI / 180) * corksrewRotationPoints[i].distanceToTarget);
                             double zOffset = (Math.Sin(corksrewRotationPoints[i].pitch * Math.PI / 180) * corksrewRotationPoints[i].distanceToTarget);
 
                             // Stores the pitch in x and the camera offset along the pitch in y and
                             // z, so each part is blended with the same weights.
-                            localTransform += new Vector3(corksrewRotationPoints[i].pitch, (float)zOffset, (float)-yOffset) * (float)binomialCoefficent;
+                            localTransform += new Vector3(corksrewRotationPoints[i].pitch, (float)zOffset, (float)-yOffset) * binomialCoefficent;
                         }
 
                         _cameraRig.eulerAngles = mainRotation;

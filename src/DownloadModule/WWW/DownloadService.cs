@@ -71,11 +71,11 @@ namespace BridaFen.DownloadModule.WWW
         {
             add
             {
-                _RequestQueued = ( Action<IDownloadRequest> ) Delegate.Combine ( _RequestQueued, value );
+                _RequestQueued += value;
             }
             remove
             {
-                _RequestQueued = ( Action<IDownloadRequest> ) Delegate.Remove ( _RequestQueued, value );
+                _RequestQueued -= value;
             }
         }
 

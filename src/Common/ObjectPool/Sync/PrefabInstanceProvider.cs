@@ -99,7 +99,7 @@ namespace BridaFen.Common.ObjectPool.Sync {
 			int childCount = _targetContent.transform.childCount;
 			// Walks backwards because returning a child reparents it to the pool, which shifts the
 			// indices of later children.
-			for (int count = (int) childCount-1; count >= 0; count--) {
+			for (int count = childCount - 1; count >= 0; count--) {
 				Transform child = _targetContent.transform.GetChild(count);
 				_pool.ReturnObject(child.gameObject);
 			}

@@ -138,11 +138,11 @@ namespace BridaFen.DownloadModule.WWW.Internal
         {
             add
             {
-                _SalienceChanged = ( Action<IDownloadPriorityRequest, uint> ) Delegate.Combine ( _SalienceChanged, value );
+                _SalienceChanged += value;
             }
             remove
             {
-                _SalienceChanged = ( Action<IDownloadPriorityRequest, uint> ) Delegate.Remove ( _SalienceChanged, value );
+                _SalienceChanged -= value;
             }
         }
         
@@ -152,11 +152,11 @@ namespace BridaFen.DownloadModule.WWW.Internal
         {
             add
             {
-                _Started = ( Action ) Delegate.Combine ( _Started, value );
+                _Started += value;
             }
             remove
             {
-                _Started = ( Action ) Delegate.Remove ( _Started, value );
+                _Started -= value;
             }
         }
 
@@ -166,11 +166,11 @@ namespace BridaFen.DownloadModule.WWW.Internal
         {
             add
             {
-                _Completed = ( Action<Exception, IPayload> ) Delegate.Combine ( _Completed, value );
+                _Completed += value;
             }
             remove
             {
-                _Completed = ( Action<Exception, IPayload> ) Delegate.Remove ( _Completed, value );
+                _Completed -= value;
             }
         }
 
@@ -180,11 +180,11 @@ namespace BridaFen.DownloadModule.WWW.Internal
         {
             add
             {
-                _Cancelled = ( Action ) Delegate.Combine ( _Cancelled, value );
+                _Cancelled += value;
             }
             remove
             {
-                _Cancelled = ( Action ) Delegate.Remove ( _Cancelled, value );
+                _Cancelled -= value;
             }
         }
         #endregion Events

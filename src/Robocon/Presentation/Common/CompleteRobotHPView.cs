@@ -28,7 +28,7 @@ namespace BridaFen.Robocon.Presentation.Common
                 // The maximum is set before the value, because the slider clamps the value to the
                 // range in force when it is assigned.
                 this._uiComponent.maxValue = (float)hp;
-                this._uiComponent.value = (float)value;
+                this._uiComponent.value = value;
             }
         }
     }

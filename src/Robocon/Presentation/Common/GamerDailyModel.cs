@@ -22,7 +22,7 @@ namespace BridaFen.Robocon.Presentation.Common {
         }
         protected void Start() {
             // Polls for changes about once a second and republishes each new progress value.
-            base.StartCoroutine(SuperNovaModelManager.Instance.OnChange<GamerProgressDaily>(1.0f, new Action<GamerProgressDaily>(this.ProgressDaily)));
+            base.StartCoroutine(SuperNovaModelManager.Instance.OnChange<GamerProgressDaily>(1.0f, this.ProgressDaily));
         }
         #endregion
 

@@ -68,7 +68,7 @@ namespace BridaFen.Robocon.Presentation.Common
 				}
 				// Watches for Gamer changes with a 1-second argument, calling SetModel on each
 				// one.
-				this._runningCoroutine = base.StartCoroutine(SuperNovaModelManager.Instance.OnChange<Gamer>(1f, new Action<Gamer>(this.SetModel)));
+				this._runningCoroutine = base.StartCoroutine(SuperNovaModelManager.Instance.OnChange<Gamer>(1f, this.SetModel));
 			}
 		}
 
