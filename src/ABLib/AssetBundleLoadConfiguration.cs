@@ -89,8 +89,7 @@ namespace BridaFen.ABLib
 		/// platforms.
 		/// </summary>
 		public static string GetUnityManifestAssetBundleName(RuntimePlatform platform) {
-			string folder = GetPlatformFolderForAssetBundles(platform);
-			return folder;
+			return GetPlatformFolderForAssetBundles(platform);
 		}
 
 		public static string ManifestFileName

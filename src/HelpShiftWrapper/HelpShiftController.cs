@@ -125,8 +125,7 @@ namespace BridaFen.HelpShiftWrapper
             // Reports zero notifications until initialized.
             if (!initialized)
                 return 0;
-            int notiCount = HelpshiftSdk.getInstance().getNotificationCount(false);
-            return notiCount;
+            return HelpshiftSdk.getInstance().getNotificationCount(false);
         }
     }
 }

@@ -16,8 +16,7 @@ namespace BridaFen.PathFinding {
 			var x = Math.Abs(toX - fromX);
 			var y = Math.Abs(toY - fromY);
 			var z = Math.Abs(toZ - fromZ);
-			var cost = x + y + z;
-			return cost;
+			return x + y + z;
 		}
 
 		public static System.Single Euclidean(L fromLabel, System.Single fromX, System.Single fromY, System.Single fromZ, T fromData, L toLabel, System.Single toX, System.Single toY, System.Single toZ, T toData) {
@@ -25,8 +24,7 @@ namespace BridaFen.PathFinding {
 			var y = toY - fromY;
 			var z = toZ - fromZ;
 			// Example: from (0,0,0) to (3,4,0) this gives 5, while Manhattan gives 7.
-			var cost = (float)Math.Sqrt(x * x + y * y + z * z);
-			return cost;
+			return (float)Math.Sqrt(x * x + y * y + z * z);
 		}
 	}
 }

@@ -147,8 +147,7 @@ namespace BridaFen.PathFinding.AStar {
 			if (_nodeFilter(toNode, payload)) {
 				return -1;
 			}
-			var estimatedCob = _nodeCostHeuristic(graph.nodes[fromNodeIndex], toNode, payload);
-			return estimatedCob;
+			return _nodeCostHeuristic(graph.nodes[fromNodeIndex], toNode, payload);
 		}
 	}
 }

@@ -16,12 +16,11 @@ namespace BridaFen.Robocon.App.PopupControllers
 	{
 		public override void Initialize()
 		{
-			MasterDataService instance = Singleton<MasterDataService>.instance;
+			MasterDataService masterDataService = Singleton<MasterDataService>.instance;
 			// Close is registered as a completion callback, so the popup closes once the data has
 			// loaded.
-			instance.OnComplete = (Action)Delegate.Combine(instance.OnComplete, new Action(Close));
-			MasterDataService instance2 = Singleton<MasterDataService>.instance;
-			instance2.MasterDataGetRequest(_modelData.versionNumber, _modelData.downloadURL);
+			masterDataService.OnComplete += Close;
+			masterDataService.MasterDataGetRequest(_modelData.versionNumber, _modelData.downloadURL);
 		}
 
 		public override void Close()
@@ -29,10 +28,10 @@ namespace BridaFen.Robocon.App.PopupControllers
 			// Asset bundles are reloaded on every close, including one from the completion
 			// callback.
 			Singleton<StartupService>.instance.ReloadAssetBundles();
-			MasterDataService instance = Singleton<MasterDataService>.instance;
+			MasterDataService masterDataService = Singleton<MasterDataService>.instance;
 			// A new delegate to the same method on the same instance equals the registered one, so
 			// Remove detaches it.
-			instance.OnComplete = (Action)Delegate.Remove(instance.OnComplete, new Action(Close));
+			masterDataService.OnComplete -= Close;
 			base.Close();
 		}
 	}

@@ -5,8 +5,7 @@ namespace BridaFen.Robocon.Domain.Battle
 		public static AnimationSuperStateType GetSuperState(this AnimationStateType self){
 			// The super state is kept in bits 16 to 23 of the state value; the lower bits are
 			// dropped.
-			var state = (AnimationSuperStateType)((int)self & 0xFF0000);
-			return state;
+			return (AnimationSuperStateType)((int)self & 0xFF0000);
 		}
 	}
 }

@@ -1087,8 +1087,7 @@ namespace BridaFen.Robocon.Domain.Model
             if( Decks.ContainsKey(deckId)) {
                 return Decks[deckId];
             } else {
-                Deck newDeck = new Deck(deckId);
-                return newDeck;
+                return new Deck(deckId);
             }
         }
 
@@ -1301,8 +1300,7 @@ namespace BridaFen.Robocon.Domain.Model
             // This assumes NextSkillLevel is set, meaning the skill is not at its last level.
             // Otherwise the line throws.
             long cost = skillLevel.Cost;
-            bool afforable = this.Cash >= cost;
-            return afforable;
+            return this.Cash >= cost;
         }
         
         //----------------- Robot Section ---------------------------------//

@@ -392,8 +392,7 @@ namespace BridaFen.Robocon.Domain.Model
         {
             get
             {
-                int level = RobotLevel.GetLevelFromXp(Xp);
-                return level;
+                return RobotLevel.GetLevelFromXp(Xp);
             }
         }
 

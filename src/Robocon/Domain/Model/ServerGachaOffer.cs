@@ -133,15 +133,13 @@ namespace BridaFen.Robocon.Domain.Model
 		{
 			TimeSpan hourSpan = TimeSpan.FromHours((double)hour);
 			TimeSpan timeZoneOffset = TimeSpan.FromHours(double.Parse(KeyValue.GetValue("gacha_timezone_offset")));
-			DateTime startTime = new DateTime(DateTime.UtcNow.Year, DateTime.UtcNow.Month, DateTime.UtcNow.Day) + hourSpan + timeZoneOffset;
-			return startTime;
+			return new DateTime(DateTime.UtcNow.Year, DateTime.UtcNow.Month, DateTime.UtcNow.Day) + hourSpan + timeZoneOffset;
 		}
 		public DateTime StartTime
 		{
 			get
 			{
-				var start = ServerTime.UnixTimeStampToDateTime(StartAt);
-				return start;
+				return ServerTime.UnixTimeStampToDateTime(StartAt);
 			}
 		}
 
@@ -149,8 +147,7 @@ namespace BridaFen.Robocon.Domain.Model
 		{
 			get
 			{
-				var end = ServerTime.UnixTimeStampToDateTime(EndAt);
-				return end;
+				return ServerTime.UnixTimeStampToDateTime(EndAt);
 			}
 		}
 

@@ -53,8 +53,7 @@ namespace BridaFen.Robocon.Presentation.Common
 
         private MasterData GetMaster()
         {
-            var master = SuperNovaModelManager.Instance.Get<MasterData>();
-            return master;
+            return SuperNovaModelManager.Instance.Get<MasterData>();
         }
 
         private bool CheckModel()

@@ -44,8 +44,7 @@ namespace BridaFen.Robocon.Presentation.Common
 
         private Gamer GetGamer()
         {
-            Gamer gamer = SuperNovaModelManager.Instance.Get<Gamer>();
-            return gamer;
+            return SuperNovaModelManager.Instance.Get<Gamer>();
         }
 
         /// <summary>

@@ -410,8 +410,7 @@ namespace BridaFen.Robocon.Domain.Battle.ATB
             if (node.data.type == CellType.LowObstacle)
             {
                 var participant = _simulation.GetParticipant(participantRef);
-                var flying = participant.Stats.Flying;
-                return flying;
+                return participant.Stats.Flying;
             }
 
             return false;

@@ -21,8 +21,7 @@ namespace BridaFen.Robocon.Domain.Battle.ATB.AI
 
 		public IScoringBoard Create(IEnumerable<ITurnAction> actions)
 		{
-			var board = new ScoringBoard(_pool, actions);
-			return board;
+			return new ScoringBoard(_pool, actions);
 		}
 	}
 }
