@@ -1,6 +1,7 @@
 using BridaFen.Common;
 using BridaFen.MVP.Common;
 using BridaFen.MVP.Popups.Base;
+using BridaFen.Robocon.Domain.Model;
 using BridaFen.Robocon.Presentation.Common;
 using ThriftMasterData;
 using UnityEngine;
@@ -54,7 +55,7 @@ namespace BridaFen.Robocon.App.PopupControllers
 
 
             MasterData masterData = SuperNovaModelManager.Instance.Get<MasterData>();
-            _currentModel.SetModel(masterData.GetItem(71201));
+            _currentModel.SetModel(masterData.GetItem((int)Const.Store.Cash));
             _cashStoreModel.SetModel(_modelData);
         }
     }

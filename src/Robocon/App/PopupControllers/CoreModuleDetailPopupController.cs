@@ -71,7 +71,7 @@ namespace BridaFen.Robocon.App.PopupControllers
                 // Short on cash, the player is sent to the insufficient-currency popup for item
                 // 71201.
                 MasterData md = SuperNovaModelManager.Instance.Get<MasterData>();
-                Item modelData = md.Item[71201];
+                Item modelData = md.Item[(int)Const.Store.Cash];
                 SingletonUnit<PopupSystemController>.instance.Push(new PopupRequestModel<TBase>("Popups/InsufficientCurrencyPopup", modelData));
             }
         }

@@ -219,7 +219,7 @@ namespace BridaFen.Robocon.Domain.Model
         }
 
         public int Cash {
-            get { return ItemBalance(71201); }
+            get { return ItemBalance((int)Const.Store.Cash); }
         }
         
         public int Credits {
@@ -1743,7 +1743,7 @@ namespace BridaFen.Robocon.Domain.Model
                 case Const.ProductType.Item:
                     MasterData md = SuperNovaModelManager.Instance.Get<MasterData>();
                     Item product = md.GetItem( item.ProductId );
-                    if (item.ProductId == 71201) {
+                    if (item.ProductId == (int)Const.Store.Cash) {
                         amountProduct = this.Cash;
                         key = "max_cash";
                     }

@@ -93,7 +93,7 @@ namespace BridaFen.Robocon.Domain.Model
 			get
 			{
 				MasterData masterData = BridaFen.Common.SuperNovaModelManager.Instance.Get<MasterData>();
-				if(PaymentType == 1)
+				if(Payment == Const.PaymentType.HardCurrency)
 				{
 					if(masterData.ASC.ContainsKey(CurrencyId))
 					{

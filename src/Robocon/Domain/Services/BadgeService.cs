@@ -544,7 +544,7 @@ namespace BridaFen.Robocon.Domain.Services
 					// Paid offers are skipped when the currency is 71201, when an item-priced
 					// offer costs more than the player's balance, or when the offer is event-paid.
 					// Free offers (Price 0) skip these checks.
-					if (offer.CurrencyId == 71201 || 
+					if (offer.CurrencyId == (int)Const.Store.Cash || 
 						offer.PaymentType == ServerGachaOffer_PaymentType.Item && gamer.ItemBalance(offer.CurrencyId) < offer.Price)
 						continue;
 					if (offer.PaymentType == ServerGachaOffer_PaymentType.Event)

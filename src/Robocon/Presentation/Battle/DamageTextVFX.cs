@@ -59,15 +59,15 @@ namespace BridaFen.Robocon.Presentation.Battle
             // show none.
             if (damage.AffinityFavorability > 1.0)
             {
-                switch (damage.Source.Robot.AffinityId)
+                switch ((RobotAffinity)damage.Source.Robot.AffinityId)
                 {
-                    case 0:
+                    case RobotAffinity.Physical:
                         _affinityIconPhysical.SetActive(true);
                         break;
-                    case 1:
+                    case RobotAffinity.Thermal:
                         _affinityIconThermal.SetActive(true);
                         break;
-                    case 2:
+                    case RobotAffinity.Electrical:
                         _affinityIconElectrical.SetActive(true);
                         break;
                 }

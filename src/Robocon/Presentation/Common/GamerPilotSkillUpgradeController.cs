@@ -57,7 +57,7 @@ namespace BridaFen.Robocon.Presentation.Common {
 		private void ShowNotEnoughCashPopup() {
 		    MasterData data = SuperNovaModelManager.Instance.Get<MasterData>();
 		    // The same fixed master item as for grade upgrades. A missing key would throw.
-		    Item item = data.Item[71201];
+		    Item item = data.Item[(int)Const.Store.Cash];
 
 		    PopupSystemController.instance.Push(new PopupRequestModel<Thrift.Protocol.TBase>("Popups/InsufficientCurrencyPopup", item));
 		}

@@ -72,7 +72,7 @@ namespace BridaFen.Robocon.Presentation.Common {
 	    MasterData data = SuperNovaModelManager.Instance.Get<MasterData>();
 	    // Looks up the fixed master item shown by the currency popup. An index lookup on a missing
 	    // key would throw.
-	    Item window_item = data.Item[71201];
+	    Item window_item = data.Item[(int)Const.Store.Cash];
 
 	    PopupSystemController.instance.Push(new PopupRequestModel<Thrift.Protocol.TBase>("Popups/InsufficientCurrencyPopup", window_item));
 	}

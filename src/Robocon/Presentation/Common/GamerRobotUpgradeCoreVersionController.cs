@@ -37,7 +37,7 @@ namespace BridaFen.Robocon.Presentation.Common
 
             // The cost must not exceed cash: with cost 500 and cash 500 the upgrade goes ahead.
             if (upgradeCost > cash) {
-                Item cashItem = SuperNovaModelManager.Instance.Get<MasterData>().Item[71201];
+                Item cashItem = SuperNovaModelManager.Instance.Get<MasterData>().Item[(int)Const.Store.Cash];
                 var response = SingletonUnit<MVP.Popups.PopupSystemController>.instance.Push(new MVP.Popups.Messages.PopupRequestModel<Thrift.Protocol.TBase>("Popups/InsufficientCurrencyPopup", cashItem));
                 response.Subscribe(OnNotNoughCashPopupOpen);
             } else {

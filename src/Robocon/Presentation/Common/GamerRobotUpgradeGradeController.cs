@@ -45,7 +45,7 @@ namespace BridaFen.Robocon.Presentation.Common
             // The cost must not exceed cash: a cost equal to cash proceeds.
             if (_model.Robot.Master.NextGradeCost > gamer.Cash){
                 
-                Item cashItem = SuperNovaModelManager.Instance.Get<MasterData>().Item[71201];
+                Item cashItem = SuperNovaModelManager.Instance.Get<MasterData>().Item[(int)Const.Store.Cash];
                 var response = SingletonUnit<MVP.Popups.PopupSystemController>.instance.Push(new MVP.Popups.Messages.PopupRequestModel<Thrift.Protocol.TBase>("Popups/InsufficientCurrencyPopup", cashItem));
                 response.Subscribe(OnNotEnoughCashPopupOpen);
                 return;

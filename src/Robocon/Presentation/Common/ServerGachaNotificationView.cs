@@ -24,10 +24,10 @@ namespace BridaFen.Robocon.Presentation.Common {
         if (gacha.Price != 0) {
           // Offers in this currency, or with payment type 2 that the player cannot afford, never
           // light the badge.
-          if (gacha.CurrencyId == 71201 || gacha.PaymentType == 2 && gamer.ItemBalance(gacha.CurrencyId) < gacha.Price) {
+          if (gacha.CurrencyId == (int)Const.Store.Cash || gacha.PaymentType == ServerGachaOffer_PaymentType.Item && gamer.ItemBalance(gacha.CurrencyId) < gacha.Price) {
             continue;
           }
-          else if (gacha.PaymentType == 1) {
+          else if (gacha.Payment == Const.PaymentType.HardCurrency) {
             continue;
           }
         }

@@ -26,7 +26,7 @@ namespace BridaFen.Robocon.Presentation.Common
                 // This repeats the cast already proven by the type test above, so item is never
                 // null here.
                 var item = (model.GachaOffer.CurrencyItem as Item);
-                if (item.Id != 71201)
+                if (item.Id != (int)Const.Store.Cash)
                 {
                     // The balance is read from the Gamer model when the view redraws, so it shows
                     // the value at that moment and not a live value.

@@ -44,7 +44,7 @@ namespace BridaFen.Robocon.Domain.Tutorial.Conditions
                 return false;
             }
 
-            if (_currentStage.Stage.Stars < 3)
+            if (_currentStage.Stage.Stars < Const.MIN_STAR_FOR_RAID)
             {
                 return false;
             }

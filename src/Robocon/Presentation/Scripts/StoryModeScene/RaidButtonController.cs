@@ -28,7 +28,7 @@ namespace BridaFen.Robocon.Presentation.Scripts.StoryModeScene
 			
 			// 9999 means sweep max; with an unlimited VIP limit it becomes as many runs as energy
 			// pays for, e.g. 55 energy at cost 6 gives 9.
-			if (numberOfTimes == 9999 && _raidButtonModel.Stage.Stage.EnergyCost != 0 && gamer.VIP.GetSweepLimit() == 9999)
+			if (numberOfTimes == (int)Const.Sweep.Sweep3 && _raidButtonModel.Stage.Stage.EnergyCost != 0 && gamer.VIP.GetSweepLimit() == 9999)
 			{
 				numberOfTimes = gamer.Stats.CalculatedCampaignEnergy / _raidButtonModel.Stage.Stage.EnergyCost;
 			}

@@ -1,4 +1,5 @@
 using BridaFen.MVP.Common;
+using BridaFen.Robocon.Domain.Model;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -11,7 +12,7 @@ namespace BridaFen.Robocon.Presentation.Scripts.StoryModeScene
 		protected override void OnAllChecked(RaidButtonModel model)
 		{
 			// 9999 is the sweep-max count, shown as a label instead of the number.
-			if (model.RaidCount == 9999)
+			if (model.RaidCount == (int)Const.Sweep.Sweep3)
 			{
 				_uiComponent.text = "SWEEP MAX";
 			}
