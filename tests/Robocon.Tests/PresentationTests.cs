@@ -26,8 +26,9 @@ using Xunit;
 namespace Robocon.Tests
 {
     /// <summary>
-    /// The screens of issue 8 through their own models and views, on GameObject trees as a scene
-    /// would hold them, with master data and the player set as the services leave them.
+    /// The robot card, the battle board's taps and a participant's HUD through their own models
+    /// and views, on GameObject trees as a scene would hold them, with master data and the player
+    /// set as the services leave them.
     /// </summary>
     public class PresentationTests : IDisposable
     {
