@@ -35,7 +35,7 @@ namespace BridaFen.Serialization {
 			if (!dict.TryGetValue(key, out tmp)) {
 				return false;
 			}
-			value = (T) Convert.ChangeType(tmp, typeof(T));
+			value = (T) Convert.ChangeType(tmp, typeof(T), System.Globalization.CultureInfo.InvariantCulture);
 			return true;
 		}
 
@@ -373,11 +373,11 @@ namespace BridaFen.Serialization {
 		}
 
 		public static bool operator ==(DataRef<T> a, DataRef<T> b) {
-			return a.GetHashCode() == b.GetHashCode();
+			return string.Equals(a._id, b._id) && object.Equals(a.value, b.value);
 		}
 
 		public static bool operator !=(DataRef<T> a, DataRef<T> b) {
-			return a.GetHashCode() != b.GetHashCode();
+			return !(a == b);
 		}
 
 		public static bool operator ==(DataRef<T> dataRef, T value) {

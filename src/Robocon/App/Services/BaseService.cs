@@ -50,12 +50,15 @@ namespace BridaFen.Robocon.App.Services
 
         protected void OnSuccess(SupernovaResponseData<SyncResponse> res)
         {
+            // The error callbacks of a request that succeeded are dropped with it.
+            onError = null;
             if (onSuccess != null)
             {
-                onSuccess();
-                // The one-shot list is cleared after invoking it. If a handler throws, the list is
-                // not cleared and the persistent callbacks are skipped.
+                System.Action once = onSuccess;
+                // The one-shot list is cleared before invoking it, so a handler may subscribe for the
+                // next success. If a handler throws, the persistent callbacks are skipped.
                 onSuccess = null;
+                once();
             }
             if (onPersistentSuccess != null)
             {
@@ -65,10 +68,12 @@ namespace BridaFen.Robocon.App.Services
 
         protected void OnSuccess()
         {
+            onError = null;
             if (onSuccess != null)
             {
-                onSuccess();
+                System.Action once = onSuccess;
                 onSuccess = null;
+                once();
             }
             if (onPersistentSuccess != null)
             {

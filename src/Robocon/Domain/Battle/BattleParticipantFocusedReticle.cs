@@ -28,10 +28,12 @@ namespace BridaFen.Robocon.Domain.Battle
 
         protected override void Awake()
         {
-            _track = gameObject.GetComponent<TrackTarget>() ?? gameObject.AddComponent<TrackTarget>();
+            _track = gameObject.GetComponent<TrackTarget>();
+            if (_track == null) { _track = gameObject.AddComponent<TrackTarget>(); }
             if (_animator == null)
             {
-                _animator = gameObject.GetComponent<Animator>() ?? gameObject.GetComponentInChildren<Animator>();
+                _animator = gameObject.GetComponent<Animator>();
+                if (_animator == null) { _animator = gameObject.GetComponentInChildren<Animator>(); }
             }
             base.Awake();
         }
@@ -61,6 +63,7 @@ namespace BridaFen.Robocon.Domain.Battle
             // The reticle must follow the body before the first focus check, so tracking is set up
             // ahead of subscribing.
             _track.Setup(model.Participant.GetComponent<IBodyComponent>(), null, null, false);
+            _battleSceneModel.FocusChanged -= HandleFocusChanged;
             _battleSceneModel.FocusChanged += HandleFocusChanged;
             // Applies the current focus at once, since FocusChanged only reports later changes.
             HandleFocusChanged(_battleSceneModel.Focus);

@@ -219,7 +219,7 @@ namespace BridaFen.Robocon.Domain.Model
         }
 
         public int Cash {
-            get { return ItemBalance(71201); }
+            get { return ItemBalance((int)Const.Store.Cash); }
         }
         
         public int Credits {
@@ -1087,8 +1087,7 @@ namespace BridaFen.Robocon.Domain.Model
             if( Decks.ContainsKey(deckId)) {
                 return Decks[deckId];
             } else {
-                Deck newDeck = new Deck(deckId);
-                return newDeck;
+                return new Deck(deckId);
             }
         }
 
@@ -1301,8 +1300,7 @@ namespace BridaFen.Robocon.Domain.Model
             // This assumes NextSkillLevel is set, meaning the skill is not at its last level.
             // Otherwise the line throws.
             long cost = skillLevel.Cost;
-            bool afforable = this.Cash >= cost;
-            return afforable;
+            return this.Cash >= cost;
         }
         
         //----------------- Robot Section ---------------------------------//
@@ -1687,9 +1685,9 @@ namespace BridaFen.Robocon.Domain.Model
             // that epoch in UTC.
             System.DateTime time = new System.DateTime(1970, 1, 1, 0, 0, 0, 0, System.DateTimeKind.Utc);
             time = time.AddSeconds( ServerNow );
-            // Both hour bounds are exclusive and compared in UTC. For example, with StartHour 12
-            // and EndHour 14, only hour 13 qualifies; the start hour itself never counts.
-            if (time.Hour > energy.StartHour && time.Hour < energy.EndHour) {
+            // The start hour is inclusive and the end hour exclusive, compared in UTC. For example,
+            // with StartHour 12 and EndHour 14, hours 12 and 13 qualify.
+            if (time.Hour >= energy.StartHour && time.Hour < energy.EndHour) {
                 return true;
             }
             
@@ -1745,7 +1743,7 @@ namespace BridaFen.Robocon.Domain.Model
                 case Const.ProductType.Item:
                     MasterData md = SuperNovaModelManager.Instance.Get<MasterData>();
                     Item product = md.GetItem( item.ProductId );
-                    if (item.ProductId == 71201) {
+                    if (item.ProductId == (int)Const.Store.Cash) {
                         amountProduct = this.Cash;
                         key = "max_cash";
                     }

@@ -36,7 +36,8 @@ namespace BridaFen.Robocon.Presentation.Battle
         {
             // Uses the existing TrackTarget if there is one, or adds one. It starts disabled so
             // the object does not follow a target before playing.
-            _track = gameObject.GetComponent<TrackTarget>() ?? gameObject.AddComponent<TrackTarget>();
+            _track = gameObject.GetComponent<TrackTarget>();
+            if (_track == null) { _track = gameObject.AddComponent<TrackTarget>(); }
             _track.enabled = false;
         }
 
@@ -104,13 +105,19 @@ namespace BridaFen.Robocon.Presentation.Battle
             }
 
             // The completion lambda clears the coroutine handle and the stop flag, so the instance
-            // can be replayed.
-            _playCoroutine = StartCoroutine(PlayCoroutine(delay, timeout, () =>
+            // can be replayed; a play that ends at once, within StartCoroutine, keeps no handle.
+            var completed = false;
+            var coroutine = StartCoroutine(PlayCoroutine(delay, timeout, () =>
             {
+                completed = true;
                 _playCoroutine = null;
                 _stopSignal = false;
                 callback?.Invoke();
             }));
+            if (!completed)
+            {
+                _playCoroutine = coroutine;
+            }
         }
 
         private IEnumerator PlayCoroutine(float delay, float timeout, Action callback)
@@ -227,6 +234,7 @@ namespace BridaFen.Robocon.Presentation.Battle
             }
 
             IsPaused = false;
+            _stopSignal = false;
             callback?.Invoke();
         }
 

@@ -30,7 +30,8 @@ namespace BridaFen.Robocon.Presentation.Battle
 
         protected virtual void Awake()
         {
-            _track = (gameObject.GetComponent<TrackTarget>() ?? gameObject.AddComponent<TrackTarget>());
+            _track = gameObject.GetComponent<TrackTarget>();
+            if (_track == null) { _track = gameObject.AddComponent<TrackTarget>(); }
             _track.enabled = false;
         }
 
@@ -95,21 +96,33 @@ namespace BridaFen.Robocon.Presentation.Battle
                 return;
             }
 
-            _playCoroutine = StartCoroutine(PlayCoroutine(delay, timeout, () =>
+            // A play that ends at once, within StartCoroutine, keeps no handle.
+            var completed = false;
+            var coroutine = StartCoroutine(PlayCoroutine(delay, timeout, () =>
             {
                 // The wrapper clears the coroutine handle and stop signal before the caller's
                 // callback, so IsPlaying is already false inside it.
+                completed = true;
                 _playCoroutine = null;
                 _stopSignal = false;
                 if (callback != null)
                     callback();
             }));
+            if (!completed)
+                _playCoroutine = coroutine;
         }
 
         private IEnumerator PlayCoroutine(float delay, float timeout, Action callback)
         {
             if (delay > 0)
                 yield return new WaitForSeconds(delay);
+
+            if (_stopSignal)
+            {
+                if (callback != null)
+                    callback();
+                yield break;
+            }
 
             var remainingTime = timeout;
             try
@@ -241,6 +254,7 @@ namespace BridaFen.Robocon.Presentation.Battle
                 yield return null;
             }
 
+            _stopSignal = false;
             if (callback != null)
                 callback();
         }

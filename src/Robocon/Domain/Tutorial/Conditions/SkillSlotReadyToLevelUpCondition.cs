@@ -39,8 +39,7 @@ namespace BridaFen.Robocon.Domain.Tutorial.Conditions
             {
                 return false;
             }
-            // The skill is looked up before the empty check, so a skill cached from an earlier
-            // robot may be used.
+            // The skill is looked up before the empty check, afresh for the robot shown now.
             if (!GetSkillModel())
             {
                 return false;
@@ -53,7 +52,7 @@ namespace BridaFen.Robocon.Domain.Tutorial.Conditions
 
             // The gamer here is read from a scene component, unlike the pilot rule, which reads
             // the model manager.
-            var hasNotSkillPoints = (_gamerModel.Gamer.Stats.CalculatedSkillPoints <= 0);
+            var hasNotSkillPoints = (_gamerModel.Gamer.Stats == null || _gamerModel.Gamer.Stats.CalculatedSkillPoints <= 0);
             if (hasNotSkillPoints)
             {
                 return false;
@@ -91,7 +90,8 @@ namespace BridaFen.Robocon.Domain.Tutorial.Conditions
 
         private bool GetSkillModel()
         {
-            if (_skillModel == null && _object.Robot != null)
+            _skillModel = null;
+            if (_object.Robot != null)
             {
                 var robotSkills = _object.Robot.Skills;
                 foreach (var key in robotSkills.Keys)

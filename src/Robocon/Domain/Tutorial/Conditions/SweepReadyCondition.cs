@@ -44,7 +44,7 @@ namespace BridaFen.Robocon.Domain.Tutorial.Conditions
                 return false;
             }
 
-            if (_currentStage.Stage.Stars < 3)
+            if (_currentStage.Stage.Stars < Const.MIN_STAR_FOR_RAID)
             {
                 return false;
             }
@@ -57,7 +57,7 @@ namespace BridaFen.Robocon.Domain.Tutorial.Conditions
 
             // Energy must cover the stage cost times the sweep count, e.g. 6 for one sweep of a 6
             // cost stage.
-            if (gamer.Stats.CalculatedCampaignEnergy < (stage.EnergyCost * numClears))
+            if (gamer.Stats == null || gamer.Stats.CalculatedCampaignEnergy < (stage.EnergyCost * numClears))
             {
                 return false;
             }
