@@ -60,21 +60,18 @@ namespace BridaFen.Robocon.Domain.Tutorial.Conditions
 		private bool GetSelectedModel()
 		{
 			_selectedModel = null;
-			if (_selectedModel == null)
-			{
-				var skillsDictionary = _object.GamerPilot.Skills;
+			var skillsDictionary = _object.GamerPilot.Skills;
 
-				foreach (var key in skillsDictionary.Keys)
+			foreach (var key in skillsDictionary.Keys)
+			{
+				if (string.Equals(key.ToString(), _slot))
 				{
-					if (string.Equals(key.ToString(), _slot))
-					{
-						_selectedModel = skillsDictionary[key];
-						return true;
-					}
+					_selectedModel = skillsDictionary[key];
+					return true;
 				}
 			}
 
-			return _selectedModel != null;
+			return false;
 		}
 	}
 }

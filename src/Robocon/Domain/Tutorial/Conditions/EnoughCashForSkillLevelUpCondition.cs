@@ -68,21 +68,18 @@ namespace BridaFen.Robocon.Domain.Tutorial.Conditions
         {
             // The skill is looked up again on each check, so a change of robot is followed.
             _selectedModel = null;
-            if (_selectedModel == null)
+            var skills = _object.Robot.Skills;
+            foreach (var key in skills.Keys)
             {
-                var skills = _object.Robot.Skills;
-                foreach (var key in skills.Keys)
+                // Slot keys are matched by their string form, so the setting must spell the
+                // key exactly as its ToString gives it.
+                if (string.Equals(key.ToString(), _slot))
                 {
-                    // Slot keys are matched by their string form, so the setting must spell the
-                    // key exactly as its ToString gives it.
-                    if (string.Equals(key.ToString(), _slot))
-                    {
-                        _selectedModel = skills[key];
-                        return true;
-                    }
+                    _selectedModel = skills[key];
+                    return true;
                 }
             }
-            return _selectedModel != null;
+            return false;
         }
     }
 }

@@ -56,20 +56,17 @@ namespace BridaFen.Robocon.Domain.Tutorial.Conditions
             // The skill is looked up again on each check, so a later screen showing another pilot
             // reads that one.
             _selectedModel = null;
-            if (_selectedModel == null)
+            var skills = _object.GamerPilot.Skills;
+            foreach (var key in skills.Keys)
             {
-                var skills = _object.GamerPilot.Skills;
-                foreach (var key in skills.Keys)
+                // The setting must match the slot key's string form exactly.
+                if (string.Equals(key.ToString(), _slot))
                 {
-                    // The setting must match the slot key's string form exactly.
-                    if (string.Equals(key.ToString(), _slot))
-                    {
-                        _selectedModel = skills[key];
-                        return true;
-                    }
+                    _selectedModel = skills[key];
+                    return true;
                 }
             }
-            return _selectedModel != null;
+            return false;
         }
     }
 }

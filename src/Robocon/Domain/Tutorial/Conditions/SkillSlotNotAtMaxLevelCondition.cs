@@ -63,19 +63,16 @@ namespace BridaFen.Robocon.Domain.Tutorial.Conditions
         {
             // The skill is looked up again on each check, so a change of robot shown is followed.
             _selectedModel = null;
-            if (_selectedModel == null)
+            var skills = _object.Robot.Skills;
+            foreach (var key in skills.Keys)
             {
-                var skills = _object.Robot.Skills;
-                foreach (var key in skills.Keys)
+                if (string.Equals(key.ToString(), _slot))
                 {
-                    if (string.Equals(key.ToString(), _slot))
-                    {
-                        _selectedModel = skills[key];
-                        return true;
-                    }
+                    _selectedModel = skills[key];
+                    return true;
                 }
             }
-            return _selectedModel != null;
+            return false;
         }
     }
 }
