@@ -39,11 +39,10 @@ namespace BridaFen.Robocon.Presentation.Battle
                 return;
             }
 
-            var skillEffectManager = _participant.GetComponent<ISkillEffectManager>();
-            _skillEffectManager = skillEffectManager;
-            if (skillEffectManager != null) {
-                skillEffectManager.SkillEffectApplied += SkillEffectApplied;
-                skillEffectManager.SkillEffectRemoved += SkillEffectRemoved;
+            _skillEffectManager = _participant.GetComponent<ISkillEffectManager>();
+            if (_skillEffectManager != null) {
+                _skillEffectManager.SkillEffectApplied += SkillEffectApplied;
+                _skillEffectManager.SkillEffectRemoved += SkillEffectRemoved;
             }
 
             _participant.DamageReceived += TriggerSkillDamageApplied;
