@@ -1,8 +1,11 @@
 using System.Linq;
+using BridaFen.Common;
 using BridaFen.MVP.Scenes;
 using BridaFen.Robocon.Domain.Model;
 using BridaFen.Robocon.Presentation.Common;
 using BridaFen.Robocon.Domain.Networking.Responses;
+using BridaFen.Robocon.Presentation.Scripts.Popups.MessagePopup;
+using BridaFen.Supernova.Client;
 using UnityEngine;
 using Xunit;
 
@@ -174,7 +177,7 @@ namespace Robocon.Tests
         }
 
         [Fact]
-        public void Leaderboard_ShowsTheLeagueTopOrAroundThePlayer_AnotherLeaguesBoardByItsTap_ItsRewards_AndTheHistoryListsTheBattles()
+        public void Leaderboard_ShowsTheLeagueTopOrAroundThePlayer_AnotherLeaguesBoardByItsTap_ItsRewards_AndTheHistoryListsTheBattles_ThenTheArenaShowsItsEnd()
         {
             StartAtHome(player =>
             {
@@ -210,6 +213,17 @@ namespace Robocon.Tests
             Play("back", "tap BackButton", "tap HistoryButton");
             Assert.Equal("BattleHistoryScene", SceneSystemController.instance.CurrentScene);
             Assert.Equal(new[] { 800001L, 800002L }, Rows<BattleHistoryModel>().Select(row => row.History.Opponent.Id));
+
+            // back at the arena (its third visit), the event's end shows the ended popup at the next second
+            Play("back");
+            Assert.Equal("ArenaModeScene", SceneSystemController.instance.CurrentScene);
+            SuperNovaModelManager.Instance.Get<ThriftMasterData.MasterData>().GetCurrentEvent().EndAt = (int)ServerTime.CurrentServerUnixTime;
+            Assert.True(RunUntil(() => ErrorPopup() != null, 3), "the event's end showed no popup");
+            Assert.Equal("The current event has ended.", ((MessagePopupRequestData)ErrorPopup().Request.Data).Message);
+            // pushed once, not at every tick, so its button leaves the arena
+            RunFor(1);
+            Play("tap GO TO HOME");
+            Assert.Equal("PlayModeScene", SceneSystemController.instance.CurrentScene);
         }
 
         /// <summary>The models of the current scene's list rows, in their order.</summary>

@@ -92,8 +92,8 @@ namespace BridaFen.Robocon.App.SceneController
             if (_myClock == null)
             {
                 _myClock = gameObject.AddComponent<LocalCoroutineClock>();
-                _myClock.SubscribeToSeconds(UpdatePanel);
             }
+            _myClock.SubscribeToSeconds(UpdatePanel);
 
             var audioManager = (InstanceService.instance!.AudioManager.GetComponent<AudioManager>());
             audioManager.EnqueueCampainBGM((AudioClip)null);
@@ -136,10 +136,14 @@ namespace BridaFen.Robocon.App.SceneController
                 return;
             var masterData = (SuperNovaModelManager.Instance!.Get<MasterData>());
             var mEvent = masterData.GetCurrentEvent();
-            // This also fires on every clock tick while the event stays closed, so the popup may
-            // be pushed repeatedly.
+            // The clock's ticks stop here, so the popup is pushed once; Initialize subscribes
+            // again on the next visit.
             if (mEvent == null || mEvent.State == EventState.CLOSING)
             {
+                if (_myClock != null)
+                {
+                    _myClock.UnsubscribeToSeconds(UpdatePanel);
+                }
                 var data = new MessagePopupRequestData(MessageType.Warning);
                 data.Message =
                     "The current event has ended.";

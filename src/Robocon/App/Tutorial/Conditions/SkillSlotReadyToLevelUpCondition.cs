@@ -36,13 +36,12 @@ namespace BridaFen.Robocon.App.Tutorial.Conditions {
 			if (!GetGamer()) {
 				return false;
 			}
-			// The skill lookup reads the robot's skills before the empty check below, so it needs
-			// a populated robot view.
-			if (!GetSkillModel()) {
+			if (_currentRobot.IsEmpty) {
 				return false;
 			}
 
-			if (_currentRobot.IsEmpty) {
+			// The skill lookup reads the robot's skills, so it comes after the empty check.
+			if (!GetSkillModel()) {
 				return false;
 			}
 
