@@ -468,7 +468,7 @@ namespace ThriftMasterData
       {
         if (uniqueRobots.ContainsKey(robot.FamilyId))
         {
-          if (uniqueRobots[robot.FamilyId].Grade > robot.Grade)
+          if (uniqueRobots[robot.FamilyId].Grade > robot.Grade && FilterRobot(filters, robot))
           {
             uniqueRobots[robot.FamilyId] = robot;
           }

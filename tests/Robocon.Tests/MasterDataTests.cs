@@ -161,6 +161,8 @@ namespace Robocon.Tests
             Assert.Equal(103, master.GetRobot(10, 1, true).Id);
             Assert.Equal(101, master.GetRobot(10, 1).Id);
             Assert.Equal(102, master.GetRobot(101).NextGrade.Id);
+            // a family's lowest grade that the filters keep: 103, of a lower grade, is filtered out
+            Assert.Equal(102, master.GetUniqueRobots(new HashSet<Func<Robot, bool>> { r => r.Grade == 2 }).Single().Id);
             Assert.Equal("Go!", master.GetPilot(201).CatchPhrase);
             Assert.Equal(new[] { 201, 202 }, master.GetPilotsByFamily(20).Select(p => p.Id));
             Assert.Equal(201, master.GetUniquePilot(20).Id);

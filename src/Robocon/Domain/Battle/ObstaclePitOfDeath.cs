@@ -83,7 +83,7 @@ namespace BridaFen.Robocon.Domain.Battle
 		void OnTriggerEnter(Collider other)
 		{
 			// Colliders with no IBodyComponent on their object or its children are ignored. The
-			// Rigidbody and Animator are taken from the collider's own object.
+			// Rigidbody and Animator are taken from the body's own object.
 			IBodyComponent competitor = (IBodyComponent)(other.gameObject.GetComponent(typeof(IBodyComponent)) 
 				?? other.gameObject.GetComponentInChildren(typeof(IBodyComponent)));
 			if(competitor==null || !falling.Add(competitor.Participant))
@@ -91,11 +91,11 @@ namespace BridaFen.Robocon.Domain.Battle
 				return;
 			}
 			
-			Rigidbody rb = other.gameObject.GetComponent<Rigidbody>();			
+			Rigidbody rb = competitor.Root.GetComponent<Rigidbody>();			
 			StartCoroutine(FallCoroutine(competitor.Participant, rb));
 
 			//Animation trigger
-			other.gameObject.GetComponent<Animator>().SetTrigger("isFalling");
+			competitor.Root.GetComponent<Animator>().SetTrigger("isFalling");
 		}
 	}
 }

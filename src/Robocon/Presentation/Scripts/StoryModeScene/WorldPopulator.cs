@@ -178,8 +178,8 @@ namespace BridaFen.Robocon.Presentation.Scripts.StoryModeScene
         }
 
         /// <summary>
-        /// Starts an async load of the chapter map; the spinner is shown here, and SetMap runs only
-        /// from the completion callback.
+        /// Starts an async load of the chapter map; the spinner is shown here until the completion
+        /// callback, and SetMap runs only from it.
         /// </summary>
         private void LoadMap(int id)
         {
@@ -204,6 +204,10 @@ namespace BridaFen.Robocon.Presentation.Scripts.StoryModeScene
 
         private void OnAssetComplete(Exception e, GameObject obj)
         {
+            if (_loadingSpinner != null)
+            {
+                _loadingSpinner.Hide(null);
+            }
             // A missing object is treated like an error, so the player is offered a return home
             // instead of a blank map.
             if (e != null || obj == null)
